@@ -1,0 +1,105 @@
+using App.Model;
+
+namespace App.Commands
+{
+	/// <summary>
+	/// Replaces a food line's meal, food, quantity and unit as one undoable step. The previous
+	/// values are read from the line when the command is built, so it must be constructed before
+	/// anything changes the line, or Undo would restore the new values.
+	/// </summary>
+	public class UpdateFoodLineCommand : FoodLineCommand
+	{
+		#region Constructor
+
+		public UpdateFoodLineCommand(UserProfile user, DayEntry entry, FoodLine foodLine,
+			Meal meal, Food food, float qty, MeasurementUnit unit, object sender, object state)
+		{
+			cmdUser = user;
+			cmdEntry = entry;
+			cmdLine = foodLine;
+
+			newMeal = meal;
+			newFood = food;
+
+			newQty = qty;
+
+			newUnit = unit;
+
+			// Save the original command state.
+
+            origMeal = foodLine.GetMeal();
+            origFood = foodLine.Food;
+            origQty = foodLine.Quantity;
+            origUnit = foodLine.GetUnit();
+
+            cmdSender = sender;
+
+            cmdState = state;
+        }
+
+		#endregion
+
+		#region Public Properties
+
+		public override string Description
+		{
+			get
+			{
+				const string description = "Update FoodLine";
+				return description;
+			}
+		}
+
+		#endregion
+
+		#region Public Methods
+
+		public override void Do()
+		{
+			// Usage is released for the food currently on the line before it is replaced, then
+			// counted again for the new food, so a food's usage count stays balanced across Do and
+			// Undo. Moving this after the assignment would release the new food instead.
+			AppHost.GetDocument().GetFoodUsage().RemoveUse(cmdLine.Food);
+
+			cmdLine.SetMeal(newMeal);
+			cmdLine.Food = newFood;
+			cmdLine.Quantity = newQty;
+			cmdLine.SetUnit(newUnit);
+            // Nutrients must be refreshed from the new food, quantity and unit before the entry
+            // totals are recalculated, since the totals sum the lines.
+            cmdLine.UpdateNutrients();
+
+            cmdEntry.Recalculate();
+
+			AppHost.GetDocument().GetFoodUsage().AddUse(cmdLine.Food);
+
+			// Listeners are notified through the same added-line event on update, so views treat
+			// an edited line like a freshly added one.
+			AppHost.OnLineAdded(cmdUser, cmdEntry, cmdLine);
+		}
+
+		public override void Undo()
+		{
+			// Undo mirrors Do in the same order, so the usage count for the original food is
+			// restored and the one for the replacement is released.
+			AppHost.GetDocument().GetFoodUsage().RemoveUse(cmdLine.Food);
+
+            cmdLine.SetMeal(origMeal);
+            cmdLine.Food = origFood;
+            cmdLine.Quantity = origQty;
+            cmdLine.SetUnit(origUnit);
+
+            // Recomputed rather than saved, so the restored nutrients follow whatever the food
+            // data holds when Undo runs.
+            cmdLine.UpdateNutrients();
+
+            cmdEntry.Recalculate();
+
+			AppHost.GetDocument().GetFoodUsage().AddUse(cmdLine.Food);
+
+			AppHost.OnLineAdded(cmdUser, cmdEntry, cmdLine);
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,136 @@
+using System;
+using System.Xml;
+
+namespace App.Model
+{
+	/// <summary>
+	/// One logged amount of an exercise; only the exercise id and the minutes are saved.
+	/// </summary>
+	public class ExerciseLine : System.ICloneable
+	{
+		public const string ExerciseLineElement = "ExerciseLine";
+
+		private Exercise exercise;
+		private float minutes;
+		private MeasurementUnit unit;
+
+		private float multiplier;
+
+		//-----------------------------------------------------------------
+		public ExerciseLine()
+		{
+			// A new line points at Exercise.Empty rather than null, so the equality checks by
+			// reference keep working.
+			exercise = Exercise.Empty;
+			minutes = 0;
+			unit = MeasurementUnit.Minute;
+			multiplier = 0; 
+		}
+
+		//-----------------------------------------------------------------
+		public object Clone()
+		{
+			ExerciseLine clone = new ExerciseLine();
+			// The exercise is shared, not cloned; a line refers to the catalog entry.
+			clone.exercise = exercise;
+			clone.minutes = minutes;
+			clone.unit = unit;
+			clone.multiplier = multiplier;
+			return clone;
+		}
+
+		//-----------------------------------------------------------------
+		public bool IsEquivalentTo( ExerciseLine line )
+		{
+			// Exercises are compared by reference, so an equal copy of an exercise does not count
+			// as the same.
+			if( exercise == line.exercise && minutes == line.minutes && unit == line.unit && multiplier == line.multiplier ) {
+				
+				return true;
+				
+			} else {
+				
+				return false;
+			}
+		}
+
+		//-----------------------------------------------------------------
+		public Exercise Exercise
+		{
+			get{ return exercise; }
+			set{ exercise = value; }
+		}
+		
+		//-----------------------------------------------------------------
+		public float Minutes
+		{
+			get{ return minutes; }
+			set{ minutes = value; }
+		}
+		
+		//-----------------------------------------------------------------
+		public MeasurementUnit Unit
+		{
+			get{ return unit; }
+			set{ unit = value; }
+		}
+		
+		//-----------------------------------------------------------------
+		public float Multiplier
+		{
+			get{ return multiplier; }
+			set{ multiplier = value; }
+		}		
+						
+		//-----------------------------------------------------------------------------
+		public void WriteXml( Database db, XmlWriter writer )
+		{
+			writer.WriteStartElement( ExerciseLineElement );
+
+			//the empty exercise is written without an id
+			if( exercise != Exercise.Empty ) {
+				
+				writer.WriteElementString( "ExerciseId", exercise.ExerciseId.ToString() );
+			}
+
+			writer.WriteElementString( "Minutes", minutes.ToString() );
+			
+			writer.WriteEndElement();
+		}
+
+		//-----------------------------------------------------------------------------
+		public void ReadXml( Database db, XmlReader reader )
+		{
+			String parentNode = reader.Name;
+			
+			while( reader.Read() ) {
+				
+				if( reader.NodeType == XmlNodeType.Element && !reader.IsEmptyElement ) {									
+
+					// Declared inside the loop, so it resets for each child element.
+					int exId = 0;
+					
+					switch( string.IsInterned( reader.Name ) ) {
+						
+						case "ExerciseId":
+							
+							exId = Int32.Parse( reader.ReadString() );
+
+							//set the exercise
+							exercise = db.Exercises.FindById( exId );
+							break;
+				
+						case "Minutes":
+
+							minutes = float.Parse( reader.ReadString() );
+							break;						
+					}
+					
+				} else if (reader.NodeType == XmlNodeType.EndElement && reader.Name == parentNode) {
+					
+					break;
+				}
+			}
+		}			
+	}
+}

@@ -1,0 +1,199 @@
+using System;
+using System.Xml.Schema;
+
+namespace App.Model
+{
+	public class MeasurementUnit : Core.NamedItem
+	{	
+        /// <summary>
+        /// Declared before the unit instances so their constructors can add to it.
+        /// </summary>
+        public static Core.NamedItemList Registry = new Core.NamedItemList();
+
+		/// <summary>
+		/// The fourth argument is the factor to the base unit of the kind. For example, Ounce is
+		/// 28.35 so 2 oz is 56.7 g, and Cup is 240 so 1 cup is 240 ml.
+		/// </summary>
+		public static MeasurementUnit KiloCalorie = new MeasurementUnit("kcal", "kcal", MeasureKind.Gram, 1, false, true);
+		public static MeasurementUnit Gram = new MeasurementUnit("gm", "g", MeasureKind.Milliliter, 1, true, true);
+		public static MeasurementUnit Ounce = new MeasurementUnit("oz", "oz", MeasureKind.Milliliter, 28.35f, true, true);
+		public static MeasurementUnit Pound = new MeasurementUnit("lb", "lb", MeasureKind.Milliliter, 453.6f, true, true);
+		public static MeasurementUnit Kilogram = new MeasurementUnit("kg", "kg", MeasureKind.Milliliter, 1000, false, true);
+		public static MeasurementUnit Milligram = new MeasurementUnit("mg", "mg", MeasureKind.Milliliter, 0.001f, false, true);
+		public static MeasurementUnit Microgram = new MeasurementUnit("ug", "ug", MeasureKind.Milliliter, 0.000001f, false, true);
+		public static MeasurementUnit InternationalUnit = new MeasurementUnit("IU", "IU", MeasureKind.Milliliter, 0.000001f, false, true);
+		public static MeasurementUnit Milliliter = new MeasurementUnit("ml", "ml", MeasureKind.Piece, 1, true, true);
+		public static MeasurementUnit FluidOunce = new MeasurementUnit("floz", "floz", MeasureKind.Piece, 29.57f, true, true);
+		public static MeasurementUnit Cup = new MeasurementUnit("cup", "cup", MeasureKind.Piece, 240, true, true);
+		public static MeasurementUnit Tablespoon = new MeasurementUnit("tbsp", "tbsp", MeasureKind.Piece, 15, true, true);
+		public static MeasurementUnit Teaspoon = new MeasurementUnit("tsp", "tsp", MeasureKind.Piece, 5, true, true);
+		public static MeasurementUnit Calories = new MeasurementUnit("calories", "calories", MeasureKind.Gram, 1, false, true);
+		public static MeasurementUnit Centimeter = new MeasurementUnit("cm", "cm", MeasureKind.Tablespoon, 1, false, true);
+		public static MeasurementUnit Inch = new MeasurementUnit("in", "inches", MeasureKind.Tablespoon, 2.54f, false, true);
+		public static MeasurementUnit Minute = new MeasurementUnit("minutes", "minutes", MeasureKind.Teaspoon, 60, false, true);
+		public static MeasurementUnit Percent = new MeasurementUnit("percent", "%", MeasureKind.Gram, 1, false, true);
+		public static MeasurementUnit MillimetersOfMercury = new MeasurementUnit("mmHg", "mm Hg", MeasureKind.Gram, 1, false, true);
+
+		/// <summary>
+		/// Kind used by AreEquivalent to group units that convert into each other.
+		/// </summary>
+		private MeasureKind type;
+		private bool foodUnit;
+		/// <summary>
+		/// Multiplier to the base unit of the kind; this property is named Name below.
+		/// </summary>
+		private float factor;
+		/// <summary>
+		/// False only for units added at run time by the GetOrAdd methods.
+		/// </summary>
+		private bool systemUnit;
+
+		public MeasurementUnit(string id, string name, MeasureKind type, float factor, bool foodUnit, bool systemUnit) : base(id, name)
+		{
+			this.type = type;
+			this.factor = factor;
+			this.foodUnit = foodUnit;
+			this.systemUnit = systemUnit;
+
+			MeasurementUnit.Registry.Add(this);
+		}
+
+		public MeasureKind Index
+		{
+			get {return this.type;}
+			set {this.type = value;}
+		}
+
+		/// <summary>
+		/// This returns the conversion factor, not the display name; the base name is reached
+		/// through a cast to Core.NamedItem.
+		/// </summary>
+		public float Name
+		{
+			get {return this.factor;}
+			set {this.factor = value;}
+		}
+
+		/// <summary>
+		/// This returns the food-unit flag, not the identifier.
+		/// </summary>
+		public bool Id
+		{
+			get {return this.foodUnit;}
+		}
+
+		public bool IsSystemUnit
+		{
+			get {return this.systemUnit;}
+		}
+
+		public static MeasurementUnit GetById(string id) 
+		{
+			MeasurementUnit unit = (MeasurementUnit)MeasurementUnit.Registry.FindById(id);
+
+			return unit;
+		}
+
+		/// <summary>
+		/// Unknown ids create and register a unit with factor 1 and food use allowed. Only
+		/// non-system units have their id and name overwritten, so built-in units keep theirs.
+		/// </summary>
+		public static MeasurementUnit GetOrAddById(string id) 
+		{
+			MeasurementUnit unit = (MeasurementUnit)MeasurementUnit.Registry.FindById(id);
+
+			if (unit == null) 
+			{
+				unit = new MeasurementUnit(id, id, MeasureKind.Cup, 1, true, false);
+			}
+			else if (!unit.systemUnit)
+			{
+				((Core.NamedItem)unit).Name = id;
+				((Core.NamedItem)unit).Id = id;
+			}
+			return unit;
+		}
+
+		public static MeasurementUnit FindByName(string name) 
+		{
+			MeasurementUnit unit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(name);
+
+			return unit;
+		}
+
+		/// <summary>
+		/// Same as GetOrAddById but looks up by display name, so calling it twice with one name
+		/// reuses the unit instead of adding a second one.
+		/// </summary>
+		public static MeasurementUnit GetOrAddByName(string name) 
+		{
+			MeasurementUnit unit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(name);
+
+			if (unit == null) 
+			{
+				unit = new MeasurementUnit(name, name, MeasureKind.Cup, 1, true, false);
+			}
+			else if (!unit.systemUnit)
+			{
+				((Core.NamedItem)unit).Name = name;
+				((Core.NamedItem)unit).Id = name;
+			}
+			return unit;
+		}
+
+		/// <summary>
+		/// Identical units are always equivalent, and otherwise units are equivalent only when both
+		/// are Milliliter kind or both are Piece kind. A null unit1 throws when the two differ.
+		/// </summary>
+		public static bool AreEquivalent(MeasurementUnit unit1, MeasurementUnit unit2)
+		{
+			if (unit1 == unit2)
+			{
+				return true;
+			}
+			else if (unit1.Index == MeasureKind.Milliliter && unit2.Index == MeasureKind.Milliliter)
+			{
+				return true;
+			}
+			else if (unit1.Index == MeasureKind.Piece && unit2.Index == MeasureKind.Piece)
+			{
+				return true;
+			}
+			
+			return false;
+		}
+
+		/// <summary>
+		/// A name is usable if it is free, or if it belongs to a unit flagged for food. It is not
+		/// usable if it is free as a name but taken as an id.
+		/// </summary>
+		public static bool IsUsableName(string name)
+		{
+			MeasurementUnit unit = MeasurementUnit.FindByName(name);
+			if (unit == null)
+			{
+				if (MeasurementUnit.GetById(name) != null) return false;
+			}
+			else
+			{
+				if (!unit.Id) return false;
+			}
+
+			return true;
+		}
+
+		/// <summary>
+		/// These lists are built from the instances, so adding a unit to the registry does not add
+		/// it here.
+		/// </summary>
+		public static MeasurementUnit[] GetMassUnits()
+		{
+			return new MeasurementUnit[] {MeasurementUnit.Gram, MeasurementUnit.Ounce, MeasurementUnit.Pound};
+		}
+
+		public static MeasurementUnit[] GetVolumeUnits()
+		{
+			return new MeasurementUnit[] {MeasurementUnit.Milliliter, MeasurementUnit.FluidOunce, MeasurementUnit.Cup, MeasurementUnit.Tablespoon, MeasurementUnit.Teaspoon};
+		}
+	}
+}

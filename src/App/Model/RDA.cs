@@ -1,0 +1,137 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Xml;
+
+namespace App.Model
+{
+	// =======================================================================
+	// Recommended daily values by group and age, read from the XML file.
+	// =======================================================================
+	public class RdaTable
+	{
+		#region Static
+
+		// Age ranges for the general values and for the pregnancy and
+		// lactation values.
+		private static int[] fromAges;
+		private static int[] toAges;
+		private static int[] pregnancyFromAges;
+		private static int[] pregnancyToAges;
+
+		// Conversion strings.
+		public const String ElementName = "RDA";  // XmlFormat
+
+		#endregion
+
+		private ArrayList entries;
+
+		public RdaTable()
+		{
+			entries = new ArrayList();
+		}
+
+		public void ReadXml( XmlReader reader, Database db )
+		{
+			String closeTag = reader.Name;
+			String s = "";
+			while (reader.Read())
+			{
+				if (reader.NodeType == XmlNodeType.Element && !reader.IsEmptyElement)
+				{
+					switch (reader.Name)
+					{
+						case "Male":
+							s = reader.ReadString();
+							// Each field pairs with the age range at the same position; the assert
+							// checks count only in debug builds, and extra fields then run past
+							// the age arrays.
+							String[] vmals = s.Split( new Char[] { ',' } );
+							Debug.Assert( vmals.Length == fromAges.Length );
+							for (int i = 0; i < vmals.Length; i++)
+								entries.Add( new RdaEntry(
+									ActivityLevel2.Light,
+									fromAges[i],
+									toAges[i],
+									float.Parse( vmals[i] )
+									) );
+							break;
+						case "Female":
+							s = reader.ReadString();
+							String[] vfemales = s.Split( new Char[] { ',' } );
+							Debug.Assert( vfemales.Length == fromAges.Length );
+							for (int i = 0; i < vfemales.Length; i++)
+								entries.Add( new RdaEntry(
+									ActivityLevel2.Moderate,
+									fromAges[i],
+									toAges[i],
+									float.Parse( vfemales[i] )
+									) );
+							break;
+						case "Pregnant":
+							s = reader.ReadString();
+							String[] vpregs = s.Split( new Char[] { ',' } );
+							Debug.Assert( vpregs.Length == pregnancyFromAges.Length );
+							for (int i = 0; i < vpregs.Length; i++)
+								entries.Add( new RdaEntry(
+									ActivityLevel2.Vigorous,
+									pregnancyFromAges[i],
+									pregnancyToAges[i],
+									float.Parse( vpregs[i] )
+									) );
+							break;
+						case "Lactation":
+							s = reader.ReadString();
+							String[] vlacts = s.Split( new Char[] { ',' } );
+							Debug.Assert( vlacts.Length == pregnancyFromAges.Length );
+							for (int i = 0; i < vlacts.Length; i++)
+								entries.Add( new RdaEntry(
+									ActivityLevel2.Intense,
+									pregnancyFromAges[i],
+									pregnancyToAges[i],
+									float.Parse( vlacts[i] )
+									) );
+							break;
+					}
+				}
+				else if (reader.NodeType == XmlNodeType.EndElement
+					&& reader.Name == closeTag) break;
+			}
+		}
+
+		public float GetValue( ActivityLevel2 type, int age )
+		{
+			// -1 when no group and age range match, the same marker as NutrientValues.Missing.
+			float result = -1f;
+			foreach (RdaEntry e in entries)
+			{
+				// Ranges are inclusive at both ends; with overlaps the first entry read wins.
+				if (e.Gender == type && e.FromAge <= age && age <= e.ToAge)
+				{
+					result = e.Value;
+					break;
+				}
+			}
+			return result;
+		}
+	}
+	
+	// =======================================================================
+	// Data item storage for the RDA values.
+	// =======================================================================
+	internal class RdaEntry
+	{
+		public ActivityLevel2 Gender;
+		public int FromAge;
+		public int ToAge;
+		public float Value;
+
+		public RdaEntry( ActivityLevel2 type, int fromAge, int toAge, float value )
+		{
+			Gender = type;
+			FromAge = fromAge;
+			ToAge = toAge;
+			Value = value;
+		}
+	}
+}

@@ -1,0 +1,176 @@
+using System;
+
+
+
+
+
+
+using System.Web;
+
+
+
+
+
+
+using System.Xml.Serialization;
+
+
+
+using System.Xml.Schema;
+
+using System.Xml.XPath;
+
+
+
+
+using System.Data.Common;
+
+using System.Data.Odbc;
+
+using System.Data.OleDb;
+
+using System.Drawing;
+
+
+
+namespace App.Model
+{
+	/// <summary>
+	/// Because we need to have a codified way to store preferences, this enum class
+	/// is used to ensure that all preferences are uniform.
+	/// </summary>
+	public class Setting: Core.NamedItem 
+	{
+		/// <summary>
+		/// Every Setting adds itself here from its constructor, so this list is created first and
+		/// must stay declared above the Setting fields; static fields initialise in textual order.
+		/// </summary>
+		public readonly static Core.NamedItemList Registry = new Core.NamedItemList();
+
+		public static Setting Setting01   = new Setting("x6", 0, typeof(int));
+		public static Setting Setting02 = new Setting("x8", 175, typeof(int));
+		
+		public static Setting Setting03 = new Setting("x10", 0, typeof(bool));
+
+		public static Setting Setting04 = new Setting("x12", 0, typeof(bool));
+		public static Setting Setting05  = new Setting("x14", 0, typeof(int));
+		public static Setting Setting06     = new Setting("x16", 0, typeof(int));
+		public static Setting Setting07  = new Setting("x18", 0, typeof(int));
+
+		public static Setting Setting08     = new Setting("x20", 0, typeof(int));
+		public static Setting Setting09        = new Setting("x22", 0, typeof(string));
+		public static Setting Setting10        = new Setting("x24", 0, typeof(int));
+		public static Setting Setting11        = new Setting("x26", 230, typeof(int));
+
+
+		public static Setting Setting12   = new Setting("x28", 70, typeof(int));
+		public static Setting Setting13  = new Setting("x30", 65, typeof(int));
+		public static Setting Setting14     = new Setting("x32", 54, typeof(int));
+		public static Setting Setting15     = new Setting("x34", 42, typeof(int));
+		public static Setting Setting16   = new Setting("x36", 53, typeof(int));
+
+		public static Setting Setting17    = new Setting("x38", 0, typeof(bool));
+		public static Setting Setting18     = new Setting("x40", 0, typeof(int));
+		public static Setting Setting19  = new Setting("x42", 0, typeof(int));
+		public static Setting Setting20    = new Setting("x44", 0, typeof(int));
+		public static Setting Setting21 = new Setting("x46", 0, typeof(int));
+
+
+		public static Setting Setting22       = new Setting("x48", 100, typeof(int));
+		/// <summary>
+		/// A null id makes this setting unreachable by FindById, so it can never be loaded back
+		/// from XML.
+		/// </summary>
+		public static Setting Setting23       = new Setting(null, 0, typeof(int));
+		public static Setting Setting24       = new Setting("x51", 0, typeof(int));
+		public static Setting Setting25        = new Setting("x53", 0, typeof(int));
+		public static Setting Setting26 = new Setting(null, 0, typeof(int));
+		public static Setting Setting27 = new Setting(null, 14, typeof(int));
+
+		public static Setting Setting28     = new Setting("x55", 0, typeof(int));
+		public static Setting Setting29     = new Setting("x57", 0, typeof(bool));
+		/// <summary>
+		/// Default is boxed int 0, not a Rectangle, so GetRectangle throws InvalidCastException
+		/// until a value is set or loaded.
+		/// </summary>
+		public static Setting Setting30    = new Setting("x59", 0, typeof(System.Drawing.Rectangle));
+
+		public static Setting Setting31   = new Setting("x61", 0, typeof(bool));
+		public static Setting Setting32        = new Setting("x63", 0, typeof(bool));
+		public static Setting Setting33      = new Setting("x65", 0, typeof(Color));
+		public static Setting Setting34      = new Setting("x67", 6, typeof(int));
+
+
+		public static Setting Setting35  = new Setting("x69", 2, typeof(float));
+		public static Setting Setting36   = new Setting("x71", 0, typeof(System.Drawing.Font));
+		public static Setting Setting37     = new Setting("x73", 0, typeof(bool));
+		public static Setting Setting38  = new Setting("x75", 0, typeof(int));
+		public static Setting Setting39   = new Setting("x77", 0, typeof(Color));
+
+		public static Setting Setting40     = new Setting("x79", 0, typeof(bool));
+		public static Setting Setting41    = new Setting("x81", 0, typeof(bool));
+		public static Setting Setting42  = new Setting("x84", 0, typeof(string[]));
+		/// <summary>
+		/// Default 0,0,800,600 gives a usable rectangle before anything is saved.
+		/// </summary>
+		public static Setting Setting43      = new Setting("x86", new Rectangle(0, 0, 800, 600), typeof(Rectangle));
+
+		public static Setting Setting44      = new Setting("x88", 180, typeof(float));
+		public static Setting Setting45    = new Setting("x90", 100, typeof(float));
+		public static Setting Setting46        = new Setting("x92", 5, typeof(float));
+		public static Setting Setting47     = new Setting("x94", 50, typeof(float));
+
+		public static Setting Setting48  = new Setting("x96", 70, typeof(float));
+		public static Setting Setting49     = new Setting("x98", 40, typeof(float));
+		public static Setting Setting50         = new Setting("x100", 2000, typeof(int));
+		public static Setting Setting51     = new Setting("x101", 0, typeof(int));
+		public static Setting Setting52            = new Setting("x104", 0, typeof(int));
+
+		public static Setting Setting53   = new Setting("x106", 0, typeof(int));
+		public static Setting Setting54   = new Setting("x108", 0, typeof(int));
+		public static Setting Setting55     = new Setting("x110", 0, typeof(int));
+		public static Setting Setting56  = new Setting("x112", 0, typeof(int));
+		public static Setting Setting57  = new Setting("x114", 0, typeof(int));
+
+		public static Setting Setting58    = new Setting("x116", 0, typeof(int));
+		public static Setting Setting59     = new Setting("x118", 0, typeof(int));
+
+		private object defaultValue;
+		private Type valueType;
+
+
+		/// <summary>
+		/// Id and name are both the given string; the Registry entry is added before the default
+		/// and type are stored.
+		/// </summary>
+		private Setting(string name, object defaultValue, Type type) : base(name, name) {
+			Registry.Add(this);
+			this.defaultValue = defaultValue;
+			this.valueType = type;
+		}
+
+		/// <summary>
+		/// Hides the base Index and returns the default value instead; callers reached through a
+		/// NamedItem reference get the base member.
+		/// </summary>
+		public new object Index {
+			get {
+				return defaultValue;
+			}
+			set {
+				this.defaultValue = value;
+			}
+		}
+
+		/// <summary>
+		/// Hides the base Name and returns the value type; the XML writer casts to NamedItem to
+		/// reach the real name.
+		/// </summary>
+		public new Type Name {
+			get {
+				return valueType;
+			}
+		}
+	}
+	
+}

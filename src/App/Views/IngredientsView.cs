@@ -1,0 +1,178 @@
+namespace App.Views {
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using App.Model;
+
+public partial class IngredientsView : FoodUi.FoodLineGrid {
+ /// <summary>
+ /// Backing field for IngredientsChanged; the add and remove accessors lock so subscribers can
+ /// change from more than one thread.
+ /// </summary>
+ private Callback ingredientsChanged;
+ private Food food;
+ private Control header;
+ private Control footer;
+
+ public event Callback IngredientsChanged
+
+  {
+  [MethodImpl(MethodImplOptions.Synchronized)]
+  add{ingredientsChanged +=value;}
+  [MethodImpl(MethodImplOptions.Synchronized)]
+  remove{ingredientsChanged-= value;}
+  }
+ /// <summary>
+ /// Detaches from the AppHost events on disposal; without this, the static events would keep the
+ /// grid alive and call into a disposed control.
+ /// </summary>
+ protected override void Dispose(bool disposing)
+ 	{
+  if(disposing)
+   {
+   Unsubscribe();
+
+  	}
+
+  base.Dispose(disposing);
+
+  }
+
+  /// <summary>
+  /// Each handler is removed by a fresh delegate over the same method, which matches the one added
+  /// for this instance.
+  /// </summary>
+  public void Unsubscribe()
+ 	{
+
+    AppHost.FoodLineChanged -= new FoodIngredientAddedHandler(OnLineAdded);
+    AppHost.FoodListAdded -= new FoodListAddedHandler(OnListReloaded);
+    AppHost.FoodListLoaded -= new FoodListRemovedHandler(OnListRemoved);
+    AppHost.FoodOrderChanged -= new FoodListMovedHandler(OnItemMoved);
+  }
+
+ protected virtual void OnIngredientsChanged()
+  {
+  if (ingredientsChanged != null)
+   {
+   ingredientsChanged();
+   }
+
+  }
+
+ public Control Header
+  {
+  get
+  	{
+   Control result = header;
+   return result;
+  	}
+
+  set
+  	{
+   header = value;
+  	}
+  }
+ public Control Footer
+  {
+  get
+  	{
+   Control result = footer;
+   return result;
+  	}
+
+  set
+  	{
+   footer = value;
+  	}
+  }
+
+ /// <summary>
+ /// Events fire for every food, so each handler ignores changes to foods other than the one this
+ /// grid was loaded with.
+ /// </summary>
+ public void OnLineAdded(Food food, FoodLine line)
+
+ {
+ if (food==this.food)
+  {
+  InsertLine(line);
+  OnIngredientsChanged();
+ 	}
+
+ }
+
+
+ public void OnListReloaded(Food food, App.Commands.ItemList list)
+
+ {
+ if (food==this.food)
+  {
+  base.InsertList(list);
+  OnIngredientsChanged();
+  }
+ }
+
+ public void OnListRemoved(Food food, App.Commands.ItemList list)
+
+ {
+ if (food==this.food)
+  {
+  base.DeleteList(list);
+  OnIngredientsChanged();
+  }
+
+ }
+
+ /// <summary>
+ /// A move does not raise IngredientsChanged, since the set of ingredients stays the same.
+ /// </summary>
+ public void OnItemMoved(Food food, App.Commands.ItemList list, bool up)
+
+ {
+ if (food==this.food)
+  {
+  base.MoveList(list, up);
+  }
+
+ }
+
+ /// <summary>
+ /// The food must be set before the reload, because the event filters and the Db commands all read
+ /// it.
+ /// </summary>
+ public void Load(Food food)
+
+ {
+ this.food = food;
+ Load();
+ }
+
+ /// <summary>
+ /// Changes go through the command stack rather than editing the food directly, so they can be
+ /// undone; the grid then updates from the events they raise.
+ /// </summary>
+ protected override void DbDelete(App.Commands.ItemList list)
+  {
+  var db = AppHost.GetCommandStack();
+  db.Execute(new App.Commands.RemoveIngredientListCommand(food, list));
+  }
+
+ protected override void DbMove(App.Commands.ItemList list, bool up)
+  {
+  var db = AppHost.GetCommandStack();
+  db.Execute(new App.Commands.MoveIngredientListCommand(food, list, up));
+  }
+
+ /// <summary>
+ /// this.food is the food owning the ingredient list; the food parameter is the ingredient chosen
+ /// for the line.
+ /// </summary>
+ public override void DbUpdate(FoodLine foodLine, Meal meal, Food food, float qty, MeasurementUnit unit)
+  {
+  var db = AppHost.GetCommandStack();
+  db.Execute(new App.Commands.UpdateIngredientFoodLineCommand(this.food, foodLine, meal, food, qty, unit));
+  }
+
+}
+
+}

@@ -1,0 +1,142 @@
+using System.Data.SqlClient;
+
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace App.Views2
+{
+	public partial class ExerciseLineView : LineListControl
+	{
+		private App.Model.UserProfile currentUser;
+		private App.Model.DayEntry currentEntry;
+
+		/// <summary>
+		/// Subscribes to static host events, which keep this view alive until Unsubscribe is
+		/// called.
+		/// </summary>
+		public ExerciseLineView()
+		{
+			Font = App.Model.AppHost.GetSettings().GetFont(App.Model.Setting.Setting36);
+
+			App.Model.AppHost.ExerciseLineAdded += new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
+			App.Model.AppHost.ExerciseLinesChanged += new App.Model.EntryItemAddedHandler(HandleLinesChanged);
+			App.Model.AppHost.ExerciseLinesRemoved += new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
+			App.Model.AppHost.ExerciseLineMoved += new App.Model.EntryItemMovedHandler(HandleLineMoved);
+			
+			// This registration is not undone in Unsubscribe.
+			App.Model.AppHost.ViewHiding.Add(contextMenu);
+
+			// Cleared is not removed in Unsubscribe either, so HandleRefresh can still run after
+			// it.
+			App.Model.AppHost.Cleared += new App.Model.RefreshHandler(HandleRefresh);
+
+			App.Model.AppHost.StateChanged += new App.Model.StateChangedHandler(HandleStateChanged);
+		}
+
+		/// <summary>
+		/// Each new delegate made from the same method and target matches the one added, so removal
+		/// works without keeping the original.
+		/// </summary>
+		public void Unsubscribe()
+		{
+			App.Model.AppHost.ExerciseLineAdded -= new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
+			App.Model.AppHost.ExerciseLinesChanged -= new App.Model.EntryItemAddedHandler(HandleLinesChanged);
+			App.Model.AppHost.ExerciseLinesRemoved -= new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
+			App.Model.AppHost.ExerciseLineMoved -= new App.Model.EntryItemMovedHandler(HandleLineMoved);		
+
+			App.Model.AppHost.StateChanged -= new App.Model.StateChangedHandler(HandleStateChanged);
+		}
+
+		/// <summary>
+		/// Events from other users or days are ignored; both are compared by reference.
+		/// </summary>
+		public void HandleLineAdded(App.Model.UserProfile user, App.Model.DayEntry entry, App.Model.ExerciseLine line)
+		{
+			if (user == currentUser && entry == currentEntry) this.AddLine(line);
+		}
+		public void HandleLinesChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
+		{
+			if (user == currentUser && entry == currentEntry) this.UpdateLines(list);
+		}
+
+		public void HandleLinesRemoved(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
+		{
+			if (user == currentUser && entry == currentEntry) RemoveLines(list);
+		}
+
+		public void HandleLineMoved(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list, bool up)
+		{
+			if (user == currentUser && entry == currentEntry) this.MoveLines(list, up);
+		}
+
+		/// <summary>
+		/// Reloads the lines and font after the host clears, so the settings font is picked up
+		/// again.
+		/// </summary>
+		private void HandleRefresh()
+		{
+			ReloadLines();
+
+			Font = App.Model.AppHost.GetSettings().GetFont(App.Model.Setting.Setting36);
+
+			Invalidate();
+		}
+
+		/// <summary>
+		/// Uses the current day's date, so currentEntry must be set before any line is
+		/// recalculated.
+		/// </summary>
+		public override void RecalcuateExerciseLine(App.Model.ExerciseLine el)
+		{
+			el.Recalculate(currentUser, currentEntry.Date);
+		}
+	}
+
+	public partial class DayLogControl : System.Windows.Forms.UserControl
+	{
+		private const int ScrollMargin = 14;// this value depends in the window scale and scroll bar size
+		private Controls.ChartHeader header;
+		private System.Windows.Forms.Panel chartPanel;
+		private Charting.DataSeries primarySeries;
+		private Charting.DataSeries secondarySeries;
+		private Charting.LabeledAxis axis;
+		
+		private System.ComponentModel.Container components = null;
+
+		public DayLogControl()
+		{
+			InitializeComponent();
+			InitializeChart();
+		}
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{                               
+				if (components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose(disposing);
+		}
+
+		public void HandleUserChanged(App.Model.UserProfile user)
+		{
+			// Redraws only for the user currently open in the document.
+			if (user == App.Model.AppHost.GetDocument().GetCurrentUser())
+			{
+				UpdateChart();
+			}
+		}
+
+		public int GetLayoutHeight()
+		{
+			int height = header.GetHeaderBounds().Height;
+			return height;
+		}
+	}
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections;
+using System.Drawing;
+
+namespace Charting {
+	// Bar plot.
+	public class BarRenderer2 : IPlotRenderer {
+		public BarRenderer2() { }
+
+		public RenderMode Mode {
+			get { return RenderMode.Disabled; }
+		}
+
+		public void Draw(Graphics g, Rectangle rect, IChart chart, IPlot plot, ArrayList hitInfoList) {
+			AxisMapper valueMapper = new AxisMapper(chart.PlotArea, chart.Bounds);
+			valueMapper.Axis = plot.x0;
+
+			AxisMapper categoryMapper = new AxisMapper(chart.PlotArea, chart.Bounds);
+			categoryMapper.Axis = chart.Axis;
+
+			// Zero on the value axis is where every bar starts, so negative values extend the
+			// other way.
+			int originPos = valueMapper.ValueToPixel(0);
+
+			// Draw only data.
+			for (int i = 0; i < plot.SeriesCount; i++) {
+				IDataSet dataSet = plot.GetDataSet(i);
+
+				Brush brush = new SolidBrush(dataSet.x1);
+				Pen pen = new Pen(dataSet.x1);;
+
+				for (int j = 0; j < dataSet.x3; j++) {
+					DataPoint item = dataSet.GetValue(j);
+
+					// Missing points leave gaps and are left out of hitInfoList.
+					if (item.IsMissing) continue;
+
+					// Owner position and group position.
+					int yPos = categoryMapper.ValueToPixel(item.X) - chart.Margin + (chart.x7 + i)*(chart.x5 + chart.PlotCount);
+					int xPos = valueMapper.ValueToPixel(item.Y);
+
+					Rectangle bar = Rectangle.Empty;
+					
+					if (chart.Axis.Scale == ScaleKind.Category || chart.Axis.Scale == ScaleKind.Date) { // horizontal, bottom, top
+						// Rectangles need positive sizes, so the smaller of the two pixel
+						// positions becomes the start.
+						if (originPos < xPos)
+							bar = new Rectangle(yPos, originPos, chart.PlotCount, Math.Abs(xPos - originPos));
+						else
+							bar = new Rectangle(yPos, xPos, chart.PlotCount, Math.Abs(xPos - originPos));
+					} else { // vertical, left, right
+						if (originPos < xPos)
+							bar = new Rectangle(xPos, yPos, Math.Abs(xPos - originPos), chart.PlotCount);
+						else
+							bar = new Rectangle(originPos, yPos, Math.Abs(xPos - originPos), chart.PlotCount);
+					}
+						
+					g.FillRectangle(brush, bar);
+
+					// Now all plot objects are rectangles.
+					hitInfoList.Add(new HitInfo(bar, dataSet, j));
+				}
+			}
+		}
+	} // class BarRenderer2
+}

@@ -1,0 +1,277 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Charting {
+	// Axis view.
+	public class LabeledAxis : IAxis {
+		/// <summary>
+		/// If no formatter is attached, labels come from OnGetLabel's default format.
+		/// </summary>
+		public event AxisLabelFormatter FormatLabel; // labels formater
+
+		private ScaleKind dock; // top, left, bottom, right
+		private double majorUnit;
+		private double minorUnit;
+		private double length;
+		private double title;
+		private double step;
+		private string caption;
+		private bool isReversed;
+		private bool showGrid;
+		/// <summary>
+		/// Sample string used to measure the space a label needs; it sets how many ticks are
+		/// skipped between labels.
+		/// </summary>
+		private string sampleLabel;
+		private bool maximum;
+
+		public LabeledAxis(ScaleKind dock) {
+			this.dock = dock;
+			this.maximum = true;
+			this.step = 1;
+			this.isReversed = true;
+			this.sampleLabel = "1234";
+		}
+
+		public string Scale {
+			get { return this.sampleLabel; }
+			set { this.sampleLabel = value; }
+		}
+
+		public ScaleKind Position {
+			get { return this.dock; }
+			set { this.dock = value; }
+		}
+
+		public bool Maximum {
+			get { return this.maximum; }
+			set { this.maximum = value; }
+		}
+
+		public double MajorUnit {
+			get { return this.majorUnit; }
+			set { this.majorUnit = value; }
+		}
+
+		public double MinorUnit {
+			get { return this.minorUnit; }
+			set { this.minorUnit = value; }
+		}
+
+		public double Length {
+			get { return this.length; }
+			set { this.length = value; }
+		}
+
+		public double Title {
+			get { return this.title; }
+			set { this.title = value; }
+		}
+
+		public bool IsVisible {
+			get { return this.showGrid; }
+			set { this.showGrid = value; }
+		}
+
+		public double IsEnabled {
+			get { return this.step; }
+			set { this.step = value; }
+		}
+
+		public string Title2 {
+			get { return this.caption; }
+			set { this.caption = value; }
+		}
+
+		public bool IsReversed {
+			get { return this.isReversed; }
+			set { this.isReversed = value; }
+		}
+
+		public virtual string OnGetLabel(double value) {
+			if (this.FormatLabel != null)
+				return this.FormatLabel(this, value);
+			else
+				return String.Format("{0,2}", value);
+		}
+
+		/// <summary>
+		/// Draws the caption, axis line, ticks, labels and optional dotted grid lines inside rect,
+		/// aligned according to dock.
+		/// </summary>
+		public virtual void Draw(Graphics g, Rectangle rect, IChart chart, Rectangle chartRect) {
+			StringFormat sf = new StringFormat(StringFormat.GenericTypographic);
+			sf.LineAlignment = StringAlignment.Center;
+			sf.Alignment = StringAlignment.Center;
+			sf.Trimming = StringTrimming.EllipsisCharacter;
+
+			// Draw axis caption.
+			switch (this.dock) {
+				case ScaleKind.Linear:
+					g.TranslateTransform(rect.Right, rect.Bottom);
+					// The caption is rotated -90 degrees so it reads bottom to top along the
+					// vertical side.
+					g.RotateTransform(-90);
+					Rectangle r1 = new Rectangle(0, -rect.Width + 2, rect.Height, chart.TitleFont.Height);
+					g.DrawString(caption, chart.TitleFont, Brushes.Black, r1, sf);
+					g.ResetTransform();
+					break;
+				case ScaleKind.Logarithmic:
+					g.TranslateTransform(rect.Right, rect.Bottom);
+					g.RotateTransform(-90);
+					Rectangle r11 = new Rectangle(0, -chart.TitleFont.Height + 2, rect.Height, chart.TitleFont.Height);
+					g.DrawString(caption, chart.TitleFont, Brushes.Black, r11, sf);
+					g.ResetTransform();
+					break;
+				case ScaleKind.Category:
+					Rectangle r2 = new Rectangle(rect.X, rect.Y - 2, rect.Width, chart.TitleFont.Height);
+					g.DrawString(caption, chart.TitleFont, Brushes.Black, r2, sf);
+					break;
+				case ScaleKind.Date:
+					Rectangle r3 = new Rectangle(rect.X, rect.Bottom - chart.TitleFont.Height + 2, rect.Width, chart.TitleFont.Height);
+					g.DrawString(caption, chart.TitleFont, Brushes.Black, r3, sf);
+					break;
+			}
+						
+			// Get maximum label width (height).
+			SizeF labelSize = g.MeasureString(this.sampleLabel, chart.TitleFont);
+
+			// Create coordinate systems.
+			AxisMapper x = new AxisMapper(chart.PlotArea, rect);
+			x.Axis = this;
+
+			// Prepare labels strings.
+			int labelsDimension = 0;
+
+			switch (this.dock) {
+				case ScaleKind.Linear:
+					labelsDimension = (int) labelSize.Height + 1;
+					sf.LineAlignment = StringAlignment.Center;
+					sf.Alignment = StringAlignment.Far;
+					g.DrawLine(Pens.Black, rect.Right, rect.Bottom, rect.Right, rect.Top);
+					break;
+				case ScaleKind.Logarithmic:
+					labelsDimension = (int) labelSize.Height + 1;
+					sf.LineAlignment = StringAlignment.Center;
+					sf.Alignment = StringAlignment.Near;
+					g.DrawLine(Pens.Black, rect.Left, rect.Bottom, rect.Left, rect.Top);
+					break;
+				case ScaleKind.Date:
+					labelsDimension = (int) labelSize.Width + 1;
+					sf.LineAlignment = StringAlignment.Near;
+					sf.Alignment = StringAlignment.Center;
+					g.DrawLine(Pens.Black, rect.Right, rect.Top, rect.Left, rect.Top);
+					break;
+				case ScaleKind.Category:
+					labelsDimension = (int) labelSize.Width + 1;
+					sf.LineAlignment = StringAlignment.Far;
+					sf.Alignment = StringAlignment.Center;
+					g.DrawLine(Pens.Black, rect.Right, rect.Bottom, rect.Left, rect.Bottom);
+					break;
+			}
+
+			// Calculate axis scale factor.
+			double valueStep = this.step;
+			
+			// The tick step grows tenfold until there are at most 75 ticks. Example: a range of 0
+			// to 1000 with step 1 becomes step 100, giving 10 ticks.
+			while ((x.ViewMax - x.ViewMin)/valueStep > 75) {
+				valueStep *= 10;
+			}
+			
+			// Specify start value.
+			double value = 0;
+				
+			// Chooses the first tick: ViewMin itself when it sits on a step boundary, otherwise
+			// the next multiple of valueStep above it.
+			if (Math.Floor(x.ViewMin/this.step) == (x.ViewMin/valueStep)) {
+				value = Math.Floor(x.ViewMin/this.step)*valueStep;
+			} else {
+				value = Math.Floor(x.ViewMin/valueStep)*valueStep + valueStep;
+			}
+
+			// Define end position.
+			double endPos = x.ValueToLength(valueStep);
+			// How many ticks one label covers, so labels never overlap. Example: 20 px labels and
+			// 8 px between ticks give sampling 3, labeling every third tick.
+			int sampling = Math.Max(1, (int) (labelsDimension/endPos) + 1);
+		
+			double curValue = value;
+			int cur = x.ValueToPixel(curValue);
+				
+			// Major grid line pen.
+			Pen p1 = new Pen(Color.LightGray);
+			p1.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+
+			// Draw axis.
+			
+			int i = 0; // phase control for drawing labels, sampling
+			// Ticks begin at the first step boundary and stop before ViewMax, so the maximum
+			// itself gets no tick.
+			while (curValue < x.ViewMax) {
+				int labelWidth = 3;
+				string sLabel = OnGetLabel(curValue);
+
+				// Draw tick, label and major grid line.
+				switch (this.dock) {
+					case ScaleKind.Linear:
+						// Only every sampling-th tick gets a label and grid line; it also gets a
+						// tick 3 px longer than the rest.
+						if (i%sampling == 0) {
+							g.DrawString(sLabel, chart.TitleFont, Brushes.Black, rect.Right - 7, cur, sf);
+							labelWidth += 3;
+
+							// Draw major grid line.
+							if (this.showGrid)
+								g.DrawLine(p1, chart.Bounds.Right - 1, cur, chart.Bounds.Left + 1, cur);
+						}
+
+						g.DrawLine(Pens.Black, rect.Right - labelWidth, cur, rect.Right, cur);
+						break;
+					case ScaleKind.Logarithmic:
+						if (i%sampling == 0) {
+							g.DrawString(sLabel, chart.TitleFont, Brushes.Black, rect.Left + 7, cur, sf);
+							labelWidth += 3;
+
+							// Draw major grid line.
+							if (this.showGrid)
+								g.DrawLine(p1, chart.Bounds.Right - 1, cur, chart.Bounds.Left + 1, cur);
+						}
+
+						g.DrawLine(Pens.Black, rect.Left, cur, rect.Left + labelWidth, cur);
+						break;
+					case ScaleKind.Date:
+						if (i%sampling == 0) {
+							g.DrawString(sLabel, chart.TitleFont, Brushes.Black, cur, rect.Top + 7, sf);
+							labelWidth += 3;
+
+							// Draw major grid line.
+							if (this.showGrid)
+								g.DrawLine(p1, cur, chart.Bounds.Top + 1, cur, chart.Bounds.Bottom - 1);
+						}
+
+						g.DrawLine(Pens.Black, cur, rect.Top, cur, rect.Top + labelWidth);
+						break;
+					case ScaleKind.Category:
+						if (i%sampling == 0) {
+							g.DrawString(sLabel, chart.TitleFont, Brushes.Black, cur, rect.Bottom - 7, sf);
+							labelWidth += 3;
+
+							// Draw major grid line.
+							if (this.showGrid)
+								g.DrawLine(p1, cur, chart.Bounds.Top + 1, cur, chart.Bounds.Bottom - 1);
+						}
+
+						g.DrawLine(Pens.Black, cur, rect.Bottom, cur, rect.Bottom - labelWidth);
+						break;
+				}
+				
+				// Increment to the next step.
+				curValue += valueStep;
+				cur = x.ValueToPixel(curValue);
+				i++;
+			}
+		}
+	} // class LabeledAxis
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections;
+
+namespace Core
+{
+    /// <summary>
+    /// Ordered list of named items with case-insensitive lookup by id and by name.
+    /// </summary>
+    public class NamedItemList : IEnumerable
+    {
+        public NamedItemList()
+        {
+            this.items = new ArrayList();
+            this.byId = new Hashtable();
+            this.byName = new Hashtable();
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            IEnumerator result = this.items.GetEnumerator();
+            return result;
+        }
+
+        public int Count
+        {
+            get
+            {
+                int result = this.items.Count;
+                return result;
+            }
+        }
+
+        [System.Runtime.CompilerServices.IndexerName("Item")]
+        public NamedItem this[int index]
+        {
+            get
+            {
+                NamedItem result = (NamedItem)this.items[index];
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// Looks up by name ignoring case; returns null when absent and throws on a null argument.
+        /// </summary>
+        public NamedItem ActivityLevel(string s)
+        {
+            NamedItem result=(NamedItem)this.byName[s.ToUpper()];
+            return result;
+        }
+
+        public NamedItem FindById(string s)
+        {
+            NamedItem result = (NamedItem)this.byId[s.ToUpper()];
+            return result;
+        }
+
+        public void Add(NamedItem obj)
+        {
+            // Index equals the item's position because items are only ever appended.
+            obj.Index = this.items.Count;
+            this.items.Add(obj);
+            // Duplicate ids or names, ignoring case, throw; the item remains in the list even
+            // then.
+            this.byId.Add(obj.Id.ToUpper(), obj);
+            this.byName.Add(obj.Name.ToUpper(), obj);
+        }
+        
+        private ArrayList items;
+        private Hashtable byName;
+        private Hashtable byId;
+    }
+}

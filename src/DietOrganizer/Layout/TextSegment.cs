@@ -1,0 +1,81 @@
+using System.Drawing;
+using App.Model;
+
+namespace DietOrganizer.Layout
+{
+	public class TextSegment : LayoutBox
+	{
+		private TextRun textRun;
+		private int startLine;
+		private int endLine;
+		private int offset;
+		public new TextRun Parent
+		{
+            get
+            {
+                TextRun ret = this.textRun;
+                return ret;
+            }
+        }
+		public int SegmentIndex
+		{
+            get
+            {
+                int ret = this.startLine;
+                return ret;
+            }
+        }
+		public new int Font
+		{
+            get
+            {
+                int ret = this.endLine;
+                return ret;
+            }
+        }
+		public new int ForeColor
+		{
+            get
+            {
+                int ret = this.offset;
+                return ret;
+            }
+        }
+
+		/// <summary>
+		/// Sizing and layout are left empty; Paint relies on Left, Top, Width and Height set
+		/// elsewhere.
+		/// </summary>
+		public override void UpdateMinMaxWidth(Graphics g)
+		{
+		}
+
+		public override void Layout(Graphics g, int width)
+		{
+		}
+		public override void Paint(Graphics g, int x, int y)
+		{
+			int idx1 = 0;
+
+			// BreakIndexes holds the last character index of each line, so the segment runs from
+			// just past the previous line's break through this segment's end line, inclusive.
+			int idx2 = this.textRun.BreakIndexes[this.endLine];
+			if (this.startLine != 0)
+			{
+				// The first line of a run starts at character 0; later lines start one past the
+				// prior break.
+				idx1 = this.textRun.BreakIndexes[this.startLine - 1] + 1;
+			}
+			// Length is inclusive of both ends, e.g. idx1 = 10, idx2 = 24 gives 15 characters.
+			string toPaint = this.textRun.Text.Substring(idx1, idx2-idx1+1);
+			Rectangle rect = new Rectangle(base.Left + x, base.Top + y, base.Width, base.Height);
+			StringFormat format = new StringFormat (StringFormat.GenericTypographic);
+			format.FormatFlags = StringFormatFlags.NoClip;
+			// Background is filled only when it differs from the parent's, so matching segments
+			// leave the parent's paint untouched.
+			if (base.Parent.BackColor != this.BackColor)
+				g.FillRectangle(this.BackColor, rect);
+			g.DrawString(toPaint, base.Font, base.ForeColor, rect, format);
+		}
+	}
+}

@@ -1,0 +1,707 @@
+namespace DietOrganizer.Shell
+{
+  using System;
+  using System.Runtime.InteropServices;
+  using System.Drawing;
+  using System.Collections;
+  using System.Windows.Forms;
+  using App.Model;
+
+public partial class MainForm : Form, Core.IActionHandler
+
+ {
+ private Panel toolbarHost;
+ private StatusBar statusBar;
+ private global::Controls.SplitPanel splitPane;
+ private global::Controls.ViewHostPanel navigator;
+ private Panel contentPanel;
+ private StatusBarPanel statusBarPanel;
+ private ImageList imageList;
+ private System.ComponentModel.IContainer components;
+
+ private ArrayList views;
+ private Core.View currentView;
+ private Calendars.CalendarView calendarView;
+ private FoodUi.FoodView foodView;
+ private App.Views2.ExerciseView exerciseView;
+ private MeasurementUi.MeasurementView measurementView;
+ private ViewControls.JournalView journalView;
+ private ChartControls.ChartViewPage chartViewPage;
+ private ChartDateControls.ReportView reportView;
+ private ToolBar mainToolBar;
+ private ToolTip toolTip;
+ private App.Views.FindReplaceForm optionsDialog;
+ private App.Views.AboutForm aboutDialog;
+ private App.Views.HelpForm helpDialog;
+ private App.Views.UnitPickerView settingsDialog;
+ private App.Views.VersionedForm registerDialog;
+ private App.Views.ImportForm importDialog;
+ private BrowserViews.HtmlBrowser browser;
+ private Reports.SimpleReport report;
+ private object tag;
+ private HelpProvider helpProvider;
+ private App.Views.SplashForm splash;
+
+ static private string startupFile = null;
+
+ [DllImport("User32.dll")]
+ public static extern Int32 ShowWindow(IntPtr hWnd, int swCommand);
+
+ private Panel toolbarPanel;
+ private Panel focusPanel;
+ private DateTime startTime;
+
+  /// <summary>
+  /// Only builds the designer controls; InitializeWindow must be called afterwards to create views,
+  /// menus and event hooks.
+  /// </summary>
+  public MainForm()
+
+    {
+    InitializeComponent();
+    }
+
+  protected override void Dispose(bool disposing)
+
+
+    {
+    if (disposing)
+     {
+     if (components != null)
+       {
+         components.Dispose();
+       }
+     }
+    base.Dispose(disposing);
+   }
+
+  public App.Views.SplashForm Splash
+  {
+    get
+    {
+      App.Views.SplashForm result = splash;
+      return result;
+     }
+
+    set
+     {
+     splash = value;
+     }
+  }
+
+  /// <summary>
+  /// Builds views, menus and toolbar, restores the saved layout and window bounds, and subscribes
+  /// to application events.
+  /// </summary>
+  public void InitializeWindow()
+
+    {
+    helpProvider.HelpNamespace = Application.StartupPath + @"\DietOrganizerHelp.chm";
+
+    Text = "DietOrganizer";
+
+    calendarView = new Calendars.CalendarView()
+      ;
+    foodView = new FoodUi.FoodView()
+      ;
+    exerciseView = new App.Views2.ExerciseView()
+      ;
+    measurementView = new MeasurementUi.MeasurementView()
+      ;
+    journalView = new ViewControls.JournalView()
+      ;
+    chartViewPage = new ChartControls.ChartViewPage()
+      ;
+    reportView = new ChartDateControls.ReportView()
+      ;
+
+    // Views are added in navigator order; AddView numbers each one by its position.
+    views = new ArrayList ();
+    AddView(calendarView);
+    AddView(foodView);
+    AddView(exerciseView);
+    AddView(measurementView);
+    AddView(journalView);
+    AddView(chartViewPage);
+    AddView(reportView);
+    navigator.SetViews(views);
+
+    // The toolbar host stays hidden until a view merges its own toolbar in.
+    toolbarHost.Hide();
+    this.MainToolBar = CreateToolBar();
+    base.Menu = CreateMainMenu();
+
+    splitPane.NavigatorHeader.MouseUp += new MouseEventHandler(ShowNavigatorMenu);
+    splitPane.ContentHeader.MouseUp += new MouseEventHandler(ShowContentMenu);
+
+    // Visibility is restored before the VisibleChanged handlers are attached, so restoring does
+    // not write the settings back.
+    toolbarPanel.Visible = AppHost.GetSettings().GetBool(Setting.Setting33);
+    navigator.Visible = AppHost.GetSettings().GetBool(Setting.Setting35);
+    statusBar.Visible = AppHost.GetSettings().GetBool(Setting.Setting34);
+
+    if (AppHost.GetSettings().GetRectangle(Setting.Setting31) != Rectangle.Empty)
+     {
+     Rectangle bounds = AppHost.GetSettings().GetRectangle(Setting.Setting31);
+
+     // Takes the menu height off the saved bounds before reuse.
+     bounds.Height -= SystemInformation.MenuHeight;
+
+
+     Rectangle screen = Screen.PrimaryScreen.Bounds;
+
+     // If the saved rectangle lies wholly off the primary screen, the window is moved to its top
+     // left corner and keeps its size.
+     screen.Intersect(bounds);
+     if (screen == Rectangle.Empty)
+      {
+      bounds.X = 0;
+      bounds.Y = 0;
+     	}
+
+     base.Bounds = bounds;
+     }
+    if (AppHost.GetSettings().GetBool(Setting.Setting32))
+     {
+     WindowState = FormWindowState.Maximized;
+     }
+
+    toolbarPanel.VisibleChanged += new EventHandler(ToolbarPanel_VisibleChanged);
+    navigator.VisibleChanged += new EventHandler(Navigator_VisibleChanged);
+    statusBar.VisibleChanged += new EventHandler(StatusBar_VisibleChanged);
+
+    // Size and location changes both save the window bounds.
+    SizeChanged += new EventHandler(MainForm_BoundsChanged);
+    LocationChanged += new EventHandler(MainForm_BoundsChanged);
+
+    AppHost.DataChanged += new RefreshHandler(RefreshView);
+    AppHost.ViewHiding += new RefreshHandler(ReloadCurrentView);
+    AppHost.UserRemoved += new UserRemovedHandler(OnUserRemoved);
+    AppHost.MeasurementChanged += new MeasurementChangedHandler(OnMeasurementSaved);
+    Application.Idle += new EventHandler(OnApplicationIdle);
+    }
+
+  public void OnMeasurementSaved(UserProfile user, DayEntry entry, MeasurementKind measurement)
+
+    {
+
+    }
+
+  public void RefreshView()
+
+    {
+    ReloadCurrentView();
+    }
+
+  public BrowserViews.HtmlBrowser GetBrowser()
+
+ 	{
+   if (browser == null)
+    browser = new BrowserViews.HtmlBrowser ();
+
+ 	BrowserViews.HtmlBrowser result = browser;
+ 	return result;
+ 	}
+
+
+  private void AddView(Core.View view)
+
+   {
+	   views.Add(view);
+   // Order is the zero-based index in views, so the first view added gets 0.
+   view.Order = views.Count - 1;
+   }
+
+  /// <summary>
+  /// Edit, Insert, Tools and Reports menus appear only while a document is open; File, View and
+  /// Help are always present.
+  /// </summary>
+  private MainMenu CreateMainMenu()
+ 	{
+  MainMenu menu = new MainMenu();
+
+  menu.MenuItems.Add(this.CreateFileMenu());
+  if (AppHost.GetDocument() != null)
+    menu.MenuItems.Add(CreateEditMenu());
+  menu.MenuItems.Add(CreateViewMenu());
+  if (AppHost.GetDocument() != null)
+    {
+    menu.MenuItems.Add(CreateInsertMenu());
+    menu.MenuItems.Add(CreateToolsMenu());
+    menu.MenuItems.Add(CreateReportsMenu());
+   	}
+
+  menu.MenuItems.Add(this.CreateHelpMenu());
+
+  MainMenu result = menu;
+  return result;
+  }
+
+  public Panel ToolbarHost
+  {
+   get
+ 	{
+  	Panel result = toolbarHost;
+  	return result;
+ 	}
+   }
+
+  public Panel ContentPanel
+
+   {
+   get
+    {
+    Panel result = contentPanel;
+    return result;
+    }
+   }
+
+ public global::Controls.SplitPanel SplitPane
+
+  {
+  get
+  	{
+   global::Controls.SplitPanel result = splitPane;
+   return result;
+  	}
+  }
+
+  public App.Views.FindReplaceForm OptionsDialog
+
+    {
+    get
+     {
+      if ((optionsDialog == null))
+        {
+          optionsDialog = new App.Views.FindReplaceForm()
+           ;
+          global::Core.CommonHelpers.CenterForm(optionsDialog);
+          optionsDialog.Owner = this as Form;
+        }
+      App.Views.FindReplaceForm result = optionsDialog;
+      return result;
+     }
+    }
+
+  public App.Views.AboutForm AboutDialog
+
+    {
+    get
+     {
+      if ((aboutDialog == null))
+      {
+        aboutDialog = new App.Views.AboutForm()
+          ;
+        global::Core.CommonHelpers.CenterForm(aboutDialog);
+      }
+      App.Views.AboutForm result = aboutDialog;
+      return result;
+     }
+    }
+
+  public App.Views.UnitPickerView SettingsDialog
+
+    {
+    get
+     {
+      if ((settingsDialog == null))
+      {
+        settingsDialog = new App.Views.UnitPickerView()
+          ;
+        Core.CommonHelpers.CenterForm(settingsDialog);
+      }
+      App.Views.UnitPickerView result = settingsDialog;
+      return result;
+     }
+    }
+
+  public App.Views.HelpForm HelpDialog
+
+    {
+    get
+ 	  {
+      if ((helpDialog == null))
+        {
+          helpDialog = new App.Views.HelpForm()
+            ;
+          Core.CommonHelpers.CenterForm(helpDialog);
+        }
+      App.Views.HelpForm result = helpDialog;
+      return result;
+   	 }
+   	}
+
+  public App.Views.VersionedForm RegisterDialog
+
+   {
+   get
+    {
+      if ((registerDialog == null))
+      {
+        registerDialog = new App.Views.VersionedForm()
+          ;
+        Core.CommonHelpers.CenterForm(registerDialog);
+      }
+      App.Views.VersionedForm result = registerDialog;
+      return result;
+     }
+    }
+
+  public App.Views.ImportForm ImportDialog
+
+    {
+    get
+     {
+        if ((importDialog == null))
+        {
+          importDialog = new App.Views.ImportForm()
+            ;
+          Core.CommonHelpers.CenterForm(importDialog);
+        }
+      App.Views.ImportForm result = importDialog;
+      return result;
+     }
+    }
+
+  public global::Controls.ViewHostPanel Navigator
+
+  {
+  get
+ 	{
+   global::Controls.ViewHostPanel result = navigator;
+   return result;
+ 	}
+   }
+
+  public ToolBar MainToolBar
+
+   {
+   get
+ 	  {
+      ToolBar result = mainToolBar;
+      return result;
+    	}
+
+   // Replaces whatever toolbar the panel held; the old one is not disposed here, callers such as
+   // MergeMenus do that.
+   set
+    	{
+      mainToolBar = value;
+
+         toolbarPanel.SuspendLayout();
+         toolbarPanel.Controls.Clear();
+         {
+         value.Dock = DockStyle.Fill;
+         toolbarPanel.Controls.Add(value);
+         }
+         toolbarPanel.ResumeLayout();
+    	}
+   }
+
+  public StatusBar StatusBar
+
+   {
+   get
+ 	  {
+      StatusBar result = statusBar;
+      return result;
+    	}
+   }
+
+ /// <summary>
+ /// A null value only clears the header panel.
+ /// </summary>
+ public Control SplitContent
+
+    {
+    set
+      {
+        this.splitPane.SuspendLayout();
+        this.splitPane.HeaderPanel.Controls.Clear();
+
+        if (value != null)
+          {
+          value.Dock = DockStyle.Fill;
+          this.splitPane.HeaderPanel.Controls.Add(value);
+          }
+
+        this.splitPane.ResumeLayout();
+      }
+    }
+
+  /// <summary>
+  /// Rebuilds the base menu and toolbar, merges the view's menu and buttons into fresh copies,
+  /// swaps them in and only then disposes the old ones, so the form never shows a disposed menu.
+  /// </summary>
+  public void MergeMenus(MainMenu mergeMenu, ToolBar mergeToolbar, Control header)
+
+  {
+
+    base.SuspendLayout();
+    MainMenu menu = CreateMainMenu();
+
+    MainMenu mergedMenu = new MainMenu();
+    MergeMenu(mergedMenu, menu, mergeMenu);
+
+    ToolBar toolBar = CreateToolBar();
+
+    // Buttons are moved from mergeToolbar into the new toolbar, so mergeToolbar is left without
+    // them.
+    foreach(ToolBarButton button in mergeToolbar.Buttons)
+    {
+      toolBar.Buttons.Add(button);
+    }
+    MainMenu oldMenu = base.Menu;
+    ToolBar oldToolBar = this.MainToolBar;
+    {
+      base.Menu = mergedMenu;
+      this.MainToolBar = toolBar;
+      this.SplitContent = header;
+      oldMenu.Dispose();
+      oldToolBar.Dispose();
+      base.ResumeLayout();
+    }
+	}
+
+  public ArrayList Views
+   {
+   get
+ 	  {
+      ArrayList result = views;
+      return result;
+    	}
+   }
+
+  public Core.View CurrentView
+   {
+   get
+ 	  {
+      Core.View result = currentView;
+      return result;
+    	}
+   }
+
+  private void ToolbarPanel_Paint(object sender, PaintEventArgs e)
+
+    {
+    Rectangle rect = toolbarPanel.ClientRectangle;
+
+    // Draws a dark and a light line 5 and 4 pixels above the bottom as an etched divider under the
+    // toolbar.
+    e.Graphics.DrawLine(SystemPens.ControlDark, rect.Left, rect.Bottom - 5, rect.Right, rect.Bottom - 5);
+    e.Graphics.DrawLine(SystemPens.ControlLightLight, rect.Left, rect.Bottom - 4, rect.Right, rect.Bottom - 4);
+    }
+
+  private void ShowOpenFileDialog()
+ 	{
+  OpenFileDialog d = new OpenFileDialog();
+
+  d.Filter = "DietOrganizer files (*.dto)|*.dto;";
+  d.CheckFileExists = true;
+  d.CheckPathExists = true;
+
+  if (d.ShowDialog() == DialogResult.OK)
+  	 {
+   OpenFile(d.FileName);
+  	}
+ 	}
+
+  /// <summary>
+  /// Clears the document first, then resets menus and toolbar to the no-document set. This assumes
+  /// a view is current, since currentView is dereferenced.
+  /// </summary>
+  private void CloseFile()
+
+    {
+    AppHost.SetDocument(null);
+    // Focus moves to a neutral panel before the view's content is removed, so focus is not left on
+    // a removed control.
+    focusPanel.Focus();
+    toolbarHost.Hide();
+    base.Menu = CreateMainMenu();
+
+
+    this.MainToolBar = CreateToolBar();
+
+    statusBar.Panels[0].Text = "";
+    contentPanel.Controls.Remove(currentView.Content as Control);
+    currentView.HideView();
+    currentView = null;
+    AppHost.GetMainForm().Text = "DietOrganizer";
+    }
+
+  private void ShowNavigatorMenu(object sender, MouseEventArgs args)
+
+    {
+    ContextMenu menu = CreateNavigatorContextMenu();
+
+    menu.Show(splitPane.NavigatorHeader, new Point(args.X, args.Y));
+    }
+
+
+  private void ShowContentMenu(object sender, MouseEventArgs args)
+
+    {
+    ContextMenu menu = CreateViewContextMenu();
+
+    menu.Show(splitPane.ContentHeader, new Point(args.X, args.Y));
+    }
+
+  public bool IsActionChecked(object sender, Core.ActionId id, object tag)
+ 	{
+ 	bool result;
+ switch(id)
+ 	 {
+    case Core.ActionId.ToolBar:
+ 	   result = MainToolBar.Visible;
+ 	   break;
+
+    case Core.ActionId.StatusBar:
+ 	   result = statusBar.Visible;
+ 	   break;
+
+ 	  case Core.ActionId.Navigator:
+ 	   result = navigator.Visible;
+ 	   break;
+
+    case Core.ActionId.CurrentView:
+      // Reference comparison: a view's menu item is checked only when its tag is the current view
+      // object itself.
+      if (tag == (object)currentView)
+       result = true;
+      else
+   	   result = false;
+ 	   break;
+
+ 	  default:
+ 	   result = false;
+ 	   break;
+ 	 }
+ 	 return result;
+   	}
+
+  /// <summary>
+  /// Closing is cancelled when the user declines in the save prompt; otherwise the app shuts down.
+  /// </summary>
+  private void MainForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+
+    {
+    if (AppHost.ConfirmSaveChanges() )
+      {
+      AppHost.Shutdown();
+      }
+    else e.Cancel = true;
+    }
+
+  public void ShowFoodLog(UserProfile user, DayEntry entry, FoodLine fl, Food food)
+ 	{
+  this.foodView.SaveFood(user, entry, fl, food);
+  }
+
+  public void ShowExerciseLog(UserProfile user, DayEntry entry, ExerciseLine fl, Exercise exercise)
+
+   {
+    exerciseView.SaveExercise(user, entry, fl, exercise);
+   }
+
+
+  public void ShowNotes(UserProfile user, DayEntry entry, int pos, int len, string s)
+
+    {
+    journalView.ReplaceText(user, entry, pos, len, s);
+    }
+
+
+  private void Navigator_VisibleChanged(object sender, System.EventArgs e)
+
+    {
+    // The navigator's header is shown only while the navigator is hidden, so the user can bring it
+    // back.
+    splitPane.NavigatorHeader.Visible = (navigator.Visible) == false;
+    AppHost.GetSettings().SetBool(Setting.Setting35, navigator.Visible);
+    }
+
+  private void StatusBar_VisibleChanged(object sender, System.EventArgs e)
+
+    {
+    AppHost.GetSettings().SetBool(Setting.Setting34, statusBar.Visible);
+    }
+
+  private void ToolbarPanel_VisibleChanged(object sender, System.EventArgs e)
+
+    {
+    AppHost.GetSettings().SetBool(Setting.Setting33, toolbarPanel.Visible);
+    }
+
+  private void MainForm_BoundsChanged(object sender, System.EventArgs e)
+
+    {
+    // Bounds are saved only in the normal state, so the restored size is the normal size, not the
+    // maximized or minimized one.
+    if (WindowState == FormWindowState.Normal)
+      {
+      AppHost.GetSettings().SetRectangle(Setting.Setting31, Bounds);
+      }
+    AppHost.GetSettings().SetBool(Setting.Setting32, WindowState == FormWindowState.Maximized);
+    }
+
+  /// <summary>
+  /// Trial check comes first; then the startup file, or the last file when auto-open is on, is
+  /// opened; last the splash is released.
+  /// </summary>
+  private void MainForm_Load(object sender, System.EventArgs e)
+
+ 	{
+
+   startTime = System.DateTime.Now;
+
+   if (!ProductLicense.Instance.IsRegistered)
+ 	 {
+ 	  // Example: ReuseLimit 30 and UsageCount 27 show "Trials remaining: 3"; at 0 or below the
+ 	  // trial has expired.
+ 	  int remain = AppHost.ReuseLimit - AppHost.UsageCount;
+ 	  if (remain > 0)
+ 	  	{
+ 	    System.Windows.Forms.MessageBox.Show(AppHost.GetMainForm(), string.Format("Trials remaining: {0}", remain), "DietOrganizer", MessageBoxButtons.OK, MessageBoxIcon.Information);
+ 	  	}
+ 	  else
+ 	  	{
+ 	    MessageBox.Show(this, string.Format(
+ 	     "Your free trial has expired!\nThank you for trying {0}.\nYou must register to continue using this software.", "DietOrganizer"), "DietOrganizer", MessageBoxButtons.OK, MessageBoxIcon.Information);
+      ShowRegistration();
+ 	    // After registration is offered, the app exits unless the trial has become active again.
+ 	    if (!ProductLicense.Instance.IsTrialActive)
+ 	    {
+ 	     Application.Exit();
+       return;
+ 	    }
+ 	  	}
+
+    }
+   if (startupFile == null)
+ 	 {
+ 	  string filePath = AppHost.GetSettings().GetString(Setting.Setting02);
+ 	  bool autoFileOpenning = AppHost.GetSettings().GetBool(Setting.Setting03);
+ 	  if (autoFileOpenning == true)
+ 	  	{
+ 	    // An empty saved path runs the default action instead of opening a file.
+ 	    if (filePath == "")
+ 	    	DoAction(this, Core.ActionId.DefaultAction, null);
+ 	    else
+ 	    	OpenFile(filePath);
+ 	  	}
+
+  }
+   else OpenFile(startupFile);
+  // Reached on every path except the expired-trial exit.
+  Splash.CloseSplash();
+ 	}
+  public void ShowRegistration()
+ 	{
+  App.Views.RegistrationForm regPanel = new App.Views.RegistrationForm();
+  Core.CommonHelpers.CenterForm(regPanel);
+  regPanel.ShowDialog();
+ 	}
+}
+
+}

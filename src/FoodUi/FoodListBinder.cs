@@ -1,0 +1,86 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace FoodUi
+{
+	public
+	partial class FoodListBinder: FoodLineList
+	{
+		/// <summary>
+		/// Events are applied only when both the user and the entry match these, compared by
+		/// reference.
+		/// </summary>
+		App.Model.UserProfile currentUser;
+		App.Model.DayEntry currentEntry;
+		
+		
+		public
+		FoodListBinder()
+		{
+			Font = App.Model.AppHost.GetSettings().GetFont(App.Model.Setting.Setting36);
+			App.Model.AppHost.FoodLineAdded += new App.Model.FoodLineAddedHandler(OnLineChanged);
+			App.Model.AppHost.EntryListAdded += new App.Model.EntryListAddedHandler(OnListChanged);
+			// EntryListRemoved is handled by OnListAdded, which removes the lines.
+			App.Model.AppHost.EntryListRemoved += new App.Model.EntryListRemovedHandler(OnListAdded);
+			App.Model.AppHost.EntryListMoved += new App.Model.EntryListMovedHandler(OnListMoved);
+			App.Model.AppHost.StateChanged += new App.Model.StateChangedHandler(OnStateChanged);
+			
+			// The line and list action handlers are registered so they take part when a view is
+			// hidden.
+			App.Model.AppHost.ViewHiding.Add(lineActions);
+			App.Model.AppHost.ViewHiding.Add(listActions);
+			App.Model.AppHost.Cleared += new App.Model.RefreshHandler(OnCleared);
+		}
+		
+		/// <summary>
+		/// Detaches the model events added in the constructor. The ViewHiding registrations and the
+		/// Cleared handler stay attached.
+		/// </summary>
+		public
+		void Unsubscribe()
+		{
+			App.Model.AppHost.FoodLineAdded -= new App.Model.FoodLineAddedHandler(OnLineChanged);
+			App.Model.AppHost.EntryListAdded -= new App.Model.EntryListAddedHandler(OnListChanged);
+			App.Model.AppHost.EntryListRemoved -= new App.Model.EntryListRemovedHandler(OnListAdded);
+			App.Model.AppHost.EntryListMoved -= new App.Model.EntryListMovedHandler(OnListMoved);
+			App.Model.AppHost.StateChanged -= new App.Model.StateChangedHandler(OnStateChanged);
+		}
+		
+		
+		public
+		void OnLineChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Model.FoodLine line)
+		{
+			if (user == currentUser && entry == currentEntry)
+				AddLine(line);
+		}
+			
+		public
+		void OnListChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
+		{
+			if (user == currentUser && entry == currentEntry)
+				UpdateLines(list);
+		}
+		
+		public
+		void OnListAdded(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
+		{
+			if (user == currentUser && entry == currentEntry)
+				RemoveLines(list);
+		}
+		
+		public
+		void OnListMoved(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list, bool up)
+		{
+			if (user == currentUser && entry == currentEntry)
+				MoveLines(list, up);
+		}
+		
+		void OnCleared()
+		{
+			// The list is rebuilt before the font is reloaded, and then it is repainted.
+			Rebuild();
+			Font = App.Model.AppHost.GetSettings().GetFont(App.Model.Setting.Setting36);
+			Invalidate();
+		}
+	}
+}

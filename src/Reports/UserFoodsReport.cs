@@ -1,0 +1,117 @@
+using System;
+using System.Collections;
+using System.Text;
+using Core;
+using ChartDateControls;
+using App.Model;
+
+namespace Reports
+{
+	public class UserFoodsReport : ReportBase
+	{
+		private UserFoodsPicker picker;
+		public UserFoodsReport(string name, ReportContainer view) : base(name, view)
+		{}
+
+		//************ Setter- and getter methods
+
+		private UserFoodsPicker Picker
+		{get {
+			if(this.picker == null)
+			{
+				this.picker = new UserFoodsPicker();
+				this.picker.Changed += new EventHandler(this.OnPickerChanged);
+			}
+			return this.picker;
+		}}
+		#region Event handling
+		public void OnPickerChanged(object sender, EventArgs args)
+		{
+			this.LoadData();
+		}
+		#endregion
+
+		//************ Class methods
+		public override System.Windows.Forms.Control GetOptionsControl()
+		{
+			System.Windows.Forms.Control ret = this.Picker;
+			return ret;
+		}
+
+		public override void LoadData()
+		{
+			if (AppHost.GetDocument() != null)
+			{
+				UserProfile user = AppHost.GetDocument().GetCurrentUser();
+				string output = this.BuildReport(user, this.Picker.SelectedNutrients);
+				this.reportView.GetView().ShowHtml(output);
+			}
+		}
+
+		public string BuildReport(UserProfile user, IList nutrients)
+		{
+			StringBuilder output = new StringBuilder();
+			string f_format = "{0:f" + AppHost.GetSettings().GetInt(Setting.Setting07) + "}";
+
+			this.LoadTemplate("UserFoodsReport.html");
+			string mkupStyle = this.template["STYLE"];
+			string mkup = string.Format(mkupStyle, this.ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting10)),
+				this.ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting12)),
+				this.ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting13)),
+				this.ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting11)),
+				this.ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting14)),
+				AppHost.GetSettings().GetFont(Setting.Setting36).SizeInPoints, AppHost.GetSettings().GetFont(Setting.Setting36).Name);
+			// Parentheses in STYLE stand in for CSS braces; they are swapped back after
+			// string.Format.
+			mkup = mkup.Replace("(", "{");
+			mkup = mkup.Replace(")", "}");
+			if(this.Picker.SelectedNutrients.Count == 0)
+				output.Append(this.template["NOREPORT"]);
+			else
+			{
+				output.Append(string.Format(this.template["HEADER"],
+					"User Added Foods Report"));
+				output.Append(this.template["TABLESTART"]);
+				output.Append(this.template["HEADERSTART"]);
+				foreach (Nutrient nCol in this.Picker.SelectedNutrients)
+				{
+					output.Append(string.Format(this.template["HEADERCOL"],
+						((NamedItem)nCol).Name + "<br>(" + ((NamedItem)nCol.GetUnit()).Name + ")"));
+				}
+				output.Append(this.template["HEADEREND"]);
+				foreach (Food food in AppHost.GetDocument().GetFoods())
+				{
+					// Only foods flagged IsFavorite are listed.
+					if(food.IsFavorite)
+					{
+						output.Append(string.Format(this.template["DETAILSTART"], food.Name,
+							food.Quantity + " " + ((NamedItem)food.GetUnit()).Name));
+						NutrientValues nutValues = food.GetNutrientValues();
+						int iCount = 0;
+						foreach (Nutrient nCol in this.Picker.SelectedNutrients)
+						{
+							// -1 means no recorded value for that nutrient and prints as a blank
+							// cell.
+							if (nutValues[nCol] == -1)
+								output.Append(string.Format(
+									this.template["DETAILCOL"], "&nbsp;"));
+							else
+							{
+								float f2 = nutValues[nCol];
+								output.Append(string.Format(
+									this.template["DETAILCOL"],
+									string.Format(f_format, f2)));
+							}
+							// iCount is advanced but not read.
+							iCount++;
+						}
+						output.Append(this.template["DETAILEND"]);
+					}
+				}
+				output.Append(this.template["TABLEEND"]);
+			}
+			string ret = string.Format(AppHost.Templates["REPORT"], "DietOrganizer", mkup, output.ToString());
+			return ret;
+		}
+	}
+}

@@ -1,0 +1,76 @@
+namespace ViewControls {
+using System.ComponentModel;
+using System.Windows.Forms;
+
+using App.Model;
+using Controls;
+using App.Views;
+
+[DesignTimeVisible(false)]
+public partial class JournalView
+: Core.View {
+
+	private TextViewHost
+	host;
+
+	private JournalPanel
+	optionsPanel;
+
+	// Constructor.	
+	public JournalView() {
+	
+		// Initialize the user-view.
+		host = new TextViewHost();
+
+		// This is how we'll swap ourselves in with the plug-in host.
+		description = "JournalView.htm";
+		contentControl = host;
+		caption = "Journal";
+		keyShortcut = (Shortcut)( Keys.Control | Keys.F5 );
+		icon = AppHost.LoadBitmap ( "JournalIcon.gif" );
+
+		// Initialize the user-view options panel.
+		optionsPanel = new JournalPanel();
+
+		// My events.
+		AppHost.JournalChanged += new RefreshHandler(OnJournalChanged);
+	}
+
+	//
+	// Input events.
+	//
+
+	// Tell our control to update the items it contains, if needed.
+	// For example, when an item is changed by somebody else.
+	public void OnJournalChanged() {
+		LoadView();
+	}
+	
+	public override void ShowView() {
+		LoadView();
+		// Unlike ReportView, this view passes its own options panel to the host.
+		AppHost.MainForm.ActivateView ( ViewContent(), ActionId(), optionsPanel );
+	}
+
+	public override void HideView() {
+
+	}
+
+	// Selects a range of the journal text.
+	public void SelectRange(int pos, int len) {
+		host.Editor.SelectRange ( pos, len );
+	}
+
+	// Called when an item has changed.
+	public void ReplaceText(UserProfile user, DayEntry entry, int pos, int len, string s) {
+		host.Editor.ReplaceText ( user, entry, pos, len, s );
+	}
+	
+	// Called to accellerate a menu item.
+	public void ComposeEntry() {
+		// This sends ActionId.Settings to the editor, which the editor maps to opening the find
+		// dialog.
+		host.Editor.DoAction ( this, Core.ActionId.Settings, null );
+	}	
+}
+}

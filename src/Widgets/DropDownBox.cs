@@ -1,0 +1,93 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace Widgets {
+public partial class DropDownBox:FramedControl {
+  private ImageButton button;
+  private Control editor;
+
+  public DropDownBox() {
+  }
+
+  /// <summary>
+  /// Hides the base padding property as an event that subscribes to the button's Click.
+  /// </summary>
+  public new event EventHandler ContentPadding {
+    add {
+      button.Click += value;
+    }
+    remove {
+      button.Click -= value;
+    }
+  }
+
+  public new ImageButton Border {
+    get {
+      return button;
+    }
+  }
+
+  public Control Editor {
+    get {
+      return editor;
+    }
+  }
+
+  private void OnButtonPaint( object sender, PaintEventArgs e ) {
+    ControlPaint.DrawComboButton(
+      e.Graphics,
+      button.ClientRectangle,
+      button.IsPressed?ButtonState.Pushed:ButtonState.Normal
+    );
+  }
+
+  protected virtual void OnButtonClick( object sender, EventArgs e ) {
+    // The same button opens and closes the list, and the editor keeps the focus either way.
+    if ( dropDown.Visible )
+      dropDown.Hide();
+    else 
+      dropDown.ShowAt((Form)TopLevelControl,this);
+    if ( !editor.ContainsFocus )
+      editor.Focus();
+  }
+
+  protected void HideDropDown( object sender, EventArgs e ) {
+    if ( dropDown.Visible )
+      dropDown.Hide();
+  }
+
+  protected override void OnFontChanged( EventArgs e ) {
+    base.OnFontChanged(e);
+    editor.Font = Font;
+    // The box's height follows the editor's, so a font change resizes the whole control.
+    Height = editor.Height;
+    dropDown.Font = Font;
+  }
+
+  protected override void OnGotFocus( EventArgs e ) {
+    editor.Focus();
+    base.OnGotFocus(e);
+  }
+
+  public override void Recalculate() {
+    dropDown.Width = Width;
+    // The button is one scroll bar wide, on the right inside the insets; the editor fills the
+    // space to its left.
+    button.Bounds = new Rectangle(
+      ClientRectangle.Right-button.Width-((FramedControl)this).ContentPadding.Right,
+      ((FramedControl)this).ContentPadding.Top,
+      SystemInformation.VerticalScrollBarWidth,
+      ClientRectangle.Height-((FramedControl)this).ContentPadding.NavBar
+    );
+    editor.Bounds = new Rectangle(
+      ((FramedControl)this).ContentPadding.Left,
+      ((FramedControl)this).ContentPadding.Top,
+      button.Left-((FramedControl)this).ContentPadding.Left,
+      ClientRectangle.Height-((FramedControl)this).ContentPadding.NavBar
+    );
+    // Called last so the repaint follows the new bounds.
+    base.Recalculate();
+  }
+}
+}

@@ -1,0 +1,89 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Widgets {
+/// <summary>
+/// Keeps hover, pressed, checked and shadow flags and repaints on every mouse state change.
+/// </summary>
+public class ImageButton : FramedControl {
+  protected bool isPressed = false;
+  protected bool isHovered;
+  protected System.Drawing.Image image;
+  protected bool isChecked;
+  protected bool showShadow;
+
+  public ImageButton() {
+    isHovered = false;
+    ((FramedControl)this).ContentPadding = new Insets(2,2,2,2);
+    isChecked = false;
+    showShadow = true;
+  }
+
+  /// <summary>
+  /// Hides the base padding property and holds the checked flag instead.
+  /// </summary>
+  public new bool ContentPadding {
+    get {
+      return isChecked;
+    }
+    set {
+      isChecked = value;
+      Recalculate();
+    }
+  }
+
+  /// <summary>
+  /// Hides the base border property and holds the shadow flag instead.
+  /// </summary>
+  public new bool Border {
+    get {
+      return showShadow;
+    }
+    set {
+      showShadow = value;
+      Recalculate();
+    }
+  }
+
+  public Image Image {
+    get {
+      return image;
+    }
+    set {
+      image = value;
+      Recalculate();
+    }
+  }
+
+  public bool IsPressed {
+    get {
+      return isPressed;
+    }
+  }
+
+  protected override void OnMouseEnter( EventArgs e ) {
+    isHovered = true;
+    Invalidate();
+    base.OnMouseEnter(e);
+  }
+
+  protected override void OnMouseLeave( EventArgs e ) {
+    isHovered = false;
+    Invalidate();
+    base.OnMouseLeave(e);
+  }
+
+  protected override void OnMouseDown( MouseEventArgs e ) {
+    isPressed = true;
+    Invalidate();
+    base.OnMouseDown(e);
+  }
+
+  protected override void OnMouseUp( MouseEventArgs e ) {
+    isPressed = false;
+    Invalidate();
+    base.OnMouseUp(e);
+  }
+}
+}

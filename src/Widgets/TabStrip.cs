@@ -1,0 +1,294 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+
+namespace Widgets
+{
+	public class TabStrip : FramedControl
+	{
+		private EventHandler selectedIndexChanged;
+
+		protected ArrayList tabs;
+
+		protected TabStrip.TabCollection tabCollection;
+
+		protected int selectedIndex;
+
+		protected TabStrip.TabItem hoverTab;
+
+		protected bool fillTabs;
+
+		/// <summary>
+		/// Synchronized accessors lock on the instance while changing the handler list.
+		/// </summary>
+		public event EventHandler SelectedIndexChanged
+		{
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			add
+			{
+				this.selectedIndexChanged = (EventHandler)Delegate.Combine(this.selectedIndexChanged, value);
+			}
+			[MethodImpl(MethodImplOptions.Synchronized)]
+			remove
+			{
+				this.selectedIndexChanged = (EventHandler)Delegate.Remove(this.selectedIndexChanged, value);
+			}
+		}
+
+		public TabStrip() : base()
+		{
+			this.tabs = new ArrayList();
+			this.tabCollection = new TabStrip.TabCollection(this);
+			this.selectedIndex = 0;
+			this.hoverTab = null;
+		}
+
+		public TabStrip.TabCollection ContentPadding
+		{
+			get
+			{
+				// ContentPadding is the tab collection here.
+				TabStrip.TabCollection result = this.tabCollection;
+				return result;
+			}
+		}
+
+		public bool Border
+		{
+			get
+			{
+				bool result = this.fillTabs;
+				return result;
+			}
+			set
+			{
+				this.fillTabs = value;
+			}
+		}
+
+		public int SelectedIndex
+		{
+			get
+			{
+				int result = this.selectedIndex;
+				return result;
+			}
+			// Setting the same index does nothing. There is no range check, so SelectedTab can
+			// throw afterwards.
+			set
+			{
+				if (this.selectedIndex != value)
+				{
+					this.selectedIndex = value;
+					if (this.selectedIndexChanged != null)
+					{
+						// The event is raised with null arguments.
+						this.selectedIndexChanged(this, null);
+					}
+					base.Invalidate();
+				}
+			}
+		}
+
+		public TabStrip.TabItem SelectedTab
+		{
+			get
+			{
+				TabStrip.TabItem result = this.ContentPadding[this.selectedIndex];
+				return result;
+			}
+		}
+
+		/// <summary>
+		/// Uses the bounds stored from the last layout, and the first tab hit wins.
+		/// </summary>
+		private TabStrip.TabItem TabAt(int x, int y)
+		{
+			foreach (TabStrip.TabItem result in this.tabs)
+			{
+				if (result.bounds.Contains(x, y))
+				{
+					return result;
+				}
+			}
+			return null;
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			TabStrip.TabItem tab = this.TabAt(e.X, e.Y);
+			if (tab != null)
+			{
+				this.SelectedIndex = tab.index;
+			}
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			TabStrip.TabItem tab = this.TabAt(e.X, e.Y);
+			// Hovering the selected tab does not change the hover mark.
+			if (tab != this.SelectedTab && tab != this.hoverTab)
+			{
+				this.hoverTab = tab;
+				base.Invalidate();
+			}
+			base.OnMouseMove(e);
+		}
+
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			if (this.hoverTab != null)
+			{
+				this.hoverTab = null;
+				base.Invalidate();
+			}
+			base.OnMouseLeave(e);
+		}
+
+		public class TabItem
+		{
+			internal ColumnContent label;
+
+			internal int index;
+
+			internal int order;
+
+			internal Rectangle bounds;
+
+			internal object tag;
+
+			public TabItem(ColumnContent label)
+			{
+				this.label = label;
+			}
+
+			public TabItem(string text) : this(new ColumnContent(text))
+			{
+			}
+
+			public TabItem(string text, Image image) : this(new ColumnContent(text, image, SortDirection.Descending, SortDirection.Ascending))
+			{
+			}
+
+			public TabItem(Image image) : this(new ColumnContent(image))
+			{
+			}
+
+			public object Tag
+			{
+				get
+				{
+					object result = this.tag;
+					return result;
+				}
+				set
+				{
+					this.tag = value;
+				}
+			}
+
+			public ColumnContent Label
+			{
+				get
+				{
+					ColumnContent result = this.label;
+					return result;
+				}
+				set
+				{
+					this.label = value;
+				}
+			}
+
+			public int Index
+			{
+				get
+				{
+					int result = this.index;
+					return result;
+				}
+			}
+
+			public Rectangle Bounds
+			{
+				get
+				{
+					Rectangle result = this.bounds;
+					return result;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Every change re-runs the owner's layout. Tab index values are assigned elsewhere, not
+		/// here.
+		/// </summary>
+		public class TabCollection
+		{
+			private TabStrip owner;
+
+			public TabCollection(TabStrip XTabControl)
+			{
+				this.owner = XTabControl;
+			}
+
+			public int Count
+			{
+				get
+				{
+					int result = this.owner.tabs.Count;
+					return result;
+				}
+			}
+
+			public void Clear()
+			{
+				this.owner.tabs.Clear();
+				this.owner.Recalculate();
+			}
+
+			public void Add(TabStrip.TabItem Tab)
+			{
+				this.owner.tabs.Add(Tab);
+				this.owner.Recalculate();
+			}
+
+			public void AddRange(TabStrip.TabItem[] Tabs)
+			{
+				foreach (TabStrip.TabItem value in Tabs)
+				{
+					this.owner.tabs.Add(value);
+				}
+				this.owner.Recalculate();
+			}
+
+			public void RemoveAt(int index)
+			{
+				this.owner.tabs.RemoveAt(index);
+				this.owner.Recalculate();
+			}
+
+			public TabStrip.TabItem this[int index]
+			{
+				get
+				{
+					TabStrip.TabItem result = (TabStrip.TabItem)this.owner.tabs[index];
+					return result;
+				}
+				set
+				{
+					this.owner.tabs[index] = value;
+					this.owner.Recalculate();
+				}
+			}
+
+			public IEnumerator GetEnumerator()
+			{
+				IEnumerator result = this.owner.tabs.GetEnumerator();
+				return result;
+			}
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Widgets
+{
+	public class ThemedTabStrip : TabStrip
+	{
+		private int offset;
+
+		private ToggleState toggleState = ToggleState.On;
+
+		public ThemedTabStrip() : base()
+		{
+			// The height is fixed from the font at construction. Later font changes do not resize
+			// it.
+			base.Height = this.Font.Height + 10;
+		}
+
+		/// <summary>
+		/// ContentPadding here holds a ToggleState, and changing it repaints the strip.
+		/// </summary>
+		public ToggleState ContentPadding
+		{
+			get
+			{
+				ToggleState result = this.toggleState;
+				return result;
+			}
+			set
+			{
+				this.toggleState = value;
+				base.Invalidate();
+			}
+		}
+	}
+}

@@ -1,0 +1,68 @@
+namespace Widgets
+{
+  using System.Drawing;
+
+  public delegate void DrawCellHandler(Graphics g, Rectangle r, int type, int day);
+
+  public delegate string LabelFormatter(Charting.ChartData chart, Charting.IDataSet ds, int index);
+
+  public interface ICharReceiver
+  {
+    void SendChar(char c);
+  }
+
+  /// <summary>
+  /// Numbered 0 to 4 from smallest to largest, so levels can be compared by value.
+  /// </summary>
+  public enum SizeLevel
+  {
+    Small = 0,
+    Medium = 1,
+    Large = 2,
+    Larger = 3,
+    Largest = 4,
+  }
+
+  public enum SortDirection
+  {
+    Ascending = 0,
+    Descending = 1,
+    /// <summary>
+    /// Neutral means no sort order.
+    /// </summary>
+    Neutral = 2,
+  }
+
+  public enum Period
+  {
+    Daily = 0,
+    Weekly = 1,
+    Monthly = 2,
+    Yearly = 3,
+  }
+
+  public delegate void ChangeHandler();
+
+  public delegate void RefreshHandler();
+
+  public enum ToggleState
+  {
+    Off = 0,
+    On = 1,
+  }
+
+  public interface IBorderPainter
+  {
+    void PaintBorder(Graphics g, Rectangle r);
+
+    /// <summary>
+    /// Named Palette but typed Insets.
+    /// </summary>
+    Insets Palette
+    {
+      get;
+    }
+  }
+
+  public delegate void PaintBorderHandler(Graphics g, Rectangle r);
+}
