@@ -45,7 +45,7 @@ namespace Charting {
 				double view1 = 0;
 				double view2 = 0;
 				// Full axis range; the view window is cut from it by the viewRect percentages.
-				double axisLength = this.axis.Maximum - this.axis.x1;
+				double axisLength = this.axis.Maximum - this.axis.Minimum;
 
 				// These scales run vertically, so they use the rect's height and top/bottom
 				// values.
@@ -64,8 +64,8 @@ namespace Charting {
 				}
 
 				// Example: axis 0 to 200 with view 25 to 75 gives viewMin 50 and viewMax 150.
-				viewMin = this.axis.x1 + axisLength*view1/100;
-				viewMax = this.axis.x1 + axisLength*view2/100;
+				viewMin = this.axis.Minimum + axisLength*view1/100;
+				viewMax = this.axis.Minimum + axisLength*view2/100;
 				viewLength = viewMax - viewMin;
 			}
 		}

@@ -32,7 +32,7 @@ namespace Charting
 			{
 				value = ds.GetValue(j);
 
-				int x1 = xAxis.ValueToPixel(value.X) - chart.Margin + chart.BarSize * (chart.BarIndex + chart.PlotCount);
+				int x1 = xAxis.ValueToPixel(value.X) - chart.Margin + chart.BarIndex * (chart.BarGap + chart.BarWidth);
 				// Each stack starts at the pixel for value 0.
 				int yy = yAxis.ValueToPixel(0);
 
@@ -57,10 +57,10 @@ namespace Charting
 						{
 							y1 = yAxis.ValueToPixel(t + value.Y);
 							// The + 1 includes the baseline pixel in the bar height.
-							r = new Rectangle(x1, y1, chart.PlotCount, yy + 1 - y1);
+							r = new Rectangle(x1, y1, chart.BarWidth, yy + 1 - y1);
 						} else {
 							y1 = yAxis.ValueToPixel(t + value.Y);
-							r = new Rectangle(yy, x1, y1 - yy, chart.PlotCount);
+							r = new Rectangle(yy, x1, y1 - yy, chart.BarWidth);
 						}
 
 						g.FillRectangle(brush, r);

@@ -13,7 +13,7 @@ namespace Charting {
 
 		public void Draw(Graphics g, Rectangle rect, IChart chart, IPlot plot, ArrayList hitInfoList) {
 			AxisMapper valueMapper = new AxisMapper(chart.PlotArea, chart.Bounds);
-			valueMapper.Axis = plot.x0;
+			valueMapper.Axis = plot.Axis;
 
 			AxisMapper categoryMapper = new AxisMapper(chart.PlotArea, chart.Bounds);
 			categoryMapper.Axis = chart.Axis;
@@ -26,17 +26,17 @@ namespace Charting {
 			for (int i = 0; i < plot.SeriesCount; i++) {
 				IDataSet dataSet = plot.GetDataSet(i);
 
-				Brush brush = new SolidBrush(dataSet.x1);
-				Pen pen = new Pen(dataSet.x1);;
+				Brush brush = new SolidBrush(dataSet.Color);
+				Pen pen = new Pen(dataSet.Color);;
 
-				for (int j = 0; j < dataSet.x3; j++) {
+				for (int j = 0; j < dataSet.PointCount; j++) {
 					DataPoint item = dataSet.GetValue(j);
 
 					// Missing points leave gaps and are left out of hitInfoList.
 					if (item.IsMissing) continue;
 
 					// Owner position and group position.
-					int yPos = categoryMapper.ValueToPixel(item.X) - chart.Margin + (chart.x7 + i)*(chart.x5 + chart.PlotCount);
+					int yPos = categoryMapper.ValueToPixel(item.X) - chart.Margin + (chart.BarIndex + i)*(chart.BarGap + chart.BarWidth);
 					int xPos = valueMapper.ValueToPixel(item.Y);
 
 					Rectangle bar = Rectangle.Empty;
@@ -45,14 +45,14 @@ namespace Charting {
 						// Rectangles need positive sizes, so the smaller of the two pixel
 						// positions becomes the start.
 						if (originPos < xPos)
-							bar = new Rectangle(yPos, originPos, chart.PlotCount, Math.Abs(xPos - originPos));
+							bar = new Rectangle(yPos, originPos, chart.BarWidth, Math.Abs(xPos - originPos));
 						else
-							bar = new Rectangle(yPos, xPos, chart.PlotCount, Math.Abs(xPos - originPos));
+							bar = new Rectangle(yPos, xPos, chart.BarWidth, Math.Abs(xPos - originPos));
 					} else { // vertical, left, right
 						if (originPos < xPos)
-							bar = new Rectangle(xPos, yPos, Math.Abs(xPos - originPos), chart.PlotCount);
+							bar = new Rectangle(xPos, yPos, Math.Abs(xPos - originPos), chart.BarWidth);
 						else
-							bar = new Rectangle(originPos, yPos, Math.Abs(xPos - originPos), chart.PlotCount);
+							bar = new Rectangle(originPos, yPos, Math.Abs(xPos - originPos), chart.BarWidth);
 					}
 						
 					g.FillRectangle(brush, bar);

@@ -36,7 +36,7 @@ namespace Charting
 			get { return shrunkRect; }
 		}
 
-		public String PlotCount
+		public String Title
 		{
 			get { return title; }
 			set { title = value; }
@@ -48,28 +48,28 @@ namespace Charting
 			set { showLegend = value; }
 		}
 
-		public Font Margin
+		public Font TitleFont
 		{
 			get { return titleFont; }
 			set { titleFont = value; }
 		}
 
-		public int GroupWidth
+		public int Margin
 		{
 			get { return barOffset; }
 		}
 
-		public int TitleFont
+		public int BarWidth
 		{
 			get { return barWidth; }
 		}
 
-		public int LabelStagger
+		public int BarGap
 		{
 			get { return barGap; }
 		}
 
-		public int RunningIndex
+		public int BarIndex
 		{
 			get { return barIndex; }
 			set { barIndex = value; }
@@ -85,7 +85,7 @@ namespace Charting
 			plots.Clear();
 		}
 
-		public int PlotCount2
+		public int PlotCount
 		{
 			get { return plots.Count; }
 		}
@@ -134,7 +134,7 @@ namespace Charting
 				}
 			}
 
-			shrunkRect = insets.Shrink(rect);
+			shrunkRect = insets.BorderBase(rect);
 			int margin = rect.Left + this.Insets.Left;
 
 			if (title != null)

@@ -21,6 +21,7 @@ namespace Charting
         double MinorUnit { get; }
         double Length { get; }
         string Title { get; }
+        string Caption { get; }
         bool IsVisible { get; }
         bool IsEnabled { get; }
         bool IsReversed { get; set; }
@@ -33,6 +34,11 @@ namespace Charting
 
     public interface IDataSet
     {
+        string Name { get; }
+        Color Color { get; set; }
+        int PointCount { get; }
+        bool Visible { get; }
+        object Tag { get; }
         DataPoint GetValue(int index);
     }
 
@@ -46,6 +52,7 @@ namespace Charting
 
     public interface IPlot
     {
+        IAxis Axis { get; }
         IPlotRenderer Renderer { get; }
         int SeriesCount { get; }
         IDataSet GetDataSet(int index);
@@ -67,6 +74,9 @@ namespace Charting
         int PlotCount { get; }
         int Margin { get; }
         Font TitleFont { get; }
+        int BarIndex { get; }
+        int BarGap { get; }
+        int BarWidth { get; }
         /// <summary>
         /// Drawing fills hitInfoList with regions that later mouse hits are tested against; a null
         /// list is not guarded here.

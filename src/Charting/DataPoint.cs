@@ -43,5 +43,13 @@ namespace Charting
 			get { return gap; }
 			set { gap = value; }
 		}
+
+		/// <summary>
+		/// The value as text, with at most two decimals, e.g. 1234.5.
+		/// </summary>
+		public string ToText()
+		{
+			return yValue.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+		}
 	}
 }

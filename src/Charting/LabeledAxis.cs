@@ -14,7 +14,8 @@ namespace Charting {
 		private double majorUnit;
 		private double minorUnit;
 		private double length;
-		private double title;
+		private double minimum;
+		private double maximum;
 		private double step;
 		private string caption;
 		private bool isReversed;
@@ -24,27 +25,34 @@ namespace Charting {
 		/// skipped between labels.
 		/// </summary>
 		private string sampleLabel;
-		private bool maximum;
+		private bool visible;
+		private bool enabled;
 
 		public LabeledAxis(ScaleKind dock) {
 			this.dock = dock;
-			this.maximum = true;
+			this.visible = true;
+			this.enabled = true;
 			this.step = 1;
 			this.isReversed = true;
 			this.sampleLabel = "1234";
 		}
 
-		public string Scale {
+		public string Caption {
 			get { return this.sampleLabel; }
 			set { this.sampleLabel = value; }
 		}
 
-		public ScaleKind Position {
+		public ScaleKind Scale {
 			get { return this.dock; }
 			set { this.dock = value; }
 		}
 
-		public bool Maximum {
+		public bool IsVisible {
+			get { return this.visible; }
+			set { this.visible = value; }
+		}
+
+		public double Maximum {
 			get { return this.maximum; }
 			set { this.maximum = value; }
 		}
@@ -64,22 +72,27 @@ namespace Charting {
 			set { this.length = value; }
 		}
 
-		public double Title {
-			get { return this.title; }
-			set { this.title = value; }
+		public double Minimum {
+			get { return this.minimum; }
+			set { this.minimum = value; }
 		}
 
-		public bool IsVisible {
+		public bool ShowGrid {
 			get { return this.showGrid; }
 			set { this.showGrid = value; }
 		}
 
-		public double IsEnabled {
+		public double Step {
 			get { return this.step; }
 			set { this.step = value; }
 		}
 
-		public string Title2 {
+		public bool IsEnabled {
+			get { return this.enabled; }
+			set { this.enabled = value; }
+		}
+
+		public string Title {
 			get { return this.caption; }
 			set { this.caption = value; }
 		}

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Text;
+using Core;
 using ChartDateControls;
 using App.Model;
 
@@ -48,6 +50,88 @@ namespace Reports
 					this.Filter.ToDate, this.Filter.SelectedNutrient);
 				this.reportView.GetView().ShowHtml(output);
 			}
+		}
+
+		public string BuildReport(UserProfile user, DateTime fromDate, DateTime toDate,
+			Nutrient nutrient)
+		{
+			StringBuilder output = new StringBuilder();
+			string f_format = "{0:f" + AppHost.GetSettings().GetInt(Setting.Setting07) + "}";
+
+			this.LoadTemplate("FoodIntakeReport.html");
+			string mkupStyle = this.template["STYLE"];
+			string mkup = string.Format(mkupStyle,
+				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting10)),
+				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting12)),
+				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting13)),
+				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting11)),
+				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting14)),
+				AppHost.GetSettings().GetFont(Setting.Setting36).SizeInPoints,
+				AppHost.GetSettings().GetFont(Setting.Setting36).Name);
+			mkup = mkup.Replace("(", "{");
+			mkup = mkup.Replace(")", "}");
+
+			// One row per food eaten in the range, its line values summed over every day.
+			Hashtable byFood = new Hashtable();
+			ArrayList rows = new ArrayList();
+			foreach (DayEntry day in user.Entries)
+			{
+				if (day.Date.Date < fromDate.Date || day.Date.Date > toDate.Date)
+					continue;
+				foreach (FoodLine line in day.FoodLines)
+				{
+					if (line.Food == null || line.Food == Food.Empty)
+						continue;
+					FoodEntry row = (FoodEntry)byFood[line.Food];
+					if (row == null)
+					{
+						row = new FoodEntry(line.Food, new NutrientValues());
+						byFood[line.Food] = row;
+						rows.Add(row);
+					}
+					row.Nutrients.Add(line.Nutrients);
+				}
+			}
+
+			if (nutrient == null || rows.Count == 0)
+				output.Append(this.template["NOREPORT"]);
+			else
+			{
+				output.Append(string.Format(this.template["HEADER"],
+					"Food Intake Report for " + user.Name + " " +
+					string.Format("{0:d}", fromDate) + " to " + string.Format("{0:d}", toDate)));
+				// Rows are ordered by this report's Compare on the chosen nutrient.
+				this.sortNutrient = nutrient;
+				rows.Sort(this);
+				output.Append(this.template["TABLESTART"]);
+				output.Append(this.template["HEADERSTART"]);
+				output.Append(string.Format(this.template["HEADERCOL"],
+					((NamedItem)nutrient).Name + "<br>(" + ((NamedItem)nutrient.Unit).Name + ")"));
+				output.Append(this.template["HEADEREND"]);
+				foreach (FoodEntry row in rows)
+				{
+					output.Append(string.Format(this.template["DETAILSTART"], row.FoodItem.Name));
+					if (row.Nutrients[nutrient] == NutrientValues.Missing)
+						output.Append(string.Format(this.template["DETAILCOL"], "&nbsp;"));
+					else
+						output.Append(string.Format(this.template["DETAILCOL"],
+							string.Format(f_format, row.Nutrients[nutrient])));
+					output.Append(this.template["DETAILEND"]);
+				}
+				output.Append(this.template["TABLEEND"]);
+			}
+			string ret = string.Format(AppHost.Templates["REPORT"], "DietOrganizer", mkup, output.ToString());
+			return ret;
+		}
+
+		/// <summary>
+		/// Orders intake rows by the sort nutrient, largest first; a missing value sorts last.
+		/// </summary>
+		public int Compare(object x, object y)
+		{
+			float a = ((FoodEntry)x).Nutrients[this.sortNutrient];
+			float b = ((FoodEntry)y).Nutrients[this.sortNutrient];
+			return b.CompareTo(a);
 		}
 	}
 

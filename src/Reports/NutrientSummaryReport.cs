@@ -131,6 +131,38 @@ namespace Reports
 			return ret;
 		}
 
+		public void Sum(DateTime date, DayEntry entry)
+		{
+			int iCount = 0;
+			foreach (ReportItem nCol in this.Filter.SelectedNutrients)
+			{
+				// Only a day that has a value for the item counts towards its average.
+				float v = this.GetItemValue(nCol, entry);
+				if (v != ReportItem.NoValue)
+				{
+					totals[iCount] += v;
+					counts[iCount]++;
+				}
+				iCount++;
+			}
+		}
+
+		private float GetItemValue(ReportItem item, DayEntry entry)
+		{
+			NutrientValues dayValues = entry.Targets.TotalValues;
+			if (item.Kind == ReportKind.Nutrient)
+				return dayValues[(Nutrient)item.Value];
+			if (item.Kind == ReportKind.FatPercent)
+				return dayValues.EnergySplit.FatPercent;
+			if (item.Kind == ReportKind.CarbohydratePercent)
+				return dayValues.EnergySplit.CarbohydratePercent;
+			if (item.Kind == ReportKind.ProteinPercent)
+				return dayValues.EnergySplit.ProteinPercent;
+			if (item.Kind == ReportKind.AlcoholPercent)
+				return dayValues.EnergySplit.AlcoholPercent;
+			return ReportItem.NoValue;
+		}
+
 		public void LevelBreak(DateTime date, bool isNull)
 		{
 			int iCount = 0;

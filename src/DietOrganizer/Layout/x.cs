@@ -290,6 +290,30 @@ namespace DietOrganizer.Layout {
 			}
 		}
 
+		public System.Drawing.Font Font {
+			get {
+				System.Drawing.Font _unameoriginal_rv = (System.Drawing.Font)ResolveValue(StyleKey.FontKey);
+				return _unameoriginal_rv;
+			}
+		}
+
+		public System.Int32 Padding {
+			get {
+				System.Int32 _unameoriginal_rv = (System.Int32)ResolveValue(StyleKey.PaddingKey);
+				return _unameoriginal_rv;
+			}
+		}
+
+		/// <summary>
+		/// There is no border key: like Style.Border, the border width reads the padding value.
+		/// </summary>
+		public System.Int32 Border {
+			get {
+				System.Int32 _unameoriginal_rv = (System.Int32)ResolveValue(StyleKey.PaddingKey);
+				return _unameoriginal_rv;
+			}
+		}
+
 		public int Top {
 			get {
 				int _unameoriginal_rv = top;
@@ -465,6 +489,13 @@ namespace DietOrganizer.Layout {
 				return _unameoriginal_rv;
 			}
 			set {text = value;}
+		}
+
+		public System.Drawing.Font Font {
+			get {
+				System.Drawing.Font _unameoriginal_rv = (System.Drawing.Font)GetValue(StyleKey.FontKey);
+				return _unameoriginal_rv;
+			}
 		}
 
 		public object GetValue(StyleKey attr) {
