@@ -1,3 +1,6 @@
+using System;
+using System.Drawing;
+using App.Model;
 using Charting;
 
 namespace ChartControls
@@ -43,7 +46,87 @@ namespace ChartControls
 		/// </summary>
 		public virtual void LoadData()
 		{
-			view.GetChart().ClearPlots();
+			view.CurrentChart.ClearPlots();
+		}
+
+		/// <summary>
+		/// Series colours, taken in turn by the plugins.
+		/// </summary>
+		protected static Color[] SeriesColors = new Color[] {
+			Color.SteelBlue, Color.Orange, Color.ForestGreen, Color.Firebrick,
+			Color.MediumPurple, Color.SaddleBrown, Color.HotPink, Color.Gray,
+			Color.Olive, Color.DarkCyan
+		};
+
+		/// <summary>
+		/// Label of the index-th period counted from begDate: the day, the first day of the week,
+		/// or the month, in the culture's formats.
+		/// </summary>
+		protected string GetDate(int index, DateTime begDate, AveragingPeriod period)
+		{
+			DateTime date = begDate;
+			string format = dateFormat.ShortDatePattern;
+			if (period == AveragingPeriod.Daily)
+				date = begDate.AddDays(index);
+			else if (period == AveragingPeriod.Weekly)
+				date = begDate.AddDays(index * 7);
+			else if (period == AveragingPeriod.Monthly)
+			{
+				date = begDate.AddMonths(index);
+				format = dateFormat.YearMonthPattern;
+			}
+			return date.ToString(format, culture);
+		}
+
+		/// <summary>
+		/// Tooltip text of one point: series name, period label and value.
+		/// </summary>
+		protected string FormatTooltip(IDataSet ds, int index, DateTime begDate, AveragingPeriod period)
+		{
+			return ds.Name + ", " + GetDate(index, begDate, period) + ": " + ds.GetValue(index).ToText();
+		}
+
+		/// <summary>
+		/// Starts the chart over with an x axis of periods, labelled by formatLabel, and one plot
+		/// drawn by renderer against a value axis titled yTitle that is fitted to the data later by
+		/// FinishChart.
+		/// </summary>
+		protected PlotGroup CreatePlot(string yTitle, AxisLabelFormatter formatLabel, IPlotRenderer renderer)
+		{
+			ChartArea chart = view.CurrentChart;
+			chart.Title = pluginName;
+			chart.ShowLegend = true;
+
+			LabeledAxis x = new LabeledAxis(ScaleKind.Date);
+			x.IsReversed = false;
+			x.FormatLabel += formatLabel;
+			x.Caption = formatLabel(x, 0) + "  ";
+			chart.Axis = x;
+
+			LabeledAxis y = new LabeledAxis(ScaleKind.Linear);
+			y.Title = yTitle;
+			y.ShowGrid = true;
+			y.Length = 1;
+			PlotGroup plot = new PlotGroup(y, renderer);
+			chart.AddPlot(plot);
+			return plot;
+		}
+
+		/// <summary>
+		/// Spans the x axis over count periods with half a step free on either side, so bars
+		/// centred on a period fit, and fits the value axes to the data.
+		/// </summary>
+		protected void FinishChart(int count)
+		{
+			ChartArea chart = view.CurrentChart;
+			chart.Axis.Minimum = -0.5;
+			chart.Axis.Maximum = Math.Max(count, 1) - 0.5;
+			chart.LayoutRanges();
+			for (int i = 0; i < chart.PlotCount; i++)
+			{
+				LabeledAxis y = (LabeledAxis)chart.GetPlot(i).Axis;
+				y.Caption = y.OnGetLabel(Math.Round(y.Maximum)) + " ";
+			}
 		}
 
 		/// <summary>

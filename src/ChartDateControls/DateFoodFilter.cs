@@ -78,7 +78,7 @@ namespace ChartDateControls
 		#region Events
 		private void OnDateRangeChanged(object sender, System.EventArgs e)
 		{
-			this.dateControl.ApplyRange((DateRange)this.dateRangeCombo.SelectedItem);
+			this.dateControl.SelectPeriod((DateRange)this.dateRangeCombo.SelectedItem);
 		}
 		private void OnRefreshClick(object sender, EventArgs e)
 		{
@@ -86,8 +86,8 @@ namespace ChartDateControls
 		}
 		#endregion
 
-		public DateTime FromDate{get {return this.dateControl.FromDate;}}
-		public DateTime ToDate{get {return this.dateControl.ToDate;}}
+		public DateTime FromDate{get {return this.dateControl.SelectionStart;}}
+		public DateTime ToDate{get {return this.dateControl.SelectionEnd;}}
 		/// <summary>
 		/// Single selection; the intake report uses one nutrient at a time.
 		/// </summary>

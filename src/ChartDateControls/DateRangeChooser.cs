@@ -301,11 +301,11 @@ private void ShowCombo_SelectedIndexChanged( object sender, System.EventArgs e )
 			break;
 		} case AllDates: {
 			// ALl dates.
-			UserProfile profile = AppHost.GetDocument().CurrentProfile();
+			UserProfile profile = AppHost.CurrentDocument.GetCurrentUser();
 			// With no entries, the range collapses to the current moment. Otherwise it starts at
 			// the date of entry 0.
 			if ( profile.Entries.Count > 0 ) {
-				DayEntry first = profile.Entries.GetEntry(0);
+				DayEntry first = profile.Entries.GetAt(0);
 				now = first.Date;
 			}
 			start = now;

@@ -84,11 +84,11 @@ namespace ChartDateControls
 			global::System.Collections.ArrayList al = ReportItem.GetAll();
 			this.nutrientList.Items.AddRange(al.ToArray());
 			global::System.Collections.ArrayList arrayList = new global::System.Collections.ArrayList();
-			ColumnList nArray = AppHost.GetSettings().GetColumns(Setting.Setting41);
+			ColumnList nArray = AppHost.Config.GetColumns(Setting.Setting41);
 			// Columns from index 3 on are nutrient columns; the first three are skipped.
 			for (int i = 3; i < nArray.Count; i++)
 			{
-				Nutrient obj2 = (Nutrient)Nutrient.Registry.Lookup(nArray.GetId(i));
+				Nutrient obj2 = (Nutrient)Nutrient.Registry.FindById(nArray.GetId(i));
 				arrayList.Add(obj2);
 			}
 			int iResult = 0;
@@ -107,7 +107,7 @@ namespace ChartDateControls
 		#region Events
 		private void OnDateRangeChanged(object sender, System.EventArgs e)
 		{
-			this.dateControl.ApplyRange((DateRange)this.dateRangeCombo.SelectedItem);
+			this.dateControl.SelectPeriod((DateRange)this.dateRangeCombo.SelectedItem);
 		}
 		private void OnRefreshClick(object sender, EventArgs e)
 		{
@@ -126,8 +126,8 @@ namespace ChartDateControls
 		}
 		#endregion
 
-		public DateTime FromDate{get {return this.dateControl.FromDate;}}
-		public DateTime ToDate{get {return this.dateControl.ToDate;}}
+		public DateTime FromDate{get {return this.dateControl.SelectionStart;}}
+		public DateTime ToDate{get {return this.dateControl.SelectionEnd;}}
 		/// <summary>
 		/// Returns the live CheckedItems collection, in displayed order.
 		/// </summary>

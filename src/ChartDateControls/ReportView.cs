@@ -36,7 +36,7 @@ public partial class ReportView
 
 	public override void ShowView() {
 		LoadView();
-		AppHost.MainForm.ActivateView( base.Content(), ViewActions(), null );
+		AppHost.MainWindow.MergeMenus( GetMenu(), GetToolBar(), null );
 	}
 
 	public override void HideView() {

@@ -128,13 +128,13 @@ namespace ChartDateControls
 			{
 				global::System.Collections.ArrayList arrayList2 = new global::System.Collections.ArrayList();
 				{
-					ColumnList nArray = AppHost.GetSettings().GetColumns(Setting.Setting41);
+					ColumnList nArray = AppHost.Config.GetColumns(Setting.Setting41);
 					{
 						{
 							// Skips the first three configured columns, matching NutrientFilter.
 							for (int intCount = 3; intCount < nArray.Count; intCount++)
 							{
-								Nutrient obj2 = (Nutrient)Nutrient.Registry.Lookup(nArray.GetId(intCount));
+								Nutrient obj2 = (Nutrient)Nutrient.Registry.FindById(nArray.GetId(intCount));
 								arrayList2.Add(obj2);
 							}
 							{

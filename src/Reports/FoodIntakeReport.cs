@@ -43,12 +43,12 @@ namespace Reports
 		public override void LoadData()
 		{
 			// Without an open document there is no current user, so the view is left unchanged.
-			if (AppHost.GetDocument() != null)
+			if (AppHost.CurrentDocument != null)
 			{
-				UserProfile user = AppHost.GetDocument().GetCurrentUser();
+				UserProfile user = AppHost.CurrentDocument.GetCurrentUser();
 				string output = this.BuildReport(user, this.Filter.FromDate,
 					this.Filter.ToDate, this.Filter.SelectedNutrient);
-				this.reportView.GetView().ShowHtml(output);
+				this.reportView.Browser.NavigateToHtml(output);
 			}
 		}
 
@@ -56,18 +56,18 @@ namespace Reports
 			Nutrient nutrient)
 		{
 			StringBuilder output = new StringBuilder();
-			string f_format = "{0:f" + AppHost.GetSettings().GetInt(Setting.Setting07) + "}";
+			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
 
 			this.LoadTemplate("FoodIntakeReport.html");
 			string mkupStyle = this.template["STYLE"];
 			string mkup = string.Format(mkupStyle,
-				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting10)),
-				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting12)),
-				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting13)),
-				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting11)),
-				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting14)),
-				AppHost.GetSettings().GetFont(Setting.Setting36).SizeInPoints,
-				AppHost.GetSettings().GetFont(Setting.Setting36).Name);
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting10)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting12)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting13)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting11)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting14)),
+				AppHost.Config.GetFont(Setting.Setting36).SizeInPoints,
+				AppHost.Config.GetFont(Setting.Setting36).Name);
 			mkup = mkup.Replace("(", "{");
 			mkup = mkup.Replace(")", "}");
 
@@ -120,7 +120,7 @@ namespace Reports
 				}
 				output.Append(this.template["TABLEEND"]);
 			}
-			string ret = string.Format(AppHost.Templates["REPORT"], "DietOrganizer", mkup, output.ToString());
+			string ret = string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
 			return ret;
 		}
 

@@ -43,12 +43,12 @@ namespace Reports
 
 		public override void LoadData()
 		{
-			if (AppHost.GetDocument() != null)
+			if (AppHost.CurrentDocument != null)
 			{
-				UserProfile user = AppHost.GetDocument().GetCurrentUser();
+				UserProfile user = AppHost.CurrentDocument.GetCurrentUser();
 				string output = this.BuildReport(user, this.Filter.FromDate,
 					this.Filter.ToDate, this.Filter.Period, this.Filter.SelectedNutrients);
-				this.reportView.GetView().ShowHtml(output);
+				this.reportView.Browser.NavigateToHtml(output);
 			}
 		}
 
@@ -58,18 +58,18 @@ namespace Reports
 			StringBuilder output = new StringBuilder();
 			// Decimal places come from a setting, e.g. 2 gives "{0:f2}" and 3.14159 prints as
 			// 3.14.
-			string f_format = "{0:f" + AppHost.GetSettings().GetInt(Setting.Setting07) + "}";
+			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
 
 			this.LoadTemplate("SummaryReport.html");
 			string mkupStyle = this.template["STYLE"];
 			string mkup = string.Format(mkupStyle,
-				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting10)),
-				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting12)),
-				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting13)),
-				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting11)),
-				ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting14)),
-				AppHost.GetSettings().GetFont(Setting.Setting36).SizeInPoints,
-				AppHost.GetSettings().GetFont(Setting.Setting36).Name);
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting10)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting12)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting13)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting11)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting14)),
+				AppHost.Config.GetFont(Setting.Setting36).SizeInPoints,
+				AppHost.Config.GetFont(Setting.Setting36).Name);
 			// The STYLE section uses parentheses for CSS braces so string.Format does not read
 			// them as placeholders; they are restored after formatting.
 			mkup = mkup.Replace("(", "{");
@@ -94,7 +94,7 @@ namespace Reports
 				foreach (ReportItem nCol in this.Filter.SelectedNutrients)
 				{
 					output.Append(string.Format(this.template["HEADERCOL"],
-						nCol.Label + "<br>(" + ((NamedItem)nCol.GetUnit()).Name + ")"));
+						nCol.Label + "<br>(" + ((NamedItem)nCol.Unit).Name + ")"));
 				}
 				output.Append(this.template["HEADEREND"]);
 				this.rows = new ArrayList();
@@ -127,7 +127,7 @@ namespace Reports
 				}
 				output.Append(this.template["TABLEEND"]);
 			}
-			string ret = string.Format(AppHost.Templates["REPORT"], "DietOrganizer", mkup, output.ToString());
+			string ret = string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
 			return ret;
 		}
 

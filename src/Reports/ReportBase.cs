@@ -43,7 +43,7 @@ namespace Reports
 			this.LoadTemplate("template.html");
 			// Base report shows only the HEADER section of template.html.
 			string output = string.Format(this.template["HEADER"], "abc");
-			this.reportView.GetView().ShowHtml(output);
+			this.reportView.Browser.NavigateToHtml(output);
 		}
 
 		public override string ToString()

@@ -91,7 +91,7 @@ namespace Reports
 		/// </summary>
 		private void OnDateRangeChanged(object sender, System.EventArgs e)
 		{
-			this.dateControl.ApplyRange((DateRange)this.dateRangeCombo.SelectedItem);
+			this.dateControl.SelectPeriod((DateRange)this.dateRangeCombo.SelectedItem);
 		}
 		private void OnRefreshClick(object sender, EventArgs e)
 		{
@@ -118,7 +118,7 @@ namespace Reports
 		/// Dates come straight from the date control, so they reflect manual edits as well as
 		/// presets.
 		/// </summary>
-		public System.DateTime FromDate{get {return this.dateControl.FromDate;}}
-		public System.DateTime ToDate{get {return this.dateControl.ToDate;}}
+		public System.DateTime FromDate{get {return this.dateControl.SelectionStart;}}
+		public System.DateTime ToDate{get {return this.dateControl.SelectionEnd;}}
 	}
 }

@@ -40,27 +40,27 @@ namespace Reports
 
 		public override void LoadData()
 		{
-			if (AppHost.GetDocument() != null)
+			if (AppHost.CurrentDocument != null)
 			{
-				UserProfile user = AppHost.GetDocument().GetCurrentUser();
+				UserProfile user = AppHost.CurrentDocument.GetCurrentUser();
 				string output = this.BuildReport(user, this.Picker.SelectedNutrients);
-				this.reportView.GetView().ShowHtml(output);
+				this.reportView.Browser.NavigateToHtml(output);
 			}
 		}
 
 		public string BuildReport(UserProfile user, IList nutrients)
 		{
 			StringBuilder output = new StringBuilder();
-			string f_format = "{0:f" + AppHost.GetSettings().GetInt(Setting.Setting07) + "}";
+			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
 
 			this.LoadTemplate("UserFoodsReport.html");
 			string mkupStyle = this.template["STYLE"];
-			string mkup = string.Format(mkupStyle, this.ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting10)),
-				this.ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting12)),
-				this.ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting13)),
-				this.ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting11)),
-				this.ColorToHex(AppHost.GetSettings().GetColor(Setting.Setting14)),
-				AppHost.GetSettings().GetFont(Setting.Setting36).SizeInPoints, AppHost.GetSettings().GetFont(Setting.Setting36).Name);
+			string mkup = string.Format(mkupStyle, this.ColorToHex(AppHost.Config.GetColor(Setting.Setting10)),
+				this.ColorToHex(AppHost.Config.GetColor(Setting.Setting12)),
+				this.ColorToHex(AppHost.Config.GetColor(Setting.Setting13)),
+				this.ColorToHex(AppHost.Config.GetColor(Setting.Setting11)),
+				this.ColorToHex(AppHost.Config.GetColor(Setting.Setting14)),
+				AppHost.Config.GetFont(Setting.Setting36).SizeInPoints, AppHost.Config.GetFont(Setting.Setting36).Name);
 			// Parentheses in STYLE stand in for CSS braces; they are swapped back after
 			// string.Format.
 			mkup = mkup.Replace("(", "{");
@@ -76,17 +76,17 @@ namespace Reports
 				foreach (Nutrient nCol in this.Picker.SelectedNutrients)
 				{
 					output.Append(string.Format(this.template["HEADERCOL"],
-						((NamedItem)nCol).Name + "<br>(" + ((NamedItem)nCol.GetUnit()).Name + ")"));
+						((NamedItem)nCol).Name + "<br>(" + ((NamedItem)nCol.Unit).Name + ")"));
 				}
 				output.Append(this.template["HEADEREND"]);
-				foreach (Food food in AppHost.GetDocument().GetFoods())
+				foreach (Food food in AppHost.CurrentDocument.GetFoods())
 				{
 					// Only foods flagged IsFavorite are listed.
 					if(food.IsFavorite)
 					{
 						output.Append(string.Format(this.template["DETAILSTART"], food.Name,
-							food.Quantity + " " + ((NamedItem)food.GetUnit()).Name));
-						NutrientValues nutValues = food.GetNutrientValues();
+							food.Quantity + " " + ((NamedItem)food.Unit).Name));
+						NutrientValues nutValues = food.Nutrients;
 						int iCount = 0;
 						foreach (Nutrient nCol in this.Picker.SelectedNutrients)
 						{
@@ -110,7 +110,7 @@ namespace Reports
 				}
 				output.Append(this.template["TABLEEND"]);
 			}
-			string ret = string.Format(AppHost.Templates["REPORT"], "DietOrganizer", mkup, output.ToString());
+			string ret = string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
 			return ret;
 		}
 	}

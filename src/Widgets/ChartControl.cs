@@ -11,7 +11,7 @@ namespace Widgets {
 public partial class ChartControl : FramedControl, IActionHandler {
   public LabelFormatter TooltipFormatter;
 
-  private ChartData chartData;
+  private ChartArea chartData;
   private global::System.Collections.ArrayList hitAreas;
   private ToolTip toolTip;
   private bool showTooltips;
@@ -19,7 +19,7 @@ public partial class ChartControl : FramedControl, IActionHandler {
   /// <summary>
   /// Hides the base padding property and exposes the chart data, read-only.
   /// </summary>
-  public new ChartData ContentPadding {
+  public new ChartArea ContentPadding {
     get {
       return chartData;
     }
@@ -46,8 +46,8 @@ public partial class ChartControl : FramedControl, IActionHandler {
         IDataSet ds = pn.GetDataSet(d);
         if ( ds.Tag is Setting ) {
           Setting dss = (Setting)ds.Tag;
-          if ( dss.GetValueType() == typeof(Color) )
-            ds.Color = AppHost.Instance().GetColor(dss);
+          if ( dss.Name == typeof(Color) )
+            ds.Color = AppHost.Config.GetColor(dss);
         }
       }
     }
@@ -70,11 +70,11 @@ public partial class ChartControl : FramedControl, IActionHandler {
       // The last matching area wins where areas overlap; with no match v stays empty, which clears
       // the tooltip.
       foreach ( HitInfo pi in hitAreas ) {
-        if ( pi.Bounds().Contains(e.X,e.Y) ) {
+        if ( pi.Bounds.Contains(e.X,e.Y) ) {
           if ( TooltipFormatter != null )
-            v = TooltipFormatter(chartData,pi.DataSet(),pi.Index());
+            v = TooltipFormatter(chartData,pi.DataSet,pi.Index);
           else
-            v = pi.DataSet().Name+", "+pi.Index()+", "+pi.DataSet().GetValue(pi.Index()).ToText(); 
+            v = pi.DataSet.Name+", "+pi.Index+", "+pi.DataSet.GetValue(pi.Index).ToText(); 
         }
       }
       // On these OS versions the tooltip is set on every move; elsewhere only when the text
@@ -90,7 +90,7 @@ public partial class ChartControl : FramedControl, IActionHandler {
   }
 
   protected override void OnFontChanged( EventArgs e ) {
-    chartData.SetFont(Font);
+    chartData.TitleFont = Font;
   }
 
   protected override void OnMouseUp( MouseEventArgs e ) {
@@ -106,10 +106,10 @@ public partial class ChartControl : FramedControl, IActionHandler {
     // "CHART" format string.
     case ActionId.Print:
       HtmlBrowser sr = new HtmlBrowser();
-      int start = AppHost.Instance().GetInt(Setting.Setting08);
-      int end = AppHost.Instance().GetInt(Setting.Setting09);
+      int start = AppHost.Config.GetInt(Setting.Setting08);
+      int end = AppHost.Config.GetInt(Setting.Setting09);
       string chd = this.ContentPadding.GetChartParameters(start,end);
-      string url = String.Format(AppHost.Strings().Get("CHART"),"DietOrganizer",chd);
+      string url = String.Format(AppHost.GetString("CHART"),"DietOrganizer",chd);
       sr.OpenUrl(url,true);
       break;
     default:

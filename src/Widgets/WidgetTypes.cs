@@ -4,7 +4,7 @@ namespace Widgets
 
   public delegate void DrawCellHandler(Graphics g, Rectangle r, int type, int day);
 
-  public delegate string LabelFormatter(Charting.ChartData chart, Charting.IDataSet ds, int index);
+  public delegate string LabelFormatter(Charting.ChartArea chart, Charting.IDataSet ds, int index);
 
   public interface ICharReceiver
   {
@@ -65,4 +65,9 @@ namespace Widgets
   }
 
   public delegate void PaintBorderHandler(Graphics g, Rectangle r);
+
+  /// <summary>
+  /// Paints one row of a RowGrid in place of the grid's default rendering.
+  /// </summary>
+  public delegate void ListRowPaint(Graphics g, RowGrid.GridRow row);
 }

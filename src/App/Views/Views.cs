@@ -281,7 +281,7 @@ namespace App.Views
 		}
 	}
 
-	public partial class VersionedForm : QuantityUnitControl
+	public partial class VersionedForm : QuantityDialog
 	{
 		/// <summary>
 		/// Required designer variable.
@@ -633,12 +633,12 @@ namespace App.Views
 			inc
 						   )
 		{
-			DataStore
-				database = AppHost.GetDataStore();
+			Document
+				database = AppHost.CurrentDocument;
 			DayEntry
 				entry = null;
 			int
-				index = currentUser.Entries.IndexOf( currentDate );
+				index = currentUser.Entries.IndexOfDate( currentDate );
 			do
 			{
 				index += inc;
@@ -646,7 +646,7 @@ namespace App.Views
 				{
 					if ( !Relocate( inc ) )
 						return false;
-					index = currentUser.Entries.IndexOf( currentDate );
+					index = currentUser.Entries.IndexOfDate( currentDate );
 				}
 				entry = currentUser.Entries.GetAt( index );
 			}
@@ -674,8 +674,8 @@ namespace App.Views
 			inc
 					   )
 		{
-			DataStore
-				database = AppHost.GetDataStore();
+			Document
+				database = AppHost.CurrentDocument;
 			DayEntry
 				entry = currentUser.Entries[currentDate];
 			entryIndex += inc;
@@ -685,6 +685,72 @@ namespace App.Views
 			}
 
 			return true;
+		}
+
+		/// <summary>
+		/// Places the search on the first line (forward) or the last line (backward) of the next
+		/// day with lines on the active tab. With no current user it starts at the user in scope,
+		/// from the picker date or from 01/01/0001; otherwise it steps on to the next user. Returns
+		/// false, and leaves no current user, when no user is left.
+		/// </summary>
+		private bool Relocate( int
+			inc
+						)
+		{
+			Document
+				database = AppHost.CurrentDocument;
+			UserList
+				users = database.GetUsers();
+			int
+				userIndex;
+			if ( currentUser == null )
+			{ // start of a search
+				if ( rbCurrentUser.Checked )
+				{
+					userIndex = users.IndexOf( database.GetCurrentUser() );
+				}
+				else if ( inc == 1 )
+				{ // forward - first user
+					userIndex = 0;
+				}
+				else
+				{ // backward - last user
+					userIndex = users.Count - 1;
+				}
+			}
+			else
+			{ // next user
+				userIndex = users.IndexOf( currentUser ) + inc;
+			}
+
+			for ( ; userIndex >= 0 && userIndex < users.Count; userIndex += inc )
+			{
+				UserProfile
+					user = users[userIndex];
+				int
+					index = ( inc == 1 ) ? 0 : user.Entries.Count - 1;
+				for ( ; index >= 0 && index < user.Entries.Count; index += inc )
+				{
+					DayEntry
+						entry = user.Entries.GetAt( index );
+					// Days before the picker date (forward) or after it (backward) are passed over.
+					if ( rbFromDate.Checked && inc * CommonHelpers.CompareDates( entry.Date, dtpDate.Value ) < 0 )
+					{
+						continue;
+					}
+					int
+						count = GetLineCount( entry );
+					if ( count > 0 )
+					{
+						currentUser = user;
+						currentDate = entry.Date;
+						entryIndex = ( inc == 1 ) ? 0 : count - 1;
+						return true;
+					}
+				}
+			}
+			currentUser = null;
+			return false;
 		}
 
 		private void rbFromDate_CheckedChanged( object sender, EventArgs e )
@@ -744,7 +810,7 @@ namespace App.Views
 
 			bool
 				found = false;
-			while ( MoveToNextLine( inc ) )
+			while ( currentUser != null && MoveToNextLine( inc ) )
 			{
 				bool
 					inScope = true;
@@ -763,7 +829,7 @@ namespace App.Views
 					}
 				}
 				if ( rbCurrentUser.Checked // if current user only
-					&& currentUser != AppHost.GetDataStore().GetCurrentUser() )
+					&& currentUser != AppHost.CurrentDocument.GetCurrentUser() )
 				{
 					inScope = false;
 				}
@@ -784,7 +850,7 @@ namespace App.Views
 			{ // end
 				if ( showEndOfDataMessage )
 				{
-					MessageBox.Show( AppHost.MainForm, "End of Data.", "DietOrganizer" );
+					MessageBox.Show( AppHost.MainWindow, "End of Data.", "DietOrganizer" );
 				}
 				// After reaching the end, the next search starts over, so repeated clicks wrap
 				// around instead of stopping.
@@ -886,7 +952,7 @@ namespace App.Views
 				// Checked again because the line may have changed since it was found.
 				if ( foodLine.Food == findFood.SelectedFood )
 				{ // take care of foodline's user and date; undo...
-					AppHost.MainForm.ReplaceFoodLineFood( currentUser, entry, foodLine, replaceFood.SelectedFood );
+					AppHost.MainWindow.ShowFoodLog( currentUser, entry, foodLine, replaceFood.SelectedFood );
 					replaceCount++;
 				}
 			}
@@ -896,7 +962,7 @@ namespace App.Views
 					exerciseLine = entry.ExerciseLog[entryIndex];
 				if ( exerciseLine.Exercise == findExercise.SelectedExercise )
 				{ // take care of foodline's user and date; undo...
-					AppHost.MainForm.ReplaceExerciseLineExercise( currentUser, entry, exerciseLine, replaceExercise.SelectedExercise );
+					AppHost.MainWindow.ShowExerciseLog( currentUser, entry, exerciseLine, replaceExercise.SelectedExercise );
 					replaceCount++;
 				}
 			}
@@ -908,7 +974,7 @@ namespace App.Views
 					|| chkMatchCase.Checked && text == txtFind.Text )
 				{ // if match
 					// Goes through the main form so the edit becomes an undoable command.
-					AppHost.MainForm.ReplaceText( currentUser, entry, entryIndex, txtFind.Text.Length, txtReplace.Text );
+					AppHost.MainWindow.ShowNotes( currentUser, entry, entryIndex, txtFind.Text.Length, txtReplace.Text );
 					replaceCount++;
 					// Skips past the inserted text; MoveToNextLine adds the last 1. Example:
 					// "hello" replaced by "helloWorld" at 0 puts entryIndex at 9, and the next
@@ -922,15 +988,15 @@ namespace App.Views
 		{
 			if ( tabControl.SelectedTab == tabFood )
 			{ // if food dairy
-				AppHost.MainForm.SelectFoodLine( currentUser, currentDate, entryIndex );
+				AppHost.MainWindow.SelectFoodLine( currentUser, currentDate, entryIndex );
 			}
 			else if ( tabControl.SelectedTab == tabExercise )
 			{ // if exercise category
-				AppHost.MainForm.SelectExerciseLine( currentUser, currentDate, entryIndex );
+				AppHost.MainWindow.SelectExerciseLine( currentUser, currentDate, entryIndex );
 			}
 			else if ( tabControl.SelectedTab == tabText )
 			{ // if text entry
-				AppHost.MainForm.SelectText( currentUser, currentDate, entryIndex, txtFind.Text.Length );
+				AppHost.MainWindow.SelectText( currentUser, currentDate, entryIndex, txtFind.Text.Length );
 			} // text entry
 		}
 

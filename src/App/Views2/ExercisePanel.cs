@@ -52,18 +52,18 @@ namespace App.Views2
 			// shows up in the detail pane.
 			detailPane.LineView = listHost.LineView;
 
-			App.Model.AppHost.ViewHiding.Add(this);
+			App.Model.AppHost.Views.Add(this);
 			App.Model.AppHost.MeasurementChanged += new App.Model.MeasurementChangedHandler(OnMeasurementChanged);
 
 			listHost.BackColor = SystemColors.Window;
 			// The saved sizes and visibility are applied before the change handlers are attached
 			// below. Restoring them therefore does not write the same values straight back to
 			// settings.
-			listPanel.Width = App.Model.AppHost.GetSettings().GetInt(App.Model.Setting.Setting42);
-			ListPaneVisible = App.Model.AppHost.GetSettings().GetBool(App.Model.Setting.Setting43);
+			listPanel.Width = App.Model.AppHost.Config.GetInt(App.Model.Setting.Setting42);
+			ListPaneVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.Setting43);
 			// -1 in Setting44 means no height has been saved, so the designer height is kept.
-			if (App.Model.AppHost.GetSettings().GetInt(App.Model.Setting.Setting44) != -1) detailPanel.Height = App.Model.AppHost.GetSettings().GetInt(App.Model.Setting.Setting44);
-			DetailPaneVisible = App.Model.AppHost.GetSettings().GetBool(App.Model.Setting.Setting45);
+			if (App.Model.AppHost.Config.GetInt(App.Model.Setting.Setting44) != -1) detailPanel.Height = App.Model.AppHost.Config.GetInt(App.Model.Setting.Setting44);
+			DetailPaneVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.Setting45);
 			
 			listPanel.SizeChanged += new EventHandler(OnListPanelSizeChanged);
 			listPanel.VisibleChanged += new EventHandler(OnListPanelVisibleChanged);
@@ -182,19 +182,19 @@ namespace App.Views2
 		void OnListPanelSizeChanged(object sender, EventArgs args)
 		{
 			// Every resize is persisted immediately, including drags of the splitter.
-			App.Model.AppHost.GetSettings().SetInt(App.Model.Setting.Setting42, listPanel.Width);
+			App.Model.AppHost.Config.SetInt(App.Model.Setting.Setting42, listPanel.Width);
 		}
 		void OnListPanelVisibleChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.GetSettings().SetBool(App.Model.Setting.Setting43, listPanel.Visible);
+			App.Model.AppHost.Config.SetBool(App.Model.Setting.Setting43, listPanel.Visible);
 		}
 		void OnDetailPanelSizeChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.GetSettings().SetInt(App.Model.Setting.Setting44, detailPanel.Height);
+			App.Model.AppHost.Config.SetInt(App.Model.Setting.Setting44, detailPanel.Height);
 		}
 		void OnDetailPanelVisibleChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.GetSettings().SetBool(App.Model.Setting.Setting45, detailPanel.Visible);
+			App.Model.AppHost.Config.SetBool(App.Model.Setting.Setting45, detailPanel.Visible);
 		}
 	}
 }

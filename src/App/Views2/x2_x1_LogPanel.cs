@@ -16,15 +16,15 @@ namespace App.Views2
 		/// </summary>
 		public ExerciseLineView()
 		{
-			Font = App.Model.AppHost.GetSettings().GetFont(App.Model.Setting.Setting36);
+			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
 
-			App.Model.AppHost.ExerciseLineAdded += new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
-			App.Model.AppHost.ExerciseLinesChanged += new App.Model.EntryItemAddedHandler(HandleLinesChanged);
-			App.Model.AppHost.ExerciseLinesRemoved += new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
-			App.Model.AppHost.ExerciseLineMoved += new App.Model.EntryItemMovedHandler(HandleLineMoved);
+			App.Model.AppHost.LineChanged += new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
+			App.Model.AppHost.ListLineAdding += new App.Model.EntryItemAddedHandler(HandleLinesChanged);
+			App.Model.AppHost.ListLineAdded += new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
+			App.Model.AppHost.ListLineUpdated += new App.Model.EntryItemMovedHandler(HandleLineMoved);
 			
 			// This registration is not undone in Unsubscribe.
-			App.Model.AppHost.ViewHiding.Add(contextMenu);
+			App.Model.AppHost.Views.Add(contextMenu);
 
 			// Cleared is not removed in Unsubscribe either, so HandleRefresh can still run after
 			// it.
@@ -39,10 +39,10 @@ namespace App.Views2
 		/// </summary>
 		public void Unsubscribe()
 		{
-			App.Model.AppHost.ExerciseLineAdded -= new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
-			App.Model.AppHost.ExerciseLinesChanged -= new App.Model.EntryItemAddedHandler(HandleLinesChanged);
-			App.Model.AppHost.ExerciseLinesRemoved -= new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
-			App.Model.AppHost.ExerciseLineMoved -= new App.Model.EntryItemMovedHandler(HandleLineMoved);		
+			App.Model.AppHost.LineChanged -= new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
+			App.Model.AppHost.ListLineAdding -= new App.Model.EntryItemAddedHandler(HandleLinesChanged);
+			App.Model.AppHost.ListLineAdded -= new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
+			App.Model.AppHost.ListLineUpdated -= new App.Model.EntryItemMovedHandler(HandleLineMoved);		
 
 			App.Model.AppHost.StateChanged -= new App.Model.StateChangedHandler(HandleStateChanged);
 		}
@@ -54,17 +54,17 @@ namespace App.Views2
 		{
 			if (user == currentUser && entry == currentEntry) this.AddLine(line);
 		}
-		public void HandleLinesChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
+		public void HandleLinesChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ExerciseLinePositions list)
 		{
 			if (user == currentUser && entry == currentEntry) this.UpdateLines(list);
 		}
 
-		public void HandleLinesRemoved(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
+		public void HandleLinesRemoved(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ExerciseLinePositions list)
 		{
 			if (user == currentUser && entry == currentEntry) RemoveLines(list);
 		}
 
-		public void HandleLineMoved(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list, bool up)
+		public void HandleLineMoved(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ExerciseLinePositions list, bool up)
 		{
 			if (user == currentUser && entry == currentEntry) this.MoveLines(list, up);
 		}
@@ -77,7 +77,7 @@ namespace App.Views2
 		{
 			ReloadLines();
 
-			Font = App.Model.AppHost.GetSettings().GetFont(App.Model.Setting.Setting36);
+			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
 
 			Invalidate();
 		}
@@ -88,7 +88,7 @@ namespace App.Views2
 		/// </summary>
 		public override void RecalcuateExerciseLine(App.Model.ExerciseLine el)
 		{
-			el.Recalculate(currentUser, currentEntry.Date);
+			el.UpdateCalories(currentUser, currentEntry.Date);
 		}
 	}
 
@@ -127,7 +127,7 @@ namespace App.Views2
 		public void HandleUserChanged(App.Model.UserProfile user)
 		{
 			// Redraws only for the user currently open in the document.
-			if (user == App.Model.AppHost.GetDocument().GetCurrentUser())
+			if (user == App.Model.AppHost.CurrentDocument.GetCurrentUser())
 			{
 				UpdateChart();
 			}

@@ -46,7 +46,7 @@ namespace App.Views2
 		private ExerciseLineView lineView;
 		private System.Windows.Forms.Button okButton;
 		private System.Windows.Forms.ToolTip toolTip;
-		private Controls.DatePicker datePicker;
+		private Controls.DateSelector datePicker;
 		private System.Windows.Forms.CheckBox favoritesCheckBox;
 
 		private System.ComponentModel.IContainer components;
@@ -84,7 +84,7 @@ namespace App.Views2
 		private void OnEntryChanged(App.Model.UserProfile user, App.Model.DayEntry entry)
 		{
 			// Only changes to the shown date cause a redraw. Edits to other days are ignored here.
-			if (Core.CommonHelpers.CompareDates(entry.Date, datePicker.Value) == 0)
+			if (Core.CommonHelpers.CompareDates(entry.Date, datePicker.SelectedDate) == 0)
 			{
 				RefreshView();
 			}
@@ -239,7 +239,7 @@ namespace App.Views2
 
 		private void OnRefresh(object sender, EventArgs args)
 		{
-			resultList.SetClickBounds(new Rectangle(0, 0, 0, 0));
+			adView.ScrollIntoView(new Rectangle(0, 0, 0, 0));
 			addButton.Enabled = true;
 		}
 

@@ -43,6 +43,20 @@ namespace DietOrganizer.Layout
         }
 
 		/// <summary>
+		/// The segment paints the words startLine through endLine of textRun; offset is the index
+		/// of its first character in the run's text. Style and parent box are the run's.
+		/// </summary>
+		public TextSegment(TextRun textRun, int startLine, int endLine, int offset)
+		{
+			this.textRun = textRun;
+			this.startLine = startLine;
+			this.endLine = endLine;
+			this.offset = offset;
+			base.Style = textRun.Style;
+			base.Parent = textRun.Parent;
+		}
+
+		/// <summary>
 		/// Sizing and layout are left empty; Paint relies on Left, Top, Width and Height set
 		/// elsewhere.
 		/// </summary>

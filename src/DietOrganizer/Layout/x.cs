@@ -420,6 +420,112 @@ namespace DietOrganizer.Layout {
 		}
 
 		/// <summary>
+		/// Flows the items into lines no wider than width. A text run breaks at its BreakIndexes
+		/// and gets one TextSegment per line it touches. Words are fitted by the truncated widths
+		/// MeasureWords found, as UpdateMinMaxWidth counts them, so a block laid out at its
+		/// MaxWidth keeps one line. A child box is laid out at the same width on a line of its own.
+		/// Lines are aligned by HorizontalAlign within the widest line, which becomes Width. Call
+		/// UpdateMinMaxWidth first, because it measures the words.
+		/// </summary>
+		public override void Layout(System.Drawing.Graphics g, int width) {
+			System.Collections.ArrayList lines = new System.Collections.ArrayList();
+			LineData line = AddLine(lines);
+			int fitWidth = 0;
+			placedElements.Clear();
+
+			foreach (object o in items) {
+				if (o is LayoutBox) {
+					LayoutBox el = (LayoutBox)o;
+					if (line.Elements.Count > 0) {
+						line = AddLine(lines);
+					}
+					el.Layout(g, width);
+					AddToLine(line, el);
+					line = AddLine(lines);
+					fitWidth = 0;
+				} else if (o is TextRun) {
+					TextRun s = (TextRun)o;
+					int first = 0;
+					for (int i = 0; i < s.BreakIndexes.Length; i++) {
+						int w = (int)s.Widths[i];
+						// A word that does not fit starts a new line, unless it would be the first
+						// thing on its line.
+						if ((fitWidth + w > width) && ((i > first) || (line.Elements.Count > 0))) {
+							if (i > first) {
+								AddToLine(line, NewSegment(s, first, i - 1));
+							}
+							line = AddLine(lines);
+							fitWidth = 0;
+							first = i;
+						}
+						fitWidth += w;
+					}
+					AddToLine(line, NewSegment(s, first, s.BreakIndexes.Length - 1));
+				}
+			}
+
+			Width = 0;
+			foreach (LineData l in lines) {
+				Width = System.Math.Max(Width, (int)System.Math.Ceiling(l.Width));
+			}
+
+			int top = 0;
+			foreach (LineData l in lines) {
+				int left = 0;
+				switch (HorizontalAlign) {
+					case HorizontalAlignment.Center:
+						left = (int)((Width - l.Width) / 2);
+						break;
+					case HorizontalAlignment.Right:
+						left = (int)(Width - l.Width);
+						break;
+				}
+				// Pieces of one line stand on its bottom edge, so text in a larger font and text
+				// in a smaller one end on the same line.
+				foreach (LayoutBox el in l.Elements) {
+					el.Left = left;
+					el.Top = top + l.Height - el.Height;
+					left += el.Width;
+					placedElements.Add(el);
+				}
+				top += l.Height;
+			}
+			Height = top;
+		}
+
+		private static LineData AddLine(System.Collections.ArrayList lines) {
+			LineData line = new LineData();
+			line.Index = lines.Count;
+			lines.Add(line);
+			return line;
+		}
+
+		private static void AddToLine(LineData line, LayoutBox el) {
+			line.Elements.Add(el);
+			line.Width += el.Width;
+			line.Height = System.Math.Max(line.Height, el.Height);
+		}
+
+		/// <summary>
+		/// A segment covers the words first through last of the run. Its width is the sum of their
+		/// measured widths, rounded up so the painted text is not wrapped inside it.
+		/// </summary>
+		private static TextSegment NewSegment(TextRun s, int first, int last) {
+			float width = 0;
+			for (int i = first; i <= last; i++) {
+				width += s.Widths[i];
+			}
+			int offset = 0;
+			if (first != 0) {
+				offset = s.BreakIndexes[first - 1] + 1;
+			}
+			TextSegment seg = new TextSegment(s, first, last, offset);
+			seg.Width = (int)System.Math.Ceiling(width);
+			seg.Height = s.Font.Height;
+			return seg;
+		}
+
+		/// <summary>
 		/// Only placed elements are painted, and only those that overlap the visible clip area.
 		/// Unplaced items are never drawn here.
 		/// </summary>
@@ -972,8 +1078,8 @@ namespace DietOrganizer.Layout {
 							int avgMaxWidth = cell.Element.MaxWidth - maxWidth;
 
 							if ((avgMinWidth > 0) || (avgMaxWidth > 0)) {
-								int incMinWidth = System.Math.Abs(avgMinWidth) / colSpan;
-								int incMaxWidth = System.Math.Abs(avgMaxWidth) / colSpan;
+								int incMinWidth = System.Math.Max(0, avgMinWidth) / colSpan;
+								int incMaxWidth = System.Math.Max(0, avgMaxWidth) / colSpan;
 
 								for (int i = cell.ColumnIndex; i < cell.ColumnIndex + colSpan; i++) {
 									TableBox.TableColumn tmpCol = (TableBox.TableColumn)columns[i];

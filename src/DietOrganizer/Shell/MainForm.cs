@@ -31,7 +31,7 @@ public partial class MainForm : Form, Core.IActionHandler
  private ToolBar mainToolBar;
  private ToolTip toolTip;
  private App.Views.FindReplaceForm optionsDialog;
- private App.Views.AboutForm aboutDialog;
+ private App.Views.AboutBox aboutDialog;
  private App.Views.HelpForm helpDialog;
  private App.Views.UnitPickerView settingsDialog;
  private App.Views.VersionedForm registerDialog;
@@ -136,13 +136,13 @@ public partial class MainForm : Form, Core.IActionHandler
 
     // Visibility is restored before the VisibleChanged handlers are attached, so restoring does
     // not write the settings back.
-    toolbarPanel.Visible = AppHost.GetSettings().GetBool(Setting.Setting33);
-    navigator.Visible = AppHost.GetSettings().GetBool(Setting.Setting35);
-    statusBar.Visible = AppHost.GetSettings().GetBool(Setting.Setting34);
+    toolbarPanel.Visible = AppHost.Config.GetBool(Setting.Setting33);
+    navigator.Visible = AppHost.Config.GetBool(Setting.Setting35);
+    statusBar.Visible = AppHost.Config.GetBool(Setting.Setting34);
 
-    if (AppHost.GetSettings().GetRectangle(Setting.Setting31) != Rectangle.Empty)
+    if (AppHost.Config.GetRectangle(Setting.Setting31) != Rectangle.Empty)
      {
-     Rectangle bounds = AppHost.GetSettings().GetRectangle(Setting.Setting31);
+     Rectangle bounds = AppHost.Config.GetRectangle(Setting.Setting31);
 
      // Takes the menu height off the saved bounds before reuse.
      bounds.Height -= SystemInformation.MenuHeight;
@@ -161,7 +161,7 @@ public partial class MainForm : Form, Core.IActionHandler
 
      base.Bounds = bounds;
      }
-    if (AppHost.GetSettings().GetBool(Setting.Setting32))
+    if (AppHost.Config.GetBool(Setting.Setting32))
      {
      WindowState = FormWindowState.Maximized;
      }
@@ -174,9 +174,9 @@ public partial class MainForm : Form, Core.IActionHandler
     SizeChanged += new EventHandler(MainForm_BoundsChanged);
     LocationChanged += new EventHandler(MainForm_BoundsChanged);
 
-    AppHost.DataChanged += new RefreshHandler(RefreshView);
+    AppHost.Reloaded += new RefreshHandler(RefreshView);
     AppHost.ViewHiding += new RefreshHandler(ReloadCurrentView);
-    AppHost.UserRemoved += new UserRemovedHandler(OnUserRemoved);
+    AppHost.UserAdded += new UserUpdatedHandler(OnUserRemoved);
     AppHost.MeasurementChanged += new MeasurementChangedHandler(OnMeasurementSaved);
     Application.Idle += new EventHandler(OnApplicationIdle);
     }
@@ -221,10 +221,10 @@ public partial class MainForm : Form, Core.IActionHandler
   MainMenu menu = new MainMenu();
 
   menu.MenuItems.Add(this.CreateFileMenu());
-  if (AppHost.GetDocument() != null)
+  if (AppHost.CurrentDocument != null)
     menu.MenuItems.Add(CreateEditMenu());
   menu.MenuItems.Add(CreateViewMenu());
-  if (AppHost.GetDocument() != null)
+  if (AppHost.CurrentDocument != null)
     {
     menu.MenuItems.Add(CreateInsertMenu());
     menu.MenuItems.Add(CreateToolsMenu());
@@ -283,18 +283,18 @@ public partial class MainForm : Form, Core.IActionHandler
      }
     }
 
-  public App.Views.AboutForm AboutDialog
+  public App.Views.AboutBox AboutDialog
 
     {
     get
      {
       if ((aboutDialog == null))
       {
-        aboutDialog = new App.Views.AboutForm()
+        aboutDialog = new App.Views.AboutBox()
           ;
         global::Core.CommonHelpers.CenterForm(aboutDialog);
       }
-      App.Views.AboutForm result = aboutDialog;
+      App.Views.AboutBox result = aboutDialog;
       return result;
      }
     }
@@ -513,7 +513,7 @@ public partial class MainForm : Form, Core.IActionHandler
   private void CloseFile()
 
     {
-    AppHost.SetDocument(null);
+    AppHost.CurrentDocument = null;
     // Focus moves to a neutral panel before the view's content is removed, so focus is not left on
     // a removed control.
     focusPanel.Focus();
@@ -527,7 +527,7 @@ public partial class MainForm : Form, Core.IActionHandler
     contentPanel.Controls.Remove(currentView.Content as Control);
     currentView.HideView();
     currentView = null;
-    AppHost.GetMainForm().Text = "DietOrganizer";
+    AppHost.MainWindow.Text = "DietOrganizer";
     }
 
   private void ShowNavigatorMenu(object sender, MouseEventArgs args)
@@ -618,19 +618,19 @@ public partial class MainForm : Form, Core.IActionHandler
     // The navigator's header is shown only while the navigator is hidden, so the user can bring it
     // back.
     splitPane.NavigatorHeader.Visible = (navigator.Visible) == false;
-    AppHost.GetSettings().SetBool(Setting.Setting35, navigator.Visible);
+    AppHost.Config.SetBool(Setting.Setting35, navigator.Visible);
     }
 
   private void StatusBar_VisibleChanged(object sender, System.EventArgs e)
 
     {
-    AppHost.GetSettings().SetBool(Setting.Setting34, statusBar.Visible);
+    AppHost.Config.SetBool(Setting.Setting34, statusBar.Visible);
     }
 
   private void ToolbarPanel_VisibleChanged(object sender, System.EventArgs e)
 
     {
-    AppHost.GetSettings().SetBool(Setting.Setting33, toolbarPanel.Visible);
+    AppHost.Config.SetBool(Setting.Setting33, toolbarPanel.Visible);
     }
 
   private void MainForm_BoundsChanged(object sender, System.EventArgs e)
@@ -640,9 +640,9 @@ public partial class MainForm : Form, Core.IActionHandler
     // maximized or minimized one.
     if (WindowState == FormWindowState.Normal)
       {
-      AppHost.GetSettings().SetRectangle(Setting.Setting31, Bounds);
+      AppHost.Config.SetRectangle(Setting.Setting31, Bounds);
       }
-    AppHost.GetSettings().SetBool(Setting.Setting32, WindowState == FormWindowState.Maximized);
+    AppHost.Config.SetBool(Setting.Setting32, WindowState == FormWindowState.Maximized);
     }
 
   /// <summary>
@@ -659,10 +659,10 @@ public partial class MainForm : Form, Core.IActionHandler
  	 {
  	  // Example: ReuseLimit 30 and UsageCount 27 show "Trials remaining: 3"; at 0 or below the
  	  // trial has expired.
- 	  int remain = AppHost.ReuseLimit - AppHost.UsageCount;
+ 	  int remain = AppHost.ReuseLimit - AppHost.InstanceIndex;
  	  if (remain > 0)
  	  	{
- 	    System.Windows.Forms.MessageBox.Show(AppHost.GetMainForm(), string.Format("Trials remaining: {0}", remain), "DietOrganizer", MessageBoxButtons.OK, MessageBoxIcon.Information);
+ 	    System.Windows.Forms.MessageBox.Show(AppHost.MainWindow, string.Format("Trials remaining: {0}", remain), "DietOrganizer", MessageBoxButtons.OK, MessageBoxIcon.Information);
  	  	}
  	  else
  	  	{
@@ -680,8 +680,8 @@ public partial class MainForm : Form, Core.IActionHandler
     }
    if (startupFile == null)
  	 {
- 	  string filePath = AppHost.GetSettings().GetString(Setting.Setting02);
- 	  bool autoFileOpenning = AppHost.GetSettings().GetBool(Setting.Setting03);
+ 	  string filePath = AppHost.Config.GetString(Setting.Setting02);
+ 	  bool autoFileOpenning = AppHost.Config.GetBool(Setting.Setting03);
  	  if (autoFileOpenning == true)
  	  	{
  	    // An empty saved path runs the default action instead of opening a file.

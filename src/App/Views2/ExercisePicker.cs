@@ -1,0 +1,97 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+
+namespace App.Views2
+{
+	/// <summary>
+	/// Drop-down list of the document's exercises in name order. Exercise.Empty, shown as a blank
+	/// first item, means no exercise is chosen.
+	/// </summary>
+	public class ExercisePicker : UserControl
+	{
+		ComboBox comboBox;
+		EventHandler changed;
+
+		public ExercisePicker()
+		{
+			comboBox = new ComboBox();
+			comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+			comboBox.Dock = DockStyle.Fill;
+			comboBox.DisplayMember = "Name";
+			comboBox.DropDown += new EventHandler(OnDropDown);
+			comboBox.SelectedIndexChanged += new EventHandler(OnSelectedIndexChanged);
+			Controls.Add(comboBox);
+			Height = comboBox.Height;
+			LoadExercises(App.Model.Exercise.Empty);
+		}
+
+		/// <summary>
+		/// Raised when the chosen exercise changes, by the user or by the setter.
+		/// </summary>
+		public event EventHandler Changed
+		{
+			add { changed += value; }
+			remove { changed -= value; }
+		}
+
+		public App.Model.Exercise SelectedExercise
+		{
+			get
+			{
+				App.Model.Exercise exercise = comboBox.SelectedItem as App.Model.Exercise;
+				if (exercise == null)
+					return App.Model.Exercise.Empty;
+				return exercise;
+			}
+			set
+			{
+				if (value == null)
+					value = App.Model.Exercise.Empty;
+				if (!comboBox.Items.Contains(value))
+					LoadExercises(value);
+				comboBox.SelectedItem = value;
+			}
+		}
+
+		public new bool Focus()
+		{
+			return comboBox.Focus();
+		}
+
+		/// <summary>
+		/// The catalogue may have changed since the list was filled, so it is read again each time
+		/// the list opens.
+		/// </summary>
+		void OnDropDown(object sender, EventArgs e)
+		{
+			App.Model.Exercise selected = SelectedExercise;
+			LoadExercises(selected);
+			comboBox.SelectedItem = selected;
+		}
+
+		void LoadExercises(App.Model.Exercise selected)
+		{
+			comboBox.BeginUpdate();
+			comboBox.Items.Clear();
+			comboBox.Items.Add(App.Model.Exercise.Empty);
+			App.Model.Document document = App.Model.AppHost.CurrentDocument;
+			if (document != null)
+			{
+				foreach (App.Model.Exercise exercise in document.GetExercises())
+				{
+					comboBox.Items.Add(exercise);
+				}
+			}
+			if (selected != null && !comboBox.Items.Contains(selected))
+				comboBox.Items.Add(selected);
+			comboBox.EndUpdate();
+		}
+
+		void OnSelectedIndexChanged(object sender, EventArgs e)
+		{
+			if (changed != null)
+				changed(this, EventArgs.Empty);
+		}
+	}
+}
