@@ -120,6 +120,28 @@ public void PrintHtmlWhenLoaded( string s, bool promptUser ) {
 	printWhenLoaded = true;
 }
 
+// Loads a document from an address, and then prints that document.
+public bool OpenUrl( string url, bool promptUser ) {
+	bool rv = false;
+
+	// The flags are set first, so they are in place whenever the load completes.
+	promptOnPrint = promptUser;
+	printWhenLoaded = true;
+	try {
+		object
+		missing = 0;
+
+		webBrowser.Navigate ( url, ref missing, ref missing, ref missing, ref missing );
+
+		rv = true;
+
+	} catch ( Exception e ) {
+		Console.WriteLine ( e );
+	}
+
+	return rv;
+}
+
 // Loads a document from a string, and then previews that document.
 public void PreviewHtmlWhenLoaded( string s ) {
 	NavigateToHtml ( s );

@@ -11,11 +11,11 @@ namespace Calendars {
 		/// <summary>
 		/// Month calendar; when its date changes, the program-wide selected date is updated.
 		/// </summary>
-		private x0 calendarControl;
-		private Controls.x8 titleLabel;
+		private Widgets.CalendarView calendarControl;
+		private Controls.ContentPage titleLabel;
 
 		public CalendarView() {
-			calendarControl = new x0();
+			calendarControl = new Widgets.CalendarView();
 			calendarControl.BackColor = Color.White;
 
 			this.description = "CalendarView.htm";
@@ -24,33 +24,33 @@ namespace Calendars {
 			this.keyShortcut = Shortcut.CtrlF1;
 			this.icon = AppHost.LoadBitmap("CalendarIcon.gif");
 
-			titleLabel = new Controls.x8();
+			titleLabel = new Controls.ContentPage();
 
-			calendarControl.x1 += new EventHandler(OnCalendarDateChanged);
+			calendarControl.SelectionChanged += new EventHandler(OnCalendarDateChanged);
 
 			// RefreshMonth is registered with the host, so changes to the selected date elsewhere
 			// update the calendar and its title.
-			AppHost.x2(new RefreshHandler(this.RefreshMonth));
+			AppHost.Refreshed += new RefreshHandler(this.RefreshMonth);
 		}
 
 		// Displays new selected date in the tool window.
 		public void RefreshMonth() {
-			DateTime selectedDate = AppHost.x74().x10();
+			DateTime selectedDate = AppHost.SharedJournal.SelectedDate;
 			
-			calendarControl.x2 = selectedDate;
+			calendarControl.SelectedDate = selectedDate;
 			// The title shows the month name and year, for example "March 2014".
 			titleLabel.Text = String.Format("{0:MMMM yyyy}", selectedDate);
 		}
 
 		public override void ShowView() {
 			LoadView();
-			AppHost.x73().x40(x2(), x3(), titleLabel);
+			AppHost.MainWindow.MergeMenus(GetMenu(), GetToolBar(), titleLabel);
 		}
 		public override void LoadView() {
-			DateTime selectedDate = AppHost.x74().x10();
+			DateTime selectedDate = AppHost.SharedJournal.SelectedDate;
 			
-			calendarControl.x2 = selectedDate;
-			titleLabel.x0 = true;
+			calendarControl.SelectedDate = selectedDate;
+			titleLabel.Visible = true;
 			calendarControl.Invalidate();
 		}
 		public override void HideView() {}
@@ -58,7 +58,7 @@ namespace Calendars {
 		public void OnCalendarDateChanged(object sender, EventArgs args) {
 			// Writes the date back to the host, which then runs RefreshMonth through the handler
 			// registered in the constructor.
-			AppHost.x74().x11(calendarControl.x2);
+			AppHost.SharedJournal.SelectedDate = calendarControl.SelectedDate;
 		}
 	}
 }

@@ -45,7 +45,7 @@ namespace ChartControls
 		private void cbOptionDate_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// The cast throws if the selected item is not a DateRange.
-			this.dateFilter.SetRange((DateRange)cbOptionDate.SelectedItem);
+			this.dateFilter.SelectPeriod((DateRange)cbOptionDate.SelectedItem);
 		}
 
 		/// <summary>
@@ -60,15 +60,12 @@ namespace ChartControls
 
 		public DateTime StartDate
 		{
-			get { return this.dateFilter.StartDate; }
+			get { return this.dateFilter.SelectionStart; }
 		}
 
-		/// <summary>
-		/// Like the series panel, this reports LastDate rather than EndDate.
-		/// </summary>
 		public DateTime EndDate
 		{
-			get { return this.dateFilter.LastDate; }
+			get { return this.dateFilter.SelectionEnd; }
 		}
 
 		public MeasurementUnit Unit

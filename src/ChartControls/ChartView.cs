@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Windows.Forms;
 using ChartControls;
 using App.Model;
@@ -24,11 +25,11 @@ namespace ChartControls {
 		/// Remembers the sidebar width so it can be restored next time.
 		/// </summary>
 		private void OnMenuPanelWidthChanged(object sender, EventArgs args) {
-			AppHost.GetSettings().WriteInt( Setting.Setting50, m_menuPanel.Width );
+			AppHost.Config.SetInt( Setting.Setting50, m_menuPanel.Width );
 		}
 
 		private void OnMenuPanelVisibleChanged(object sender, EventArgs args) {
-			AppHost.GetSettings().WriteBool( Setting.Setting51, m_menuPanel.Visible );
+			AppHost.Config.SetBool( Setting.Setting51, m_menuPanel.Visible );
 		}
 
 		public bool OptionsVisible {
@@ -44,7 +45,7 @@ namespace ChartControls {
 		}
 
 		private void OnOptionsPanelVisibleChanged(object sender, EventArgs args) {
-			AppHost.GetSettings().WriteBool( Setting.Setting52, m_optionsPanel.Visible );
+			AppHost.Config.SetBool( Setting.Setting52, m_optionsPanel.Visible );
 		}
 
 		/// <summary>
@@ -188,7 +189,7 @@ namespace ChartControls {
 
 		public ChartArea CurrentChart {
 			get {
-				return m_chartPanel.GetChart();
+				return m_chartPanel.ContentPadding;
 			}
 		}
 		public DateRangePanel Settings {
@@ -205,13 +206,65 @@ namespace Charting.Series {
 	public class SumSeries : ViewPlugin, IReportListener {
 		protected DataSeries[] bars;
 		DateTime m_beg_date, m_end_date;
+		AveragingPeriod m_period;
 		#region Filters
 		NutrientValues	m_total_amt;
+		// The bars split the calories by their source: kcal per gram of fat, carbohydrate,
+		// protein and alcohol, as in EnergySplit.
+		Nutrient[]		m_sources;
+		float[]			m_energy = new float[] { 9f, 4f, 4f, 7f };
+
+		public SumSeries(string name, ChartView view) : base(name, view) {
+		}
 
 		public void Sum(DateTime date, DayEntry entry) {
-			m_total_amt.Add(entry.GetFoodItem().GetCalorie());
+			m_total_amt.Add(entry.Targets.TotalValues);
 		}
 		#endregion
+
+		/// <summary>
+		/// Adds one point per source for the finished period, the calories it gave in the period,
+		/// or a gap for a period with no entries. The totals are then cleared.
+		/// </summary>
+		public void LevelBreak(DateTime date, bool isNull) {
+			for( int i = 0; i < bars.Length; i++ ) {
+				if ( isNull )
+					bars[i].AddGap();
+				else
+					bars[i].AddPoint(m_total_amt.Get(m_sources[i]) * m_energy[i]);
+			}
+			m_total_amt.Reset();
+		}
+
+		public override void LoadData() {
+			base.LoadData();
+			m_beg_date = view.Settings.StartDate;
+			m_end_date = view.Settings.EndDate;
+			m_period = view.Settings.SelectedRange;
+			CommonHelpers.AdjustDateRange(ref m_beg_date, ref m_end_date, m_period);
+
+			PlotGroup plot = CreatePlot("kcal", new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
+			m_sources = new Nutrient[] { Nutrient.TotalFat, Nutrient.Carbohydrate, Nutrient.Protein, Nutrient.Alcohol };
+			bars = new DataSeries[m_sources.Length];
+			for( int i = 0; i < bars.Length; i++ ) {
+				bars[i] = new DataSeries(((NamedItem)m_sources[i]).Name, SeriesColors[i]);
+				plot.AddDataSet(bars[i]);
+			}
+			m_total_amt = new NutrientValues();
+
+			Document doc = AppHost.CurrentDocument;
+			if (doc != null)
+				CommonHelpers.ProcessEntries(doc.GetCurrentUser(), m_beg_date, m_end_date, m_period, this);
+			FinishChart(bars[0].PointCount);
+		}
+
+		public override string GetTooltip(IDataSet ds, int index) {
+			return FormatTooltip(ds, index, m_beg_date, m_period);
+		}
+
+		private string GetLabel(IAxis axis, double value) {
+			return GetDate((int)value, m_beg_date, m_period);
+		}
 	}
 
 	public class PercentageSeries : ViewPlugin, IReportListener {
@@ -220,6 +273,21 @@ namespace Charting.Series {
 		float				m_total;
 
 		DateTime m_beg_date, m_end_date;
+		AveragingPeriod m_period;
+
+		public PercentageSeries(string name, ChartView view) : base(name, view) {
+		}
+
+		/// <summary>
+		/// Adds the calories of each meal of the day to its amount and to the period total.
+		/// </summary>
+		public void Sum(DateTime date, DayEntry entry) {
+			foreach( Meal n in AppHost.CurrentDocument.Meals) {
+				float v = entry.Targets.GetMealTotals(n).Get(Nutrient.Calories);
+				m_amount[n.Index] += v;
+				m_total += v;
+			}
+		}
 
 		/// <summary>
 		/// Ends one period. Each meal's share is its amount times 100 over the period total; for
@@ -227,20 +295,58 @@ namespace Charting.Series {
 		/// Amounts and the total are then cleared for the next period.
 		/// </summary>
 		public void LevelBreak(DateTime date, bool isNull) {
-			foreach( Meal n in AppHost.GetDatabase().GetMeals()) {
+			foreach( Meal n in AppHost.CurrentDocument.Meals) {
 				if (isNull)
-					bars[n.GetIndex()].AddGap();
+					bars[n.Index].AddGap();
 				else {
 					if (m_total == 0)
-						bars[n.GetIndex()].AddGap();
+						bars[n.Index].AddGap();
 					else
-						bars[n.GetIndex()].AddPoint(m_amount[n.GetIndex()] * 100f / m_total);
+						bars[n.Index].AddPoint(m_amount[n.Index] * 100f / m_total);
 				}
-				m_amount[n.GetIndex()] = 0;
+				m_amount[n.Index] = 0;
 			}
 
 			// Break
 			m_total = 0;
+		}
+
+		/// <summary>
+		/// One series per meal, kept at the meal's index.
+		/// </summary>
+		public override void LoadData() {
+			base.LoadData();
+			m_beg_date = view.Settings.StartDate;
+			m_end_date = view.Settings.EndDate;
+			m_period = view.Settings.SelectedRange;
+			CommonHelpers.AdjustDateRange(ref m_beg_date, ref m_end_date, m_period);
+
+			PlotGroup plot = CreatePlot("%", new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
+			Document doc = AppHost.CurrentDocument;
+			if (doc == null)
+				return;
+			int size = 0;
+			foreach( Meal n in doc.Meals)
+				size = Math.Max(size, n.Index + 1);
+			bars = new DataSeries[size];
+			m_amount = new float[size];
+			m_total = 0;
+			int i = 0;
+			foreach( Meal n in doc.Meals) {
+				bars[n.Index] = new DataSeries(n.Name, SeriesColors[i++ % SeriesColors.Length]);
+				plot.AddDataSet(bars[n.Index]);
+			}
+
+			CommonHelpers.ProcessEntries(doc.GetCurrentUser(), m_beg_date, m_end_date, m_period, this);
+			FinishChart(plot.SeriesCount > 0 ? plot.GetDataSet(0).PointCount : 0);
+		}
+
+		public override string GetTooltip(IDataSet ds, int index) {
+			return FormatTooltip(ds, index, m_beg_date, m_period);
+		}
+
+		private string GetLabel(IAxis axis, double value) {
+			return GetDate((int)value, m_beg_date, m_period);
 		}
 	}
 
@@ -251,7 +357,26 @@ namespace Charting.Series {
 		float[]				m_amount;
 		DateTime m_beg_date, m_end_date;
 		int[]				m_count;
+		AveragingPeriod m_period;
 		#endregion
+
+		public AverageSeries(string name, ChartView view) : base(name, view) {
+		}
+
+		/// <summary>
+		/// Counts a day with known energy: its shares of energy from fat, carbohydrate and protein
+		/// are added to the three amounts.
+		/// </summary>
+		public void Sum(DateTime date, DayEntry entry) {
+			EnergySplit split = entry.Targets.TotalValues.EnergySplit;
+			float[] values = new float[] { split.FatPercent, split.CarbohydratePercent, split.ProteinPercent };
+			if ( split.FatPercent + split.CarbohydratePercent + split.ProteinPercent + split.AlcoholPercent > 0 ) {
+				for( int i = 0; i < 3; i++ ) {
+					m_amount[i] += values[i];
+					m_count[i]++;
+				}
+			}
+		}
 
 		/// <summary>
 		/// Adds one point per filter for the finished period, the mean amount per counted entry. It
@@ -273,6 +398,37 @@ namespace Charting.Series {
 				m_amount[i] = 0;
 				m_count[i] = 0;
 			}
+		}
+
+		public override void LoadData() {
+			base.LoadData();
+			m_beg_date = view.Settings.StartDate;
+			m_end_date = view.Settings.EndDate;
+			m_period = view.Settings.SelectedRange;
+			CommonHelpers.AdjustDateRange(ref m_beg_date, ref m_end_date, m_period);
+
+			PlotGroup plot = CreatePlot("% kcal", new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
+			Nutrient[] sources = new Nutrient[] { Nutrient.TotalFat, Nutrient.Carbohydrate, Nutrient.Protein };
+			m_filters = new DataSeries[3];
+			m_amount = new float[3];
+			m_count = new int[3];
+			for( int i = 0; i < 3; i++ ) {
+				m_filters[i] = new DataSeries(((NamedItem)sources[i]).Name, SeriesColors[i]);
+				plot.AddDataSet(m_filters[i]);
+			}
+
+			Document doc = AppHost.CurrentDocument;
+			if (doc != null)
+				CommonHelpers.ProcessEntries(doc.GetCurrentUser(), m_beg_date, m_end_date, m_period, this);
+			FinishChart(m_filters[0].PointCount);
+		}
+
+		public override string GetTooltip(IDataSet ds, int index) {
+			return FormatTooltip(ds, index, m_beg_date, m_period);
+		}
+
+		private string GetLabel(IAxis axis, double value) {
+			return GetDate((int)value, m_beg_date, m_period);
 		}
 	}
 
@@ -299,6 +455,80 @@ namespace Charting.Series {
 		int[] m_count;
 
 		DateTime m_beg_date, m_end_date;
+
+		public GroupedSeries(string name, ChartView view) : base(name, view) {
+		}
+
+		/// <summary>
+		/// Adds the day's value of each checked item that has one, and counts the day for it.
+		/// </summary>
+		public void Sum(DateTime date, DayEntry entry) {
+			int index = 0;
+			foreach(ReportItem n in Options.CheckedSeries) {
+				float v = GetItemValue(n, entry);
+				if ( v != ReportItem.NoValue ) {
+					m_amount[index] += v;
+					m_count[index]++;
+				}
+				index++;
+			}
+		}
+
+		/// <summary>
+		/// The day's value of one item in the item's unit, or NoValue when the day has none.
+		/// </summary>
+		private float GetItemValue(ReportItem item, DayEntry entry) {
+			NutrientValues dayValues = entry.Targets.TotalValues;
+			if ( item.Kind == ReportKind.Nutrient )
+				return dayValues[(Nutrient)item.Value] == NutrientValues.Missing ? ReportItem.NoValue : dayValues[(Nutrient)item.Value];
+			if ( item.Kind == ReportKind.Measurement ) {
+				Measurement m = entry.Measurements[(MeasurementKind)item.Value];
+				if ( m == null )
+					return ReportItem.NoValue;
+				return m.Value * m.Unit.Name / item.Unit.Name;
+			}
+			if ( item.Kind == ReportKind.FatPercent )
+				return dayValues.EnergySplit.FatPercent;
+			if ( item.Kind == ReportKind.CarbohydratePercent )
+				return dayValues.EnergySplit.CarbohydratePercent;
+			if ( item.Kind == ReportKind.ProteinPercent )
+				return dayValues.EnergySplit.ProteinPercent;
+			if ( item.Kind == ReportKind.AlcoholPercent )
+				return dayValues.EnergySplit.AlcoholPercent;
+			return ReportItem.NoValue;
+		}
+
+		/// <summary>
+		/// One series per checked item, in the order of the list.
+		/// </summary>
+		public override void LoadData() {
+			base.LoadData();
+			m_beg_date = Options.StartDate;
+			m_end_date = Options.EndDate;
+			AveragingPeriod period = Options.Averaging;
+			CommonHelpers.AdjustDateRange(ref m_beg_date, ref m_end_date, period);
+
+			PlotGroup plot = CreatePlot(null, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
+			int count = Options.CheckedSeries.Count;
+			m_filters = new DataSeries[count];
+			m_amount = new float[count];
+			m_count = new int[count];
+			int index = 0;
+			foreach(ReportItem n in Options.CheckedSeries) {
+				m_filters[index] = new DataSeries(n.ToString(), SeriesColors[index % SeriesColors.Length]);
+				plot.AddDataSet(m_filters[index]);
+				index++;
+			}
+
+			Document doc = AppHost.CurrentDocument;
+			if (doc != null && count > 0)
+				CommonHelpers.ProcessEntries(doc.GetCurrentUser(), m_beg_date, m_end_date, period, this);
+			FinishChart(count > 0 ? m_filters[0].PointCount : 0);
+		}
+
+		public override string GetTooltip(IDataSet ds, int index) {
+			return FormatTooltip(ds, index, m_beg_date, Options.Averaging);
+		}
 
 		public void Axis(object sender, EventArgs args) {
 			LoadData();
@@ -334,7 +564,7 @@ namespace Charting.Series {
 		}
 
 		private string GetLabel(IAxis axis, double value) {
-			return GetDate((int)value, m_beg_date, m_options.InitializeLayout);
+			return GetDate((int)value, m_beg_date, m_options.Averaging);
 		}
 	}
 
@@ -343,6 +573,9 @@ namespace Charting.Series {
 		DataSeries		m_amt;
 		DataSeries		m_total;
 		DateTime m_beg_date;
+
+		public DateSeries(string name, ChartView view) : base(name, view) {
+		}
 
 		AxisOptionsPanel Options {
 			get {
@@ -366,7 +599,53 @@ namespace Charting.Series {
 		/// factor 4 shown in a unit with factor 1 gives 8.
 		/// </summary>
 		private float CalcCalorie(float v, MeasurementUnit u) {
-			return v * u.GetFactor()/Options.InitializeComponent.GetFactor();
+			return v * u.Name/Options.Unit.Name;
+		}
+
+		/// <summary>
+		/// Day by day over the chosen range: m_amt holds the weight measured that day, m_total
+		/// the weight the user's plan projects for it (when the option is checked), both in the
+		/// unit chosen in the options.
+		/// </summary>
+		public override void LoadData() {
+			base.LoadData();
+			m_beg_date = Options.StartDate.Date;
+			DateTime end = Options.EndDate.Date;
+			MeasurementUnit unit = Options.Unit;
+
+			PlotGroup plot = CreatePlot(((NamedItem)unit).Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
+			m_amt = new DataSeries(((NamedItem)MeasurementKind.Weight).Name, SeriesColors[0]);
+			plot.AddDataSet(m_amt);
+			m_total = null;
+			if (Options.IsChecked) {
+				m_total = new DataSeries("Goal", SeriesColors[1]);
+				plot.AddDataSet(m_total);
+			}
+
+			Document doc = AppHost.CurrentDocument;
+			if (doc != null) {
+				UserProfile user = doc.GetCurrentUser();
+				for (DateTime day = m_beg_date; day <= end; day = day.AddDays(1)) {
+					DayEntry entry = user.Entries[day];
+					Measurement m = (entry == null) ? null : entry.Measurements[MeasurementKind.Weight];
+					if (m == null)
+						m_amt.AddGap();
+					else
+						m_amt.AddPoint(CalcCalorie(m.Value, m.Unit));
+					if (m_total != null) {
+						double goal = user.WeightOnDate(day, unit);
+						if (goal == 0)
+							m_total.AddGap();
+						else
+							m_total.AddPoint(goal);
+					}
+				}
+			}
+			FinishChart(m_amt.PointCount);
+		}
+
+		public override string GetTooltip(IDataSet ds, int index) {
+			return ds.Name + ", " + GetLabel(null, index) + ": " + ds.GetValue(index).ToText();
 		}
 		/// <summary>
 		/// The axis value counts days from m_beg_date, shown in the short date format.

@@ -1,5 +1,6 @@
 using System.Windows.Forms;
 using App.Model;
+using Widgets;
 
 namespace ChartControls
 {
@@ -25,11 +26,51 @@ namespace ChartControls
 		{
 			// Options are refreshed before the panel is shown.
 			LoadView();
-			AppHost.GetInstance().ShowPanel(Content, Caption, null);
+			AppHost.MainWindow.MergeMenus(GetMenu(), GetToolBar(), null);
 		}
 
 		public override void HideView()
 		{
+		}
+
+		/// <summary>
+		/// The view's Chart menu, merged into the main menu; its items run the chart view's own
+		/// actions: print the chart, show or hide the list and the options, reload.
+		/// </summary>
+		public override MainMenu GetMenu()
+		{
+			MainMenu menu = new MainMenu();
+			PopupMenu chart = new PopupMenu("&Chart");
+			chart.MergeType = MenuMerge.MergeItems;
+			chart.MenuItems.Add(CreateMenuItem(Core.ActionId.Close, "&Print Chart"));
+			chart.MenuItems.Add(CreateMenuItem(Core.ActionId.AddNote, "Show &List"));
+			chart.MenuItems.Add(CreateMenuItem(Core.ActionId.EditNote, "Show &Options"));
+			chart.MenuItems.Add(CreateMenuItem(Core.ActionId.ShowTips, "&Refresh"));
+			menu.MenuItems.Add(chart);
+			return menu;
+		}
+
+		public override ToolBar GetToolBar()
+		{
+			ToolBar toolBar = new ActionToolBar();
+			toolBar.Buttons.Add(CreateButton(Core.ActionId.AddNote, "List"));
+			toolBar.Buttons.Add(CreateButton(Core.ActionId.EditNote, "Options"));
+			return toolBar;
+		}
+
+		private MenuItem CreateMenuItem(Core.ActionId id, string text)
+		{
+			CommandMenuItem item = new CommandMenuItem(id, m_ChartView, null);
+			item.Text = text;
+			return item;
+		}
+
+		private ToolBarButton CreateButton(Core.ActionId id, string text)
+		{
+			ActionToolBarButton button = new ActionToolBarButton(id, m_ChartView, null);
+			button.Text = text;
+			button.ToolTipText = text;
+			return button;
 		}
 
 		public override void LoadView()

@@ -67,7 +67,7 @@ namespace ChartControls
 
 		private void cbOptionDate_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			dateFilter.SetRange((DateRange)cbOptionDate.SelectedItem);
+			dateFilter.SelectPeriod((DateRange)cbOptionDate.SelectedItem);
 		}
 
 		private void OnHasChanged(object sender, System.EventArgs e)
@@ -86,30 +86,27 @@ namespace ChartControls
 			get {return (AveragingPeriod)cbAveraging.SelectedItem;}
 		}
 
-		/// <summary>
-		/// Returns the filter's StartDate.
-		/// </summary>
-		public DateTime ChartModel
+		public DateTime StartDate
 		{
-			get {return dateFilter.StartDate;}
+			get {return dateFilter.SelectionStart;}
 		}
 
-		/// <summary>
-		/// EndDate and LastDate come from separate filter values and may differ.
-		/// </summary>
 		public DateTime EndDate
 		{
-			get {return dateFilter.EndDate;}
+			get {return dateFilter.SelectionEnd;}
 		}
 
+		/// <summary>
+		/// The first day of the week that holds the start date.
+		/// </summary>
 		public DateTime ReferenceDate
 		{
-			get {return dateFilter.ReferenceDate;}
+			get {return dateFilter.FirstVisibleDay;}
 		}
 
 		public DateTime LastDate
 		{
-			get {return dateFilter.LastDate;}
+			get {return dateFilter.SelectionEnd;}
 		}
 	}
 }

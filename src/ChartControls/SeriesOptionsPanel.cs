@@ -46,7 +46,7 @@ namespace ChartControls
 		private void cbOptionDate_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// The cast throws if the selected item is not a DateRange.
-			dateFilter.SetRange((DateRange)cbOptionDate.SelectedItem);
+			dateFilter.SelectPeriod((DateRange)cbOptionDate.SelectedItem);
 		}
 
 		/// <summary>
@@ -70,15 +70,12 @@ namespace ChartControls
 
 		public DateTime StartDate
 		{
-			get { return dateFilter.StartDate; }
+			get { return dateFilter.SelectionStart; }
 		}
 
-		/// <summary>
-		/// Reads the filter's LastDate, not its EndDate.
-		/// </summary>
 		public DateTime EndDate
 		{
-			get {return dateFilter.LastDate;}
+			get {return dateFilter.SelectionEnd;}
 		}
 
 		/// <summary>

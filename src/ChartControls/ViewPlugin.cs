@@ -114,13 +114,30 @@ namespace ChartControls
 
 		/// <summary>
 		/// Spans the x axis over count periods with half a step free on either side, so bars
-		/// centred on a period fit, and fits the value axes to the data.
+		/// centred on a period fit, and fits the value axes to the data. A stacked plot's axis
+		/// is seeded with its highest stack, since LayoutRanges looks at single values only.
 		/// </summary>
 		protected void FinishChart(int count)
 		{
 			ChartArea chart = view.CurrentChart;
 			chart.Axis.Minimum = -0.5;
 			chart.Axis.Maximum = Math.Max(count, 1) - 0.5;
+			for (int i = 0; i < chart.PlotCount; i++)
+			{
+				IPlot plot = chart.GetPlot(i);
+				if (plot.Renderer.Mode == RenderMode.Selected && plot.SeriesCount > 0)
+				{
+					double top = 0;
+					for (int j = 0; j < plot.GetDataSet(0).PointCount; j++)
+					{
+						double sum = 0;
+						for (int k = 0; k < plot.SeriesCount; k++)
+							sum += plot.GetDataSet(k).GetValue(j).Y;
+						top = Math.Max(top, sum);
+					}
+					((LabeledAxis)plot.Axis).MinorUnit = top;
+				}
+			}
 			chart.LayoutRanges();
 			for (int i = 0; i < chart.PlotCount; i++)
 			{

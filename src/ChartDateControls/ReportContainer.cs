@@ -261,6 +261,21 @@ Browser {
 	}
 }
 
+// The reports in the list, in list order.
+public System.Collections.IList
+Reports {
+	get {
+		System.Collections.IList
+		rv = reportList.Items;
+		return rv;
+	}
+}
+
+// Selects a report in the list; the list's change handler builds and shows it.
+public void SelectReport( ReportBase report ) {
+	reportList.SelectedItem = report;
+}
+
 public DateRangeChooser
 DateChooser {
 	// Gets the chart date/time picker UI.

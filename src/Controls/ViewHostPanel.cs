@@ -7,13 +7,13 @@ namespace Controls {
 	public partial class ViewHostPanel : Panel {
 		public void BindView(Core.View view) {
 			// Unsubscribing first keeps repeated binds from adding the handler twice.
-			workbook.x0 -= new EventHandler(this.OnHostClicked);
-			workbook.x2 = view.Order;
-			workbook.x0 += new EventHandler(this.OnHostClicked);
+			workbook.SelectedIndexChanged -= new EventHandler(this.OnHostClicked);
+			workbook.SelectedIndex = view.Order;
+			workbook.SelectedIndexChanged += new EventHandler(this.OnHostClicked);
 		}
 
 		public void OnHostClicked(object sender, EventArgs args) {
-			AppHost.x73().x43((Core.View)workbook.x3.x0);
+			AppHost.MainWindow.SelectView((Core.View)workbook.SelectedTab.Tag);
 		}
 
 		public void HidePanel(object sender, EventArgs args) {

@@ -182,9 +182,9 @@ namespace Core
             if (age >= 18 && weight > 0 && height > 0)
             {
                 if (male)
-                    result = (66 + 13.7*weight/1000.0 + 5*height - 6.8*age)*activityLevel.Index();
+                    result = (66 + 13.7*weight/1000.0 + 5*height - 6.8*age)*activityLevel.Index;
                 else
-                    result = (655 + 9.6*weight/1000.0 + 1.8*height - 4.7*age)*activityLevel.Index();
+                    result = (655 + 9.6*weight/1000.0 + 1.8*height - 4.7*age)*activityLevel.Index;
             }
             else
             {
@@ -197,7 +197,7 @@ namespace Core
                         str += "\nWeight not entered";
                     if (height <= 0)
                         str += "\nHeight not entered";
-                    MessageBox.Show(AppHost.MainWindow(), str, "DietOrganizer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(AppHost.MainWindow, str, "DietOrganizer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
                 // Zero means no estimate; callers must treat it as missing, not as a rate.
                 result = 0;
@@ -219,11 +219,87 @@ namespace Core
                         str += "\nWeight not entered";
                     if (height <= 0)
                         str += "\nHeight not entered";
-                    MessageBox.Show(AppHost.MainWindow(), str, "DietOrganizer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(AppHost.MainWindow, str, "DietOrganizer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
                 result = 0;
             }
             return result;
+        }
+
+        /// <summary>
+        /// Lean body mass in grams from the weight in grams and a girth in cm, by the YMCA body fat
+        /// estimate; 0 when it can't be estimated, as for CalculateBmr.
+        /// </summary>
+        public static double CalculateLeanBodyMass(int age, double weight, double chest, bool male, bool showMessageBox)
+        {
+            double result;
+
+            if (age >= 18 && weight > 0 && chest > 0)
+            {
+                double pounds = weight / MeasurementUnit.Pound.Name;
+                double inches = chest / MeasurementUnit.Inch.Name;
+                double fat = male ? (-98.42 + 4.15*inches - 0.082*pounds) : (-76.76 + 4.15*inches - 0.082*pounds);
+                fat = Math.Max(0.0, Math.Min(fat, pounds));
+                result = (pounds - fat) * MeasurementUnit.Pound.Name;
+            }
+            else
+            {
+                if (showMessageBox)
+                {
+                    string str = "Cannot estimate Lean body mass:";
+                    if (age < 18)
+                        str += "\nAge < 18";
+                    if (weight <= 0)
+                        str += "\nWeight not entered";
+                    if (chest <= 0)
+                        str += "\nChest not entered";
+                    MessageBox.Show(AppHost.MainWindow, str, "DietOrganizer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+                result = 0;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Walks the date range one period (day, week, month, or the whole range) at a time: Sum
+        /// for each day entry of the period, then LevelBreak at its first day, with isNull set when
+        /// the period has no entry. Returns the number of entries summed.
+        /// </summary>
+        public static int ProcessEntries(UserProfile user, DateTime fromDate, DateTime toDate, AveragingPeriod type, IReportListener listener)
+        {
+            int count = 0;
+            DateTime periodStart = fromDate.Date;
+
+            while (CompareDates(periodStart, toDate) <= 0)
+            {
+                DateTime periodEnd;
+                if (type == AveragingPeriod.Weekly)
+                    periodEnd = periodStart.AddDays(6);
+                else if (type == AveragingPeriod.Monthly)
+                    periodEnd = periodStart.AddMonths(1).AddDays(-periodStart.AddMonths(1).Day);
+                else if (type == AveragingPeriod.All)
+                    periodEnd = toDate.Date;
+                else
+                    periodEnd = periodStart;
+                if (CompareDates(periodEnd, toDate) > 0)
+                    periodEnd = toDate.Date;
+
+                bool found = false;
+                for (DateTime day = periodStart; CompareDates(day, periodEnd) <= 0; day = day.AddDays(1))
+                {
+                    DayEntry entry = user.Entries[day];
+                    if (entry != null)
+                    {
+                        listener.Sum(day, entry);
+                        found = true;
+                        count++;
+                    }
+                }
+                listener.LevelBreak(periodStart, !found);
+
+                periodStart = periodEnd.AddDays(1);
+            }
+            return count;
         }
 
         public static double CalculateWeightFromBmi(double bmi, double height)

@@ -61,9 +61,11 @@ namespace Core
             obj.Index = this.items.Count;
             this.items.Add(obj);
             // Duplicate ids or names, ignoring case, throw; the item remains in the list even
-            // then.
-            this.byId.Add(obj.Id.ToUpper(), obj);
-            this.byName.Add(obj.Name.ToUpper(), obj);
+            // then. An item with a null id or name is listed but can't be found by it.
+            if (obj.Id != null)
+                this.byId.Add(obj.Id.ToUpper(), obj);
+            if (obj.Name != null)
+                this.byName.Add(obj.Name.ToUpper(), obj);
         }
         
         private ArrayList items;

@@ -101,6 +101,22 @@ namespace Core
         {
         }
 
+        /// <summary>
+        /// The menu and toolbar the main window merges in while the view is shown; empty unless a
+        /// view supplies its own.
+        /// </summary>
+        public virtual MainMenu GetMenu()
+        {
+            MainMenu result = new MainMenu();
+            return result;
+        }
+
+        public virtual ToolBar GetToolBar()
+        {
+            ToolBar result = new ToolBar();
+            return result;
+        }
+
         protected Control contentControl;
         protected string caption;
         protected Shortcut keyShortcut;

@@ -45,7 +45,7 @@ namespace FoodUi
 			DateTime d = dateSelector.SelectedDate;
 			// The day is always shown for the document's current user, not for the user passed to
 			// any event.
-			App.Model.UserProfile u = App.Model.AppHost.GetDocument().GetCurrentUser();
+			App.Model.UserProfile u = App.Model.AppHost.CurrentDocument.GetCurrentUser();
 			controller.ShowDay(u, d);
 		}
 		

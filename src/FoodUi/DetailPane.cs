@@ -13,6 +13,37 @@ namespace FoodUi
 		ActionPanel actionPanel;
 		
 		bool expanded;
+		TabControl tabs;
+		
+		/// <summary>
+		/// The search panel and the day panel are shown on two tabs.
+		/// </summary>
+		public DetailPane()
+		{
+			searchPanel = new FoodSearchPanel(this);
+			actionPanel = new ActionPanel(this);
+			tabs = new TabControl();
+			TabPage searchPage = new TabPage("Search");
+			TabPage dayPage = new TabPage("Day");
+			searchPanel.Dock = DockStyle.Fill;
+			actionPanel.Dock = DockStyle.Fill;
+			searchPage.Controls.Add(searchPanel);
+			dayPage.Controls.Add(actionPanel);
+			tabs.TabPages.Add(searchPage);
+			tabs.TabPages.Add(dayPage);
+			tabs.Dock = DockStyle.Fill;
+			Controls.Add(tabs);
+		}
+		
+		/// <summary>
+		/// The status object of the panel on the shown tab.
+		/// </summary>
+		public object GetStatusBarObject()
+		{
+			if (tabs.SelectedIndex == 1)
+				return actionPanel.GetStatusBarObject();
+			return searchPanel.GetStatusBarObject();
+		}
 		
 		public
 		FoodListBinder DataSource
@@ -21,8 +52,8 @@ namespace FoodUi
 			{
 				// Both child panels must be given the same binder, or searches and actions would
 				// work on different lists.
-				searchPanel.SetBinder(value);
-				actionPanel.SetBinder(value);
+				searchPanel.IActionTarget = value;
+				actionPanel.Source = value;
 			}
 		}
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace FoodUi
 {
 	public
-	partial class FoodListBinder: FoodLineList
+	partial class FoodListBinder: FoodLineGrid
 	{
 		/// <summary>
 		/// Events are applied only when both the user and the entry match these, compared by
@@ -17,18 +17,18 @@ namespace FoodUi
 		public
 		FoodListBinder()
 		{
-			Font = App.Model.AppHost.GetSettings().GetFont(App.Model.Setting.Setting36);
-			App.Model.AppHost.FoodLineAdded += new App.Model.FoodLineAddedHandler(OnLineChanged);
-			App.Model.AppHost.EntryListAdded += new App.Model.EntryListAddedHandler(OnListChanged);
+			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
+			App.Model.AppHost.LineAdded += new App.Model.FoodLineAddedHandler(OnLineChanged);
+			App.Model.AppHost.EntryListAdding += new App.Model.EntryListAddedHandler(OnListChanged);
 			// EntryListRemoved is handled by OnListAdded, which removes the lines.
-			App.Model.AppHost.EntryListRemoved += new App.Model.EntryListRemovedHandler(OnListAdded);
-			App.Model.AppHost.EntryListMoved += new App.Model.EntryListMovedHandler(OnListMoved);
+			App.Model.AppHost.EntryListAdded += new App.Model.EntryListRemovedHandler(OnListAdded);
+			App.Model.AppHost.EntryListUpdated += new App.Model.EntryListMovedHandler(OnListMoved);
 			App.Model.AppHost.StateChanged += new App.Model.StateChangedHandler(OnStateChanged);
 			
 			// The line and list action handlers are registered so they take part when a view is
 			// hidden.
-			App.Model.AppHost.ViewHiding.Add(lineActions);
-			App.Model.AppHost.ViewHiding.Add(listActions);
+			App.Model.AppHost.Views.Add(lineActions);
+			App.Model.AppHost.Views.Add(listActions);
 			App.Model.AppHost.Cleared += new App.Model.RefreshHandler(OnCleared);
 		}
 		
@@ -39,10 +39,10 @@ namespace FoodUi
 		public
 		void Unsubscribe()
 		{
-			App.Model.AppHost.FoodLineAdded -= new App.Model.FoodLineAddedHandler(OnLineChanged);
-			App.Model.AppHost.EntryListAdded -= new App.Model.EntryListAddedHandler(OnListChanged);
-			App.Model.AppHost.EntryListRemoved -= new App.Model.EntryListRemovedHandler(OnListAdded);
-			App.Model.AppHost.EntryListMoved -= new App.Model.EntryListMovedHandler(OnListMoved);
+			App.Model.AppHost.LineAdded -= new App.Model.FoodLineAddedHandler(OnLineChanged);
+			App.Model.AppHost.EntryListAdding -= new App.Model.EntryListAddedHandler(OnListChanged);
+			App.Model.AppHost.EntryListAdded -= new App.Model.EntryListRemovedHandler(OnListAdded);
+			App.Model.AppHost.EntryListUpdated -= new App.Model.EntryListMovedHandler(OnListMoved);
 			App.Model.AppHost.StateChanged -= new App.Model.StateChangedHandler(OnStateChanged);
 		}
 		
@@ -51,35 +51,35 @@ namespace FoodUi
 		void OnLineChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Model.FoodLine line)
 		{
 			if (user == currentUser && entry == currentEntry)
-				AddLine(line);
+				InsertLine(line);
 		}
 			
 		public
 		void OnListChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
 		{
 			if (user == currentUser && entry == currentEntry)
-				UpdateLines(list);
+				InsertList(list);
 		}
 		
 		public
 		void OnListAdded(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
 		{
 			if (user == currentUser && entry == currentEntry)
-				RemoveLines(list);
+				DeleteList(list);
 		}
 		
 		public
 		void OnListMoved(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list, bool up)
 		{
 			if (user == currentUser && entry == currentEntry)
-				MoveLines(list, up);
+				MoveList(list, up);
 		}
 		
 		void OnCleared()
 		{
 			// The list is rebuilt before the font is reloaded, and then it is repainted.
-			Rebuild();
-			Font = App.Model.AppHost.GetSettings().GetFont(App.Model.Setting.Setting36);
+			Load();
+			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
 			Invalidate();
 		}
 	}

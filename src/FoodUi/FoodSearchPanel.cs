@@ -64,7 +64,7 @@ namespace FoodUi
 		{
 			// An empty rectangle scrolls the result list back to the origin after the list is
 			// cleared.
-			resultList.ShowRegion(new System.Drawing.Rectangle(0, 0, 0, 0));
+			controller.ScrollIntoView(new System.Drawing.Rectangle(0, 0, 0, 0));
 			clearButton.Enabled = true;
 		}
 		void OnListActivated(object sender, EventArgs e)

@@ -43,7 +43,7 @@ namespace FoodUi
 		public
 		void OnUserChanged(App.Model.UserProfile user)
 		{
-			if (user == App.Model.AppHost.GetDocument().GetCurrentUser())
+			if (user == App.Model.AppHost.CurrentDocument.GetCurrentUser())
 				UpdateChart();
 		}
 
@@ -75,14 +75,14 @@ namespace FoodUi
 				}
 				else
 				{
-					App.Model.EnergySplit i = f.GetTotals().GetEnergySplit();
+					App.Model.EnergySplit i = f.Nutrients.EnergySplit;
 					
 					fatSeries.SetPointValue(2, i.FatPercent);
 					carbohydrateSeries.SetPointValue(2, i.CarbohydratePercent);
 					proteinSeries.SetPointValue(2, i.ProteinPercent);
 					alcoholSeries.SetPointValue(2, i.AlcoholPercent);
 				}
-				barPanel.Invalidate();
+				chartPanel.Invalidate();
 				currentFood = f;
 			}
 		}
@@ -110,7 +110,7 @@ namespace FoodUi
 		public
 		int GetHeaderHeight()
 		{
-			return header.GetTitleBar().Height;
+			return header.GetHeaderBounds().Height;
 		}
 		
 		

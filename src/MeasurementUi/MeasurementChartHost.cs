@@ -47,7 +47,7 @@ namespace MeasurementUi
 		public
 		void OnUserChanged(App.Model.UserProfile user)
 		{
-			if (user == App.Model.AppHost.GetDocument().GetCurrentUser())
+			if (user == App.Model.AppHost.CurrentDocument.GetCurrentUser())
 				UpdateChart();
 		}
 

@@ -33,7 +33,7 @@ public partial class JournalView
 		optionsPanel = new JournalPanel();
 
 		// My events.
-		AppHost.JournalChanged += new RefreshHandler(OnJournalChanged);
+		AppHost.Refreshed += new RefreshHandler(OnJournalChanged);
 	}
 
 	//
@@ -49,7 +49,7 @@ public partial class JournalView
 	public override void ShowView() {
 		LoadView();
 		// Unlike ReportView, this view passes its own options panel to the host.
-		AppHost.MainForm.ActivateView ( ViewContent(), ActionId(), optionsPanel );
+		AppHost.MainWindow.MergeMenus ( GetMenu(), GetToolBar(), optionsPanel );
 	}
 
 	public override void HideView() {

@@ -100,13 +100,13 @@ public partial class EditableTextBox
 	public EditableTextBox() {
 	
 		// Set preferred font.
-		this.Font = AppHost.GetSettings().GetFont ( Setting.Setting36 );
+		this.Font = AppHost.Config.GetFont ( Setting.Setting36 );
 
 		// Setup our context menu.
 		ContextMenu = CreateContextMenu();
 
 		// Initialize my event chain.
-		AppHost.EntrySaved += new EntrySavedHandler(OnEntryChanged);
+		AppHost.EntryRemoved += new EntrySavedHandler(OnEntryChanged);
 		AppHost.Cleared += new RefreshHandler(OnSettingsChanged);
 		AppHost.StateChanged += new StateChangedHandler(RestoreCursor);
 	}
@@ -128,7 +128,7 @@ public partial class EditableTextBox
 	private void OnSettingsChanged() {
 
 		// Update our font.
-		this.Font = AppHost.GetSettings().GetFont ( Setting.Setting36 );
+		this.Font = AppHost.Config.GetFont ( Setting.Setting36 );
 		
 		// Repaint.
 		Invalidate();
@@ -169,11 +169,11 @@ public partial class EditableTextBox
 
 	// Opens the find dialog with the selected text.
 	private void ShowFindDialog() {
-		FindReplaceForm c = AppHost.MainForm.GetFindReplaceForm();
+		FindReplaceForm c = AppHost.MainWindow.OptionsDialog;
 		// A selection seeds the search box; otherwise the previous search text stays. The dialog
 		// then opens on tab 2.
 		if ( SelectedText != "" ) {
-			c.SetSearchText ( SelectedText );
+			c.FindText = SelectedText;
 		}
 		c.ShowTab ( 2 );
 	}

@@ -34,9 +34,9 @@ namespace Widgets
          DateFormat = Culture.DateTimeFormat;
 
          // The selection is reapplied whenever the host is cleared, hidden or reloaded.
-         AppHost.Cleared(new RefreshHandler(RefreshSelection));
-         AppHost.ViewHiding(new RefreshHandler(RefreshSelection));
-         AppHost.Reloaded(new RefreshHandler(RefreshSelection));
+         AppHost.Cleared += new App.Model.RefreshHandler(RefreshSelection);
+         AppHost.ViewHiding += new App.Model.RefreshHandler(RefreshSelection);
+         AppHost.Reloaded += new App.Model.RefreshHandler(RefreshSelection);
 
 		}
 

@@ -8,6 +8,23 @@ public partial class DropDownBox:FramedControl {
   private Control editor;
 
   public DropDownBox() {
+    button = new ImageButton();
+    editor = new TextBox();
+    ((TextBox)editor).BorderStyle = BorderStyle.None;
+    dropDown = new DropDownForm();
+    button.Width = SystemInformation.VerticalScrollBarWidth;
+    button.Paint += new PaintEventHandler(OnButtonPaint);
+    button.Click += new EventHandler(OnButtonClick);
+    // Focus leaving the box for another control closes the list; clicks elsewhere are handled
+    // by the popup tracker.
+    Leave += new EventHandler(HideDropDown);
+    Controls.Add(editor);
+    Controls.Add(button);
+    ((FramedControl)this).ContentPadding = new Insets(2,2,2,2);
+    BackColor = SystemColors.Window;
+    editor.BackColor = SystemColors.Window;
+    Height = editor.Height + ((FramedControl)this).ContentPadding.NavBar;
+    TabStop = false;
   }
 
   /// <summary>

@@ -566,7 +566,7 @@ namespace Widgets {
 			// With an active field, scrolling was already done by EnsureFieldVisible for that
 			// field, so the whole row is scrolled into view only when there is no field.
 			if (parent != null && CurrentRow != null && ActiveField == null)
-				parent.ScrollControlIntoView(CurrentRow.Area);		
+				parent.ScrollIntoView(CurrentRow.Area);		
 
 			if (select)
 				SelectRange(row.Index, row.Index, true);
@@ -619,7 +619,7 @@ namespace Widgets {
 				Rectangle r = ActiveField.Bounds;
 				Rectangle rowBounds = CurrentRow.Area;
 				r.Offset(rowBounds.X, CurrentRow.Area.Y);
-				parent.ScrollControlIntoView(r);
+				parent.ScrollIntoView(r);
 			}
 		}
 		

@@ -168,7 +168,7 @@ namespace Widgets
 								// EndColumn, less one pixel for the separator. For example,
 								// columns at 0 to 50 and 50 to 120 give a width of 119. The top is
 								// 0 because bounds are relative to the row.
-								cell.Bounds = new Rectangle(this.columns.Border[cell.StartColumn].Bounds.X, 0, this.columns.Border[cell.EndColumn].Bounds.Right - this.columns.Border[cell.StartColumn].Bounds.X - 1, this.GetRowHeight(row.RowType));
+								cell.Bounds = new Rectangle(this.columns.Columns[cell.StartColumn].Bounds.X, 0, this.columns.Columns[cell.EndColumn].Bounds.Right - this.columns.Columns[cell.StartColumn].Bounds.X - 1, this.GetRowHeight(row.RowType));
 								if (cell.Field != null)
 								{
 									Rectangle bounds = cell.Bounds;
@@ -201,7 +201,7 @@ namespace Widgets
 				if (this.Editing)
 				{
 					Rectangle editorBounds = this.ActiveField.Bounds;
-					editorBounds.Offset(base.Border.Area.X, base.Border.Area.Y);
+					editorBounds.Offset(this.CurrentRow.Area.X, this.CurrentRow.Area.Y);
 					this.EditorControl.Bounds = editorBounds;
 				}
 			}
@@ -318,6 +318,11 @@ namespace Widgets
 					this.owner.cells.Clear();
 				}
 
+				public void Add(GridControl.GridCell cell)
+				{
+					this.owner.cells.Add(cell);
+				}
+
 				public IEnumerator GetEnumerator()
 				{
 					IEnumerator result = this.owner.cells.GetEnumerator();
@@ -346,6 +351,17 @@ namespace Widgets
 				public void Clear()
 				{
 					this.owner.fields.Clear();
+					this.owner.counter = 0;
+				}
+
+				/// <summary>
+				/// Fields are numbered in the order they are added, so a field's Index is its
+				/// position in the row.
+				/// </summary>
+				public void Add(EditableGrid.EditField field)
+				{
+					field.Index = this.owner.counter++;
+					this.owner.fields.Add(field);
 				}
 
 				public IEnumerator GetEnumerator()
@@ -436,7 +452,7 @@ namespace Widgets
 					// The property wins over any colour set directly.
 					if (this.property != null)
 					{
-						result = AppHost.GetInstance().GetColor(this.property);
+						result = AppHost.Config.GetColor(this.property);
 					}
 					else
 					{

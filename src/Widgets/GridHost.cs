@@ -49,8 +49,42 @@ namespace Widgets
 			this.grid.Recalculate();
 		}
 
-		public GridHost() : base()
+		public GridHost() : this(new GridControl())
 		{
+		}
+
+		/// <summary>
+		/// Shows the grid in a scroll panel, with the grid's column header as the panel's header.
+		/// </summary>
+		public GridHost(GridControl grid) : base()
+		{
+			this.scrollPanel = new ScrollPanel();
+			this.grid = grid;
+			this.grid.ScrollParent = this.scrollPanel;
+			this.grid.ContentPadding.Owner = this.scrollPanel;
+			this.grid.ContentPadding.ColumnResized += new ChangeHandler(this.ColChanged);
+			this.scrollPanel.SetContent(this.grid, this.grid.ContentPadding, null);
+			base.Controls.Add(this.scrollPanel);
+			this.Recalculate();
+		}
+
+		/// <summary>
+		/// The scroll panel fills the area inside the insets.
+		/// </summary>
+		public override void Recalculate()
+		{
+			if (this.scrollPanel != null)
+			{
+				this.scrollPanel.Bounds = this.ContentRectangle;
+			}
+			base.Recalculate();
+		}
+
+		protected override void OnBackColorChanged(System.EventArgs e)
+		{
+			base.OnBackColorChanged(e);
+			this.scrollPanel.BackColor = this.BackColor;
+			this.grid.BackColor = this.BackColor;
 		}
 	}
 }

@@ -85,5 +85,36 @@ public class ImageButton : FramedControl {
     Invalidate();
     base.OnMouseUp(e);
   }
+
+  protected PaintBorderHandler paintHandler;
+
+  /// <summary>
+  /// Draws the button's face with the handler instead of the image.
+  /// </summary>
+  public void SetPaintHandler( PaintBorderHandler handler ) {
+    paintHandler = handler;
+    Invalidate();
+  }
+
+  /// <summary>
+  /// The face (image or handler) is centred and shifted one pixel while pressed; the frame is
+  /// raised while hovered, sunken while pressed or checked.
+  /// </summary>
+  protected override void OnPaintCenter( Graphics g, Rectangle rect ) {
+    Rectangle face = rect;
+    if ( isPressed && isHovered )
+      face.Offset(1,1);
+    if ( paintHandler != null )
+      paintHandler(g,face);
+    else if ( image != null )
+      g.DrawImage(image,
+        face.Left + BorderPainter.AlignOffset(face.Width,image.Width,SortDirection.Descending),
+        face.Top + BorderPainter.AlignOffset(face.Height,image.Height,SortDirection.Descending),
+        image.Width, image.Height);
+    if ( (isPressed && isHovered) || isChecked )
+      BorderPainter.DrawBevel(g,ClientRectangle,false);
+    else if ( isHovered && showShadow )
+      BorderPainter.DrawBevel(g,ClientRectangle,true);
+  }
 }
 }

@@ -240,6 +240,12 @@ namespace Widgets {
 		EventHandler onSelectionChanged;
 		EventHandler onCurrentRowChanged;
 		
+		/// <summary>
+		/// The scroll panel showing this grid, set by whoever puts the grid into one; null when the
+		/// grid is not scrolled.
+		/// </summary>
+		protected ScrollPanel parent;
+
 		protected ArrayList RowList;		
 		protected RowCollection RowAccessor;
 		protected GridRow CurrentRow;
@@ -342,6 +348,18 @@ namespace Widgets {
 		}
 
 		/// <summary>
+		/// The scroll panel that shows this grid, or null.
+		/// </summary>
+		public ScrollPanel ScrollParent {
+			get {
+				return parent;
+			}
+			set {
+				parent = value;
+			}
+		}
+
+		/// <summary>
 		/// Return the state of multi row selection.
 		/// </summary>
 		/// <value>bool</value>
@@ -408,7 +426,7 @@ namespace Widgets {
 			// When min width is enabled the control follows the parent width but never shrinks
 			// below MinWidth; for a 300 pixel parent and MinWidth 400 the width becomes 400.
 			if (parent != null && UseMinWidth) 
-				Width = Math.Max(parent.GetBounds().Width, MinWidth);
+				Width = Math.Max(parent.ViewportRect.Width, MinWidth);
 			int rowWidth = Width - base.ContentPadding.HorizontalTotal;
 			bool currentRowFound = false;
 
@@ -651,7 +669,7 @@ namespace Widgets {
 			if (Capture) {
 				// Inside the parent's vertical bounds the row under the mouse is tracked directly;
 				// outside them the timer scrolls one row per tick instead.
-				if (parent == null || parent.GetBounds().Y < e.Y && e.Y <= parent.GetBounds().Bottom) {
+				if (parent == null || parent.ViewportRect.Y < e.Y && e.Y <= parent.ViewportRect.Bottom) {
 					ScrollTimer.Stop();
 					GridRow currentRow = RowAtY(e.Y);
 					if (currentRow != null && currentRow != CurrentRow && 
@@ -767,7 +785,7 @@ namespace Widgets {
 			CurrentRow = row;
 
 			if (parent != null && CurrentRow != null)
-				parent.ScrollControlIntoView(CurrentRow.Area);		
+				parent.ScrollIntoView(CurrentRow.Area);		
 
 			// Only SelectRange is used here, so selecting never clears other rows; callers that
 			// want a single selection clear first.
@@ -791,7 +809,7 @@ namespace Widgets {
 			if (parent == null)
 				return CurrentRow.Index;
 
-			int availableHeight = parent.GetClientSize().Height;
+			int availableHeight = parent.ViewportSize.Height;
 			int accumulatedHeight = 0;
 			int rowIndex = CurrentRow.Index;
 			// Rows are summed upward from the current row until one client height is filled; with
@@ -813,7 +831,7 @@ namespace Widgets {
 			if (parent == null)
 				return CurrentRow.Index;
 			
-			int availableHeight = parent.GetClientSize().Height;
+			int availableHeight = parent.ViewportSize.Height;
 			int accumulatedHeight = 0;
 			int rowIndex = CurrentRow.Index;
 			// Same walk as ScrollUp but downward; the loop overshoots by one, hence the
@@ -835,7 +853,7 @@ namespace Widgets {
 			if (CurrentRow != null && AllowSelectionChange() == true) {
 				Point p = PointToClient(Control.MousePosition);
 				int ixCurrentRow = CurrentRow.Index;
-				Rectangle parentBounds = parent.GetBounds();
+				Rectangle parentBounds = parent.ViewportRect;
 				if (p.Y < parentBounds.Y)
 					ixCurrentRow--;
 				else if (p.Y > parentBounds.Bottom)

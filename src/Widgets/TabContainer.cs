@@ -33,7 +33,7 @@ namespace Widgets
 
         public void AddTab(TabStrip.TabItem tab, Control control)
         {
-            ((TabStrip)this.tabStrip).Tabs.Add(tab);
+            ((TabStrip)this.tabStrip).ContentPadding.Add(tab);
             tab.Tag = control;
             control.Dock = DockStyle.Fill;
 

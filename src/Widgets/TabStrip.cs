@@ -147,6 +147,76 @@ namespace Widgets
 			base.OnMouseLeave(e);
 		}
 
+		/// <summary>
+		/// Numbers the tabs in list order and stacks them top to bottom; with fillTabs the rows
+		/// share the whole height.
+		/// </summary>
+		public override void Recalculate()
+		{
+			// Resizing can run from the base constructor, before the tab list exists.
+			if (this.tabs == null)
+				return;
+			Rectangle r = base.ContentRectangle;
+			int rowHeight = this.Font.Height + 10;
+			foreach (TabStrip.TabItem tab in this.tabs)
+			{
+				if (tab.label.Image != null)
+					rowHeight = Math.Max(rowHeight, tab.label.Image.Height + 10);
+			}
+			if (this.fillTabs && this.tabs.Count > 0)
+				rowHeight = Math.Max(rowHeight, r.Height / this.tabs.Count);
+			int y = r.Top;
+			for (int i = 0; i < this.tabs.Count; i++)
+			{
+				TabStrip.TabItem tab = (TabStrip.TabItem)this.tabs[i];
+				tab.index = i;
+				tab.order = i;
+				tab.bounds = new Rectangle(r.Left, y, r.Width, rowHeight);
+				y += rowHeight;
+			}
+			base.Invalidate();
+		}
+
+		protected override void OnPaintCenter(Graphics g, Rectangle rect)
+		{
+			g.FillRectangle(new SolidBrush(this.BackColor), rect);
+			foreach (TabStrip.TabItem tab in this.tabs)
+			{
+				Rectangle r = tab.bounds;
+				Color textColor = this.ForeColor;
+				if (tab.index == this.selectedIndex)
+				{
+					g.FillRectangle(SystemBrushes.Highlight, r);
+					textColor = SystemColors.HighlightText;
+				}
+				else if (tab == this.hoverTab)
+				{
+					g.FillRectangle(SystemBrushes.ControlLight, r);
+				}
+				BorderPainter.DrawBevel(g, r, true);
+				r.Inflate(-4, 0);
+
+				Image image = tab.label.Image;
+				if (image != null)
+				{
+					int iy = r.Top + BorderPainter.AlignOffset(r.Height, image.Height, tab.label.VerticalAlign);
+					g.DrawImage(image, r.Left, iy, image.Width, image.Height);
+					r.X += image.Width + 4;
+					r.Width -= image.Width + 4;
+				}
+				if (tab.label.Text != null)
+				{
+					StringFormat f = new StringFormat(StringFormat.GenericTypographic);
+					f.FormatFlags = StringFormatFlags.NoWrap;
+					f.Trimming = StringTrimming.EllipsisCharacter;
+					f.LineAlignment = StringAlignment.Center;
+					f.Alignment = (tab.label.HorizontalAlign == SortDirection.Descending) ? StringAlignment.Center : StringAlignment.Near;
+					using (Brush brush = new SolidBrush(textColor))
+						g.DrawString(tab.label.Text, this.Font, brush, r, f);
+				}
+			}
+		}
+
 		public class TabItem
 		{
 			internal ColumnContent label;

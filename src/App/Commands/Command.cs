@@ -27,10 +27,10 @@ namespace App.Commands
 
 		public void Do()
 		{
-			DataContext db = AppHost.GetDBObject();
+			Document db = AppHost.CurrentDocument;
 			// The id is taken from NextExerciseId when Do runs, not when the command is built.
 			this.exercise.ExerciseId = db.NextExerciseId;
-			db.ExerciseRecords().Add(this.exercise);
+			db.GetExercises().AddExercise(this.exercise);
 			AppHost.OnExerciseAdding(this.exercise);
 		}
 	}
@@ -100,7 +100,7 @@ namespace App.Commands
 				ExerciseLinePosition exerciseLineAndPosition = this.lines[i];
 				exerciseLineAndPosition.Line.UpdateCalories(this.user, this.entry.Date);
 				this.entry.ExerciseLog.InsertAt(exerciseLineAndPosition.Position, exerciseLineAndPosition.Line);
-				AppHost.GetDBObject().ExerciseLines().Add(exerciseLineAndPosition.Line.Exercise);
+				AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
 			AppHost.OnListLineAdding(this.user, this.entry, this.lines);
@@ -111,7 +111,7 @@ namespace App.Commands
 			foreach (ExerciseLinePosition exerciseLineAndPosition in this.lines)
 			{
 				this.entry.ExerciseLog.RemoveAt(exerciseLineAndPosition.Position);
-				AppHost.GetDBObject().ExerciseLines().Remove(exerciseLineAndPosition.Line.Exercise);
+				AppHost.CurrentDocument.GetExerciseUsage().Decrement(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
 			AppHost.OnListLineAdded(this.user, this.entry, this.lines);
@@ -140,10 +140,10 @@ namespace App.Commands
 
 		public void Do()
 		{
-			DataContext db = AppHost.GetDBObject();
+			Document db = AppHost.CurrentDocument;
 			// The id is assigned when Do runs, just before the food is added to the register.
 			this.food.FoodId = db.NextFoodId;
-			db.GetFoodRegister().Add(this.food);
+			db.GetFoods().Add(this.food);
 			AppHost.OnFoodAdding(this.food);
 		}
 	}
@@ -178,8 +178,8 @@ namespace App.Commands
 			{
 				FoodLinePosition foodLineAndPosition = this.lines[i];
 				foodLineAndPosition.Line.UpdateNutrients();
-				this.entry.FoodLines.InsertAt(foodLineAndPosition.Position, foodLineAndPosition.Line);
-				AppHost.GetDBObject().FoodLines().Add(foodLineAndPosition.Line.Food);
+				this.entry.FoodLines.Insert(foodLineAndPosition.Position, foodLineAndPosition.Line);
+				AppHost.CurrentDocument.GetFoodUsage().Increment(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
 			AppHost.OnEntryListAdding(this.user, this.entry, this.lines);
@@ -190,7 +190,7 @@ namespace App.Commands
 			foreach (FoodLinePosition foodLineAndPosition in this.lines)
 			{
 				this.entry.FoodLines.RemoveAt(foodLineAndPosition.Position);
-				AppHost.GetDBObject().FoodLines().Remove(foodLineAndPosition.Line.Food);
+				AppHost.CurrentDocument.GetFoodUsage().Decrement(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
 			AppHost.OnEntryListAdded(this.user, this.entry, this.lines);
@@ -225,9 +225,9 @@ namespace App.Commands
 			{
 				FoodLinePosition foodLineAndPosition = this.lines[i];
 				foodLineAndPosition.Line.UpdateNutrients();
-				this.food.CompleteFoodLines().InsertAt(foodLineAndPosition.Position, foodLineAndPosition.Line);
+				this.food.Ingredients.Insert(foodLineAndPosition.Position, foodLineAndPosition.Line);
 			}
-			this.food.ResolveReferences(AppHost.GetDBObject());
+			this.food.ResolveReferences(AppHost.CurrentDocument);
 			AppHost.OnFoodListLoading(this.food, this.lines);
 		}
 	}
@@ -252,8 +252,8 @@ namespace App.Commands
 		
 		public void Do()
 		{
-			DataContext db = AppHost.GetDBObject();
-			db.GetUserList().Add(this.user);
+			Document db = AppHost.CurrentDocument;
+			db.GetUsers().Add(this.user);
 			AppHost.OnUserAdding(this.user);
 		}
 	}
@@ -346,7 +346,7 @@ namespace App.Commands
 				if (command is UndoableCommand)
 				{
 					UndoableCommand commandCandidate = (UndoableCommand) command;
-					commandCandidate.SavedViewState = AppHost.Shell.GetCurrentView();
+					commandCandidate.SavedViewState = AppHost.MainWindow.CurrentView;
 				}
 			}
 			this.redoStack.Clear();
@@ -695,7 +695,7 @@ namespace App.Commands
 				this.lines.Remove(exerciseLineAndPosition);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineUpdated(this.user, this.entry, this.lines, true);
+			AppHost.OnListLineUpdated(this.user, this.entry, this.lines, false);
 		}
 	}
 
@@ -803,8 +803,8 @@ namespace App.Commands
 		
 		public void Do()
 		{
-			DataContext db = AppHost.GetDBObject();
-			db.ExerciseRecords().Remove(this.exercise);
+			Document db = AppHost.CurrentDocument;
+			db.GetExercises().RemoveExercise(this.exercise);
 			AppHost.OnExerciseAdded(this.exercise);
 		}
 	}
@@ -839,7 +839,7 @@ namespace App.Commands
 			{
 				ExerciseLinePosition exerciseLineAndPosition = this.lines[i];
 				this.entry.ExerciseLog.RemoveAt(exerciseLineAndPosition.Position);
-				AppHost.GetDBObject().ExerciseLines().Remove(exerciseLineAndPosition.Line.Exercise);
+				AppHost.CurrentDocument.GetExerciseUsage().Decrement(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
 			AppHost.OnListLineAdded(this.user, this.entry, this.lines);
@@ -853,7 +853,7 @@ namespace App.Commands
 			{
 				exerciseLineAndPosition.Line.UpdateCalories(this.user, this.entry.Date);
 				this.entry.ExerciseLog.InsertAt(exerciseLineAndPosition.Position, exerciseLineAndPosition.Line);
-				AppHost.GetDBObject().ExerciseLines().Add(exerciseLineAndPosition.Line.Exercise);
+				AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
 			AppHost.OnListLineAdding(this.user, this.entry, this.lines);
@@ -880,8 +880,8 @@ namespace App.Commands
 		
 		public void Do()
 		{
-			DataContext db = AppHost.GetDBObject();
-			db.GetFoodRegister().Remove(this.food);
+			Document db = AppHost.CurrentDocument;
+			db.GetFoods().Remove(this.food);
 			AppHost.OnFoodAdded(this.food);
 		}
 	}
@@ -916,7 +916,7 @@ namespace App.Commands
 			{
 				FoodLinePosition foodLineAndPosition = this.lines[i];
 				this.entry.FoodLines.RemoveAt(foodLineAndPosition.Position);
-				AppHost.GetDBObject().FoodLines().Remove(foodLineAndPosition.Line.Food);
+				AppHost.CurrentDocument.GetFoodUsage().Decrement(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
 			AppHost.OnEntryListAdded(this.user, this.entry, this.lines);
@@ -929,8 +929,8 @@ namespace App.Commands
 			foreach (FoodLinePosition foodLineAndPosition in this.lines)
 			{
 				foodLineAndPosition.Line.UpdateNutrients();
-				this.entry.FoodLines.InsertAt(foodLineAndPosition.Position, foodLineAndPosition.Line);
-				AppHost.GetDBObject().FoodLines().Add(foodLineAndPosition.Line.Food);
+				this.entry.FoodLines.Insert(foodLineAndPosition.Position, foodLineAndPosition.Line);
+				AppHost.CurrentDocument.GetFoodUsage().Increment(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
 			AppHost.OnEntryListAdding(this.user, this.entry, this.lines);
@@ -964,9 +964,9 @@ namespace App.Commands
 			for (int i = this.lines.Count - 1; i >= 0; i--)
 			{
 				FoodLinePosition foodLineAndPosition = this.lines[i];
-				this.food.CompleteFoodLines().RemoveAt(foodLineAndPosition.Position);
+				this.food.Ingredients.RemoveAt(foodLineAndPosition.Position);
 			}
-			this.food.ResolveReferences(AppHost.GetDBObject());
+			this.food.ResolveReferences(AppHost.CurrentDocument);
 			AppHost.OnFoodListLoaded(this.food, this.lines);
 		}
 	}
@@ -991,8 +991,8 @@ namespace App.Commands
 		
 		public void Do()
 		{
-			DataContext db = AppHost.GetDBObject();
-			db.GetUserList().Remove(this.user);
+			Document db = AppHost.CurrentDocument;
+			db.GetUsers().Remove(this.user);
 			AppHost.OnUserAdded(this.user);
 		}
 	}

@@ -2,6 +2,7 @@ namespace App.Commands
 {
     public interface ICommand
     {
+        string Name { get; }
         void Do();
     }
 

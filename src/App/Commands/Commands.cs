@@ -30,7 +30,7 @@ namespace App.Commands
         }
 
         // ICommand interface methods
-        public string Description {
+        public string Name {
             get
             {
                 string
@@ -41,8 +41,8 @@ namespace App.Commands
 
         public void Do()
         {
-            DataStore
-                database = AppHost.GetDataStore();
+            Document
+                database = AppHost.CurrentDocument;
 
             // UPDATE exercise
 
@@ -50,7 +50,7 @@ namespace App.Commands
             { // if name is changed
                 // Removed before the name changes and added back after, so the list entry follows
                 // the new name instead of the stale one.
-                database.GetExercises().Remove(exercise);
+                database.GetExercises().RemoveExercise(exercise);
             }
 
             // update exercise
@@ -58,7 +58,7 @@ namespace App.Commands
 
             if (this.oldExercise.Name != this.newExercise.Name)
             {
-                database.GetExercises().Add(exercise);
+                database.GetExercises().AddExercise(exercise);
                 // save original name
                 if (!exercise.IsCustom
                     && exercise.Code == null)
@@ -114,16 +114,16 @@ namespace App.Commands
         {
             // Usage count moves from the old exercise to the new one: release before the swap, add
             // after it.
-            AppHost.GetDataStore().GetExerciseUsage().RemoveReference(exerciseLine.Exercise);
+            AppHost.CurrentDocument.GetExerciseUsage().Decrement(exerciseLine.Exercise);
 
             exerciseLine.Exercise = newExercise;
             exerciseLine.Minutes = newMinutes;
             // Calories depend on user and date, so they are recomputed before the day's cached
             // sums are cleared.
             exerciseLine.UpdateCalories(User, Entry.Date);
-            Entry.ClearSums(); // clear sums
+            Entry.RecordChanged(); // clear sums
 
-            AppHost.GetDataStore().GetExerciseUsage().AddReference(exerciseLine.Exercise);
+            AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLine.Exercise);
 
             AppHost.OnLineChanged(User, Entry, exerciseLine);
         }
@@ -131,14 +131,14 @@ namespace App.Commands
         public override void Undo()
         {
             // Same order as Do, so the usage counts stay balanced across repeated Do and Undo.
-            AppHost.GetDataStore().GetExerciseUsage().RemoveReference(exerciseLine.Exercise);
+            AppHost.CurrentDocument.GetExerciseUsage().Decrement(exerciseLine.Exercise);
 
             exerciseLine.Exercise = oldExercise;
             exerciseLine.Minutes = oldMinutes;
             exerciseLine.UpdateCalories(User, Entry.Date);
-            Entry.ClearSums(); // clear sums
+            Entry.RecordChanged(); // clear sums
 
-            AppHost.GetDataStore().GetExerciseUsage().AddReference(exerciseLine.Exercise);
+            AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLine.Exercise);
 
             AppHost.OnLineChanged(User, Entry, exerciseLine);
         }
@@ -168,7 +168,7 @@ namespace App.Commands
         }
 
         // ICommand interface methods
-        public string Description {
+        public string Name {
             get
             {
                 string
@@ -179,8 +179,8 @@ namespace App.Commands
 
         public void Do()
         {
-            DataStore
-                database = AppHost.GetDataStore();
+            Document
+                database = AppHost.CurrentDocument;
 
             // UPDATE food
 
@@ -238,14 +238,14 @@ namespace App.Commands
             newQuantity = qty;
             newUnit = unit;
 
-            oldMeal = foodLine.GetMeal();
+            oldMeal = foodLine.Meal;
             oldFood = foodLine.Food;
             oldQuantity = foodLine.Quantity;
-            oldUnit = foodLine.GetUnit();
+            oldUnit = foodLine.Unit;
         }
 
         // ICommand interface methods
-        public string Description {
+        public string Name {
             get
             {
                 string
@@ -256,14 +256,14 @@ namespace App.Commands
 
         public void Do()
         {
-            foodLine.SetMeal(newMeal);
+            foodLine.Meal = newMeal;
             foodLine.Food = newFood;
             foodLine.Quantity = newQuantity;
-            foodLine.SetUnit(newUnit);
+            foodLine.Unit = newUnit;
             // Nutrients are recalculated after meal, food, quantity and unit are all set, so they
             // use the new values together.
             foodLine.UpdateNutrients();
-            parentFood.ResolveReferences(AppHost.GetDataStore());
+            parentFood.ResolveReferences(AppHost.CurrentDocument);
             AppHost.OnFoodLineChanged(parentFood, foodLine);
         }
     }
@@ -385,7 +385,7 @@ namespace App.Commands
         }
 
         // ICommand interface methods
-        public string Description {
+        public string Name {
             get
             {
                 string description = "Update User";
@@ -395,8 +395,8 @@ namespace App.Commands
 
         public void Do()
         {
-            DataStore
-                database = AppHost.GetDataStore();
+            Document
+                database = AppHost.CurrentDocument;
 
             // update user
             if (this.oldUser.Name != this.newUser.Name)

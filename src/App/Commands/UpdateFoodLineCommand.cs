@@ -27,10 +27,10 @@ namespace App.Commands
 
 			// Save the original command state.
 
-            origMeal = foodLine.GetMeal();
+            origMeal = foodLine.Meal;
             origFood = foodLine.Food;
             origQty = foodLine.Quantity;
-            origUnit = foodLine.GetUnit();
+            origUnit = foodLine.Unit;
 
             cmdSender = sender;
 
@@ -59,19 +59,19 @@ namespace App.Commands
 			// Usage is released for the food currently on the line before it is replaced, then
 			// counted again for the new food, so a food's usage count stays balanced across Do and
 			// Undo. Moving this after the assignment would release the new food instead.
-			AppHost.GetDocument().GetFoodUsage().RemoveUse(cmdLine.Food);
+			AppHost.CurrentDocument.GetFoodUsage().Decrement(cmdLine.Food);
 
-			cmdLine.SetMeal(newMeal);
+			cmdLine.Meal = newMeal;
 			cmdLine.Food = newFood;
 			cmdLine.Quantity = newQty;
-			cmdLine.SetUnit(newUnit);
+			cmdLine.Unit = newUnit;
             // Nutrients must be refreshed from the new food, quantity and unit before the entry
             // totals are recalculated, since the totals sum the lines.
             cmdLine.UpdateNutrients();
 
-            cmdEntry.Recalculate();
+            cmdEntry.RecordChanged();
 
-			AppHost.GetDocument().GetFoodUsage().AddUse(cmdLine.Food);
+			AppHost.CurrentDocument.GetFoodUsage().Increment(cmdLine.Food);
 
 			// Listeners are notified through the same added-line event on update, so views treat
 			// an edited line like a freshly added one.
@@ -82,20 +82,20 @@ namespace App.Commands
 		{
 			// Undo mirrors Do in the same order, so the usage count for the original food is
 			// restored and the one for the replacement is released.
-			AppHost.GetDocument().GetFoodUsage().RemoveUse(cmdLine.Food);
+			AppHost.CurrentDocument.GetFoodUsage().Decrement(cmdLine.Food);
 
-            cmdLine.SetMeal(origMeal);
+            cmdLine.Meal = origMeal;
             cmdLine.Food = origFood;
             cmdLine.Quantity = origQty;
-            cmdLine.SetUnit(origUnit);
+            cmdLine.Unit = origUnit;
 
             // Recomputed rather than saved, so the restored nutrients follow whatever the food
             // data holds when Undo runs.
             cmdLine.UpdateNutrients();
 
-            cmdEntry.Recalculate();
+            cmdEntry.RecordChanged();
 
-			AppHost.GetDocument().GetFoodUsage().AddUse(cmdLine.Food);
+			AppHost.CurrentDocument.GetFoodUsage().Increment(cmdLine.Food);
 
 			AppHost.OnLineAdded(cmdUser, cmdEntry, cmdLine);
 		}

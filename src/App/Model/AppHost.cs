@@ -38,6 +38,7 @@ namespace App.Model {
 		private static bool useTemporaryDocument = false;
 		private static Document temporaryDocument = null;
 		private static SearchWorker searchWorker;
+		private static CommandHistory commandStack;
 		private static ArrayList views;
 		private static SectionFileReader reportTemplate = null;
 		private static RefreshHandler viewHiding;
@@ -365,23 +366,27 @@ namespace App.Model {
 				// A registration with an empty name is filled from the two config settings. It is
 				// only rewritten when the config holds a non-empty name, so a blank config never
 				// overwrites the registration file.
-				if (registration.GetName() == "") {
+				if (registration.Name == "") {
 					string n = config.GetString(Setting.Setting58);
 					string o = config.GetString(Setting.Setting59);
 					if (n != "") {
-						registration.SetName(n);
-						registration.SetKey(o);
+						registration.Name = n;
+						registration.Key = o;
 						SaveRegistration();
 					}
 				}
+				// The stored registration is checked here, so a registered copy is known at start.
+				ProductLicense.Instance.Register(registration.Name, registration.Key);
 				recentFiles = new RecentFiles();
 				// Must run before anything reads InstanceIndex, since this sets it from the stored
 				// launch count.
 				LoadLaunchCount();
 				journal = new Journal();
-				mainForm = new MainForm();
+				commandStack = new CommandHistory();
+				// Views register while the main form builds them, so the list exists first.
 				searchWorker = new SearchWorker();
 				views = new ArrayList();
+				mainForm = new MainForm();
 			}
 			catch (Exception e) {
 				Console.WriteLine(e);
@@ -413,7 +418,14 @@ namespace App.Model {
 			// setter always writes the main document field. MarkDirty and the line updates always
 			// work on the main document, whichever one this returns.
 			get { return (useTemporaryDocument) ? temporaryDocument : document; }
-			set { document = value; }
+			set {
+				// A new, opened or closed document starts with an empty undo history, and the
+				// views are told to reload.
+				document = value;
+				if (commandStack != null)
+					commandStack.Clear();
+				OnReloaded();
+			}
 		}
 
 		/// <summary>
@@ -679,7 +691,7 @@ namespace App.Model {
 		/// <param name="user"></param>
 		/// <param name="entry"></param>
 		/// <param name="list"></param>
-		public static void OnListLineAdding(UserProfile user, DayEntry entry, ExerciseLineList list) {
+		public static void OnListLineAdding(UserProfile user, DayEntry entry, ExerciseLinePositions list) {
 			if (listLineAdding != null)
 				listLineAdding(user, entry, list);
 			// Exercise lines follow the same pattern, with ExerciseLinesChanged as the general
@@ -688,7 +700,7 @@ namespace App.Model {
 			MarkDirty();
 		}
 
-		public static void OnListLineAdded(UserProfile user, DayEntry entry, ExerciseLineList list) {
+		public static void OnListLineAdded(UserProfile user, DayEntry entry, ExerciseLinePositions list) {
 			if (listLineAdded != null)
 				listLineAdded(user, entry, list);
 			if (exerciseLinesChanged != null) exerciseLinesChanged(user, entry);
@@ -702,7 +714,7 @@ namespace App.Model {
 		/// <param name="entry"></param>
 		/// <param name="list"></param>
 		/// <param name="up"></param>
-		public static void OnListLineUpdated(UserProfile user, DayEntry entry, ExerciseLineList list, bool up) {
+		public static void OnListLineUpdated(UserProfile user, DayEntry entry, ExerciseLinePositions list, bool up) {
 			if (listLineUpdated != null)
 				listLineUpdated(user, entry, list, up);
 			if (exerciseLinesChanged != null) exerciseLinesChanged(user, entry);
@@ -776,17 +788,17 @@ namespace App.Model {
 		/// </summary>
 		private static void UpdateExerciseLines(Exercise updatedExercise) {
 			foreach (UserProfile user in document.GetUsers())
-				foreach (DayEntry entry in user.GetEntries()) {
+				foreach (DayEntry entry in user.Entries) {
 					bool changed = false;
-					foreach (ExerciseLine line in entry.GetExerciseLines()) {
-						if (line.GetExercise() == updatedExercise) {
-							line.UpdateCalories(user, entry.GetDate());
+					foreach (ExerciseLine line in entry.ExerciseLog) {
+						if (line.Exercise == updatedExercise) {
+							line.UpdateCalories(user, entry.Date);
 							OnLineChanged(user, entry, line);
 							changed = true;
 						}
 					}
 					if (changed) 
-						entry.UpdateTotals();
+						entry.RecordChanged();
 				}
 		}
 
@@ -796,13 +808,13 @@ namespace App.Model {
 		/// entries.
 		/// </summary>
 		private static void UpdateExerciseLines(UserProfile user, DateTime date) {
-			foreach (DayEntry entry in user.GetEntries()) 
-				if (CommonHelpers.CompareDates(entry.GetDate(), date) >= 0) {
-					foreach (ExerciseLine line in entry.GetExerciseLines()) {
-						line.UpdateCalories(user, entry.GetDate());
+			foreach (DayEntry entry in user.Entries) 
+				if (CommonHelpers.CompareDates(entry.Date, date) >= 0) {
+					foreach (ExerciseLine line in entry.ExerciseLog) {
+						line.UpdateCalories(user, entry.Date);
 						OnLineChanged(user, entry, line);
 					}
-					entry.UpdateTotals();
+					entry.RecordChanged();
 				}
 		}
 
@@ -813,16 +825,16 @@ namespace App.Model {
 		/// </summary>
 		private static void UpdateFoodLines(Food updatedFood, Hashtable unitRenames) {
 			foreach (UserProfile user in document.GetUsers())
-				foreach (DayEntry entry in user.GetEntries()) {
+				foreach (DayEntry entry in user.Entries) {
 					bool changed = false;
-					foreach (FoodLine line in entry.GetFoodLines()) {
-						if (line.GetFood() == updatedFood) {
+					foreach (FoodLine line in entry.FoodLines) {
+						if (line.Food == updatedFood) {
 							if (unitRenames != null) {
 								// The Hashtable indexer returns null for a missing key, so lines
 								// whose unit was not renamed keep it.
-								MeasurementUnit myNewValue = (MeasurementUnit) unitRenames[line.GetUnit()];
+								MeasurementUnit myNewValue = (MeasurementUnit) unitRenames[line.Unit];
 								if (myNewValue != null)
-									line.SetUnit(myNewValue);
+									line.Unit = myNewValue;
 							}
 							line.UpdateNutrients();
 							// This raises the food-line notice, so each refreshed diary line also
@@ -832,19 +844,19 @@ namespace App.Model {
 						}
 					}
 					if (changed)
-						entry.UpdateTotals();
+						entry.RecordChanged();
 				}
 			// Second pass covers foods built from ingredients, such as recipes. Foods with null
 			// ingredients are skipped.
 			foreach (Food domain in document.GetFoods())
-				if (domain.GetIngredients() != null) {
+				if (domain.Ingredients != null) {
 					bool changed = false;
-					foreach (FoodLine line in domain.GetIngredients()) {
-						if (line.GetFood() == updatedFood) {
+					foreach (FoodLine line in domain.Ingredients) {
+						if (line.Food == updatedFood) {
 							if (unitRenames != null) {
-								MeasurementUnit myNewValue = (MeasurementUnit) unitRenames[line.GetUnit()];
+								MeasurementUnit myNewValue = (MeasurementUnit) unitRenames[line.Unit];
 								if (myNewValue != null)
-									line.SetUnit(myNewValue);
+									line.Unit = myNewValue;
 							}
 							line.UpdateNutrients();
 							changed = true;
@@ -957,7 +969,7 @@ namespace App.Model {
 		/// </summary>
 		public static bool ConfirmSaveChanges() {
 			if (document != null)
-				MainWindow.GetActiveView().HideView();
+				MainWindow.CurrentView.HideView();
 			if (document != null && document.IsDirty()) {
 				FileInfo fi = new FileInfo(document.GetFileName());
 				DialogResult rc = MessageBox.Show(mainForm, "Save changes to " + fi.Name, "DietOrganizer", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);

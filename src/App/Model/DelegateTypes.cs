@@ -47,9 +47,9 @@ namespace App.Model
     public delegate void EntryListMovedHandler(UserProfile user, DayEntry entry, ItemList list, bool up);
     public delegate void FoodLineAddedHandler(UserProfile user, DayEntry entry, FoodLine line);
     public delegate void EntryClearedHandler(UserProfile user, DayEntry entry);
-    public delegate void EntryItemAddedHandler(UserProfile user, DayEntry entry, ExerciseLineList list);
-    public delegate void EntryItemRemovedHandler(UserProfile user, DayEntry entry, ExerciseLineList list);
-    public delegate void EntryItemMovedHandler(UserProfile user, DayEntry entry, ExerciseLineList list, bool up);
+    public delegate void EntryItemAddedHandler(UserProfile user, DayEntry entry, ExerciseLinePositions list);
+    public delegate void EntryItemRemovedHandler(UserProfile user, DayEntry entry, ExerciseLinePositions list);
+    public delegate void EntryItemMovedHandler(UserProfile user, DayEntry entry, ExerciseLinePositions list, bool up);
     public delegate void ExerciseLineRemovedHandler(UserProfile user, DayEntry entry, ExerciseLine line);
     public delegate void EntryCompletedHandler(UserProfile user, DayEntry entry);
     public delegate void FoodListAddedHandler(Food food, ItemList list);

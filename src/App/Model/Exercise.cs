@@ -142,7 +142,7 @@ namespace App.Model
 		}				
 
 		//---------------------------------------------------------------------
-		public void WriteXml( Database db, XmlWriter writer )
+		public void WriteXml( Document db, XmlWriter writer )
 		{
 			Trace.Assert( !(writer == null ) );
 
@@ -153,9 +153,9 @@ namespace App.Model
 			writer.WriteElementString( "Calories", calories.ToString() );
 			writer.WriteElementString( "Qty", quantity.ToString() );
 			// Both units are dereferenced, so they must be set before writing.
-			writer.WriteElementString( "QtyUnit", quantityUnit.Id );
+			writer.WriteElementString( "QtyUnit", ((NamedItem)quantityUnit).Id );
 			writer.WriteElementString( "Weight", weight.ToString() );
-			writer.WriteElementString( "WeightUnit", weightUnit.Id );
+			writer.WriteElementString( "WeightUnit", ((NamedItem)weightUnit).Id );
 			
 			// Source is written only when it has content, so reading a record without it leaves
 			// the field unchanged.
@@ -168,7 +168,7 @@ namespace App.Model
 		}
 		
 		//---------------------------------------------------------------------
-		public void ReadXml( Database db, XmlReader reader )
+		public void ReadXml( Document db, XmlReader reader )
 		{
 			// Remembers the enclosing element so the loop stops at its matching end tag and leaves
 			// the reader just past this record.

@@ -82,8 +82,45 @@ namespace App.Model
 			set{ multiplier = value; }
 		}		
 						
+		//-----------------------------------------------------------------
+		// Calories burnt: the exercise's calories for its quantity, scaled by the minutes of the
+		// line and by the multiplier.
+		public float Calories
+		{
+			get
+			{
+				if( exercise == null || exercise == Exercise.Empty || exercise.Quantity <= 0 || exercise.QuantityUnit == null ) {
+
+					return 0;
+				}
+
+				float duration = minutes * unit.Name / ( exercise.Quantity * exercise.QuantityUnit.Name );
+				return exercise.Calories * duration * multiplier;
+			}
+		}
+
+		//-----------------------------------------------------------------
+		// Sets the multiplier from the user's weight on the date against the weight the exercise's
+		// calories are given for; 1 when either weight is unknown.
+		public void UpdateCalories( UserProfile user, DateTime date )
+		{
+			multiplier = 1;
+
+			if( exercise == null || exercise.WeightUnit == null || exercise.Weight <= 0 ) {
+
+				return;
+			}
+
+			float weight = user.GetMeasurement( MeasurementKind.Weight, date );
+
+			if( weight > 0 ) {
+
+				multiplier = weight / ( exercise.Weight * exercise.WeightUnit.Name );
+			}
+		}
+
 		//-----------------------------------------------------------------------------
-		public void WriteXml( Database db, XmlWriter writer )
+		public void WriteXml( Document db, XmlWriter writer )
 		{
 			writer.WriteStartElement( ExerciseLineElement );
 
@@ -99,7 +136,7 @@ namespace App.Model
 		}
 
 		//-----------------------------------------------------------------------------
-		public void ReadXml( Database db, XmlReader reader )
+		public void ReadXml( Document db, XmlReader reader )
 		{
 			String parentNode = reader.Name;
 			
@@ -117,7 +154,7 @@ namespace App.Model
 							exId = Int32.Parse( reader.ReadString() );
 
 							//set the exercise
-							exercise = db.Exercises.FindById( exId );
+							exercise = db.GetExercises()[ exId ];
 							break;
 				
 						case "Minutes":

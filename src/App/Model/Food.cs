@@ -45,6 +45,25 @@ namespace App.Model
 			NewFood = new Food();
 			NewFood.Name = "--- New Food ---";			
 		}
+
+		//-----------------------------------------------------------------
+		// A plain food: 100 g with every nutrient missing, no ingredients and no portions.
+		public Food()
+		{
+			foodId = -1;
+			name = "";
+			quantity = 100;
+			unit = MeasurementUnit.Gram;
+			foodGroup = FoodGroup.Undefined;
+			nutrients = new NutrientValues();
+			ingredients = null;
+			portions = new ArrayList();
+			isResolved = true;
+			description = null;
+			source = null;
+			isFavorite = false;
+			isHidden = false;
+		}
 	
 		//---------------------------------------------------------------------
 		public object Clone()
@@ -179,7 +198,7 @@ namespace App.Model
 		public bool IsResolved { get{ return isResolved; } }
 
 		//-----------------------------------------------------------------		
-		public void ResolveReferences( Database db )
+		public void ResolveReferences( Document db )
 		{			
 			// Nutrients are rebuilt from scratch; without this reset the totals would grow each
 			// time the food is resolved.
@@ -191,7 +210,7 @@ namespace App.Model
 				// swapped for the object and set to -1 so it is looked up only once.
 				if( line.FoodId != -1  ) {
 					
-					line.Food = db.Foods.FindById( line.FoodId );
+					line.Food = db.GetFoods()[ line.FoodId ];
 					
 					if( line.Food == null ) {
 
@@ -218,7 +237,7 @@ namespace App.Model
 		}
 		
 		//-----------------------------------------------------------------------------
-		public void WriteXml( Database db, XmlWriter writer, bool longForm )
+		public void WriteXml( Document db, XmlWriter writer, bool longForm )
 		{
 			Trace.Assert( !( writer == null ) );
 
@@ -226,7 +245,7 @@ namespace App.Model
 			writer.WriteElementString( "FoodId", foodId.ToString() );
 			writer.WriteElementString( "Name", name );
 			writer.WriteElementString( "Qty", quantity.ToString() );
-			writer.WriteElementString( "Unit", unit.Id );
+			writer.WriteElementString( "Unit", ((NamedItem)unit).Id );
 
 			if( foodGroup != FoodGroup.Undefined ) {
 
@@ -279,7 +298,7 @@ namespace App.Model
 		}
 	
 		//-----------------------------------------------------------------------------
-		public void ReadXml( Database db, XmlReader reader, bool longForm )
+		public void ReadXml( Document db, XmlReader reader, bool longForm )
 		{
 			String parentNode = reader.Name;
 			bool addPort = false;
@@ -399,7 +418,7 @@ namespace App.Model
 		}
 
 		//-----------------------------------------------------------------------------
-		public void ReadIngredients( XmlReader reader, Database db )
+		public void ReadIngredients( XmlReader reader, Document db )
 		{
 			String parentNode = reader.Name;
 
@@ -427,7 +446,7 @@ namespace App.Model
 		}
 
 		//-----------------------------------------------------------------------------
-		public void ReadPortions( XmlReader reader, Database db )
+		public void ReadPortions( XmlReader reader, Document db )
 		{						
 			String parentNode = reader.Name;
 
@@ -452,6 +471,133 @@ namespace App.Model
 					
 					break;
 				}					
+			}
+		}
+
+		//-----------------------------------------------------------------
+		// Fills result with the nutrients of qty of the given unit: the food's nutrients are for
+		// Quantity of Unit, reached through an equivalent unit or through a portion. With no way
+		// from the unit to the food's unit, every value is missing.
+		public void ComputeNutrients( MeasurementUnit qtyUnit, float qty, NutrientValues result )
+		{
+			float amount = ToFoodUnits( qtyUnit, qty );
+
+			if( amount < 0 || quantity <= 0 ) {
+
+				result.Reset();
+				return;
+			}
+
+			float factor = amount / quantity;
+
+			foreach( Nutrient nutrient in Nutrient.Registry ) {
+
+				float value = nutrients[nutrient];
+				result[nutrient] = ( value == NutrientValues.Missing ) ? NutrientValues.Missing : value * factor;
+			}
+		}
+
+		//-----------------------------------------------------------------
+		// qty of qtyUnit expressed in the food's own unit, or -1 when no conversion is known.
+		private float ToFoodUnits( MeasurementUnit qtyUnit, float qty )
+		{
+			if( qtyUnit == null || unit == null ) {
+
+				return -1;
+			}
+
+			if( MeasurementUnit.AreEquivalent( qtyUnit, unit ) ) {
+
+				return qty * qtyUnit.Name / unit.Name;
+			}
+
+			foreach( Portion portion in portions ) {
+
+				if( portion.FromQty <= 0 || portion.ToQty <= 0 ) {
+
+					continue;
+				}
+
+				if( portion.ToUnit == MeasurementUnit.Calories ) {
+
+					// Legacy portion: FromQty of FromUnit give ToQty calories.
+					float calories = nutrients[Nutrient.Calories];
+
+					if( calories > 0 && MeasurementUnit.AreEquivalent( qtyUnit, portion.FromUnit ) ) {
+
+						float kcal = qty * qtyUnit.Name / portion.FromUnit.Name * portion.ToQty / portion.FromQty;
+						return kcal / calories * quantity;
+					}
+
+				} else if( MeasurementUnit.AreEquivalent( qtyUnit, portion.FromUnit ) && MeasurementUnit.AreEquivalent( portion.ToUnit, unit ) ) {
+
+					float to = qty * qtyUnit.Name / portion.FromUnit.Name * portion.ToQty / portion.FromQty;
+					return to * portion.ToUnit.Name / unit.Name;
+
+				} else if( MeasurementUnit.AreEquivalent( qtyUnit, portion.ToUnit ) && MeasurementUnit.AreEquivalent( portion.FromUnit, unit ) ) {
+
+					float from = qty * qtyUnit.Name / portion.ToUnit.Name * portion.FromQty / portion.ToQty;
+					return from * portion.FromUnit.Name / unit.Name;
+				}
+			}
+
+			return -1;
+		}
+
+		//-----------------------------------------------------------------
+		// The units a quantity of this food can be given in: its own unit, the units of its
+		// portions, and the units equivalent to those.
+		public ArrayList GetUnits()
+		{
+			ArrayList units = new ArrayList();
+
+			AddUnit( units, unit );
+
+			foreach( Portion portion in portions ) {
+
+				AddUnit( units, portion.FromUnit );
+
+				if( portion.ToUnit != MeasurementUnit.Calories ) {
+
+					AddUnit( units, portion.ToUnit );
+				}
+			}
+
+			return units;
+		}
+
+		private static void AddUnit( ArrayList units, MeasurementUnit added )
+		{
+			if( added == null ) {
+
+				return;
+			}
+
+			if( !units.Contains( added ) ) {
+
+				units.Add( added );
+			}
+
+			MeasurementUnit[] others = null;
+
+			if( MeasurementUnit.AreEquivalent( added, MeasurementUnit.Gram ) ) {
+
+				others = MeasurementUnit.GetMassUnits();
+
+			} else if( MeasurementUnit.AreEquivalent( added, MeasurementUnit.Milliliter ) ) {
+
+				others = MeasurementUnit.GetVolumeUnits();
+			}
+
+			if( others != null ) {
+
+				foreach( MeasurementUnit other in others ) {
+
+					if( !units.Contains( other ) ) {
+
+						units.Add( other );
+					}
+				}
 			}
 		}
 

@@ -50,7 +50,7 @@ namespace App.Model
 
 		#region Input/Output
 
-		public void WriteXml( Database db, XmlWriter writer )
+		public void WriteXml( Document db, XmlWriter writer )
 		{
 			writer.WriteStartElement( "Measurement" );
 			// Cast to NamedItem because MeasurementKind and MeasurementUnit redefine Id with other
@@ -61,7 +61,7 @@ namespace App.Model
 			writer.WriteEndElement();
 		}
 
-		public void ReadXml( Database db, XmlReader reader )
+		public void ReadXml( Document db, XmlReader reader )
 		{
 			String enclosingTag = reader.Name;
 			while (reader.Read())

@@ -39,6 +39,38 @@ namespace App.Model
 		public static MeasurementKind Triglycerides;
 		public static MeasurementKind Hemoglobin;
 
+		// The first unit of each kind is its default. Units the food units don't cover are made
+		// here, outside the food unit set.
+		static MeasurementKind()
+		{
+			Registry = new NamedItemList();
+
+			MeasurementUnit bpm = new MeasurementUnit( "bpm", "bpm", MeasureKind.Gram, 1, false, true );
+			MeasurementUnit mgdl = new MeasurementUnit( "mgdl", "mg/dL", MeasureKind.Gram, 1, false, true );
+			MeasurementUnit gdl = new MeasurementUnit( "gdl", "g/dL", MeasureKind.Gram, 1, false, true );
+			MeasurementUnit steps = new MeasurementUnit( "steps", "steps", MeasureKind.Gram, 1, false, true );
+			MeasurementUnit fahrenheit = new MeasurementUnit( "degF", "F", MeasureKind.Gram, 1, false, true );
+			MeasurementUnit celsius = new MeasurementUnit( "degC", "C", MeasureKind.Gram, 1, false, true );
+			MeasurementUnit[] lengths = new MeasurementUnit[] { MeasurementUnit.Inch, MeasurementUnit.Centimeter };
+
+			Weight = new MeasurementKind( "Weight", "Weight", "Weight", new MeasurementUnit[] { MeasurementUnit.Pound, MeasurementUnit.Kilogram }, Priority.High );
+			Height = new MeasurementKind( "Height", "Height", "Height", lengths, Priority.Normal );
+			Waist = new MeasurementKind( "Waist", "Waist", "Waist", lengths, Priority.Normal );
+			Hips = new MeasurementKind( "Hips", "Hips", "Hips", lengths, Priority.Normal );
+			Chest = new MeasurementKind( "Chest", "Chest", "Chest", lengths, Priority.Normal );
+			Neck = new MeasurementKind( "Neck", "Neck", "Neck", lengths, Priority.Low );
+			BloodPressure = new MeasurementKind( "BloodPressure", "Blood Pressure", "BP", new MeasurementUnit[] { MeasurementUnit.MillimetersOfMercury }, Priority.Normal );
+			HeartRate = new MeasurementKind( "HeartRate", "Heart Rate", "Pulse", new MeasurementUnit[] { bpm }, Priority.Normal );
+			BloodGlucose = new MeasurementKind( "BloodGlucose", "Blood Glucose", "Glucose", new MeasurementUnit[] { mgdl }, Priority.Normal );
+			Steps = new MeasurementKind( "Steps", "Steps", "Steps", new MeasurementUnit[] { steps }, Priority.Low );
+			Sleep = new MeasurementKind( "Sleep", "Sleep", "Sleep", new MeasurementUnit[] { MeasurementUnit.Minute }, Priority.Low );
+			Water = new MeasurementKind( "Water", "Water", "Water", new MeasurementUnit[] { MeasurementUnit.Cup, MeasurementUnit.FluidOunce, MeasurementUnit.Milliliter }, Priority.Low );
+			Temperature = new MeasurementKind( "Temperature", "Temperature", "Temp", new MeasurementUnit[] { fahrenheit, celsius }, Priority.Low );
+			Cholesterol = new MeasurementKind( "Cholesterol", "Cholesterol", "Chol", new MeasurementUnit[] { mgdl }, Priority.Low );
+			Triglycerides = new MeasurementKind( "Triglycerides", "Triglycerides", "Trig", new MeasurementUnit[] { mgdl }, Priority.Low );
+			Hemoglobin = new MeasurementKind( "Hemoglobin", "Hemoglobin", "Hgb", new MeasurementUnit[] { gdl }, Priority.Low );
+		}
+
 		#endregion
 
 		#region Constructor

@@ -146,6 +146,52 @@ namespace App.Model
 		public static Nutrient Selenium;
 		public static Nutrient Iodine;
 
+		// Registry order is the slot order of the comma "Nutrients" format, and the ids are the
+		// element names of the long form. The last argument is the daily value, -1 for none.
+		static Nutrient()
+		{
+			Registry = new NamedItemList();
+			byUsdaId = new Hashtable();
+
+			MeasurementUnit g = MeasurementUnit.Gram;
+			MeasurementUnit mg = MeasurementUnit.Milligram;
+			MeasurementUnit ug = MeasurementUnit.Microgram;
+
+			Calories = new Nutrient( "Calories", "Calories", "Cal", 208, MeasurementUnit.KiloCalorie, 2000f );
+			TotalFat = new Nutrient( "TotalFat", "Total Fat", "Fat", 204, g, 78f );
+			SaturatedFat = new Nutrient( "SaturatedFat", "Saturated Fat", "Sat Fat", 606, g, 20f );
+			TransFat = new Nutrient( "TransFat", "Trans Fat", "Trans Fat", 605, g, -1f );
+			Cholesterol = new Nutrient( "Cholesterol", "Cholesterol", "Chol", 601, mg, 300f );
+			Sodium = new Nutrient( "Sodium", "Sodium", "Sodium", 307, mg, 2300f );
+			Potassium = new Nutrient( "Potassium", "Potassium", "Potas", 306, mg, 4700f );
+			Fiber = new Nutrient( "Fiber", "Dietary Fiber", "Fiber", 291, g, 28f );
+			Carbohydrate = new Nutrient( "Carbohydrate", "Total Carbohydrate", "Carb", 205, g, 275f );
+			Sugar = new Nutrient( "Sugar", "Sugars", "Sugar", 269, g, -1f );
+			Calcium = new Nutrient( "Calcium", "Calcium", "Calc", 301, mg, 1300f );
+			Protein = new Nutrient( "Protein", "Protein", "Prot", 203, g, 50f );
+			Alcohol = new Nutrient( "Alcohol", "Alcohol", "Alc", 221, g, -1f );
+			VitaminC = new Nutrient( "VitaminC", "Vitamin C", "Vit C", 401, mg, 90f );
+			VitaminD = new Nutrient( "VitaminD", "Vitamin D", "Vit D", 328, ug, 20f );
+			VitaminE = new Nutrient( "VitaminE", "Vitamin E", "Vit E", 323, mg, 15f );
+			VitaminK = new Nutrient( "VitaminK", "Vitamin K", "Vit K", 430, ug, 120f );
+			Thiamin = new Nutrient( "Thiamin", "Thiamin", "Thiam", 404, mg, 1.2f );
+			Riboflavin = new Nutrient( "Riboflavin", "Riboflavin", "Ribof", 405, mg, 1.3f );
+			Niacin = new Nutrient( "Niacin", "Niacin", "Niacin", 406, mg, 16f );
+			VitaminB6 = new Nutrient( "VitaminB6", "Vitamin B6", "Vit B6", 415, mg, 1.7f );
+			Folate = new Nutrient( "Folate", "Folate", "Folate", 417, ug, 400f );
+			VitaminB12 = new Nutrient( "VitaminB12", "Vitamin B12", "Vit B12", 418, ug, 2.4f );
+			PantothenicAcid = new Nutrient( "PantothenicAcid", "Pantothenic Acid", "Panto", 410, mg, 5f );
+			Biotin = new Nutrient( "Biotin", "Biotin", "Biotin", 416, ug, 30f );
+			Choline = new Nutrient( "Choline", "Choline", "Cholin", 421, mg, 550f );
+			Magnesium = new Nutrient( "Magnesium", "Magnesium", "Magn", 304, mg, 420f );
+			Phosphorus = new Nutrient( "Phosphorus", "Phosphorus", "Phos", 305, mg, 1250f );
+			Zinc = new Nutrient( "Zinc", "Zinc", "Zinc", 309, mg, 11f );
+			Copper = new Nutrient( "Copper", "Copper", "Copper", 312, mg, 0.9f );
+			Manganese = new Nutrient( "Manganese", "Manganese", "Mang", 315, mg, 2.3f );
+			Selenium = new Nutrient( "Selenium", "Selenium", "Selen", 317, ug, 55f );
+			Iodine = new Nutrient( "Iodine", "Iodine", "Iodine", 314, ug, 150f );
+		}
+
 		#endregion
 	}
 

@@ -81,6 +81,21 @@ namespace App.Model
 			return value;
 		}
 
+		// Adds the known values of nutrientValues; a value missing here counts as zero once the
+		// other side knows it.
+		public void Add( NutrientValues nutrientValues )
+		{
+			for (int i = 0; i < values.Length; i++)
+			{
+				if (nutrientValues.values[i] != Missing)
+				{
+					if (values[i] == Missing)
+						values[i] = 0f;
+					values[i] += nutrientValues.values[i];
+				}
+			}
+		}
+
 		#region Indexer and Properties
 
 		public float this[Nutrient nutrient]
@@ -110,7 +125,7 @@ namespace App.Model
 
 		// Writes all values on one line, separated by commas; missing values
 		// are left empty.
-		public void WriteXml( Database db, XmlWriter writer )
+		public void WriteXml( Document db, XmlWriter writer )
 		{
 			Trace.Assert( writer != null );
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
@@ -127,7 +142,7 @@ namespace App.Model
 		}
 
 		// Reads the comma separated values; extra values are ignored.
-		public void ReadXml( Database db, XmlReader reader )
+		public void ReadXml( Document db, XmlReader reader )
 		{
 			String valuesStr = reader.ReadElementString();
 			String[] valuesStrList = valuesStr.Split( new char[] { ',' } );

@@ -26,6 +26,12 @@ namespace App.Model
 			this.toUnit = toUnit;
 		}
 
+		/// <summary>
+		/// One of nothing to one of nothing; the reader fills in the values.
+		/// </summary>
+		public Portion() : this(1, null, 1, null) {
+		}
+
 		public object Clone() {
 			return new Portion(fromQty, fromUnit, toQty, toUnit);
 		}

@@ -37,7 +37,7 @@ namespace App.Model
 		{
 			get
 			{
-				int value = AppHost.ReuseLimit - AppHost.UseCount;
+				int value = AppHost.ReuseLimit - AppHost.InstanceIndex;
 				return (value > 0 || Instance.IsRegistered);
 			}
 		}

@@ -22,6 +22,16 @@ namespace App.Model
 		// Conversion strings.
 		public const String ElementName = "RDA";  // XmlFormat
 
+		// The dietary reference intake age groups: eight general ones, and three for pregnancy
+		// and lactation.
+		static RdaTable()
+		{
+			fromAges = new int[] { 1, 4, 9, 14, 19, 31, 51, 71 };
+			toAges = new int[] { 3, 8, 13, 18, 30, 50, 70, 150 };
+			pregnancyFromAges = new int[] { 14, 19, 31 };
+			pregnancyToAges = new int[] { 18, 30, 50 };
+		}
+
 		#endregion
 
 		private ArrayList entries;
@@ -31,7 +41,7 @@ namespace App.Model
 			entries = new ArrayList();
 		}
 
-		public void ReadXml( XmlReader reader, Database db )
+		public void ReadXml( XmlReader reader, Document db )
 		{
 			String closeTag = reader.Name;
 			String s = "";

@@ -29,6 +29,18 @@ namespace App.Model
 		#endregion
 
 
+		// A blank line: no meal, the empty food, none of it in grams.
+		public FoodLine()
+		{
+			meal = Meal.Undefined;
+			foodId = -1;
+			food = Food.Empty;
+			quantity = 0;
+			unit = MeasurementUnit.Gram;
+			nutrients = new NutrientValues();
+		}
+
+
 		#region Clone
 
 		public object Clone()
@@ -127,7 +139,7 @@ namespace App.Model
 
 		#region Output
 
-		public void WriteXml( Database db, XmlWriter writer, bool includeMeal )
+		public void WriteXml( Document db, XmlWriter writer, bool includeMeal )
 		{
 			writer.WriteStartElement( "FoodLine" );
 
@@ -147,7 +159,7 @@ namespace App.Model
 			writer.WriteEndElement();
 		}
 
-		public void ReadXml( Database db, XmlReader reader, bool includeMeal )
+		public void ReadXml( Document db, XmlReader reader, bool includeMeal )
 		{
 			// Remembers the element the reader is on so the loop stops at its matching end tag and
 			// not at a nested one.
@@ -194,7 +206,7 @@ namespace App.Model
 							}
 							else
 							{
-								food = db.Foods.FindById( foodId );
+								food = db.GetFoods()[ foodId ];
 								// foodId is kept only while the food cannot be resolved; once
 								// found it is set back to -1, matching the field's rule.
 								if (food != null)
@@ -636,7 +648,7 @@ namespace App.Model
 
 		#region Input/Output
 
-		public void WriteXml( Database db, XmlWriter writer )
+		public void WriteXml( Document db, XmlWriter writer )
 		{
 			Trace.Assert( writer != null );
 			writer.WriteStartElement( "Day" );
@@ -662,7 +674,7 @@ namespace App.Model
 			writer.WriteEndElement();  // Day
 		}
 
-		public void ReadXml( Database db, XmlReader reader )
+		public void ReadXml( Document db, XmlReader reader )
 		{
 			String endTag = reader.Name;
 			while (reader.Read())
@@ -711,7 +723,7 @@ namespace App.Model
 			}
 			// Done once after all lines are read, since each line already computed its own values
 			// in FoodLine.ReadXml.
-			RecalculateNutrients();  // recalculate nutrient values for each line.
+			RecordChanged();  // recalculate nutrient values for each line.
 		}
 
 		#endregion

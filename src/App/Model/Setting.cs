@@ -48,28 +48,28 @@ namespace App.Model
 		public readonly static Core.NamedItemList Registry = new Core.NamedItemList();
 
 		public static Setting Setting01   = new Setting("x6", 0, typeof(int));
-		public static Setting Setting02 = new Setting("x8", 175, typeof(int));
+		public static Setting Setting02 = new Setting("x8", "", typeof(string));
 		
-		public static Setting Setting03 = new Setting("x10", 0, typeof(bool));
+		public static Setting Setting03 = new Setting("x10", false, typeof(bool));
 
-		public static Setting Setting04 = new Setting("x12", 0, typeof(bool));
-		public static Setting Setting05  = new Setting("x14", 0, typeof(int));
-		public static Setting Setting06     = new Setting("x16", 0, typeof(int));
+		public static Setting Setting04 = new Setting("x12", new string[0], typeof(string[]));
+		public static Setting Setting05  = new Setting("x14", "g", typeof(string));
+		public static Setting Setting06     = new Setting("x16", "oz", typeof(string));
 		public static Setting Setting07  = new Setting("x18", 0, typeof(int));
 
 		public static Setting Setting08     = new Setting("x20", 0, typeof(int));
-		public static Setting Setting09        = new Setting("x22", 0, typeof(string));
-		public static Setting Setting10        = new Setting("x24", 0, typeof(int));
-		public static Setting Setting11        = new Setting("x26", 230, typeof(int));
+		public static Setting Setting09        = new Setting("x22", 0, typeof(int));
+		public static Setting Setting10        = new Setting("x24", Color.Black, typeof(Color));
+		public static Setting Setting11        = new Setting("x26", Color.Gray, typeof(Color));
 
 
-		public static Setting Setting12   = new Setting("x28", 70, typeof(int));
-		public static Setting Setting13  = new Setting("x30", 65, typeof(int));
-		public static Setting Setting14     = new Setting("x32", 54, typeof(int));
+		public static Setting Setting12   = new Setting("x28", Color.Navy, typeof(Color));
+		public static Setting Setting13  = new Setting("x30", Color.Navy, typeof(Color));
+		public static Setting Setting14     = new Setting("x32", Color.LightGray, typeof(Color));
 		public static Setting Setting15     = new Setting("x34", 42, typeof(int));
 		public static Setting Setting16   = new Setting("x36", 53, typeof(int));
 
-		public static Setting Setting17    = new Setting("x38", 0, typeof(bool));
+		public static Setting Setting17    = new Setting("x38", false, typeof(bool));
 		public static Setting Setting18     = new Setting("x40", 0, typeof(int));
 		public static Setting Setting19  = new Setting("x42", 0, typeof(int));
 		public static Setting Setting20    = new Setting("x44", 0, typeof(int));
@@ -88,52 +88,48 @@ namespace App.Model
 		public static Setting Setting27 = new Setting(null, 14, typeof(int));
 
 		public static Setting Setting28     = new Setting("x55", 0, typeof(int));
-		public static Setting Setting29     = new Setting("x57", 0, typeof(bool));
-		/// <summary>
-		/// Default is boxed int 0, not a Rectangle, so GetRectangle throws InvalidCastException
-		/// until a value is set or loaded.
-		/// </summary>
-		public static Setting Setting30    = new Setting("x59", 0, typeof(System.Drawing.Rectangle));
+		public static Setting Setting29     = new Setting("x57", false, typeof(bool));
+		public static Setting Setting30    = new Setting("x59", Rectangle.Empty, typeof(System.Drawing.Rectangle));
 
-		public static Setting Setting31   = new Setting("x61", 0, typeof(bool));
-		public static Setting Setting32        = new Setting("x63", 0, typeof(bool));
-		public static Setting Setting33      = new Setting("x65", 0, typeof(Color));
-		public static Setting Setting34      = new Setting("x67", 6, typeof(int));
-
-
-		public static Setting Setting35  = new Setting("x69", 2, typeof(float));
-		public static Setting Setting36   = new Setting("x71", 0, typeof(System.Drawing.Font));
-		public static Setting Setting37     = new Setting("x73", 0, typeof(bool));
-		public static Setting Setting38  = new Setting("x75", 0, typeof(int));
-		public static Setting Setting39   = new Setting("x77", 0, typeof(Color));
-
-		public static Setting Setting40     = new Setting("x79", 0, typeof(bool));
-		public static Setting Setting41    = new Setting("x81", 0, typeof(bool));
-		public static Setting Setting42  = new Setting("x84", 0, typeof(string[]));
 		/// <summary>
 		/// Default 0,0,800,600 gives a usable rectangle before anything is saved.
 		/// </summary>
-		public static Setting Setting43      = new Setting("x86", new Rectangle(0, 0, 800, 600), typeof(Rectangle));
+		public static Setting Setting31   = new Setting("x61", new Rectangle(0, 0, 800, 600), typeof(Rectangle));
+		public static Setting Setting32        = new Setting("x63", false, typeof(bool));
+		public static Setting Setting33      = new Setting("x65", true, typeof(bool));
+		public static Setting Setting34      = new Setting("x67", true, typeof(bool));
 
-		public static Setting Setting44      = new Setting("x88", 180, typeof(float));
-		public static Setting Setting45    = new Setting("x90", 100, typeof(float));
-		public static Setting Setting46        = new Setting("x92", 5, typeof(float));
-		public static Setting Setting47     = new Setting("x94", 50, typeof(float));
 
-		public static Setting Setting48  = new Setting("x96", 70, typeof(float));
-		public static Setting Setting49     = new Setting("x98", 40, typeof(float));
+		public static Setting Setting35  = new Setting("x69", true, typeof(bool));
+		public static Setting Setting36   = new Setting("x71", new Font("Microsoft Sans Serif", 8.25f), typeof(System.Drawing.Font));
+		public static Setting Setting37     = new Setting("x73", 260, typeof(int));
+		public static Setting Setting38  = new Setting("x75", true, typeof(bool));
+		public static Setting Setting39   = new Setting("x77", -1, typeof(int));
+
+		public static Setting Setting40     = new Setting("x79", true, typeof(bool));
+		public static Setting Setting41    = new Setting("x81", DefaultColumns(), typeof(ColumnList));
+		public static Setting Setting42  = new Setting("x84", 260, typeof(int));
+		public static Setting Setting43      = new Setting("x86", true, typeof(bool));
+
+		public static Setting Setting44      = new Setting("x88", -1, typeof(int));
+		public static Setting Setting45    = new Setting("x90", true, typeof(bool));
+		public static Setting Setting46        = new Setting("x92", 5f, typeof(float));
+		public static Setting Setting47     = new Setting("x94", 200, typeof(int));
+
+		public static Setting Setting48  = new Setting("x96", true, typeof(bool));
+		public static Setting Setting49     = new Setting("x98", 40f, typeof(float));
 		public static Setting Setting50         = new Setting("x100", 2000, typeof(int));
-		public static Setting Setting51     = new Setting("x101", 0, typeof(int));
-		public static Setting Setting52            = new Setting("x104", 0, typeof(int));
+		public static Setting Setting51     = new Setting("x101", true, typeof(bool));
+		public static Setting Setting52            = new Setting("x104", true, typeof(bool));
 
 		public static Setting Setting53   = new Setting("x106", 0, typeof(int));
-		public static Setting Setting54   = new Setting("x108", 0, typeof(int));
-		public static Setting Setting55     = new Setting("x110", 0, typeof(int));
+		public static Setting Setting54   = new Setting("x108", true, typeof(bool));
+		public static Setting Setting55     = new Setting("x110", true, typeof(bool));
 		public static Setting Setting56  = new Setting("x112", 0, typeof(int));
 		public static Setting Setting57  = new Setting("x114", 0, typeof(int));
 
-		public static Setting Setting58    = new Setting("x116", 0, typeof(int));
-		public static Setting Setting59     = new Setting("x118", 0, typeof(int));
+		public static Setting Setting58    = new Setting("x116", "", typeof(string));
+		public static Setting Setting59     = new Setting("x118", "", typeof(string));
 
 		private object defaultValue;
 		private Type valueType;
@@ -170,6 +166,22 @@ namespace App.Model
 			get {
 				return valueType;
 			}
+		}
+
+		/// <summary>
+		/// Report columns before anything is saved: three leading columns, then the nutrient ids
+		/// shown by default.
+		/// </summary>
+		private static ColumnList DefaultColumns() {
+			ColumnList columns = new ColumnList();
+			columns.Add(80, "Date");
+			columns.Add(160, "Name");
+			columns.Add(60, "Qty");
+			columns.Add(60, "Calories");
+			columns.Add(60, "TotalFat");
+			columns.Add(60, "Carbohydrate");
+			columns.Add(60, "Protein");
+			return columns;
 		}
 	}
 	

@@ -136,7 +136,7 @@ namespace App.Model
 			{ 
 				if( kind == ReportKind.Nutrient ) {
 					
-					return ((Nutrient) item).ShortName;
+					return ((Nutrient) item).Name;
 					
 				} else if( kind == ReportKind.ExerciseCalories ) {
 					
@@ -148,7 +148,7 @@ namespace App.Model
 					
 				} else if( kind == ReportKind.Measurement ) {
 					
-					return ((MeasurementKind) item).ShortName + " " + itemUnit.Name;
+					return ((MeasurementKind) item).Index + " " + ((NamedItem) itemUnit).Name;
 					
 				} else if( kind == ReportKind.NetCalories ) {
 					
@@ -172,7 +172,7 @@ namespace App.Model
 					
 				} else if( kind == ReportKind.NutrientRda ) {
 					
-					return "%RDA " + ((Nutrient) item).ShortName;
+					return "%RDA " + ((Nutrient) item).Name;
 					
 				} else {
 					
@@ -232,7 +232,7 @@ namespace App.Model
 		public override string ToString()
 		{
 			// Reads itemUnit.Name, so the unit must not be null.
-			string str = Label + " (" + itemUnit.Name + ")";
+			string str = Label + " (" + ((NamedItem) itemUnit).Name + ")";
 
 			if( summaryType == SummaryType.Average ) {
 
@@ -261,13 +261,27 @@ namespace App.Model
 			return str;
 		}
 
+		//---------------------------------------------------------------------
+		// One item for each nutrient, in registry order, totalled in the nutrient's own unit.
+		public static System.Collections.ArrayList GetAll()
+		{
+			System.Collections.ArrayList items = new System.Collections.ArrayList();
+
+			foreach( Nutrient nutrient in Nutrient.Registry ) {
+
+				items.Add( new ReportItem( ReportKind.Nutrient, nutrient, nutrient.Unit, SummaryType.Total ) );
+			}
+
+			return items;
+		}
+
 		public string Key
 		{
 			get
 			{
 				// Round-trips with the string constructor, for example "Nutrient id/code/unit
 				// id/summary id"; kinds with no item write an empty code part.
-				return kind.Id + "/" + Code + "/" + Unit.Id + "/" + summaryType.Id;
+				return kind.Id + "/" + Code + "/" + ((NamedItem) Unit).Id + "/" + summaryType.Id;
 			}
 		}
 	}

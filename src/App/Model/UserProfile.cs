@@ -265,7 +265,7 @@ namespace App.Model
 			return user;
 		}
 
-		public void WriteXml(Database db, XmlWriter writer)
+		public void WriteXml(Document db, XmlWriter writer)
 		{
 			Trace.Assert(writer != null);
 
@@ -302,7 +302,7 @@ namespace App.Model
 			writer.WriteEndElement();
 		}
 
-		public void ReadXml(Database db, XmlReader reader)
+		public void ReadXml(Document db, XmlReader reader)
 		{
 			// The reader must sit on the User start element, because that name marks the stop.
 			string endElement = reader.Name;

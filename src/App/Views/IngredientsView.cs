@@ -45,7 +45,7 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
  	{
 
     AppHost.FoodLineChanged -= new FoodIngredientAddedHandler(OnLineAdded);
-    AppHost.FoodListAdded -= new FoodListAddedHandler(OnListReloaded);
+    AppHost.FoodListLoading -= new FoodListAddedHandler(OnListReloaded);
     AppHost.FoodListLoaded -= new FoodListRemovedHandler(OnListRemoved);
     AppHost.FoodOrderChanged -= new FoodListMovedHandler(OnItemMoved);
   }
@@ -154,13 +154,13 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
  protected override void DbDelete(App.Commands.ItemList list)
   {
   var db = AppHost.GetCommandStack();
-  db.Execute(new App.Commands.RemoveIngredientListCommand(food, list));
+  db.Execute(new App.Commands.RemoveIngredientLinesCommand(food, list));
   }
 
  protected override void DbMove(App.Commands.ItemList list, bool up)
   {
   var db = AppHost.GetCommandStack();
-  db.Execute(new App.Commands.MoveIngredientListCommand(food, list, up));
+  db.Execute(new App.Commands.MoveIngredientLinesCommand(food, list, up));
   }
 
  /// <summary>

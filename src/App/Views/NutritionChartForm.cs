@@ -112,8 +112,8 @@ public partial class NutritionChartForm : Form
  private void ShowChart_Click(System.Object sender, System.EventArgs e)
 
  {
- // RenderImage returns an image source string placed straight into the img tag.
- string img = chartPanel.GetChart().RenderImage(600, 400);
+ // RenderToTempFile returns the image file's path, placed straight into the img tag.
+ string img = chartPanel.ContentPadding.RenderToTempFile(600, 400);
 
  string table = "<H1>First chart</H1>" +
   "<img src=\"" + img + "\">";
@@ -138,7 +138,7 @@ public partial class NutritionChartForm : Form
  BrowserViews.HtmlBrowser viewer = new BrowserViews.HtmlBrowser()
   ;
 
- string img = chartPanel.GetChart().RenderImage(600, 400);
+ string img = chartPanel.ContentPadding.RenderToTempFile(600, 400);
 
  string table = "<H1>First chart</H1>" +
   "<img src=\"" + img + "\">";

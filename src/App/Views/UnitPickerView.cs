@@ -45,8 +45,8 @@ public partial class UnitPickerView : QuantityDialog
  {
  units = food.GetUnits();
 
- MeasurementUnit metricUnit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(AppHost.GetSettings().GetString(Setting.Setting05));
- MeasurementUnit englishUnit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(AppHost.GetSettings().GetString(Setting.Setting06));
+ MeasurementUnit metricUnit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(AppHost.Config.GetString(Setting.Setting05));
+ MeasurementUnit englishUnit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(AppHost.Config.GetString(Setting.Setting06));
 
  // With no unit given, the metric setting's unit wins, then the English one, then the first unit
  // the food lists.
@@ -71,10 +71,10 @@ public partial class UnitPickerView : QuantityDialog
  unitListBox.Items.Clear();
  foreach(MeasurementUnit i in units)
   {
-  int index = unitListBox.Items.Add(i.Name);
+  int index = unitListBox.Items.Add(((Core.NamedItem)i).Name);
   // If the food has no units and no unit was passed, unit is still null here only when the loop
   // runs, so an empty list skips this line.
-  if (i.Id == unit.Id)
+  if (((Core.NamedItem)i).Id == ((Core.NamedItem)unit).Id)
   	{
    unitListBox.SetSelected(index, true);
    unitFound = true;
@@ -113,7 +113,12 @@ public partial class UnitPickerView : QuantityDialog
  private void UnitList_KeyPress(System.Object sender, System.Windows.Forms.KeyPressEventArgs e)
 
  {
- unitListBox.FindString(e.KeyChar.ToString());
+ int found = unitListBox.FindString(e.KeyChar.ToString());
+ if (found != ListBox.NoMatches)
+  {
+  unitListBox.SelectedIndex = found;
+  e.Handled = true;
+  }
  }
 
  /// <summary>

@@ -245,7 +245,7 @@ namespace App.Views
 
 		private void lblWebLink_Click( object sender, System.EventArgs e )
 		{
-			System.Diagnostics.Process.Start( "www.nutrition-log.example" );
+			System.Diagnostics.Process.Start( AppHost.WebsiteUrl );
 		}
 	}
 
@@ -321,7 +321,21 @@ namespace App.Views
 			value
 								   )
 		{
-			unitLabel.Text = value + " " + MeasurementUnit.Minute.Name;
+			unitLabel.Text = value + " " + ((Core.NamedItem)MeasurementUnit.Minute).Name;
+		}
+
+		/// <summary>
+		/// The quantity asked is the minutes of an exercise line.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.SuspendLayout();
+			this.promptLabel.Text = "&Minutes:";
+			this.quantityLabel.Visible = false;
+			this.Name = "VersionedForm";
+			this.Text = "Minutes";
+			this.ResumeLayout(false);
 		}
 	}
 

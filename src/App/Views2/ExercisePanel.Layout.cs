@@ -80,18 +80,23 @@ namespace App.Views2
 			this.ResumeLayout(false);
 		}
 
+		public ExercisePanel2 GetDetailPane()
+		{
+			return detailPane;
+		}
+
 		public ExerciseListHost GetListHost()
 		{
 			return listHost;
 		}
 
 		/// <summary>
-		/// The line grid and the result lists report through their own registrations, so the panel
-		/// itself has nothing to show.
+		/// The exercise selected in the detail pane's list (the line grid reports through its own
+		/// registration).
 		/// </summary>
 		public object GetStatusBarObject()
 		{
-			return null;
+			return detailPane.GetStatusBarObject();
 		}
 
 		/// <summary>
@@ -126,13 +131,15 @@ namespace App.Views2
 			App.Model.UserProfile user = document.GetCurrentUser();
 			DateTime date = App.Model.AppHost.SharedJournal.SelectedDate;
 			string text = user.Name + " - " + date.ToLongDateString();
+			// The weight the lines' calories are worked out from, shown in the user's weight unit.
+			float grams = user.GetMeasurement(App.Model.MeasurementKind.Weight, date);
 			App.Model.MeasurementUnit unit = user.StartWeightUnit;
-			if (unit != null)
-			{
-				double weight = user.WeightOnDate(date, unit);
-				if (weight > 0)
-					text += " - Weight: " + weight.ToString("0.#") + " " + ((Core.NamedItem)unit).Name;
-			}
+			if (unit == null || unit.Name <= 0)
+				unit = App.Model.MeasurementUnit.Kilogram;
+			if (grams > 0)
+				text += " - Weight: " + (grams / unit.Name).ToString("0.#") + " " + ((Core.NamedItem)unit).Name;
+			else
+				text += " - No weight recorded";
 			titleLabel.Text = text;
 		}
 	}

@@ -8,7 +8,7 @@ namespace App.Views2
 	/// Drop-down list of the document's exercises in name order. Exercise.Empty, shown as a blank
 	/// first item, means no exercise is chosen.
 	/// </summary>
-	public class ExercisePicker : UserControl
+	public class ExercisePicker : UserControl, Widgets.ICharReceiver
 	{
 		ComboBox comboBox;
 		EventHandler changed;
@@ -21,6 +21,7 @@ namespace App.Views2
 			comboBox.DisplayMember = "Name";
 			comboBox.DropDown += new EventHandler(OnDropDown);
 			comboBox.SelectedIndexChanged += new EventHandler(OnSelectedIndexChanged);
+			comboBox.KeyDown += new KeyEventHandler(OnComboKeyDown);
 			Controls.Add(comboBox);
 			Height = comboBox.Height;
 			LoadExercises(App.Model.Exercise.Empty);
@@ -86,6 +87,25 @@ namespace App.Views2
 			if (selected != null && !comboBox.Items.Contains(selected))
 				comboBox.Items.Add(selected);
 			comboBox.EndUpdate();
+		}
+
+		/// <summary>
+		/// Used as an in-place editor: a typed character picks the first exercise starting with it.
+		/// </summary>
+		public void SendChar(char c)
+		{
+			int index = comboBox.FindString(c.ToString());
+			if (index >= 0)
+				comboBox.SelectedIndex = index;
+		}
+
+		/// <summary>
+		/// The keys that close an in-place editor are passed on to whoever listens to this control.
+		/// </summary>
+		void OnComboKeyDown(object sender, KeyEventArgs e)
+		{
+			if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Escape || e.KeyCode == Keys.Tab)
+				OnKeyDown(e);
 		}
 
 		void OnSelectedIndexChanged(object sender, EventArgs e)

@@ -6,11 +6,70 @@ using App.Model;
 
 namespace App.Views2
 {
-	public class ExercisePanel2 : Panel
+	public class ExercisePanel2 : Panel, Core.IActionHandler
 	{
 		private ExerciseSearchControl searchControl;
 		private ExerciseEntryControl entryControl;
 		private bool favoritesOnly = false;
+		private TabControl tabControl;
+
+		/// <summary>
+		/// The search and the day's entry control each sit on a tab of their own.
+		/// </summary>
+		public ExercisePanel2()
+		{
+			searchControl = new ExerciseSearchControl(this);
+			entryControl = new ExerciseEntryControl(this);
+			searchControl.Dock = DockStyle.Fill;
+			entryControl.Dock = DockStyle.Fill;
+			tabControl = new TabControl();
+			tabControl.Dock = DockStyle.Fill;
+			TabPage searchPage = new TabPage("Search");
+			searchPage.Controls.Add(searchControl);
+			TabPage entryPage = new TabPage("Log");
+			entryPage.Controls.Add(entryControl);
+			tabControl.TabPages.Add(searchPage);
+			tabControl.TabPages.Add(entryPage);
+			Controls.Add(tabControl);
+		}
+
+		/// <summary>
+		/// Actions go to the control on the tab shown.
+		/// </summary>
+		Core.IActionHandler ActiveControl
+		{
+			get
+			{
+				if (tabControl.SelectedIndex == 0)
+					return searchControl;
+				return entryControl;
+			}
+		}
+
+		public void DoAction(object sender, Core.ActionId id, object tag)
+		{
+			ActiveControl.DoAction(sender, id, tag);
+		}
+
+		public bool IsActionEnabled(object sender, Core.ActionId id, object tag)
+		{
+			return ActiveControl.IsActionEnabled(sender, id, tag);
+		}
+
+		public bool IsActionChecked(object sender, Core.ActionId id, object tag)
+		{
+			return ActiveControl.IsActionChecked(sender, id, tag);
+		}
+
+		/// <summary>
+		/// The object selected in the control on the tab shown.
+		/// </summary>
+		public object GetStatusBarObject()
+		{
+			if (tabControl.SelectedIndex == 0)
+				return searchControl.GetStatusBarObject();
+			return entryControl.GetStatusBarObject();
+		}
 
 		/// <summary>
 		/// Only a setter is provided. The same view is handed to both child controls so they share
@@ -86,13 +145,13 @@ namespace App.Views2
 			// Only changes to the shown date cause a redraw. Edits to other days are ignored here.
 			if (Core.CommonHelpers.CompareDates(entry.Date, datePicker.SelectedDate) == 0)
 			{
-				RefreshView();
+				ResetView();
 			}
 		}
 
 		private void OnRefresh(object sender, EventArgs args)
 		{
-			RefreshView();
+			ResetView();
 		}
 
 		private void OnKeyDown(object sender, KeyEventArgs e)

@@ -564,6 +564,11 @@ public partial class MainForm : Form, Core.IActionHandler
  	   result = navigator.Visible;
  	   break;
 
+    case Core.ActionId.ShowProfile:
+      // A user's item is checked while that user is the document's current user.
+      result = tag != null && AppHost.CurrentDocument != null && tag == (object)AppHost.CurrentDocument.GetCurrentUser();
+      break;
+
     case Core.ActionId.CurrentView:
       // Reference comparison: a view's menu item is checked only when its tag is the current view
       // object itself.

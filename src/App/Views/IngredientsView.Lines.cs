@@ -1,0 +1,30 @@
+namespace App.Views {
+using App.Model;
+
+public partial class IngredientsView
+{
+ /// <summary>
+ /// Follows the ingredient notices of every food; the handlers keep those of the loaded food.
+ /// </summary>
+ public IngredientsView()
+ 	{
+  AppHost.FoodLineChanged += new FoodIngredientAddedHandler(OnLineAdded);
+  AppHost.FoodListLoading += new FoodListAddedHandler(OnListReloaded);
+  AppHost.FoodListLoaded += new FoodListRemovedHandler(OnListRemoved);
+  AppHost.FoodOrderChanged += new FoodListMovedHandler(OnItemMoved);
+ 	}
+
+ /// <summary>
+ /// The rows are the loaded food's ingredient lines.
+ /// </summary>
+ protected override FoodLineList GetLines()
+ 	{
+  if (food == null)
+   {
+   return null;
+   }
+  return food.Ingredients;
+ 	}
+}
+
+}

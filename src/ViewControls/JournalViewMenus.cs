@@ -1,0 +1,56 @@
+namespace ViewControls {
+using System.Windows.Forms;
+
+using App.Model;
+using Widgets;
+
+public partial class JournalView {
+
+	// Shows the notes of the current user on the selected day.
+	public override void LoadView() {
+		Document document = AppHost.CurrentDocument;
+		if ( document == null || document.GetCurrentUser() == null ) {
+			return;
+		}
+		UserProfile user = document.GetCurrentUser();
+		host.Editor.SetEntry ( user, user.GetOrCreateEntry ( AppHost.SharedJournal.SelectedDate ) );
+		host.Editor.RefreshText();
+	}
+
+	// The view's Edit menu, merged into the main menu. Each item carries the action id that the
+	// editor's DoAction maps to the operation named by its text.
+	public MainMenu GetMenu() {
+		MainMenu menu = new MainMenu();
+		PopupMenu edit = new PopupMenu ( "&Edit" );
+		edit.MergeType = MenuMerge.MergeItems;
+		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Delete, "Cu&t" ) );
+		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.SelectAll, "&Copy" ) );
+		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Find, "&Paste" ) );
+		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.About, "Select &All" ) );
+		menu.MenuItems.Add ( edit );
+		return menu;
+	}
+
+	// The view's toolbar buttons, merged into the main toolbar.
+	public ToolBar GetToolBar() {
+		ToolBar toolBar = new ActionToolBar();
+		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.Delete, "Cut" ) );
+		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.SelectAll, "Copy" ) );
+		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.Find, "Paste" ) );
+		return toolBar;
+	}
+
+	private MenuItem CreateMenuItem ( Core.ActionId id, string text ) {
+		CommandMenuItem item = new CommandMenuItem ( id, host.Editor, null );
+		item.Text = text;
+		return item;
+	}
+
+	private ToolBarButton CreateButton ( Core.ActionId id, string text ) {
+		ActionToolBarButton button = new ActionToolBarButton ( id, host.Editor, null );
+		button.Text = text;
+		button.ToolTipText = text;
+		return button;
+	}
+}
+}
