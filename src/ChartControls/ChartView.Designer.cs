@@ -130,7 +130,9 @@ namespace ChartControls {
 			if (AppHost.Config.GetInt(Setting.Setting50) > 0)
 				m_menuPanel.Width = AppHost.Config.GetInt(Setting.Setting50);
 			SidebarVisible = AppHost.Config.GetBool(Setting.Setting51);
-			OptionsVisible = AppHost.Config.GetBool(Setting.Setting52);
+			// Only the user's choice is restored; RefreshOptionsControl shows the panel for a plugin
+			// that has options.
+			m_show_options = AppHost.Config.GetBool(Setting.Setting52);
 
 			m_selectionList.SelectedIndexChanged += new EventHandler(OnChangeSelection);
 			m_menuPanel.SizeChanged += new EventHandler(OnMenuPanelWidthChanged);

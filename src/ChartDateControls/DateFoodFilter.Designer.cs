@@ -66,7 +66,7 @@ namespace ChartDateControls
 			this.infoLabel.Name = "lblInfo_";
 			this.infoLabel.Size = new System.Drawing.Size(336, 16);
 			this.infoLabel.TabIndex = 26;
-			this.infoLabel.Text = "Foods eaten in the chosen dates, sorted by the chosen nutrient.";
+			this.infoLabel.Text = "Foods eaten in these dates, most first.";
 			//
 			// refreshButton
 			//

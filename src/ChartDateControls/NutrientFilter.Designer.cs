@@ -61,13 +61,13 @@ namespace ChartDateControls
 			this.periodCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.periodCombo.Location = new System.Drawing.Point(260, 5);
 			this.periodCombo.Name = "cmbPeriod_";
-			this.periodCombo.Size = new System.Drawing.Size(84, 21);
+			this.periodCombo.Size = new System.Drawing.Size(120, 21);
 			this.periodCombo.TabIndex = 25;
 			//
 			// nutrientsLabel
 			//
 			this.nutrientsLabel.AutoSize = true;
-			this.nutrientsLabel.Location = new System.Drawing.Point(352, 9);
+			this.nutrientsLabel.Location = new System.Drawing.Point(388, 9);
 			this.nutrientsLabel.Name = "lblNutrients_";
 			this.nutrientsLabel.TabIndex = 26;
 			this.nutrientsLabel.Text = "Columns:";
@@ -77,9 +77,9 @@ namespace ChartDateControls
 			this.nutrientList.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
 			this.nutrientList.CheckOnClick = true;
 			this.nutrientList.IntegralHeight = false;
-			this.nutrientList.Location = new System.Drawing.Point(408, 5);
+			this.nutrientList.Location = new System.Drawing.Point(444, 5);
 			this.nutrientList.Name = "cmbData_";
-			this.nutrientList.Size = new System.Drawing.Size(160, 94);
+			this.nutrientList.Size = new System.Drawing.Size(124, 94);
 			this.nutrientList.TabIndex = 27;
 			//
 			// imageList

@@ -17,7 +17,7 @@ namespace Controls
 
 		public DateSelector()
 		{
-			this.Format = DateTimePickerFormat.Long;
+			this.Format = DateTimePickerFormat.Short;
 			this.following = true;
 			this.Value = App.Model.AppHost.SharedJournal.SelectedDate;
 			this.following = false;

@@ -85,7 +85,7 @@ namespace FoodUi
 		}
 
 		/// <summary>
-		/// Typing narrows the list; a name typed in full picks that food.
+		/// A name typed in full picks that food; typing narrows an open list.
 		/// </summary>
 		void OnEditorTextChanged(object sender, EventArgs e)
 		{
@@ -105,12 +105,8 @@ namespace FoodUi
 				}
 			}
 			SetFood(food);
-			if (Editor.Focused && Editor.Text.Trim().Length > 1 && FindForm() != null)
-			{
+			if (dropDown.Visible)
 				FillList(Editor.Text);
-				if (!dropDown.Visible && foodList.Items.Count > 0)
-					dropDown.ShowAt((Form)TopLevelControl, this);
-			}
 		}
 
 		void OnEditorKeyDown(object sender, KeyEventArgs e)
@@ -122,6 +118,7 @@ namespace FoodUi
 					{
 						FillList(Editor.Text);
 						dropDown.ShowAt((Form)TopLevelControl, this);
+						Editor.Focus();
 					}
 					if (foodList.Items.Count > 0)
 						foodList.SelectedIndex = Math.Min(foodList.SelectedIndex + 1, foodList.Items.Count - 1);

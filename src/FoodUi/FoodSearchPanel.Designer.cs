@@ -33,6 +33,7 @@ namespace FoodUi
 			this.searchBox.TabIndex = 0;
 			this.searchBox.Name = "searchBox";
 			this.searchBox.TextChanged += new EventHandler(this.OnSearchTextChanged);
+			this.searchBox.TextChanged += new EventHandler(this.OnSearchCaption);
 			this.searchBox.KeyDown += new KeyEventHandler(this.OnSearchKeyDown);
 
 			this.resultLabel.Location = new Point(4, 30);
@@ -93,23 +94,31 @@ namespace FoodUi
 		void OnDocumentChanged()
 		{
 			OnSearchTextChanged(this, EventArgs.Empty);
+			OnSearchCaption(this, EventArgs.Empty);
 		}
 
 		/// <summary>
-		/// The add button only works with something in the list; while all foods are listed the
-		/// caption says so.
+		/// While all foods are listed, the caption says so instead of naming the favorites.
+		/// </summary>
+		void OnSearchCaption(object sender, EventArgs e)
+		{
+			if (controller.ShowAll)
+				resultLabel.Text = resultLabel.Text.Replace("Favorites", "All foods");
+		}
+
+		/// <summary>
+		/// The add button only works with something in the list.
 		/// </summary>
 		void OnResultsShown(object sender, EventArgs e)
 		{
 			clearButton.Enabled = controller.GetStatusBarObject() != null;
-			if (controller.ShowAll)
-				resultLabel.Text = resultLabel.Text.Replace("Favorites", "All foods");
 		}
 
 		void OnShowAllChanged(object sender, EventArgs e)
 		{
 			controller.ShowAll = expandCheckBox.Checked;
 			OnSearchTextChanged(this, EventArgs.Empty);
+			OnSearchCaption(this, EventArgs.Empty);
 		}
 
 		/// <summary>

@@ -72,6 +72,7 @@ namespace MeasurementUi
 			App.Model.UserProfile user = (document == null) ? null : document.GetCurrentUser();
 
 			series.ClearPoints();
+			firstDate = App.Model.AppHost.SharedJournal.SelectedDate.Date;
 			chartArea.Title = null;
 			yAxis.Title = null;
 			int days = 0;
@@ -150,8 +151,9 @@ namespace MeasurementUi
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
+			// The margin is kept at the sides; the chart keeps the full height.
 			Rectangle rect = ClientRectangle;
-			rect.Inflate(-ChartMargin, -ChartMargin);
+			rect.Inflate(-ChartMargin, 0);
 			if (rect.Width <= 0 || rect.Height <= 0)
 				return;
 			hitInfoList.Clear();

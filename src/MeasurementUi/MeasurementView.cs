@@ -59,7 +59,7 @@ namespace MeasurementUi
 		/// <summary>
 		/// The View menu toggles the chart panel (LastView, handled by the panel).
 		/// </summary>
-		public MainMenu GetMenu()
+		public override MainMenu GetMenu()
 		{
 			MainMenu menu = new MainMenu();
 			Widgets.PopupMenu view = new Widgets.PopupMenu("&View");
@@ -71,7 +71,7 @@ namespace MeasurementUi
 			return menu;
 		}
 
-		public ToolBar GetToolBar()
+		public override ToolBar GetToolBar()
 		{
 			ToolBar toolBar = new Widgets.ActionToolBar();
 			Widgets.ActionToolBarButton button = new Widgets.ActionToolBarButton(Core.ActionId.LastView, panel, null);

@@ -136,31 +136,16 @@ namespace Reports
 			int iCount = 0;
 			foreach (ReportItem nCol in this.Filter.SelectedNutrients)
 			{
-				// Only a day that has a value for the item counts towards its average.
-				float v = this.GetItemValue(nCol, entry);
-				if (v != ReportItem.NoValue)
+				// Only a day that has a value for the item counts towards its average; the
+				// items are nutrients (ReportItem.GetAll).
+				float v = entry.Targets.TotalValues[(Nutrient)nCol.Value];
+				if (v != NutrientValues.Missing)
 				{
 					totals[iCount] += v;
 					counts[iCount]++;
 				}
 				iCount++;
 			}
-		}
-
-		private float GetItemValue(ReportItem item, DayEntry entry)
-		{
-			NutrientValues dayValues = entry.Targets.TotalValues;
-			if (item.Kind == ReportKind.Nutrient)
-				return dayValues[(Nutrient)item.Value];
-			if (item.Kind == ReportKind.FatPercent)
-				return dayValues.EnergySplit.FatPercent;
-			if (item.Kind == ReportKind.CarbohydratePercent)
-				return dayValues.EnergySplit.CarbohydratePercent;
-			if (item.Kind == ReportKind.ProteinPercent)
-				return dayValues.EnergySplit.ProteinPercent;
-			if (item.Kind == ReportKind.AlcoholPercent)
-				return dayValues.EnergySplit.AlcoholPercent;
-			return ReportItem.NoValue;
 		}
 
 		public void LevelBreak(DateTime date, bool isNull)

@@ -1,5 +1,9 @@
 using System;
+using System.Collections;
+using System.Text;
+using Core;
 using ChartDateControls;
+using App.Model;
 
 namespace Reports
 {
@@ -38,6 +42,134 @@ namespace Reports
 		{
 			System.Windows.Forms.Control ret = this.OptionsPanel;
 			return ret;
+		}
+
+		public override void LoadData()
+		{
+			if (AppHost.CurrentDocument != null)
+			{
+				UserProfile user = AppHost.CurrentDocument.GetCurrentUser();
+				string output = this.BuildReport(user, this.OptionsPanel.FromDate, this.OptionsPanel.ToDate);
+				this.reportView.Browser.NavigateToHtml(output);
+			}
+		}
+
+		/// <summary>
+		/// Lists the days in the range with their food lines, day totals, notes and the average
+		/// day, each part shown as the options panel asks.
+		/// </summary>
+		public string BuildReport(UserProfile user, DateTime fromDate, DateTime toDate)
+		{
+			StringBuilder output = new StringBuilder();
+			int places = AppHost.Config.GetInt(Setting.Setting07);
+
+			this.LoadTemplate("template.html");
+			string mkup = string.Format(this.template["STYLE"],
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting10)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting12)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting13)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting11)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting14)),
+				AppHost.Config.GetFont(Setting.Setting36).SizeInPoints,
+				AppHost.Config.GetFont(Setting.Setting36).Name);
+			mkup = mkup.Replace("(", "{");
+			mkup = mkup.Replace(")", "}");
+
+			// The nutrient columns are the configured columns after Date, Name and Qty.
+			ArrayList nutrients = new ArrayList();
+			if (this.OptionsPanel.ShowNutrients)
+			{
+				ColumnList columns = AppHost.Config.GetColumns(Setting.Setting41);
+				for (int i = 3; i < columns.Count; i++)
+					nutrients.Add(Nutrient.FindById(columns.GetId(i)));
+			}
+			ArrayList days = new ArrayList();
+			foreach (DayEntry day in user.Entries)
+			{
+				if (day.Date.Date >= fromDate.Date && day.Date.Date <= toDate.Date)
+					days.Add(day);
+			}
+
+			if (this.OptionsPanel.ShowHeader)
+				output.Append(string.Format(this.template["HEADER"],
+					"Diet Report for " + user.Name + " " +
+					string.Format("{0:d}", fromDate) + " to " + string.Format("{0:d}", toDate)));
+			if (days.Count == 0)
+				output.Append(this.template["NOREPORT"]);
+			else
+			{
+				output.Append(this.template["TABLESTART"]);
+				output.Append(this.template["HEADERSTART"]);
+				foreach (Nutrient nCol in nutrients)
+				{
+					string caption = ((NamedItem)nCol).Name;
+					if (this.OptionsPanel.ShowUnits)
+						caption += "<br>(" + ((NamedItem)nCol.Unit).Name + ")";
+					output.Append(string.Format(this.template["HEADERCOL"], caption));
+				}
+				output.Append(this.template["HEADEREND"]);
+
+				NutrientValues sum = new NutrientValues();
+				foreach (DayEntry day in days)
+				{
+					// The date is written on the first row of each day only.
+					string date = string.Format("{0:d}", day.Date);
+					if (this.OptionsPanel.ShowDetails)
+					{
+						foreach (FoodLine line in day.FoodLines)
+						{
+							string amount = line.Quantity.ToString();
+							if (this.OptionsPanel.ShowUnits)
+								amount += " " + ((NamedItem)line.Unit).Name;
+							output.Append(string.Format(this.template["DETAILSTART"], date,
+								this.FormatText(line.Food.Name), amount));
+							this.AppendValues(output, line.Nutrients, nutrients, places);
+							date = "&nbsp;";
+						}
+					}
+					if (this.OptionsPanel.ShowTotals)
+					{
+						output.Append(string.Format(this.template["DETAILSTART"], date, "Total", "&nbsp;"));
+						this.AppendValues(output, day.Targets.TotalValues, nutrients, places);
+					}
+					if (this.OptionsPanel.ShowNotes && day.Notes.Trim() != "")
+						output.Append(string.Format(this.template["NOTES"], 3 + nutrients.Count, day.Notes));
+					sum.Add(day.Targets.TotalValues);
+				}
+				if (this.OptionsPanel.ShowAverages)
+				{
+					// The average day is taken over the days that have an entry.
+					NutrientValues average = new NutrientValues();
+					foreach (Nutrient nCol in nutrients)
+					{
+						if (sum[nCol] != NutrientValues.Missing)
+							average[nCol] = sum[nCol] / days.Count;
+					}
+					output.Append(string.Format(this.template["DETAILSTART"], "&nbsp;", "Average per day", "&nbsp;"));
+					this.AppendValues(output, average, nutrients, places);
+				}
+				output.Append(this.template["TABLEEND"]);
+			}
+			string ret = string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
+			return ret;
+		}
+
+		// Writes one cell per nutrient column, then ends the row.
+		private void AppendValues(StringBuilder output, NutrientValues values, IList nutrients, int places)
+		{
+			foreach (Nutrient nCol in nutrients)
+			{
+				float v = values[nCol];
+				if (v != NutrientValues.Missing)
+					v = (float)Math.Round(v, places);
+				string cell;
+				if (this.OptionsPanel.ShowUnits)
+					cell = this.FormatValueUnit(v, nCol.Unit);
+				else
+					cell = this.FormatValue(v);
+				output.Append(string.Format(this.template["DETAILCOL"], cell));
+			}
+			output.Append(this.template["DETAILEND"]);
 		}
 	}
 }

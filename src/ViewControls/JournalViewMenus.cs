@@ -19,7 +19,7 @@ public partial class JournalView {
 
 	// The view's Edit menu, merged into the main menu. Each item carries the action id that the
 	// editor's DoAction maps to the operation named by its text.
-	public MainMenu GetMenu() {
+	public override MainMenu GetMenu() {
 		MainMenu menu = new MainMenu();
 		PopupMenu edit = new PopupMenu ( "&Edit" );
 		edit.MergeType = MenuMerge.MergeItems;
@@ -32,7 +32,7 @@ public partial class JournalView {
 	}
 
 	// The view's toolbar buttons, merged into the main toolbar.
-	public ToolBar GetToolBar() {
+	public override ToolBar GetToolBar() {
 		ToolBar toolBar = new ActionToolBar();
 		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.Delete, "Cut" ) );
 		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.SelectAll, "Copy" ) );

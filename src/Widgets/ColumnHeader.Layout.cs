@@ -5,11 +5,12 @@ using System.Windows.Forms;
 namespace Widgets {
 	public partial class ColumnHeader {
 		/// <summary>
-		/// The scroll panel the header sits in; its visible width is what the columns fill.
+		/// The control whose width the columns fill: the area of the scroll panel that shows the
+		/// grid.
 		/// </summary>
-		private ScrollPanel owner;
+		private Control owner;
 
-		public ScrollPanel Owner {
+		public Control Owner {
 			get { return owner; }
 			set {
 				if (owner != null)
@@ -38,10 +39,10 @@ namespace Widgets {
 				column.BoundsRect = new Rectangle(x, 0, column.ColumnWidth, height);
 				x += column.ColumnWidth;
 			}
-			if (owner != null && columns.Count > 0 && owner.ViewportSize.Width > x) {
+			if (owner != null && columns.Count > 0 && owner.ClientRectangle.Width > x) {
 				Column last = (Column)columns[columns.Count - 1];
-				last.BoundsRect.Width += owner.ViewportSize.Width - x;
-				x = owner.ViewportSize.Width;
+				last.BoundsRect.Width += owner.ClientRectangle.Width - x;
+				x = owner.ClientRectangle.Width;
 			}
 			totalWidth = x;
 			if (Height != height)

@@ -37,7 +37,7 @@ namespace Widgets {
 
 		private void OnOwnerResize(object sender, EventArgs e) {
 			// Recalculates only when the owner grows wider than the columns' total width.
-			if (owner.ViewportSize.Width > totalWidth) {
+			if (owner.ClientRectangle.Width > totalWidth) {
 				Recalculate();
 			}
 		}

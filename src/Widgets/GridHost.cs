@@ -61,9 +61,12 @@ namespace Widgets
 			this.scrollPanel = new ScrollPanel();
 			this.grid = grid;
 			this.grid.ScrollParent = this.scrollPanel;
-			this.grid.ContentPadding.Owner = this.scrollPanel;
 			this.grid.ContentPadding.ColumnResized += new ChangeHandler(this.ColChanged);
 			this.scrollPanel.SetContent(this.grid, this.grid.ContentPadding, null);
+			// The columns fill the part of the panel that shows the grid, and the grid follows
+			// the header's width.
+			this.grid.ContentPadding.Owner = this.grid.Parent;
+			this.grid.ContentPadding.Resize += new System.EventHandler(this.OnHeaderResize);
 			base.Controls.Add(this.scrollPanel);
 			this.Recalculate();
 		}
@@ -78,6 +81,11 @@ namespace Widgets
 				this.scrollPanel.Bounds = this.ContentRectangle;
 			}
 			base.Recalculate();
+		}
+
+		private void OnHeaderResize(object sender, System.EventArgs e)
+		{
+			this.ColChanged();
 		}
 
 		protected override void OnBackColorChanged(System.EventArgs e)

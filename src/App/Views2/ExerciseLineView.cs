@@ -96,6 +96,19 @@ namespace App.Views2
 			Focus();
 		}
 
+		/// <summary>
+		/// Asks the new minutes of the current line with the minutes dialog.
+		/// </summary>
+		public override void EditMinutes()
+		{
+			App.Model.ExerciseLine line = CurrentLine;
+			if (line == null)
+				return;
+			float minutes;
+			if (AskMinutes(line.Exercise, line.Minutes, true, out minutes) && minutes != line.Minutes)
+				DbUpdate(line, line.Exercise, minutes);
+		}
+
 		public override void DbUpdate(App.Model.ExerciseLine line, App.Model.Exercise exercise, float minutes)
 		{
 			App.Model.AppHost.GetCommandStack().Execute(new App.Commands.UpdateExerciseLineCommand(currentUser, currentEntry, line, exercise, minutes, this, SaveState()));

@@ -130,7 +130,9 @@ namespace App.Views2
 			}
 			App.Model.UserProfile user = document.GetCurrentUser();
 			DateTime date = App.Model.AppHost.SharedJournal.SelectedDate;
-			string text = user.Name + " - " + date.ToLongDateString();
+			string text = date.ToLongDateString();
+			if (user.Name != null && user.Name.Length > 0)
+				text = user.Name + " - " + text;
 			// The weight the lines' calories are worked out from, shown in the user's weight unit.
 			float grams = user.GetMeasurement(App.Model.MeasurementKind.Weight, date);
 			App.Model.MeasurementUnit unit = user.StartWeightUnit;

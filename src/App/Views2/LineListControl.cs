@@ -299,7 +299,7 @@ namespace App.Views2
 		/// <summary>
 		/// Opens the minutes editor of the current line.
 		/// </summary>
-		public void EditMinutes()
+		public virtual void EditMinutes()
 		{
 			if (CurrentRow == null)
 				return;

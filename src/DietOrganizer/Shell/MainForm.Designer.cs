@@ -13,6 +13,7 @@ public partial class MainForm
  {
  private CommandMenuItem undoItem;
  private CommandMenuItem redoItem;
+ private MainMenu shownMenu;
 
   /// <summary>
   /// Starts the program: splash, main window, message loop. A .dto path as the first argument is
@@ -73,7 +74,9 @@ public partial class MainForm
     //
     this.toolbarPanel.Dock = DockStyle.Top;
     this.toolbarPanel.DockPadding.Bottom = 5;
-    this.toolbarPanel.Height = 34;
+    // The toolbar (16 pixel images) lays itself out 24 pixels high; the panel fits that exactly,
+    // since under Mono a filled toolbar of another height keeps resizing itself.
+    this.toolbarPanel.Height = 29;
     this.toolbarPanel.Name = "toolbarPanel";
     this.toolbarPanel.Paint += new PaintEventHandler(this.ToolbarPanel_Paint);
     //
@@ -111,7 +114,8 @@ public partial class MainForm
     // MainForm
     //
     this.AutoScaleBaseSize = new Size(5, 13);
-    this.ClientSize = new Size(792, 553);
+    // Size rather than ClientSize: Mono reapplies a set ClientSize whenever the menu changes.
+    this.Size = new Size(800, 600);
     this.Controls.Add(this.splitPane);
     this.Controls.Add(this.toolbarPanel);
     this.Controls.Add(this.statusBar);
@@ -440,6 +444,8 @@ public partial class MainForm
   private void ShowDocument(Document document)
     {
     AppHost.CurrentDocument = document;
+    // Every view brings itself up to date with the new document.
+    AppHost.OnRefreshed();
     UpdateTitle();
     toolbarHost.Show();
     // Menus and toolbar are rebuilt for the document by the view's merge.
@@ -584,6 +590,14 @@ public partial class MainForm
   /// </summary>
   private void OnApplicationIdle(object sender, EventArgs e)
     {
+    // Mono draws a menu bar put on a shown window with all its items at one place until the
+    // menu is set once more.
+    if (base.Menu != shownMenu)
+      {
+      shownMenu = base.Menu;
+      base.Menu = null;
+      base.Menu = shownMenu;
+      }
     if (mainToolBar != null)
       {
       foreach (ToolBarButton b in mainToolBar.Buttons)

@@ -446,8 +446,8 @@ public partial class MainForm : Form, Core.IActionHandler
     ToolBar toolBar = CreateToolBar();
 
     // Buttons are moved from mergeToolbar into the new toolbar, so mergeToolbar is left without
-    // them.
-    foreach(ToolBarButton button in mergeToolbar.Buttons)
+    // them; the loop runs over a copy, since adding a button takes it out of mergeToolbar.
+    foreach(ToolBarButton button in new ArrayList(mergeToolbar.Buttons))
     {
       toolBar.Buttons.Add(button);
     }
