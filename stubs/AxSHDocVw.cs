@@ -48,7 +48,7 @@ namespace AxSHDocVw
 
 	public delegate void DWebBrowserEvents2_DocumentCompleteEventHandler(object sender, DWebBrowserEvents2_DocumentCompleteEvent e);
 
-	public class AxWebBrowser : Control, ISupportInitialize
+	public class AxWebBrowser : Panel, ISupportInitialize
 	{
 		private TextBox page;
 		private AxHost.State ocxState;

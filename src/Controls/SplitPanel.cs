@@ -41,6 +41,10 @@ namespace Controls
             this.contentHeader.Dock = DockStyle.Top;
             this.contentHeader.Height = 26;
             this.contentHeader.Controls.Add(this.headerPanel);
+            // A click on the view's header control counts as a click on the header bar.
+            this.headerPanel.MouseUp += new MouseEventHandler(this.OnHeaderMouseUp);
+            this.headerPanel.ControlAdded += new ControlEventHandler(this.OnHeaderControlAdded);
+            this.headerPanel.ControlRemoved += new ControlEventHandler(this.OnHeaderControlRemoved);
 
             this.contentSide.Dock = DockStyle.Fill;
             this.contentSide.Controls.Add(this.contentHeader);
@@ -149,6 +153,22 @@ namespace Controls
             }
         }
 
+        private void OnHeaderControlAdded(object sender, ControlEventArgs e)
+        {
+            e.Control.MouseUp += new MouseEventHandler(this.OnHeaderMouseUp);
+        }
+
+        private void OnHeaderControlRemoved(object sender, ControlEventArgs e)
+        {
+            e.Control.MouseUp -= new MouseEventHandler(this.OnHeaderMouseUp);
+        }
+
+        private void OnHeaderMouseUp(object sender, MouseEventArgs e)
+        {
+            Point p = this.contentHeader.PointToClient(((Control)sender).PointToScreen(new Point(e.X, e.Y)));
+            this.contentHeader.RaiseMouseUp(new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta));
+        }
+
         private void OnNavigatorVisibleChanged(object sender, EventArgs e)
         {
             // Only the navigator's own flag counts, not the window's visibility.
@@ -188,6 +208,11 @@ namespace Controls
                 this.SetStyle(ControlStyles.ResizeRedraw | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
             }
 
+            public void RaiseMouseUp(MouseEventArgs e)
+            {
+                this.OnMouseUp(e);
+            }
+
             protected override void OnTextChanged(EventArgs e)
             {
                 base.OnTextChanged(e);
@@ -217,10 +242,10 @@ namespace Controls
                     Rectangle r = this.ClientRectangle;
                     if (this.vertical)
                     {
-                        f.FormatFlags |= StringFormatFlags.DirectionVertical;
-                        f.Alignment = StringAlignment.Near;
-                        r.Y += 6;
-                        r.Height -= 6;
+                        // Turned a quarter clockwise, reading top to bottom.
+                        e.Graphics.TranslateTransform(r.Width, 0);
+                        e.Graphics.RotateTransform(90);
+                        r = new Rectangle(6, 0, r.Height - 6, r.Width);
                     }
                     else
                     {
@@ -228,6 +253,7 @@ namespace Controls
                         r.Width -= 6;
                     }
                     e.Graphics.DrawString(this.Text, this.Font, brush, r, f);
+                    e.Graphics.ResetTransform();
                 }
             }
         }

@@ -28,6 +28,7 @@ namespace FoodUi
 			foodList.KeyDown += new KeyEventHandler(OnListKeyDown);
 			dropDown.Controls.Add(foodList);
 			dropDown.Height = 160;
+			dropDown.VisibleChanged += new EventHandler(OnDropDownVisibleChanged);
 			Editor.TextChanged += new EventHandler(OnEditorTextChanged);
 			Editor.KeyDown += new KeyEventHandler(OnEditorKeyDown);
 		}
@@ -140,6 +141,17 @@ namespace FoodUi
 					HideDropDown(this, EventArgs.Empty);
 					break;
 			}
+		}
+
+		/// <summary>
+		/// While the list is open, Enter and Escape in the editor go to the list.
+		/// </summary>
+		void OnDropDownVisibleChanged(object sender, EventArgs e)
+		{
+			if (dropDown.Visible)
+				((Widgets.RestrictedTextBox)Editor).PassThroughKeys = new Keys[] {Keys.Up, Keys.Down, Keys.Enter, Keys.Escape};
+			else
+				((Widgets.RestrictedTextBox)Editor).PassThroughKeys = new Keys[] {Keys.Up, Keys.Down};
 		}
 
 		void OnListClick(object sender, EventArgs e)

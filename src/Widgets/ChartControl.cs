@@ -63,8 +63,12 @@ public partial class ChartControl : FramedControl, IActionHandler {
   protected override void OnMouseMove( MouseEventArgs e ) {
     base.OnMouseMove(e);
     if ( showTooltips ) {
-      if ( toolTip == null )
+      if ( toolTip == null ) {
         toolTip = new ToolTip();
+        // Shown whether or not the window is the active one, e.g. under a display without a
+        // window manager.
+        toolTip.ShowAlways = true;
+      }
       string s = toolTip.GetToolTip(this);
       string v = "";
       // The last matching area wins where areas overlap; with no match v stays empty, which clears

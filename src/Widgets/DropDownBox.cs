@@ -9,8 +9,10 @@ public partial class DropDownBox:FramedControl {
 
   public DropDownBox() {
     button = new ImageButton();
-    editor = new TextBox();
+    editor = new RestrictedTextBox();
     ((TextBox)editor).BorderStyle = BorderStyle.None;
+    // The arrows stay in the editor, to move through the list.
+    ((RestrictedTextBox)editor).PassThroughKeys = new Keys[] {Keys.Up, Keys.Down};
     dropDown = new DropDownForm();
     button.Width = SystemInformation.VerticalScrollBarWidth;
     button.Paint += new PaintEventHandler(OnButtonPaint);

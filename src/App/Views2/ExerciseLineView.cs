@@ -41,12 +41,13 @@ namespace App.Views2
 
 		/// <summary>
 		/// Undo and redo pass back the grid state saved with a command made here; it restores the
-		/// selection of that moment.
+		/// selection of that moment when the grid shows the same day again.
 		/// </summary>
 		public void HandleStateChanged(object sender, object state)
 		{
-			if (sender == this && state is Widgets.EditableGrid.EditStateSaver && LineCount > 0)
-				((Widgets.EditableGrid.EditStateSaver) state).Restore(this);
+			LineState saved = state as LineState;
+			if (sender == this && saved != null && saved.Entry == currentEntry && LineCount > 0)
+				saved.Restore(this);
 		}
 
 		/// <summary>
@@ -132,11 +133,20 @@ namespace App.Views2
 			App.Model.AppHost.GetCommandStack().Execute(new App.Commands.UpdateExerciseLineCommand(user, entry, line, exercise, line.Minutes, this, SaveState()));
 		}
 
-		Widgets.EditableGrid.EditStateSaver SaveState()
+		LineState SaveState()
 		{
-			Widgets.EditableGrid.EditStateSaver state = new Widgets.EditableGrid.EditStateSaver();
+			LineState state = new LineState();
+			state.Entry = currentEntry;
 			state.Save(this);
 			return state;
+		}
+
+		/// <summary>
+		/// The grid's selection together with the day it was taken on.
+		/// </summary>
+		class LineState : Widgets.EditableGrid.EditStateSaver
+		{
+			public App.Model.DayEntry Entry;
 		}
 	}
 }

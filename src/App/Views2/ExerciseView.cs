@@ -28,6 +28,8 @@ namespace App.Views2
 			// reload the list.
 			panel.GetListHost().LoadItems();
 			App.Model.AppHost.Refreshed += new App.Model.RefreshHandler(OnShowRequested);
+			// A new, opened or closed document is shown (or cleared) the same way.
+			App.Model.AppHost.Reloaded += new App.Model.RefreshHandler(OnShowRequested);
 		}
 		
 		public

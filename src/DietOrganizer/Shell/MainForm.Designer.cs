@@ -14,6 +14,7 @@ public partial class MainForm
  private CommandMenuItem undoItem;
  private CommandMenuItem redoItem;
  private MainMenu shownMenu;
+ private bool shuttingDown;
 
   /// <summary>
   /// Starts the program: splash, main window, message loop. A .dto path as the first argument is
@@ -591,12 +592,12 @@ public partial class MainForm
   private void OnApplicationIdle(object sender, EventArgs e)
     {
     // Mono draws a menu bar put on a shown window with all its items at one place until the
-    // menu is set once more.
+    // window's size changes.
     if (base.Menu != shownMenu)
       {
       shownMenu = base.Menu;
-      base.Menu = null;
-      base.Menu = shownMenu;
+      Height += 1;
+      Height -= 1;
       }
     if (mainToolBar != null)
       {

@@ -591,8 +591,12 @@ public partial class MainForm : Form, Core.IActionHandler
   private void MainForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 
     {
+    // Application.Exit in Shutdown closes this form once more; that second round just lets it go.
+    if (shuttingDown)
+      return;
     if (AppHost.ConfirmSaveChanges() )
       {
+      shuttingDown = true;
       AppHost.Shutdown();
       }
     else e.Cancel = true;
