@@ -197,6 +197,10 @@ namespace ChartControls {
 				return m_dateRange;
 			}
 		}
+
+		public void RedrawChart() {
+			m_chartPanel.Invalidate();
+		}
 		#endregion
 
 	}
@@ -615,6 +619,8 @@ namespace Charting.Series {
 
 			PlotGroup plot = CreatePlot(((NamedItem)unit).Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
 			m_amt = new DataSeries(((NamedItem)MeasurementKind.Weight).Name, SeriesColors[0]);
+			// Weight is not measured every day: the line runs on over the days between.
+			m_amt.Visible = true;
 			plot.AddDataSet(m_amt);
 			m_total = null;
 			if (Options.IsChecked) {
@@ -641,6 +647,7 @@ namespace Charting.Series {
 					}
 				}
 			}
+			SeedValueAxis(plot);
 			FinishChart(m_amt.PointCount);
 		}
 

@@ -113,8 +113,30 @@ namespace ChartControls
 		}
 
 		/// <summary>
+		/// Seeds the plot's value axis with its first present value, so the axis spans the values
+		/// measured (a weight of 75 to 80) rather than starting at 0.
+		/// </summary>
+		protected void SeedValueAxis(PlotGroup plot)
+		{
+			LabeledAxis y = (LabeledAxis)plot.Axis;
+			for (int i = 0; i < plot.SeriesCount; i++)
+			{
+				IDataSet ds = plot.GetDataSet(i);
+				for (int j = 0; j < ds.PointCount; j++)
+				{
+					if (!ds.GetValue(j).IsMissing)
+					{
+						y.MajorUnit = ds.GetValue(j).Y;
+						y.MinorUnit = ds.GetValue(j).Y;
+						return;
+					}
+				}
+			}
+		}
+
+		/// <summary>
 		/// Spans the x axis over count periods with half a step free on either side, so bars
-		/// centred on a period fit, and fits the value axes to the data. A stacked plot's axis
+		/// centred on a period fit, fits the value axes to the data and redraws. A stacked plot's axis
 		/// is seeded with its highest stack, since LayoutRanges looks at single values only.
 		/// </summary>
 		protected void FinishChart(int count)
@@ -144,6 +166,8 @@ namespace ChartControls
 				LabeledAxis y = (LabeledAxis)chart.GetPlot(i).Axis;
 				y.Caption = y.OnGetLabel(Math.Round(y.Maximum)) + " ";
 			}
+			// Redraws the chart also when an options panel, not the view, asked for the reload.
+			view.RedrawChart();
 		}
 
 		/// <summary>

@@ -81,10 +81,10 @@ namespace App.Views2
 			}
 			IEnumerable source = favoritesOnly ? (IEnumerable)document.GetExerciseUsage() : (IEnumerable)document.GetExercises();
 			string key = text.Trim().ToUpper();
-			if (!invoker.IsHandleCreated)
+			if (key.Length == 0 || !invoker.IsHandleCreated)
 			{
-				// Results can only be posted back to a control that has a window; before that the
-				// search runs here.
+				// Listing everything needs no search thread, which runs one search at a time; and
+				// results can only be posted back to a control that has a window. Both run here.
 				SortedList found = new SortedList();
 				foreach (object item in source)
 				{

@@ -11,6 +11,14 @@ namespace App.Views2
 	public class ExercisePicker : UserControl, Widgets.ICharReceiver
 	{
 		ComboBox comboBox;
+		/// <summary>
+		/// The exercises in the order of the list's items, which hold their names.
+		/// </summary>
+		ArrayList exercises = new ArrayList();
+		/// <summary>
+		/// Set while the list is refilled, which is no change of the chosen exercise.
+		/// </summary>
+		bool loading;
 		EventHandler changed;
 
 		public ExercisePicker()
@@ -18,7 +26,6 @@ namespace App.Views2
 			comboBox = new ComboBox();
 			comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			comboBox.Dock = DockStyle.Fill;
-			comboBox.DisplayMember = "Name";
 			comboBox.DropDown += new EventHandler(OnDropDown);
 			comboBox.SelectedIndexChanged += new EventHandler(OnSelectedIndexChanged);
 			comboBox.KeyDown += new KeyEventHandler(OnComboKeyDown);
@@ -40,18 +47,17 @@ namespace App.Views2
 		{
 			get
 			{
-				App.Model.Exercise exercise = comboBox.SelectedItem as App.Model.Exercise;
-				if (exercise == null)
+				if (comboBox.SelectedIndex < 0)
 					return App.Model.Exercise.Empty;
-				return exercise;
+				return (App.Model.Exercise) exercises[comboBox.SelectedIndex];
 			}
 			set
 			{
 				if (value == null)
 					value = App.Model.Exercise.Empty;
-				if (!comboBox.Items.Contains(value))
+				if (!exercises.Contains(value))
 					LoadExercises(value);
-				comboBox.SelectedItem = value;
+				comboBox.SelectedIndex = exercises.IndexOf(value);
 			}
 		}
 
@@ -68,25 +74,30 @@ namespace App.Views2
 		{
 			App.Model.Exercise selected = SelectedExercise;
 			LoadExercises(selected);
-			comboBox.SelectedItem = selected;
+			loading = true;
+			comboBox.SelectedIndex = exercises.IndexOf(selected);
+			loading = false;
 		}
 
 		void LoadExercises(App.Model.Exercise selected)
 		{
-			comboBox.BeginUpdate();
-			comboBox.Items.Clear();
-			comboBox.Items.Add(App.Model.Exercise.Empty);
+			exercises.Clear();
+			exercises.Add(App.Model.Exercise.Empty);
 			App.Model.Document document = App.Model.AppHost.CurrentDocument;
 			if (document != null)
 			{
 				foreach (App.Model.Exercise exercise in document.GetExercises())
-				{
-					comboBox.Items.Add(exercise);
-				}
+					exercises.Add(exercise);
 			}
-			if (selected != null && !comboBox.Items.Contains(selected))
-				comboBox.Items.Add(selected);
+			if (selected != null && !exercises.Contains(selected))
+				exercises.Add(selected);
+			loading = true;
+			comboBox.BeginUpdate();
+			comboBox.Items.Clear();
+			foreach (App.Model.Exercise exercise in exercises)
+				comboBox.Items.Add(exercise.Name == null ? "" : exercise.Name);
 			comboBox.EndUpdate();
+			loading = false;
 		}
 
 		/// <summary>
@@ -110,7 +121,7 @@ namespace App.Views2
 
 		void OnSelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (changed != null)
+			if (!loading && changed != null)
 				changed(this, EventArgs.Empty);
 		}
 	}

@@ -70,6 +70,7 @@ namespace Charting.Series
             for (int i = 0; i < kinds.Length; i++)
             {
                 series[i] = new DataSeries(((NamedItem)kinds[i]).Name, SeriesColors[i]);
+                series[i].Visible = true;
                 seriesValues[i] = ReportItem.NoValue;
                 plot.AddDataSet(series[i]);
             }
@@ -77,6 +78,7 @@ namespace Charting.Series
             Document doc = AppHost.CurrentDocument;
             if (doc != null)
                 CommonHelpers.ProcessEntries(doc.GetCurrentUser(), startDate, endDate, period, this);
+            SeedValueAxis(plot);
             FinishChart(series[0].PointCount);
         }
 

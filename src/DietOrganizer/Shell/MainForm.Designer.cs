@@ -114,7 +114,6 @@ public partial class MainForm
     //
     // MainForm
     //
-    this.AutoScaleBaseSize = new Size(5, 13);
     // Size rather than ClientSize: Mono reapplies a set ClientSize whenever the menu changes.
     this.Size = new Size(800, 600);
     this.Controls.Add(this.splitPane);
@@ -122,7 +121,7 @@ public partial class MainForm
     this.Controls.Add(this.statusBar);
     this.Controls.Add(this.focusPanel);
     this.Name = "MainForm";
-    this.StartPosition = FormStartPosition.WindowsDefaultLocation;
+    this.StartPosition = FormStartPosition.Manual;
     this.Text = "DietOrganizer";
     this.Load += new EventHandler(this.MainForm_Load);
     this.Closing += new System.ComponentModel.CancelEventHandler(this.MainForm_Closing);

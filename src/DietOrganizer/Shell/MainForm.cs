@@ -144,9 +144,6 @@ public partial class MainForm : Form, Core.IActionHandler
      {
      Rectangle bounds = AppHost.Config.GetRectangle(Setting.Setting31);
 
-     // Takes the menu height off the saved bounds before reuse.
-     bounds.Height -= SystemInformation.MenuHeight;
-
 
      Rectangle screen = Screen.PrimaryScreen.Bounds;
 

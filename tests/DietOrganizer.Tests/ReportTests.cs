@@ -1,0 +1,193 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using App.Commands;
+using App.Model;
+using ChartDateControls;
+using Core;
+using Reports;
+using Xunit;
+
+namespace DietOrganizer.Tests
+{
+    public class ReportTests
+    {
+        private static readonly DateTime Day = new DateTime(2024, 3, 4);  // a Monday
+        private readonly Document doc;
+        private readonly UserProfile user;
+
+        public ReportTests()
+        {
+            doc = Document.CreateNew();
+            AppHost.CurrentDocument = doc;
+            user = doc.GetCurrentUser();
+            AppHost.SharedJournal.SelectedDate = DateTime.Today;
+        }
+
+        [Fact]
+        public void EachReportShowsTheDocumentOverTheChosenDatesAndItsOptionsChangeIt()
+        {
+            Eat(DateTime.Today.AddDays(-3), "Apple", 400);
+            Eat(DateTime.Today, "Banana", 100);
+            user.GetOrCreateEntry(DateTime.Today).Notes = "Felt fine";
+            ReportContainer view = new ReportContainer();
+            // Food intake over all recorded days, by calories first.
+            Assert.Contains("Food Intake Report for " + user.Name, Page(view));
+            Assert.Contains("208", Page(view));
+            Find<ListBox>(view, "lstNutrient_").SelectedItem = Nutrient.Protein;
+            Assert.Contains("Protein<br>", Refresh(view));
+
+            view.SelectReport(Report<NutrientSummaryReport>(view));
+            Assert.Contains(string.Format("{0:d}</td>", DateTime.Today.AddDays(-3).Date), Page(view));
+            Find<ComboBox>(view, "cmbPeriod_").SelectedItem = AveragingPeriod.Weekly;
+            Assert.Contains("Week starting", Refresh(view));
+
+            Food("Banana").IsFavorite = true;
+            view.SelectReport(Report<UserFoodsReport>(view));
+            Assert.Contains("Banana, raw", Page(view));
+            Assert.DoesNotContain("Apple", Page(view));
+
+            // The simple report starts on the selected day.
+            view.SelectReport(Report<SimpleReport>(view));
+            Assert.Contains("Banana, raw", Page(view));
+            Assert.DoesNotContain("Apple", Page(view));
+            ReportOptionsPanel options = (ReportOptionsPanel)Report<SimpleReport>(view).GetOptionsControl();
+            options.ShowDetails = false;
+            options.ShowNotes = true;
+            Assert.DoesNotContain("Banana, raw", Refresh(view));
+            Assert.Contains("Felt fine", Page(view));
+        }
+
+        [Fact]
+        public void FoodIntakeSumsEachFoodInRangeInDescendingOrderOfTheChosenNutrient()
+        {
+            Eat(Day, "Apple", 400);     // 208 kcal, 1.04 g protein
+            Eat(Day, "Banana", 100);
+            Eat(Day.AddDays(1), "Banana", 100);  // 178 kcal, 2.18 g protein over the two days
+            Eat(Day.AddDays(2), "Bread", 100);   // out of range
+            FoodIntakeReport report = Report<FoodIntakeReport>(new ReportContainer());
+            string byCalories = report.BuildReport(user, Day, Day.AddDays(1), Nutrient.Calories);
+            string byProtein = report.BuildReport(user, Day, Day.AddDays(1), Nutrient.Protein);
+            Assert.True(byCalories.IndexOf("Apple") < byCalories.IndexOf("Banana"));
+            Assert.True(byProtein.IndexOf("Banana") < byProtein.IndexOf("Apple"));
+            Assert.Contains(">178<", byCalories);
+            Assert.DoesNotContain("Bread", byCalories);
+        }
+
+        [Fact]
+        public void WeeklySummaryAveragesTheDaysOfAWeekAndLeavesAnEmptyWeekBlank()
+        {
+            Eat(Day, "Apple", 400);
+            Eat(Day.AddDays(2), "Banana", 200);  // (208 + 178) / 2 = 193 kcal a day
+            Eat(Day.AddDays(14), "Apple", 100);
+            ReportContainer view = new ReportContainer();
+            view.SelectReport(Report<NutrientSummaryReport>(view));
+            IList nutrients = Find<CheckedListBox>(view, "cmbData_").CheckedItems;
+            string page = Report<NutrientSummaryReport>(view).BuildReport(user, Day, Day.AddDays(15), AveragingPeriod.Weekly, nutrients);
+            string[] weeks = page.Split(new string[] { "Week starting" }, StringSplitOptions.None);
+            Assert.Equal(4, weeks.Length);
+            Assert.Contains(">193<", weeks[1]);
+            Assert.DoesNotContain("&nbsp;", weeks[1]);
+            Assert.Equal(nutrients.Count, weeks[2].Split(new string[] { "&nbsp;" }, StringSplitOptions.None).Length - 1);
+            Assert.Contains(">52<", weeks[3]);
+        }
+
+        [Fact]
+        public void NothingInRangeOrNoNutrientCheckedGivesNoReport()
+        {
+            Eat(Day, "Apple", 100);
+            ReportContainer view = new ReportContainer();
+            AssertNoReport("FoodIntakeReport.html", Report<FoodIntakeReport>(view).BuildReport(user, Day.AddDays(1), Day.AddDays(9), Nutrient.Calories));
+            AssertNoReport("template.html", Report<SimpleReport>(view).BuildReport(user, Day.AddDays(1), Day.AddDays(9)));
+            foreach (ReportBase report in new ReportBase[] { Report<NutrientSummaryReport>(view), Report<UserFoodsReport>(view) })
+            {
+                view.SelectReport(report);
+                CheckedListBox list = Find<CheckedListBox>(view, "cmbData_");
+                for (int i = 0; i < list.Items.Count; i++)
+                    list.SetItemChecked(i, false);
+                AssertNoReport(report is UserFoodsReport ? "UserFoodsReport.html" : "SummaryReport.html", Refresh(view));
+            }
+        }
+
+        [Fact]
+        public void EveryTemplateHoldsTheSectionsAndArgumentsItsReportFormats()
+        {
+            // Section name and the number of arguments its report formats it with.
+            string common = "STYLE7 NOREPORT0 HEADER1 TABLESTART0 HEADERSTART0 HEADERCOL1 HEADEREND0 DETAILCOL1 DETAILEND0 TABLEEND0";
+            string[][] templates = {
+                new string[] { "FoodIntakeReport.html", common + " DETAILSTART1" },
+                new string[] { "SummaryReport.html", common + " DETAILSTART1" },
+                new string[] { "UserFoodsReport.html", common + " DETAILSTART2" },
+                new string[] { "template.html", common + " DETAILSTART3 NOTES2" },
+                new string[] { "ReportTemplate.html", "REPORT3" } };
+            foreach (string[] t in templates)
+                foreach (string s in t[1].Split(' '))
+                {
+                    string name = s.Substring(0, s.Length - 1), text = Section(t[0], name);
+                    int count = s[s.Length - 1] - '0';
+                    Assert.True(text != null, t[0] + " lacks " + name);
+                    string.Format(text, new object[count]);
+                    for (int i = 0; i < count; i++)
+                        Assert.Contains("{" + i + "}", text);
+                }
+        }
+
+        private static void AssertNoReport(string template, string page)
+        {
+            Assert.Contains(Section(template, "NOREPORT").Trim(), page);
+            Assert.DoesNotContain(Section(template, "TABLESTART").Trim(), page);
+        }
+
+        private static string Section(string template, string name)
+        {
+            SectionFileReader reader = new SectionFileReader();
+            reader.LoadFile(template);
+            return reader[name];
+        }
+
+        // The page the report view's browser shows, after the Report menu's Refresh.
+        private static string Refresh(ReportContainer view)
+        {
+            view.DoAction(null, ActionId.ShowTips, null);
+            return Page(view);
+        }
+
+        private static string Page(ReportContainer view)
+        {
+            return ((AxSHDocVw.AxWebBrowser)view.Browser.Controls[0]).PageText;
+        }
+
+        private static T Report<T>(ReportContainer view) where T : ReportBase
+        {
+            foreach (ReportBase report in view.Reports)
+                if (report is T)
+                    return (T)report;
+            return null;
+        }
+
+        private static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true)[0];
+        }
+
+        private void Eat(DateTime date, string food, float grams)
+        {
+            FoodLine line = new FoodLine();
+            line.Meal = doc.Meals[1];
+            line.Food = Food(food);
+            line.Quantity = grams;
+            line.Unit = MeasurementUnit.Gram;
+            ItemList list = new ItemList();
+            list.Add(new FoodLinePosition(line, 0));
+            AppHost.GetCommandStack().Execute(new AddFoodLinesCommand(user, user.GetOrCreateEntry(date), list, null, null));
+        }
+
+        private Food Food(string name)
+        {
+            foreach (Food f in doc.GetFoods())
+                if (f.Name.StartsWith(name))
+                    return f;
+            return null;
+        }
+    }
+}
