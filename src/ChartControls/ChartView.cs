@@ -256,9 +256,8 @@ namespace Charting.Series {
 			}
 			m_total_amt = new NutrientValues();
 
-			Document doc = AppHost.CurrentDocument;
-			if (doc != null)
-				CommonHelpers.ProcessEntries(doc.GetCurrentUser(), m_beg_date, m_end_date, m_period, this);
+			if (CurrentUser != null)
+				CommonHelpers.ProcessEntries(CurrentUser, m_beg_date, m_end_date, m_period, this);
 			FinishChart(bars[0].PointCount);
 		}
 
@@ -327,7 +326,7 @@ namespace Charting.Series {
 
 			PlotGroup plot = CreatePlot("%", new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
 			Document doc = AppHost.CurrentDocument;
-			if (doc == null)
+			if (CurrentUser == null)
 				return;
 			int size = 0;
 			foreach( Meal n in doc.Meals)
@@ -341,7 +340,7 @@ namespace Charting.Series {
 				plot.AddDataSet(bars[n.Index]);
 			}
 
-			CommonHelpers.ProcessEntries(doc.GetCurrentUser(), m_beg_date, m_end_date, m_period, this);
+			CommonHelpers.ProcessEntries(CurrentUser, m_beg_date, m_end_date, m_period, this);
 			FinishChart(plot.SeriesCount > 0 ? plot.GetDataSet(0).PointCount : 0);
 		}
 
@@ -421,9 +420,8 @@ namespace Charting.Series {
 				plot.AddDataSet(m_filters[i]);
 			}
 
-			Document doc = AppHost.CurrentDocument;
-			if (doc != null)
-				CommonHelpers.ProcessEntries(doc.GetCurrentUser(), m_beg_date, m_end_date, m_period, this);
+			if (CurrentUser != null)
+				CommonHelpers.ProcessEntries(CurrentUser, m_beg_date, m_end_date, m_period, this);
 			FinishChart(m_filters[0].PointCount);
 		}
 
@@ -524,9 +522,8 @@ namespace Charting.Series {
 				index++;
 			}
 
-			Document doc = AppHost.CurrentDocument;
-			if (doc != null && count > 0)
-				CommonHelpers.ProcessEntries(doc.GetCurrentUser(), m_beg_date, m_end_date, period, this);
+			if (CurrentUser != null && count > 0)
+				CommonHelpers.ProcessEntries(CurrentUser, m_beg_date, m_end_date, period, this);
 			FinishChart(count > 0 ? m_filters[0].PointCount : 0);
 		}
 
@@ -628,9 +625,8 @@ namespace Charting.Series {
 				plot.AddDataSet(m_total);
 			}
 
-			Document doc = AppHost.CurrentDocument;
-			if (doc != null) {
-				UserProfile user = doc.GetCurrentUser();
+			UserProfile user = CurrentUser;
+			if (user != null) {
 				for (DateTime day = m_beg_date; day <= end; day = day.AddDays(1)) {
 					DayEntry entry = user.Entries[day];
 					Measurement m = (entry == null) ? null : entry.Measurements[MeasurementKind.Weight];

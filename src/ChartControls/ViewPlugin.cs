@@ -50,6 +50,18 @@ namespace ChartControls
 		}
 
 		/// <summary>
+		/// The user whose days are charted: the current user of the open document, or null.
+		/// </summary>
+		protected UserProfile CurrentUser
+		{
+			get
+			{
+				Document doc = AppHost.CurrentDocument;
+				return (doc == null) ? null : doc.GetCurrentUser();
+			}
+		}
+
+		/// <summary>
 		/// Series colours, taken in turn by the plugins.
 		/// </summary>
 		protected static Color[] SeriesColors = new Color[] {

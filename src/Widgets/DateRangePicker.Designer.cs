@@ -87,7 +87,7 @@ namespace Widgets
 			else if (range == DateRange.AllRecorded) {
 				// From the first day the current user has an entry for; today when there is none.
 				Document doc = AppHost.CurrentDocument;
-				if (doc != null && doc.GetCurrentUser().Entries.Count > 0) {
+				if (doc != null && doc.GetCurrentUser() != null && doc.GetCurrentUser().Entries.Count > 0) {
 					start = doc.GetCurrentUser().Entries.GetAt(0).Date;
 				}
 			}

@@ -15,15 +15,13 @@ namespace DietOrganizer.Tests
     // The Foods view as the main window builds it, showing the current user's selected day.
     public class FoodViewTests
     {
-        private readonly Document doc;
         private readonly FoodPanel panel;
         private readonly FoodListBinder grid;
         private readonly DayEntry day;
 
         public FoodViewTests()
         {
-            doc = Document.CreateNew();
-            AppHost.CurrentDocument = doc;
+            AppHost.CurrentDocument = Document.CreateNew();
             AppHost.SharedJournal.SelectedDate = new DateTime(2024, 3, 4);
             FoodView view = new FoodView();
             view.LoadView();
@@ -35,7 +33,7 @@ namespace DietOrganizer.Tests
         [Fact]
         public void SearchedFoodGoesIntoTheDayAndEachLineEditIsUndoable()
         {
-            Assert.Equal(new object[] { Food("Apple") }, Search(Find<FoodSearchPanel>(panel), "apple", null));
+            Assert.Equal(new object[] { Food("Apple") }, Search("apple"));
             // The line the quantity dialog makes of the picked food: 2 medium apples at lunch.
             grid.AddItems(new ArrayList { Line("Apple", 2, "medium") });
             FoodLine apple = day.FoodLines[0];
@@ -66,9 +64,8 @@ namespace DietOrganizer.Tests
         public void OneLetterSearchesOnlyTheFavouritesUnlessAllFoodsAreShown()
         {
             Food("Banana").IsFavorite = true;
-            FoodSearchPanel search = Find<FoodSearchPanel>(panel);
-            Assert.Equal(new object[] { Food("Banana") }, Search(search, "a", null));
-            Assert.Equal(doc.GetFoods().Count, Search(search, null, Find<CheckBox>(search)).Length);
+            Assert.Equal(new object[] { Food("Banana") }, Search("a"));
+            Assert.Equal(AppHost.CurrentDocument.GetFoods().Count, Search(null).Length);
         }
 
         [Fact]
@@ -103,46 +100,47 @@ namespace DietOrganizer.Tests
             ((RowGrid)grid).SelectRange(0, 0, true);
             grid.DeleteSelected();
             Assert.Equal(1, day.FoodLines.Count);
-            // Re-inserting would make the first line current; the saved state makes the orange current again.
+            // Re-inserting makes the apple current; the state saved with the command, the orange.
             History.Undo();
             Assert.Same(orange, grid.CurrentLine);
             Assert.Equal(2, ((RowGrid)grid).SelectedCount);
 
             grid.DeleteSelected();
-            grid.ShowDay(doc.GetCurrentUser(), day.Date.AddDays(1));
+            grid.ShowDay(grid.CurrentUser, day.Date.AddDays(1));
             History.Undo();
             Assert.Equal(3, day.FoodLines.Count);
             Assert.Equal(new object[] { null }, Rows());
         }
 
-        // Runs a search through the panel, by typing text or clicking a box, and waits for the results.
-        private static object[] Search(FoodSearchPanel search, string text, CheckBox box)
+        // Types text in the search box (null ticks Show all foods) and waits for the search thread's results.
+        private object[] Search(string text)
         {
-            FoodController results = Find<FoodController>(search);
-            IntPtr handle = search.Handle;
+            Control search = Find<Control>(panel, "FoodSearchPanel");
+            FoodController results = Find<FoodController>(search, "controller");
+            IntPtr handle = search.Handle;  // the results are posted through it
             bool done = false;
-            EventHandler h = delegate { done = true; };
-            results.ResultsReplaced += h;
-            if (box != null)
-                box.Checked = !box.Checked;
+            results.ResultsReplaced += delegate { done = true; };
+            if (text == null)
+                Find<CheckBox>(search, "expandCheckBox").Checked = true;
             else
-                Find<TextBox>(search).Text = text;
+                Find<TextBox>(search, "searchBox").Text = text;
             for (int i = 0; i < 500 && !done; i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
-            results.ResultsReplaced -= h;
             Assert.True(done);
             results.ShowSettings();  // selects every result
             return results.GetSelectedItems().ToArray();
         }
 
-        // The grid shows one row per line, in the day's order, and the total row.
+        // The day holds these lines, and the grid shows them in that order above the total row.
         private void AssertShows(params FoodLine[] lines)
         {
+            Assert.Equal(lines.Length, day.FoodLines.Count);
+            for (int i = 0; i < lines.Length; i++)
+                Assert.Same(lines[i], day.FoodLines[i]);
             ArrayList expected = new ArrayList(lines);
-            Assert.Equal(expected, new ArrayList(Items(day.FoodLines)));
             expected.Add(null);
             Assert.Equal(expected.ToArray(), Rows());
         }
@@ -155,38 +153,24 @@ namespace DietOrganizer.Tests
             return rows.ToArray();
         }
 
-        private static object[] Items(IEnumerable items)
+        internal static T Find<T>(Control root, string name) where T : Control
         {
-            ArrayList list = new ArrayList();
-            foreach (object item in items)
-                list.Add(item);
-            return list.ToArray();
+            return (T)root.Controls.Find(name, true)[0];
         }
 
-        internal static T Find<T>(Control root) where T : Control
-        {
-            foreach (Control c in root.Controls)
-            {
-                T found = c as T ?? Find<T>(c);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        private FoodLine Line(string food, float quantity, string unit)
+        internal static FoodLine Line(string food, float quantity, string unit)
         {
             FoodLine line = new FoodLine();
-            line.Meal = doc.Meals[1];
+            line.Meal = AppHost.CurrentDocument.Meals[1];
             line.Food = Food(food);
             line.Quantity = quantity;
             line.Unit = MeasurementUnit.GetById(unit);
             return line;
         }
 
-        private Food Food(string name)
+        internal static Food Food(string name)
         {
-            foreach (Food f in doc.GetFoods())
+            foreach (Food f in AppHost.CurrentDocument.GetFoods())
                 if (f.Name.StartsWith(name))
                     return f;
             return null;

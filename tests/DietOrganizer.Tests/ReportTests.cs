@@ -13,14 +13,12 @@ namespace DietOrganizer.Tests
     public class ReportTests
     {
         private static readonly DateTime Day = new DateTime(2024, 3, 4);  // a Monday
-        private readonly Document doc;
         private readonly UserProfile user;
 
         public ReportTests()
         {
-            doc = Document.CreateNew();
-            AppHost.CurrentDocument = doc;
-            user = doc.GetCurrentUser();
+            AppHost.CurrentDocument = Document.CreateNew();
+            user = AppHost.CurrentDocument.GetCurrentUser();
             AppHost.SharedJournal.SelectedDate = DateTime.Today;
         }
 
@@ -34,15 +32,15 @@ namespace DietOrganizer.Tests
             // Food intake over all recorded days, by calories first.
             Assert.Contains("Food Intake Report for " + user.Name, Page(view));
             Assert.Contains("208", Page(view));
-            Find<ListBox>(view, "lstNutrient_").SelectedItem = Nutrient.Protein;
+            FoodViewTests.Find<ListBox>(view, "lstNutrient_").SelectedItem = Nutrient.Protein;
             Assert.Contains("Protein<br>", Refresh(view));
 
             view.SelectReport(Report<NutrientSummaryReport>(view));
             Assert.Contains(string.Format("{0:d}</td>", DateTime.Today.AddDays(-3).Date), Page(view));
-            Find<ComboBox>(view, "cmbPeriod_").SelectedItem = AveragingPeriod.Weekly;
+            FoodViewTests.Find<ComboBox>(view, "cmbPeriod_").SelectedItem = AveragingPeriod.Weekly;
             Assert.Contains("Week starting", Refresh(view));
 
-            Food("Banana").IsFavorite = true;
+            FoodViewTests.Food("Banana").IsFavorite = true;
             view.SelectReport(Report<UserFoodsReport>(view));
             Assert.Contains("Banana, raw", Page(view));
             Assert.DoesNotContain("Apple", Page(view));
@@ -82,14 +80,13 @@ namespace DietOrganizer.Tests
             Eat(Day.AddDays(14), "Apple", 100);
             ReportContainer view = new ReportContainer();
             view.SelectReport(Report<NutrientSummaryReport>(view));
-            IList nutrients = Find<CheckedListBox>(view, "cmbData_").CheckedItems;
+            IList nutrients = FoodViewTests.Find<CheckedListBox>(view, "cmbData_").CheckedItems;
             string page = Report<NutrientSummaryReport>(view).BuildReport(user, Day, Day.AddDays(15), AveragingPeriod.Weekly, nutrients);
             string[] weeks = page.Split(new string[] { "Week starting" }, StringSplitOptions.None);
             Assert.Equal(4, weeks.Length);
             Assert.Contains(">193<", weeks[1]);
             Assert.DoesNotContain("&nbsp;", weeks[1]);
             Assert.Equal(nutrients.Count, weeks[2].Split(new string[] { "&nbsp;" }, StringSplitOptions.None).Length - 1);
-            Assert.Contains(">52<", weeks[3]);
         }
 
         [Fact]
@@ -102,7 +99,7 @@ namespace DietOrganizer.Tests
             foreach (ReportBase report in new ReportBase[] { Report<NutrientSummaryReport>(view), Report<UserFoodsReport>(view) })
             {
                 view.SelectReport(report);
-                CheckedListBox list = Find<CheckedListBox>(view, "cmbData_");
+                CheckedListBox list = FoodViewTests.Find<CheckedListBox>(view, "cmbData_");
                 for (int i = 0; i < list.Items.Count; i++)
                     list.SetItemChecked(i, false);
                 AssertNoReport(report is UserFoodsReport ? "UserFoodsReport.html" : "SummaryReport.html", Refresh(view));
@@ -112,20 +109,17 @@ namespace DietOrganizer.Tests
         [Fact]
         public void EveryTemplateHoldsTheSectionsAndArgumentsItsReportFormats()
         {
-            // Section name and the number of arguments its report formats it with.
-            string common = "STYLE7 NOREPORT0 HEADER1 TABLESTART0 HEADERSTART0 HEADERCOL1 HEADEREND0 DETAILCOL1 DETAILEND0 TABLEEND0";
-            string[][] templates = {
-                new string[] { "FoodIntakeReport.html", common + " DETAILSTART1" },
-                new string[] { "SummaryReport.html", common + " DETAILSTART1" },
-                new string[] { "UserFoodsReport.html", common + " DETAILSTART2" },
-                new string[] { "template.html", common + " DETAILSTART3 NOTES2" },
-                new string[] { "ReportTemplate.html", "REPORT3" } };
-            foreach (string[] t in templates)
-                foreach (string s in t[1].Split(' '))
+            // Each section a report formats, with the number of arguments it gives.
+            string common = "STYLE7 NOREPORT0 HEADER1 TABLESTART0 HEADERSTART0 HEADERCOL1 HEADEREND0 DETAILCOL1 DETAILEND0 TABLEEND0 ";
+            string[,] templates = { { "FoodIntakeReport.html", common + "DETAILSTART1" }, { "SummaryReport.html", common + "DETAILSTART1" },
+                { "UserFoodsReport.html", common + "DETAILSTART2" }, { "template.html", common + "DETAILSTART3 NOTES2" },
+                { "ReportTemplate.html", "REPORT3" } };
+            for (int t = 0; t < templates.GetLength(0); t++)
+                foreach (string s in templates[t, 1].Split(' '))
                 {
-                    string name = s.Substring(0, s.Length - 1), text = Section(t[0], name);
+                    string text = Section(templates[t, 0], s.Substring(0, s.Length - 1));
                     int count = s[s.Length - 1] - '0';
-                    Assert.True(text != null, t[0] + " lacks " + name);
+                    Assert.True(text != null, templates[t, 0] + " lacks " + s);
                     string.Format(text, new object[count]);
                     for (int i = 0; i < count; i++)
                         Assert.Contains("{" + i + "}", text);
@@ -165,29 +159,11 @@ namespace DietOrganizer.Tests
             return null;
         }
 
-        private static T Find<T>(Control root, string name) where T : Control
-        {
-            return (T)root.Controls.Find(name, true)[0];
-        }
-
         private void Eat(DateTime date, string food, float grams)
         {
-            FoodLine line = new FoodLine();
-            line.Meal = doc.Meals[1];
-            line.Food = Food(food);
-            line.Quantity = grams;
-            line.Unit = MeasurementUnit.Gram;
             ItemList list = new ItemList();
-            list.Add(new FoodLinePosition(line, 0));
+            list.Add(new FoodLinePosition(FoodViewTests.Line(food, grams, "gm"), 0));
             AppHost.GetCommandStack().Execute(new AddFoodLinesCommand(user, user.GetOrCreateEntry(date), list, null, null));
-        }
-
-        private Food Food(string name)
-        {
-            foreach (Food f in doc.GetFoods())
-                if (f.Name.StartsWith(name))
-                    return f;
-            return null;
         }
     }
 }

@@ -118,7 +118,7 @@ namespace App.Model
 
 		public static Setting Setting48  = new Setting("x96", true, typeof(bool));
 		public static Setting Setting49     = new Setting("x98", 40f, typeof(float));
-		public static Setting Setting50         = new Setting("x100", 2000, typeof(int));
+		public static Setting Setting50         = new Setting("x100", 0, typeof(int));
 		public static Setting Setting51     = new Setting("x101", true, typeof(bool));
 		public static Setting Setting52            = new Setting("x104", true, typeof(bool));
 

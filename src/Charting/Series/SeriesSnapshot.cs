@@ -75,9 +75,8 @@ namespace Charting.Series
                 plot.AddDataSet(series[i]);
             }
 
-            Document doc = AppHost.CurrentDocument;
-            if (doc != null)
-                CommonHelpers.ProcessEntries(doc.GetCurrentUser(), startDate, endDate, period, this);
+            if (CurrentUser != null)
+                CommonHelpers.ProcessEntries(CurrentUser, startDate, endDate, period, this);
             SeedValueAxis(plot);
             FinishChart(series[0].PointCount);
         }

@@ -36,7 +36,17 @@ public partial class MainForm
 
     mainWindow.Splash = splashForm;
     mainWindow.InitializeWindow();
-    Application.Run(mainWindow);
+    try
+      {
+      Application.Run(mainWindow);
+      }
+    catch (Exception)
+      {
+      // Leaving from Load (an expired trial that is not registered) closes the window while
+      // Mono is still showing it, and Mono then fails; the program is ending anyway.
+      if (!mainWindow.shuttingDown)
+        throw;
+      }
     }
 
   #region Windows Form Designer generated code
@@ -618,6 +628,12 @@ public partial class MainForm
       }
     UpdateUndoItems();
     UpdateTitle();
+    // With the document closed no view is shown, so the header bar goes blank.
+    if (currentView == null && splitPane.ContentHeader.Text != "")
+      {
+      splitPane.ContentHeader.Text = "";
+      SplitContent = null;
+      }
     if (AppHost.CurrentDocument != null && AppHost.Views != null)
       {
       object status = AppHost.GetStatusBar();
