@@ -308,13 +308,16 @@ public partial class MainForm
     }
 
   /// <summary>
-  /// Opens the Report view; while it is shown, its own report items merge into this menu.
+  /// Opens the Report view, or one of its reports; while the view is shown, its own report items
+  /// merge into this menu.
   /// </summary>
   private MenuItem CreateReportsMenu()
     {
     PopupMenu menu = new PopupMenu("&Reports");
     CommandMenuItem item = NewItem("&Report View", Core.ActionId.CurrentView, reportView);
     menu.MenuItems.Add(item);
+    foreach (Reports.ReportBase report in reportView.Reports)
+      menu.MenuItems.Add(NewItem(report.ToString(), Core.ActionId.ShowReport, report));
     return menu;
     }
 
@@ -706,6 +709,11 @@ public partial class MainForm
         SelectView(tag as Core.View);
         break;
 
+      case Core.ActionId.ShowReport:
+        SelectView(reportView);
+        reportView.ShowReport(tag as Reports.ReportBase);
+        break;
+
       case Core.ActionId.ShowProfile:
         if (tag is UserProfile)
           AppHost.CurrentDocument.SetCurrentUser((UserProfile)tag);
@@ -777,6 +785,7 @@ public partial class MainForm
       case Core.ActionId.Close:
       case Core.ActionId.Find:
       case Core.ActionId.CurrentView:
+      case Core.ActionId.ShowReport:
       case Core.ActionId.ShowProfile:
       case Core.ActionId.Import:
         result = hasDocument;
