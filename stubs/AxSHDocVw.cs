@@ -1,8 +1,9 @@
 // STAND-IN for outside code that can't be had here: Internet Explorer's ActiveX web browser
 // control (the AxSHDocVw.AxWebBrowser wrapper, its DocumentComplete event types and the SHDocVw
 // command enums), which does not exist under Mono. Only the members BrowserViews.HtmlBrowser calls
-// are here. Navigate shows the text of the page (the file, data: address or address it is given) in a read-only
-// text box and raises DownloadBegin, DownloadComplete and DocumentComplete, in that order.
+// are here, and PageText (the text shown) for the tests. Navigate shows the text of the page (the
+// file, data: address or address it is given) in a read-only text box and raises DownloadBegin,
+// DownloadComplete and DocumentComplete, in that order.
 // ExecWB (print, print preview) prints nothing.
 using System;
 using System.ComponentModel;
@@ -13,22 +14,14 @@ namespace SHDocVw
 {
 	public enum OLECMDID
 	{
-		OLECMDID_OPEN = 1,
-		OLECMDID_NEW = 2,
-		OLECMDID_SAVE = 3,
-		OLECMDID_SAVEAS = 4,
-		OLECMDID_SAVECOPYAS = 5,
 		OLECMDID_PRINT = 6,
 		OLECMDID_PRINTPREVIEW = 7,
-		OLECMDID_PAGESETUP = 8,
 	}
 
 	public enum OLECMDEXECOPT
 	{
-		OLECMDEXECOPT_DODEFAULT = 0,
 		OLECMDEXECOPT_PROMPTUSER = 1,
 		OLECMDEXECOPT_DONTPROMPTUSER = 2,
-		OLECMDEXECOPT_SHOWHELP = 3,
 	}
 }
 
@@ -52,7 +45,6 @@ namespace AxSHDocVw
 	{
 		private TextBox page;
 		private AxHost.State ocxState;
-		private string locationUrl = "";
 
 		public event EventHandler DownloadBegin;
 		public event EventHandler DownloadComplete;
@@ -78,11 +70,6 @@ namespace AxSHDocVw
 			set { ocxState = value; }
 		}
 
-		public string LocationURL
-		{
-			get { return locationUrl; }
-		}
-
 		/// <summary>
 		/// The text the control shows.
 		/// </summary>
@@ -103,7 +90,6 @@ namespace AxSHDocVw
 		{
 			if (DownloadBegin != null)
 				DownloadBegin(this, EventArgs.Empty);
-			locationUrl = URL;
 			string text;
 			try
 			{

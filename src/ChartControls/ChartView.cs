@@ -326,8 +326,10 @@ namespace Charting.Series {
 
 			PlotGroup plot = CreatePlot("%", new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
 			Document doc = AppHost.CurrentDocument;
-			if (CurrentUser == null)
+			if (CurrentUser == null) {
+				FinishChart(0);
 				return;
+			}
 			int size = 0;
 			foreach( Meal n in doc.Meals)
 				size = Math.Max(size, n.Index + 1);

@@ -33,13 +33,6 @@ namespace Controls
 			return this.Bounds;
 		}
 
-		public void ClearLegend()
-		{
-			this.legendNames.Clear();
-			this.legendColors.Clear();
-			Invalidate();
-		}
-
 		public void AddLegend(string name, Color color)
 		{
 			this.legendNames.Add(name);

@@ -59,17 +59,7 @@ namespace Reports
 			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
 
 			this.LoadTemplate("FoodIntakeReport.html");
-			string mkupStyle = this.template["STYLE"];
-			string mkup = string.Format(mkupStyle,
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting10)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting12)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting13)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting11)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting14)),
-				AppHost.Config.GetFont(Setting.Setting36).SizeInPoints,
-				AppHost.Config.GetFont(Setting.Setting36).Name);
-			mkup = mkup.Replace("(", "{");
-			mkup = mkup.Replace(")", "}");
+			string mkup = this.FormatStyle();
 
 			// One row per food eaten in the range, its line values summed over every day.
 			Hashtable byFood = new Hashtable();

@@ -61,19 +61,7 @@ namespace Reports
 			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
 
 			this.LoadTemplate("SummaryReport.html");
-			string mkupStyle = this.template["STYLE"];
-			string mkup = string.Format(mkupStyle,
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting10)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting12)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting13)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting11)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting14)),
-				AppHost.Config.GetFont(Setting.Setting36).SizeInPoints,
-				AppHost.Config.GetFont(Setting.Setting36).Name);
-			// The STYLE section uses parentheses for CSS braces so string.Format does not read
-			// them as placeholders; they are restored after formatting.
-			mkup = mkup.Replace("(", "{");
-			mkup = mkup.Replace(")", "}");
+			string mkup = this.FormatStyle();
 			if(this.Filter.SelectedNutrients.Count == 0)
 				output.Append(this.template["NOREPORT"]);
 			else

@@ -38,6 +38,26 @@ namespace Reports
 			}
 		}
 
+		/// <summary>
+		/// The template's STYLE section filled with the report colours and font. The section uses
+		/// parentheses for CSS braces so string.Format does not read them as placeholders; they
+		/// are restored after formatting.
+		/// </summary>
+		protected string FormatStyle()
+		{
+			string ret = string.Format(this.template["STYLE"],
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting10)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting12)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting13)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting11)),
+				ColorToHex(AppHost.Config.GetColor(Setting.Setting14)),
+				AppHost.Config.GetFont(Setting.Setting36).SizeInPoints,
+				AppHost.Config.GetFont(Setting.Setting36).Name);
+			ret = ret.Replace("(", "{");
+			ret = ret.Replace(")", "}");
+			return ret;
+		}
+
 		public virtual void LoadData()
 		{
 			this.LoadTemplate("template.html");

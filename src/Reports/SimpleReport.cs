@@ -64,16 +64,7 @@ namespace Reports
 			int places = AppHost.Config.GetInt(Setting.Setting07);
 
 			this.LoadTemplate("template.html");
-			string mkup = string.Format(this.template["STYLE"],
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting10)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting12)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting13)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting11)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting14)),
-				AppHost.Config.GetFont(Setting.Setting36).SizeInPoints,
-				AppHost.Config.GetFont(Setting.Setting36).Name);
-			mkup = mkup.Replace("(", "{");
-			mkup = mkup.Replace(")", "}");
+			string mkup = this.FormatStyle();
 
 			// The nutrient columns are the configured columns after Date, Name and Qty.
 			ArrayList nutrients = new ArrayList();

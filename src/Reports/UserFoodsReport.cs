@@ -54,17 +54,7 @@ namespace Reports
 			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
 
 			this.LoadTemplate("UserFoodsReport.html");
-			string mkupStyle = this.template["STYLE"];
-			string mkup = string.Format(mkupStyle, this.ColorToHex(AppHost.Config.GetColor(Setting.Setting10)),
-				this.ColorToHex(AppHost.Config.GetColor(Setting.Setting12)),
-				this.ColorToHex(AppHost.Config.GetColor(Setting.Setting13)),
-				this.ColorToHex(AppHost.Config.GetColor(Setting.Setting11)),
-				this.ColorToHex(AppHost.Config.GetColor(Setting.Setting14)),
-				AppHost.Config.GetFont(Setting.Setting36).SizeInPoints, AppHost.Config.GetFont(Setting.Setting36).Name);
-			// Parentheses in STYLE stand in for CSS braces; they are swapped back after
-			// string.Format.
-			mkup = mkup.Replace("(", "{");
-			mkup = mkup.Replace(")", "}");
+			string mkup = this.FormatStyle();
 			if(this.Picker.SelectedNutrients.Count == 0)
 				output.Append(this.template["NOREPORT"]);
 			else

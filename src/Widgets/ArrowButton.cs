@@ -15,12 +15,6 @@ public class ArrowButton : ImageButton {
     SetPaintHandler(new PaintBorderHandler(DrawArrow));
   }
 
-  public bool PointsLeft {
-    get {
-      return pointsLeft;
-    }
-  }
-
   private void DrawArrow( Graphics g, Rectangle r ) {
     int cx = r.Left + r.Width/2;
     int cy = r.Top + r.Height/2;

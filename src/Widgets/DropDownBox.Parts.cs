@@ -9,12 +9,6 @@ public partial class DropDownBox {
   /// </summary>
   protected DropDownForm dropDown;
 
-  public DropDownForm DropDown {
-    get {
-      return dropDown;
-    }
-  }
-
   /// <summary>
   /// A sunken frame around the editor and the button.
   /// </summary>

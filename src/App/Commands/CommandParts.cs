@@ -31,79 +31,52 @@ namespace App.Commands
 		/// </summary>
 		private void MoveUp()
 		{
-			Hashtable selected = new Hashtable();
-			foreach (FoodLinePosition foodLineAndPosition in this.lines)
-			{
-				selected.Add(foodLineAndPosition.Line, null);
-			}
-			ArrayList unmoved = new ArrayList();
-			foreach (FoodLinePosition foodLineAndPosition in this.lines)
-			{
-				FoodLine line = foodLineAndPosition.Line;
-				int index = this.entry.FoodLines.IndexOf(line);
-				if (index == 0)
-				{
-					unmoved.Add(foodLineAndPosition);
-				}
-				else
-				{
-					FoodLine neighbour = this.entry.FoodLines[index - 1];
-					if (!selected.Contains(neighbour))
-					{
-						this.entry.FoodLines.RemoveAt(index);
-						this.entry.FoodLines.Insert(index - 1, line);
-					}
-					else
-					{
-						unmoved.Add(foodLineAndPosition);
-					}
-				}
-			}
-			foreach (FoodLinePosition foodLineAndPosition in unmoved)
-			{
-				this.lines.Remove(foodLineAndPosition);
-			}
+			MoveLines(this.entry.FoodLines, this.lines, true);
 			this.entry.RecordChanged();
 			AppHost.OnEntryListUpdated(this.user, this.entry, this.lines, true);
 		}
 
 		private void MoveDown()
 		{
+			MoveLines(this.entry.FoodLines, this.lines, false);
+			this.entry.RecordChanged();
+			AppHost.OnEntryListUpdated(this.user, this.entry, this.lines, false);
+		}
+
+		/// <summary>
+		/// Moves the selected lines of list one place up or down, as MoveExerciseLinesCommand
+		/// does, and drops the lines that could not move from lines.
+		/// </summary>
+		internal static void MoveLines(FoodLineList list, ItemList lines, bool up)
+		{
 			Hashtable selected = new Hashtable();
-			foreach (FoodLinePosition foodLineAndPosition in this.lines)
+			foreach (FoodLinePosition foodLineAndPosition in lines)
 			{
 				selected.Add(foodLineAndPosition.Line, null);
 			}
 			ArrayList unmoved = new ArrayList();
-			for (int i = this.lines.Count - 1; i >= 0; i--)
+			int step = up ? -1 : 1;
+			// Up goes from the top, down from the bottom, so a selected block moves together.
+			for (int i = 0; i < lines.Count; i++)
 			{
-				FoodLinePosition foodLineAndPosition = this.lines[i];
+				FoodLinePosition foodLineAndPosition = lines[up ? i : lines.Count - 1 - i];
 				FoodLine line = foodLineAndPosition.Line;
-				int index = this.entry.FoodLines.IndexOf(line);
-				if (index == this.entry.FoodLines.Count - 1)
+				int index = list.IndexOf(line);
+				if (index + step < 0 || index + step >= list.Count
+					|| selected.Contains(list[index + step]))
 				{
 					unmoved.Add(foodLineAndPosition);
 				}
 				else
 				{
-					FoodLine neighbour = this.entry.FoodLines[index + 1];
-					if (!selected.Contains(neighbour))
-					{
-						this.entry.FoodLines.RemoveAt(index);
-						this.entry.FoodLines.Insert(index + 1, line);
-					}
-					else
-					{
-						unmoved.Add(foodLineAndPosition);
-					}
+					list.RemoveAt(index);
+					list.Insert(index + step, line);
 				}
 			}
 			foreach (FoodLinePosition foodLineAndPosition in unmoved)
 			{
-				this.lines.Remove(foodLineAndPosition);
+				lines.Remove(foodLineAndPosition);
 			}
-			this.entry.RecordChanged();
-			AppHost.OnEntryListUpdated(this.user, this.entry, this.lines, false);
 		}
 	}
 
@@ -115,79 +88,14 @@ namespace App.Commands
 		/// </summary>
 		private void MoveUp()
 		{
-			FoodLineList ingredients = this.food.Ingredients;
-			Hashtable selected = new Hashtable();
-			foreach (FoodLinePosition foodLineAndPosition in this.lines)
-			{
-				selected.Add(foodLineAndPosition.Line, null);
-			}
-			ArrayList unmoved = new ArrayList();
-			foreach (FoodLinePosition foodLineAndPosition in this.lines)
-			{
-				FoodLine line = foodLineAndPosition.Line;
-				int index = ingredients.IndexOf(line);
-				if (index == 0)
-				{
-					unmoved.Add(foodLineAndPosition);
-				}
-				else
-				{
-					FoodLine neighbour = ingredients[index - 1];
-					if (!selected.Contains(neighbour))
-					{
-						ingredients.RemoveAt(index);
-						ingredients.Insert(index - 1, line);
-					}
-					else
-					{
-						unmoved.Add(foodLineAndPosition);
-					}
-				}
-			}
-			foreach (FoodLinePosition foodLineAndPosition in unmoved)
-			{
-				this.lines.Remove(foodLineAndPosition);
-			}
+			MoveFoodLinesCommand.MoveLines(this.food.Ingredients, this.lines, true);
 			this.food.ResolveReferences(AppHost.CurrentDocument);
 			AppHost.OnFoodOrderChanged(this.food, this.lines, true);
 		}
 
 		private void MoveDown()
 		{
-			FoodLineList ingredients = this.food.Ingredients;
-			Hashtable selected = new Hashtable();
-			foreach (FoodLinePosition foodLineAndPosition in this.lines)
-			{
-				selected.Add(foodLineAndPosition.Line, null);
-			}
-			ArrayList unmoved = new ArrayList();
-			for (int i = this.lines.Count - 1; i >= 0; i--)
-			{
-				FoodLinePosition foodLineAndPosition = this.lines[i];
-				FoodLine line = foodLineAndPosition.Line;
-				int index = ingredients.IndexOf(line);
-				if (index == ingredients.Count - 1)
-				{
-					unmoved.Add(foodLineAndPosition);
-				}
-				else
-				{
-					FoodLine neighbour = ingredients[index + 1];
-					if (!selected.Contains(neighbour))
-					{
-						ingredients.RemoveAt(index);
-						ingredients.Insert(index + 1, line);
-					}
-					else
-					{
-						unmoved.Add(foodLineAndPosition);
-					}
-				}
-			}
-			foreach (FoodLinePosition foodLineAndPosition in unmoved)
-			{
-				this.lines.Remove(foodLineAndPosition);
-			}
+			MoveFoodLinesCommand.MoveLines(this.food.Ingredients, this.lines, false);
 			this.food.ResolveReferences(AppHost.CurrentDocument);
 			AppHost.OnFoodOrderChanged(this.food, this.lines, false);
 		}

@@ -22,7 +22,6 @@ namespace App.Model
 		public ReportKind( string id, string name ) : base( id, name ){ Registry.Add( this ); }
 
 		public static ReportKind FromId( string id ){ return (ReportKind) Registry.FindById( id ); }
-		public static ReportKind FromName( string name ){ return (ReportKind) Registry.ActivityLevel( name ); }
 	}
 
 	//-----------------------------------------------------------------
@@ -37,6 +36,5 @@ namespace App.Model
 		public SummaryType( string id, string name ) : base( id, name ){ Registry.Add( this ); }
 
 		public static SummaryType FromId( string id ){ return (SummaryType) Registry.FindById( id ); }
-		public static SummaryType FromName( string name ){ return (SummaryType) Registry.ActivityLevel( name ); }
 	}
 }

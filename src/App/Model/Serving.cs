@@ -723,7 +723,7 @@ namespace App.Model
 			}
 			// Done once after all lines are read, since each line already computed its own values
 			// in FoodLine.ReadXml.
-			RecordChanged();  // recalculate nutrient values for each line.
+			RecordChanged();  // recalculate the day's totals from the lines.
 		}
 
 		#endregion

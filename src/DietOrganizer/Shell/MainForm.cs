@@ -663,7 +663,7 @@ public partial class MainForm : Form, Core.IActionHandler
 
    if (!ProductLicense.Instance.IsRegistered)
  	 {
- 	  // Example: ReuseLimit 30 and UsageCount 27 show "Trials remaining: 3"; at 0 or below the
+ 	  // Example: ReuseLimit 30 and InstanceIndex 27 show "Trials remaining: 3"; at 0 or below the
  	  // trial has expired.
  	  int remain = AppHost.ReuseLimit - AppHost.InstanceIndex;
  	  if (remain > 0)
