@@ -8,14 +8,17 @@ namespace App.Commands
 	public partial class CommandHistory
 	{
 		/// <summary>
-		/// Shows the day and the view a command was run from before it is undone or redone, when
+		/// Shows the user, day and view a command was run from before it is undone or redone, when
 		/// another view is current. The main window activates a view through its CurrentView action.
 		/// </summary>
 		private void RestoreView(ICommand command)
 		{
 			UndoableCommand undoable = command as UndoableCommand;
 			if (undoable != null && AppHost.SharedJournal != null)
+			{
+				AppHost.CurrentDocument.SetCurrentUser(undoable.Owner);
 				AppHost.SharedJournal.SelectedDate = undoable.EntryDate;
+			}
 			if (undoable != null && undoable.SavedViewState != null && AppHost.MainWindow != null
 				&& undoable.SavedViewState != AppHost.MainWindow.CurrentView)
 			{

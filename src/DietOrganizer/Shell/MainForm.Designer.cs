@@ -814,9 +814,6 @@ public partial class MainForm
     UserProfile user = AppHost.CurrentDocument.GetCurrentUser();
     if (user == null)
       return;
-    DialogResult rc = MessageBox.Show(this, "Remove " + UserCaption(user) + " and all of the user's days?", "DietOrganizer", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
-    if (rc != DialogResult.Yes)
-      return;
     // The document then falls back to its first user.
     AppHost.GetCommandStack().Execute(new RemoveUserCommand(user));
     RebuildMenus();
