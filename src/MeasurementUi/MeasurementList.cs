@@ -310,7 +310,6 @@ namespace MeasurementUi
 				float value;
 				if (!float.TryParse(text, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
 				{
-					MessageBox.Show(this, "Please enter a number.", "DietOrganizer");
 					valueBox.Focus();
 					valueBox.SelectAll();
 					return;

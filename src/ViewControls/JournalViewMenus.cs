@@ -6,10 +6,12 @@ using Widgets;
 
 public partial class JournalView {
 
-	// Shows the notes of the current user on the selected day.
+	// Shows the notes of the current user on the selected day; with no document, no day and no text.
 	public override void LoadView() {
 		Document document = AppHost.CurrentDocument;
 		if ( document == null || document.GetCurrentUser() == null ) {
+			host.Editor.SetEntry ( null, null );
+			host.Editor.Text = "";
 			return;
 		}
 		UserProfile user = document.GetCurrentUser();

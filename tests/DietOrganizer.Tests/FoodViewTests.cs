@@ -112,6 +112,22 @@ namespace DietOrganizer.Tests
             Assert.Equal(new object[] { null }, Rows());
         }
 
+        [Fact]
+        public void TheDayPanelListsAnotherDaysFoodsToCopyWithoutMovingTheShownDay()
+        {
+            grid.CurrentUser.GetOrCreateEntry(day.Date.AddDays(-1)).FoodLines.Add(Line("Banana", 1, "medium"));
+            ActionPanel action = Find<ActionPanel>(panel, "ActionPanel");
+            Find<Controls.DateSelector>(action, "dateSelector").SelectedDate = day.Date.AddDays(-1);
+            action.Submit();
+            Assert.Equal(new DateTime(2024, 3, 4), AppHost.SharedJournal.SelectedDate);
+
+            FoodController listed = Find<FoodController>(action, "controller");
+            listed.ShowSettings();  // selects every listed line
+            action.DoAction(this, Core.ActionId.RemoveFood, null);
+            Assert.Same(Food("Banana"), day.FoodLines[0].Food);
+            Assert.Equal(1.18f * 89f, day.Calories, 2);
+        }
+
         // Types text in the search box (null ticks Show all foods) and waits for the search thread's results.
         private object[] Search(string text)
         {

@@ -126,7 +126,7 @@ namespace App.Views
 			this.lblAppVersion.ForeColor = System.Drawing.Color.Navy;
 			this.lblAppVersion.Location = new System.Drawing.Point( 88, 54 );
 			this.lblAppVersion.Name = "lblAppVersion_";
-			this.lblAppVersion.Size = new System.Drawing.Size( 338, 15 );
+			this.lblAppVersion.Size = new System.Drawing.Size( 338, 17 );
 			this.lblAppVersion.TabIndex = 2;
 			this.lblAppVersion.Text = "AppVersion";
 			this.lblAppVersion.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;

@@ -21,7 +21,7 @@ namespace App.Views2
 			this.datePicker.Location = new Point(4, 5);
 			this.datePicker.Size = new Size(232, 20);
 			this.datePicker.ValueChanged += new EventHandler(this.OnRefresh);
-			this.toolTip.SetToolTip(this.datePicker, "The day the exercise is logged on");
+			this.toolTip.SetToolTip(this.datePicker, "The day whose exercises are listed");
 
 			this.adView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			this.adView.Location = new Point(4, 32);
@@ -34,8 +34,7 @@ namespace App.Views2
 			this.favoritesCheckBox.Size = new Size(140, 20);
 			this.favoritesCheckBox.Text = "&Favorites only";
 			this.favoritesCheckBox.CheckedChanged += new EventHandler(this.OnFavoritesChanged);
-			this.favoritesCheckBox.CheckedChanged += new EventHandler(this.OnRefresh);
-			this.toolTip.SetToolTip(this.favoritesCheckBox, "List only the exercises already in use");
+			this.toolTip.SetToolTip(this.favoritesCheckBox, "Search only the exercises already in use");
 
 			this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.okButton.Location = new Point(161, 222);
@@ -54,8 +53,7 @@ namespace App.Views2
 		}
 
 		/// <summary>
-		/// The list follows edits to the shown day (they change the favourites) and the document
-		/// being replaced.
+		/// The list follows edits to the picked day and the document being replaced.
 		/// </summary>
 		private void InitializeView()
 		{
@@ -64,20 +62,13 @@ namespace App.Views2
 			ResetView();
 		}
 
-		public void AttachLineView(ExerciseLineView view)
-		{
-			LineView = view;
-		}
-
 		/// <summary>
-		/// Lists the favourites, or with the box cleared the whole catalogue.
+		/// Lists the current user's exercise lines of the picked day.
 		/// </summary>
 		public void ResetView()
 		{
-			if (favoritesCheckBox.Checked)
-				adView.ShowFavorites(null);
-			else
-				adView.Search("", this);
+			App.Model.Document document = App.Model.AppHost.CurrentDocument;
+			adView.ShowDay(document == null ? null : document.GetCurrentUser(), datePicker.SelectedDate);
 		}
 
 		/// <summary>

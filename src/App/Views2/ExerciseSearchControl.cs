@@ -14,7 +14,6 @@ namespace App.Views2
 			this.searchTextBox = new System.Windows.Forms.TextBox();
 			this.resultLabel = new System.Windows.Forms.Label();
 			this.adView = new AdView();
-			this.adView.FavoritesOnly = false;
 			this.addButton = new System.Windows.Forms.Button();
 			this.favoritesCheckBox = new System.Windows.Forms.CheckBox();
 			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
@@ -77,11 +76,6 @@ namespace App.Views2
 			App.Model.AppHost.ExerciseUpdated += new App.Model.ExerciseSelectedHandler(OnExerciseSelected);
 			App.Model.AppHost.Reloaded += new App.Model.RefreshHandler(OnDocumentChanged);
 			this.OnSearchChanged(this, EventArgs.Empty);
-		}
-
-		public void AttachLineView(ExerciseLineView view)
-		{
-			IDataBound = view;
 		}
 
 		void OnDocumentChanged()

@@ -77,7 +77,7 @@ namespace App.Views2
 		/// </summary>
 		public ExerciseLineView LineView
 		{
-			set {searchControl.AttachLineView(value); entryControl.AttachLineView(value);}
+			set {searchControl.IDataBound = value; entryControl.LineView = value;}
 		}
 		
 		public void Reset()
