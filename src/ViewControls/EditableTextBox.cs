@@ -54,6 +54,8 @@ public partial class EditableTextBox {
 		if ( s == null ) {
 			s = "";
 		}
+		// Mono's SelectionLength can count a line break past the end of the text.
+		len = Math.Min ( len, entry.Notes.Length - pos );
 		UpdateTextCommand command = new UpdateTextCommand ( user, entry, pos, len, s,
 			this, SelectionStart, pos + s.Length );
 

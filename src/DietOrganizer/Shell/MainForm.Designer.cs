@@ -249,6 +249,11 @@ public partial class MainForm
       undoItem.Text = undoText;
     if (redoItem.Text != redoText)
       redoItem.Text = redoText;
+    // Mono runs a shortcut without opening the menu first, so Ctrl+Z/Ctrl+Y need the state now.
+    if (undoItem.Enabled != history.CanUndo())
+      undoItem.Enabled = history.CanUndo();
+    if (redoItem.Enabled != history.CanRedo())
+      redoItem.Enabled = history.CanRedo();
     }
 
   private MenuItem CreateViewMenu()
