@@ -169,5 +169,10 @@ namespace App.Model
 				}
 			}
 		}			
+
+		public override string ToString()
+		{
+			return exercise.ToString();
+		}
 	}
 }

@@ -649,5 +649,10 @@ namespace App.Model
 			}
 		}
 
+		public override string ToString()
+		{
+			return "Food: " + foodId + " " + name;
+		}
+
 	}//end of class food
 }

@@ -237,6 +237,11 @@ namespace App.Model
 		}
 
 		#endregion
+
+		public override string ToString()
+		{
+			return food.ToString();
+		}
 	}
 
 	// =======================================================================
