@@ -15,6 +15,7 @@ namespace App.Views2
 	{
 		ResultGrid list;
 		bool favoritesOnly;
+		object pendingSearch;
 		EventHandler resultsReplaced;
 		EventHandler activated;
 
@@ -81,6 +82,7 @@ namespace App.Views2
 			}
 			IEnumerable source = favoritesOnly ? (IEnumerable)document.GetExerciseUsage() : (IEnumerable)document.GetExercises();
 			string key = text.Trim().ToUpper();
+			pendingSearch = key;
 			if (key.Length == 0 || !invoker.IsHandleCreated)
 			{
 				// Listing everything needs no search thread, which runs one search at a time; and
@@ -112,6 +114,10 @@ namespace App.Views2
 
 		void OnSearchFinished(object searchObj, SortedList found)
 		{
+			// A later search, or the favourites shown meanwhile, replaces these results.
+			if (searchObj != pendingSearch)
+				return;
+			pendingSearch = null;
 			SetRows(new ArrayList(found.Values), null);
 		}
 
@@ -121,6 +127,7 @@ namespace App.Views2
 		/// </summary>
 		public void ShowFavorites(App.Model.Exercise exercise)
 		{
+			pendingSearch = null;
 			SortedList sorted = new SortedList();
 			App.Model.Document document = App.Model.AppHost.CurrentDocument;
 			if (document != null)
