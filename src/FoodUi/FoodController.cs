@@ -61,8 +61,9 @@ namespace FoodUi
 		}
 
 		/// <summary>
-		/// One character looks among the favourites, more among all foods. The search runs on the
-		/// search thread and its results are posted back through invoker.
+		/// One character looks among the favourites (the foods the document's lines use), more among
+		/// all foods. The search runs on the search thread and its results are posted back through
+		/// invoker.
 		/// </summary>
 		public void Search(string text, Control invoker)
 		{
@@ -180,7 +181,7 @@ namespace FoodUi
 			SearchRequest request = (SearchRequest)searchObj;
 			if (food == null || food.IsHidden || food.Name == null)
 				return null;
-			if (!request.AllFoods && !food.IsFavorite)
+			if (!request.AllFoods && App.Model.AppHost.CurrentDocument.GetFoodUsage().GetCount(food) == 0)
 				return null;
 			string name = food.Name.Trim().ToUpper();
 			if (request.Text.Length > 0 && name.IndexOf(request.Text) < 0)

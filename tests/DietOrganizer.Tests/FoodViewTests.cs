@@ -61,9 +61,14 @@ namespace DietOrganizer.Tests
         }
 
         [Fact]
-        public void OneLetterSearchesOnlyTheFavouritesUnlessAllFoodsAreShown()
+        public void OneLetterSearchesOnlyTheFavouritesTheLinesUseUnlessAllFoodsAreShown()
         {
-            Food("Banana").IsFavorite = true;
+            grid.AddItems(new ArrayList { Line("Banana", 1, "medium") });
+            Assert.Equal(new object[] { Food("Banana") }, Search("a"));
+            grid.SelectLine(0);
+            grid.DeleteSelected();
+            Assert.Empty(Search(""));
+            History.Undo();
             Assert.Equal(new object[] { Food("Banana") }, Search("a"));
             Assert.Equal(AppHost.CurrentDocument.GetFoods().Count, Search(null).Length);
         }
