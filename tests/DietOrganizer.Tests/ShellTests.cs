@@ -166,6 +166,25 @@ namespace DietOrganizer.Tests
             Assert.Equal(pages.Length, pages.Distinct().Count());
         }
 
+        [Fact]
+        public void AnAllRecordedReportCoversTheDaysAddedWhileItsViewWasHidden()
+        {
+            AppHost.SharedJournal.SelectedDate = DateTime.Today;
+            w.DoAction(w, ActionId.NewFile, null);
+            ReportView view = (ReportView)w.Views[6];
+            Top("Reports").MenuItems[1].PerformClick();  // Food Intake, over All Recorded
+            w.DoAction(w, ActionId.CurrentView, w.Views[1]);
+            UserProfile user = AppHost.CurrentDocument.GetCurrentUser();
+            App.Commands.ItemList list = new App.Commands.ItemList();
+            list.Add(new App.Commands.FoodLinePosition(FoodViewTests.Line("Apple", 100, "gm"), 0));
+            AppHost.GetCommandStack().Execute(new App.Commands.AddFoodLinesCommand(user,
+                user.GetOrCreateEntry(DateTime.Today.AddDays(-1)), list, null, null));
+            w.DoAction(w, ActionId.CurrentView, view);
+            string page = ((AxSHDocVw.AxWebBrowser)view.Content.Controls[0]).PageText;
+            Assert.Contains("Food Intake Report", page);
+            Assert.Contains("Apple", page);
+        }
+
         // The View item's check and the saved setting follow the part.
         private void Toggle(ActionId id, Control part, Setting setting)
         {

@@ -547,6 +547,7 @@ public partial class MainForm
         contentPanel.Controls.Remove(currentView.Content);
         }
       currentView.HideView();
+      AppHost.OnViewHiding();
       }
     currentView = view;
     Control content = view.Content;
