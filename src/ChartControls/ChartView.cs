@@ -213,6 +213,7 @@ namespace Charting.Series {
 		AveragingPeriod m_period;
 		#region Filters
 		NutrientValues	m_total_amt;
+		int				m_count;
 		// The bars split the calories by their source: kcal per gram of fat, carbohydrate,
 		// protein and alcohol, as in EnergySplit.
 		Nutrient[]		m_sources;
@@ -223,21 +224,24 @@ namespace Charting.Series {
 
 		public void Sum(DateTime date, DayEntry entry) {
 			m_total_amt.Add(entry.Targets.TotalValues);
+			if (entry.FoodLines.Count > 0)
+				m_count++;
 		}
 		#endregion
 
 		/// <summary>
-		/// Adds one point per source for the finished period, the calories it gave in the period,
-		/// or a gap for a period with no entries. The totals are then cleared.
+		/// Adds one point per source for the finished period, the calories it gave per day with
+		/// food, or a gap for a period with no entries. The totals are then cleared.
 		/// </summary>
 		public void LevelBreak(DateTime date, bool isNull) {
 			for( int i = 0; i < bars.Length; i++ ) {
 				if ( isNull )
 					bars[i].AddGap();
 				else
-					bars[i].AddPoint(m_total_amt.Get(m_sources[i]) * m_energy[i]);
+					bars[i].AddPoint(m_total_amt.Get(m_sources[i]) * m_energy[i] / Math.Max(m_count, 1));
 			}
 			m_total_amt.Reset();
+			m_count = 0;
 		}
 
 		public override void LoadData() {

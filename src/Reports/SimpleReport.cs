@@ -101,6 +101,7 @@ namespace Reports
 				output.Append(this.template["HEADEREND"]);
 
 				NutrientValues sum = new NutrientValues();
+				int foodDays = 0;
 				foreach (DayEntry day in days)
 				{
 					// The date is written on the first row of each day only.
@@ -126,15 +127,17 @@ namespace Reports
 					if (this.OptionsPanel.ShowNotes && day.Notes.Trim() != "")
 						output.Append(string.Format(this.template["NOTES"], 3 + nutrients.Count, day.Notes));
 					sum.Add(day.Targets.TotalValues);
+					if (day.FoodLines.Count > 0)
+						foodDays++;
 				}
 				if (this.OptionsPanel.ShowAverages)
 				{
-					// The average day is taken over the days that have an entry.
+					// The average day is taken over the days that have food, as in the Nutrient Summary.
 					NutrientValues average = new NutrientValues();
 					foreach (Nutrient nCol in nutrients)
 					{
 						if (sum[nCol] != NutrientValues.Missing)
-							average[nCol] = sum[nCol] / days.Count;
+							average[nCol] = sum[nCol] / foodDays;
 					}
 					output.Append(string.Format(this.template["DETAILSTART"], "&nbsp;", "Average per day", "&nbsp;"));
 					this.AppendValues(output, average, nutrients, places);

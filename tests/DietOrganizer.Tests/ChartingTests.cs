@@ -62,11 +62,12 @@ namespace DietOrganizer.Tests
         }
 
         [Fact]
-        public void WeeklySumsGiveAPointPerWeekAndAGapForAnEmptyWeekDrawnSideBySideOrStacked()
+        public void WeeklyAveragesGiveAPointPerWeekAndAGapForAnEmptyWeekDrawnSideBySideOrStacked()
         {
             DateTime day = new DateTime(2024, 3, 4);
             Eat(day, "Apple", 400);
             Eat(day.AddDays(1), "Bread", 100);
+            user.GetOrCreateEntry(day.AddDays(2));  // a visited day without food is not averaged
             Eat(day.AddDays(14), "Apple", 100);
             ChartView view = new ChartView();
             view.Size = new Size(900, 600);
@@ -81,7 +82,7 @@ namespace DietOrganizer.Tests
             {
                 IDataSet ds = chart.GetPlot(0).GetDataSet(i);
                 Assert.Equal(3, ds.PointCount);
-                Assert.Equal(kcal[i] * (Totals(day).Get(sources[i]) + Totals(day.AddDays(1)).Get(sources[i])), ds.GetValue(0).Y, 3);
+                Assert.Equal(kcal[i] * (Totals(day).Get(sources[i]) + Totals(day.AddDays(1)).Get(sources[i])) / 2, ds.GetValue(0).Y, 3);
                 Assert.True(ds.GetValue(1).IsMissing);
                 Assert.Equal(kcal[i] * Totals(day.AddDays(14)).Get(sources[i]), ds.GetValue(2).Y, 3);
             }

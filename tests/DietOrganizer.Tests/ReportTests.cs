@@ -90,6 +90,18 @@ namespace DietOrganizer.Tests
         }
 
         [Fact]
+        public void SimpleReportAveragesOnlyTheDaysThatHaveFood()
+        {
+            Eat(Day, "Apple", 400);
+            Eat(Day.AddDays(1), "Banana", 200);  // (208 + 178) / 2 = 193 kcal a day
+            user.GetOrCreateEntry(Day.AddDays(2));  // a visited day without food
+            SimpleReport report = Report<SimpleReport>(new ReportContainer());
+            ((ReportOptionsPanel)report.GetOptionsControl()).ShowAverages = true;
+            string page = report.BuildReport(user, Day, Day.AddDays(2));
+            Assert.Contains("<td>193 kcal</td>", page.Substring(page.IndexOf("Average per day")));
+        }
+
+        [Fact]
         public void NothingInRangeOrNoNutrientCheckedGivesNoReport()
         {
             Eat(Day, "Apple", 100);
