@@ -185,6 +185,22 @@ namespace DietOrganizer.Tests
             Assert.Contains("Apple", page);
         }
 
+        // The view being left reloads on ViewHiding while it is still in the window: the Chart's reload
+        // focuses its list, and a focus left on a removed control stops the main window's shortcuts.
+        [Fact]
+        public void TheViewBeingLeftReloadsWhileItIsStillInTheWindow()
+        {
+            w.DoAction(w, ActionId.NewFile, null);
+            Control chart = ((Core.View)w.Views[5]).Content;
+            w.DoAction(w, ActionId.CurrentView, w.Views[5]);
+            bool inWindow = false;
+            RefreshHandler check = () => inWindow = chart.Parent == w.ContentPanel;
+            AppHost.ViewHiding += check;
+            try { w.DoAction(w, ActionId.CurrentView, w.Views[6]); }
+            finally { AppHost.ViewHiding -= check; }
+            Assert.True(inWindow);
+        }
+
         // The View item's check and the saved setting follow the part.
         private void Toggle(ActionId id, Control part, Setting setting)
         {

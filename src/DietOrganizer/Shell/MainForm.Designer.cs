@@ -541,13 +541,13 @@ public partial class MainForm
     SuspendLayout();
     if (currentView != null)
       {
+      AppHost.OnViewHiding();
       if (currentView != view)
         {
         focusPanel.Focus();
         contentPanel.Controls.Remove(currentView.Content);
         }
       currentView.HideView();
-      AppHost.OnViewHiding();
       }
     currentView = view;
     Control content = view.Content;
