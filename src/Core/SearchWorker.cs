@@ -49,10 +49,11 @@ namespace Core
 
             try
             {
-                // If BeginSearch has already pulsed before this wait starts, that pulse is lost
-                // and the thread waits for the next request.
+                // A request that BeginSearch made before this point is already set, so the wait
+                // happens only while there is none.
                 lock (this)
-                    Monitor.Wait(this);
+                    if (this.enumerator == null)
+                        Monitor.Wait(this);
 
                 while (true)
                 {
@@ -64,8 +65,8 @@ namespace Core
                         tmpFinishHandler = this.finishedHandler;
                         this.running = true;
                     }
-                    // Results are keyed by title, so two items with the same title make Add throw
-                    // and end the thread through the outer catch.
+                    // Results are keyed by title; of two items with the same title the later one
+                    // is kept.
                     SortedList result = new SortedList();
 
                     try
@@ -82,7 +83,7 @@ namespace Core
                             object item = tmpEnumerator.Current;
                             string title = tmpMatchHandler(item, tmpSearchObj);
                             if (title != null)
-                                result.Add(title, item);
+                                result[title] = item;
                         }
                     }
                     catch (InvalidOperationException ex)
