@@ -102,6 +102,42 @@ namespace DietOrganizer.Tests
         }
 
         [Fact]
+        public void DiaryLinesWhoseFoodOrExerciseIsNotInTheCatalogueOpenAndKeepTheFoodId()
+        {
+            DayEntry entry = user.GetOrCreateEntry(Day);
+            FoodLine lost = Line(Food.Empty, 2, MeasurementUnit.Gram);
+            lost.FoodId = 9999;  // as reading leaves a line whose food is not found
+            entry.FoodLines.Add(lost);
+            Exercise gone = new Exercise();
+            gone.ExerciseId = 9999;
+            gone.Name = "Gone";
+            ExerciseLine line = new ExerciseLine();
+            line.Exercise = gone;
+            line.Minutes = 5;
+            entry.ExerciseLog.Add(line);
+            string first = Path.Combine(folder, "first.dto"), second = Path.Combine(folder, "second.dto");
+            doc.Save(first);
+
+            DayEntry day = Document.Open(first).GetCurrentUser().Entries[Day];
+            Assert.Same(Food.Empty, day.FoodLines[0].Food);
+            Assert.Equal(9999, day.FoodLines[0].FoodId);
+            Assert.Same(Exercise.Empty, day.ExerciseLog[0].Exercise);
+            Assert.Equal(5f, day.ExerciseLog[0].Minutes);
+            Document.Open(first).Save(second);
+            Assert.Equal(9999, Document.Open(second).GetCurrentUser().Entries[Day].FoodLines[0].FoodId);
+        }
+
+        [Fact]
+        public void NutrientListIndexReturnsTheNutrientAtThatPosition()
+        {
+            NutrientList list = new NutrientList();
+            list.Add(Nutrient.Calories);
+            list.Add(Nutrient.Protein);
+            Assert.Same(Nutrient.Calories, list[0]);
+            Assert.Same(Nutrient.Protein, list[1]);
+        }
+
+        [Fact]
         public void SettingsWrittenByTheConfigWriterReadBack()
         {
             Configuration config = new Configuration();

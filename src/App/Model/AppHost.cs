@@ -951,7 +951,9 @@ namespace App.Model {
 			Stream s = null;
 			try {
 				s = typeof(AppHost).Assembly.GetManifestResourceStream(iconNS);
-	            bm = new Bitmap(s);
+				// A copy, so the bitmap no longer needs the stream closed below.
+	            using (Bitmap loaded = new Bitmap(s))
+					bm = new Bitmap(loaded);
 			}
 	        catch (Exception e) {
 				Console.WriteLine(e);
@@ -1040,9 +1042,9 @@ namespace App.Model {
 		/// constructor stay in place.
 		/// </summary>
 		private static void LoadConfig() {
+			Stream s = null;
 			try {
 				XmlTextReader xmlIn = null;
-				Stream s = null;
 				try {
 					s = new FileStream(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\" + AppHost.AppName + "\\" + AppHost.ConfigFileName, FileMode.Open);
 				}
@@ -1072,6 +1074,11 @@ namespace App.Model {
 			}
 			catch (Exception e) {
 				Console.WriteLine(e);
+			}
+			finally {
+				// Also closes the file when malformed XML makes the reader throw.
+				if (s != null)
+					s.Close();
 			}
 		}
 

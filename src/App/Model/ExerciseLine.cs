@@ -153,8 +153,9 @@ namespace App.Model
 							
 							exId = Int32.Parse( reader.ReadString() );
 
-							//set the exercise
+							//set the exercise; an id not in the catalog leaves the empty exercise
 							exercise = db.GetExercises()[ exId ];
+							if( exercise == null ) { exercise = Exercise.Empty; }
 							break;
 				
 						case "Minutes":

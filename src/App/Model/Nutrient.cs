@@ -238,11 +238,10 @@ namespace App.Model
 
 		#region Indexer
 
-		public Nutrient this[int id]
+		public Nutrient this[int index]
 		{
-			// The int index is looked up against string ids, so this finds nothing unless the ids
-			// are ints.
-			get { return (Nutrient)byId[id]; }
+			// The nutrient at that position in the list, as NamedItemList's int indexer.
+			get { return (Nutrient)items[index]; }
 		}
 
 		#endregion

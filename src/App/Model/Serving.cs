@@ -147,9 +147,9 @@ namespace App.Model
 				writer.WriteElementString( "Meal", (meal.Index+1).ToString() );
 
 			// A blank line writes no FoodId at all, so reading it back leaves foodId and food at
-			// their defaults.
-			if (food != Food.Empty)
-				writer.WriteElementString( "FoodId", food.FoodId.ToString() );
+			// their defaults; a line whose food was not found writes the id it was read with.
+			if (food != Food.Empty || foodId != -1)
+				writer.WriteElementString( "FoodId", (food != Food.Empty ? food.FoodId : foodId).ToString() );
 
 			// Uses the current culture, and ReadXml parses with the current culture too, so a file
 			// read under a different decimal separator may fail or misread.

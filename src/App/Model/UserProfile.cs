@@ -135,7 +135,7 @@ namespace App.Model
 			{
 				double start = startWeight * startWeightUnit.Name;
 				double perWeek = losePerWeek * losePerWeekUnit.Name;
-				int days = (date - startDate).Days;
+				int days = (date.Date - startDate.Date).Days;
 				double weight = start - perWeek * days / 7d;
 				// Factors convert to grams and then back to the requested unit. For example, 200
 				// lb is 90720 g, and with a kg unit that gives 90.72.
