@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Xml;
 using App.Commands;
 using App.Model;
@@ -125,6 +127,39 @@ namespace DietOrganizer.Tests
             Assert.Equal(5f, day.ExerciseLog[0].Minutes);
             Document.Open(first).Save(second);
             Assert.Equal(9999, Document.Open(second).GetCurrentUser().Entries[Day].FoodLines[0].FoodId);
+        }
+
+        [Fact]
+        public void DiarySavedUnderACommaDecimalCultureOpensWithTheSameNumbersUnderAnother()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Document german = Document.CreateNew();
+                Food apple = german.GetFoods().FindByName(Apple.Name);
+                Assert.Equal(0.17f, apple.Nutrients[Nutrient.TotalFat]);
+                DayEntry entry = german.GetCurrentUser().GetOrCreateEntry(Day);
+                FoodLine line = Line(apple, 1.5f, MeasurementUnit.GetById("medium"));
+                entry.FoodLines.Add(line);
+                Measurement weight = new Measurement();
+                weight.Kind = MeasurementKind.Weight;
+                weight.Value = 80.5f;
+                weight.Unit = MeasurementUnit.Kilogram;
+                entry.Measurements.Add(weight);
+                string file = Path.Combine(folder, "german.dto");
+                german.Save(file);
+
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                DayEntry day = Document.Open(file).GetCurrentUser().Entries[Day];
+                Assert.Equal(1.5f, day.FoodLines[0].Quantity);
+                Assert.Equal(line.Nutrients[Nutrient.Calories], day.FoodLines[0].Nutrients[Nutrient.Calories], 2);
+                Assert.Equal(80.5f, day.Measurements[MeasurementKind.Weight].Value);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Windows.Forms;
 using Core;
@@ -150,11 +151,11 @@ namespace App.Model
 
 			writer.WriteElementString( "ExerciseId", exerciseId.ToString() );
 			writer.WriteElementString( "Name", name );
-			writer.WriteElementString( "Calories", calories.ToString() );
-			writer.WriteElementString( "Qty", quantity.ToString() );
+			writer.WriteElementString( "Calories", calories.ToString( CultureInfo.InvariantCulture ) );
+			writer.WriteElementString( "Qty", quantity.ToString( CultureInfo.InvariantCulture ) );
 			// Both units are dereferenced, so they must be set before writing.
 			writer.WriteElementString( "QtyUnit", ((NamedItem)quantityUnit).Id );
-			writer.WriteElementString( "Weight", weight.ToString() );
+			writer.WriteElementString( "Weight", weight.ToString( CultureInfo.InvariantCulture ) );
 			writer.WriteElementString( "WeightUnit", ((NamedItem)weightUnit).Id );
 			
 			// Source is written only when it has content, so reading a record without it leaves
@@ -196,15 +197,14 @@ namespace App.Model
 							
 						case "Calories":
 							
-							// Parsing uses the current culture, like the ToString calls in
-							// WriteXml, so a file is read back correctly only under a matching
-							// number format.
-							calories = float.Parse( reader.ReadString() ); 
+							// Parsing uses the invariant culture, like the ToString calls in
+							// WriteXml, so a file reads back the same under any number format.
+							calories = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture ); 
 							break;		
 														
 						case "Qty":
 							
-							quantity = float.Parse( reader.ReadString() ); 
+							quantity = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture ); 
 							break;		
 							
 						case "QtyUnit":
@@ -214,7 +214,7 @@ namespace App.Model
 							
 						case "Weight":
 							
-							weight = float.Parse( reader.ReadString() ); 
+							weight = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture ); 
 							break;		
 							
 						case "WeightUnit":

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace App.Model
@@ -130,7 +131,7 @@ namespace App.Model
 				writer.WriteElementString( "ExerciseId", exercise.ExerciseId.ToString() );
 			}
 
-			writer.WriteElementString( "Minutes", minutes.ToString() );
+			writer.WriteElementString( "Minutes", minutes.ToString( CultureInfo.InvariantCulture ) );
 			
 			writer.WriteEndElement();
 		}
@@ -160,7 +161,7 @@ namespace App.Model
 				
 						case "Minutes":
 
-							minutes = float.Parse( reader.ReadString() );
+							minutes = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture );
 							break;						
 					}
 					

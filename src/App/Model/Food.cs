@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Collections;
 using System.Windows.Forms;
@@ -244,7 +245,7 @@ namespace App.Model
 			writer.WriteStartElement( FoodElement );
 			writer.WriteElementString( "FoodId", foodId.ToString() );
 			writer.WriteElementString( "Name", name );
-			writer.WriteElementString( "Qty", quantity.ToString() );
+			writer.WriteElementString( "Qty", quantity.ToString( CultureInfo.InvariantCulture ) );
 			writer.WriteElementString( "Unit", ((NamedItem)unit).Id );
 
 			if( foodGroup != FoodGroup.Undefined ) {
@@ -322,7 +323,7 @@ namespace App.Model
 							
 						case "Qty":
 							
-							quantity = float.Parse( reader.ReadString() );
+							quantity = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture );
 							break;		
 					
 						case "Unit":
@@ -355,7 +356,7 @@ namespace App.Model
 						case "FromQty":
 							
 							addPort = true;
-							tempPort.ToQty = float.Parse( reader.ReadString() );
+							tempPort.ToQty = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture );
 							break;		
 
 						case "FromUnit":
@@ -371,7 +372,7 @@ namespace App.Model
 						case "ToQty":
 							
 							addPort = true;
-							tempPort.FromQty = float.Parse( reader.ReadString() );
+							tempPort.FromQty = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture );
 							break;		
 							
 						case "ToUnit":

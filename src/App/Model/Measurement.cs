@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using Core;
 
@@ -56,7 +57,7 @@ namespace App.Model
 			// Cast to NamedItem because MeasurementKind and MeasurementUnit redefine Id with other
 			// types.
 			writer.WriteElementString( "Id", ((NamedItem)kind).Id );
-			writer.WriteElementString( "Value", amount.ToString() );
+			writer.WriteElementString( "Value", amount.ToString( CultureInfo.InvariantCulture ) );
 			writer.WriteElementString( "Unit", ((NamedItem)unit).Id );
 			writer.WriteEndElement();
 		}
@@ -78,7 +79,7 @@ namespace App.Model
 							kind = MeasurementKind.FindById( mvid );
 							break;
 						case "Value":
-							amount = float.Parse( reader.ReadString() );
+							amount = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture );
 							break;
 						case "Unit":
 							String unitId = reader.ReadString();

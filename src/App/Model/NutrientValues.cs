@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Xml;
 using Core;
 
@@ -133,7 +134,7 @@ namespace App.Model
 			{
 				// Positions are kept by commas, e.g. values 5, Missing, 2 write "5,,2".
 				if (values[i] != Missing)
-					sb.Append( values[i].ToString() );
+					sb.Append( values[i].ToString( CultureInfo.InvariantCulture ) );
 				// No trailing comma, so n values always produce n fields.
 				if (i != values.Length-1)
 					sb.Append( "," );
@@ -155,7 +156,7 @@ namespace App.Model
 					if (s == "")
 						values[index] = Missing;
 					else
-						values[index] = float.Parse( s );
+						values[index] = float.Parse( s, CultureInfo.InvariantCulture );
 					++index;
 					// Extra fields are dropped; with fewer fields the remaining slots keep their
 					// old values.
@@ -178,7 +179,7 @@ namespace App.Model
 			for (int i = 0; i < values.Length; ++i)
 			{
 				if (values[i] != Missing)
-					writer.WriteElementString( ((NamedItem)Nutrient.GetAt( i )).Id, values[i].ToString() );
+					writer.WriteElementString( ((NamedItem)Nutrient.GetAt( i )).Id, values[i].ToString( CultureInfo.InvariantCulture ) );
 			}
 			writer.WriteEndElement();
 		}
@@ -195,7 +196,7 @@ namespace App.Model
 					// registered here.
 					Nutrient n = Nutrient.FindById( reader.Name );
 					if (n != null)
-						values[((NamedItem)n).Index] = float.Parse( reader.ReadString() );
+						values[((NamedItem)n).Index] = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture );
 				}
 				else if (reader.NodeType == XmlNodeType.EndElement && reader.Name == endTag)
 				{

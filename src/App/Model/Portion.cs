@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using System.Xml;
 
@@ -83,11 +84,11 @@ namespace App.Model
 		public void WriteXml(Document db, XmlWriter writer, bool longForm) {
 			writer.WriteStartElement(PortionElement);
 
-			// Quantities are written with the current culture and read back the same way, so files
-			// move badly between cultures.
-			writer.WriteElementString("FromQty", fromQty.ToString());
+			// Quantities are written with the invariant culture and read back the same way, so files
+			// move between cultures.
+			writer.WriteElementString("FromQty", fromQty.ToString(CultureInfo.InvariantCulture));
 			writer.WriteElementString("FromUnit", ((Core.NamedItem)fromUnit).Id);
-			writer.WriteElementString("ToQty", toQty.ToString());
+			writer.WriteElementString("ToQty", toQty.ToString(CultureInfo.InvariantCulture));
 			writer.WriteElementString("ToUnit", ((Core.NamedItem)toUnit).Id);
 			
 			writer.WriteEndElement();
@@ -102,7 +103,7 @@ namespace App.Model
 				if (type == XmlNodeType.Element && !reader.IsEmptyElement) {
 					switch (reader.Name) {
 						case "FromQty":
-							fromQty = float.Parse(reader.ReadString());
+							fromQty = float.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 							break;
 						case "FromUnit":
 							// Unknown unit ids are created rather than rejected, so reading never
@@ -110,7 +111,7 @@ namespace App.Model
 							fromUnit = MeasurementUnit.GetOrAddById(reader.ReadString());
 							break;
 						case "ToQty":
-							toQty = float.Parse(reader.ReadString());
+							toQty = float.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 							break;
 						case "ToUnit":
 							toUnit = MeasurementUnit.GetOrAddById(reader.ReadString());

@@ -151,9 +151,9 @@ namespace App.Model
 			if (food != Food.Empty || foodId != -1)
 				writer.WriteElementString( "FoodId", (food != Food.Empty ? food.FoodId : foodId).ToString() );
 
-			// Uses the current culture, and ReadXml parses with the current culture too, so a file
-			// read under a different decimal separator may fail or misread.
-			writer.WriteElementString( "Qty", quantity.ToString() );
+			// Written and read with the invariant culture, so the file reads the same under any
+			// decimal separator.
+			writer.WriteElementString( "Qty", quantity.ToString( CultureInfo.InvariantCulture ) );
 			writer.WriteElementString( "Unit", ((NamedItem)unit).Id );
 
 			writer.WriteEndElement();
@@ -216,7 +216,7 @@ namespace App.Model
 							}
 							break;
 						case "Qty":
-							quantity = float.Parse( reader.ReadString() );
+							quantity = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture );
 							break;
 						case "Unit":
 							String u = reader.ReadString();

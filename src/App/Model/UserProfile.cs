@@ -272,24 +272,24 @@ namespace App.Model
 			writer.WriteStartElement(User);
 			writer.WriteElementString("Name", name);
 			writer.WriteElementString("Age", age.ToString());
-			// These numbers use the current culture, and ReadXml parses them the same way, so a
-			// file moved between cultures with different decimal marks may not read back.
-			writer.WriteElementString("Height", height.ToString());
+			// These numbers use the invariant culture, and ReadXml parses them the same way, so a
+			// file moved between cultures with different decimal marks reads back the same.
+			writer.WriteElementString("Height", height.ToString(CultureInfo.InvariantCulture));
 			writer.WriteElementString("HeightUnit", ((Core.NamedItem)heightUnit).Id);
 			writer.WriteElementString("Gender", gender.Id);
 			writer.WriteElementString("ActivityLevel", activityLevel.Id);
-			writer.WriteElementString("LosePerWeek", losePerWeek.ToString());
+			writer.WriteElementString("LosePerWeek", losePerWeek.ToString(CultureInfo.InvariantCulture));
 			writer.WriteElementString("LosePerWeekUnit", ((Core.NamedItem)losePerWeekUnit).Id);
-			writer.WriteElementString("TargetWeight", targetWeight.ToString());
+			writer.WriteElementString("TargetWeight", targetWeight.ToString(CultureInfo.InvariantCulture));
 			writer.WriteElementString("TargetWeightUnit", ((Core.NamedItem)targetWeightUnit).Id);
-			writer.WriteElementString("StartWeight", startWeight.ToString());
+			writer.WriteElementString("StartWeight", startWeight.ToString(CultureInfo.InvariantCulture));
 			writer.WriteElementString("StartWeightUnit", ((Core.NamedItem)startWeightUnit).Id);
 			// Date only, in yyyy/MM/dd, which is the pattern ReadXml sets on its format.
 			writer.WriteElementString("StartDate", string.Format("{0:yyyy/MM/dd}", startDate));
-			writer.WriteElementString("FatGoal", fatGoal.ToString());
-			writer.WriteElementString("CarbohydrateGoal", carbohydrateGoal.ToString());
-			writer.WriteElementString("ProteinGoal", proteinGoal.ToString());
-			writer.WriteElementString("AlcoholGoal", alcoholGoal.ToString());
+			writer.WriteElementString("FatGoal", fatGoal.ToString(CultureInfo.InvariantCulture));
+			writer.WriteElementString("CarbohydrateGoal", carbohydrateGoal.ToString(CultureInfo.InvariantCulture));
+			writer.WriteElementString("ProteinGoal", proteinGoal.ToString(CultureInfo.InvariantCulture));
+			writer.WriteElementString("AlcoholGoal", alcoholGoal.ToString(CultureInfo.InvariantCulture));
 			minimumNutrientGoals.WriteElements(writer, NutrientGoalsMin);
 			maximumNutrientGoals.WriteElements(writer, NutrientGoalsMax);
 
@@ -323,7 +323,7 @@ namespace App.Model
 							age = int.Parse(reader.ReadString());
 							break;
 						case "Height":
-							height = float.Parse(reader.ReadString());
+							height = float.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 							break;
 						case "HeightUnit":
 							// An unknown id gives a null unit, which then throws in any weight or
@@ -337,19 +337,19 @@ namespace App.Model
 							activityLevel = ActivityLevel.FromId(reader.ReadString());
 							break;
 						case "LosePerWeek":
-							losePerWeek = float.Parse(reader.ReadString());
+							losePerWeek = float.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 							break;
 						case "LosePerWeekUnit":
 							losePerWeekUnit = MeasurementUnit.GetById(reader.ReadString());
 							break;
 						case "TargetWeight":
-							targetWeight = float.Parse(reader.ReadString());
+							targetWeight = float.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 							break;
 						case "TargetWeightUnit":
 							targetWeightUnit = MeasurementUnit.GetById(reader.ReadString());
 							break;
 						case "StartWeight":
-							startWeight = float.Parse(reader.ReadString());
+							startWeight = float.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 							break;
 						case "StartWeightUnit":
 							startWeightUnit = MeasurementUnit.GetById(reader.ReadString());
@@ -358,16 +358,16 @@ namespace App.Model
 							startDate = DateTime.Parse(reader.ReadString(), format);
 							break;
 						case "FatGoal":
-							fatGoal = float.Parse(reader.ReadString());
+							fatGoal = float.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 							break;
 						case "CarbohydrateGoal":
-							carbohydrateGoal = float.Parse(reader.ReadString());
+							carbohydrateGoal = float.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 							break;
 						case "ProteinGoal":
-							proteinGoal = float.Parse(reader.ReadString());
+							proteinGoal = float.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 							break;
 						case "AlcoholGoal":
-							alcoholGoal = float.Parse(reader.ReadString());
+							alcoholGoal = float.Parse(reader.ReadString(), CultureInfo.InvariantCulture);
 							break;
 						case "NutrientGoalsMin":
 							minimumNutrientGoals.ReadElements(reader);
