@@ -137,6 +137,19 @@ namespace DietOrganizer.Tests
             Assert.Same(Exercise("Walking"), user.Entries[Day.AddDays(2)].ExerciseLog[0].Exercise);
         }
 
+        [Fact]
+        public void ReplaceAllBackwardReplacesEachMatchOnceWhenTheNewTextStartsWithTheOld()
+        {
+            user.GetOrCreateEntry(Day).Notes = "hello hello";
+            FindReplaceForm find = new FindReplaceForm();
+            Tab(find, 2);
+            Named<RadioButton>(find, "rbBackward").Checked = true;
+            find.FindText = "hello";
+            find.ReplaceText = "helloWorld";
+            Assert.Equal(2, ReplaceAll(find));
+            Assert.Equal("helloWorld helloWorld", user.Entries[Day].Notes);
+        }
+
         // Replace All's loop (stopped if it runs on), without the message box it ends with.
         private static int ReplaceAll(FindReplaceForm find)
         {

@@ -990,10 +990,14 @@ namespace App.Views
 					// Goes through the main form so the edit becomes an undoable command.
 					AppHost.MainWindow.ShowNotes( currentUser, entry, entryIndex, txtFind.Text.Length, txtReplace.Text );
 					replaceCount++;
-					// Skips past the inserted text; MoveToNextLine adds the last 1. Example:
+					// Forward, skips past the inserted text; MoveToNextLine adds the last 1. Example:
 					// "hello" replaced by "helloWorld" at 0 puts entryIndex at 9, and the next
-					// test starts at 10, so the new text is not matched again.
-					entryIndex += txtReplace.Text.Length - 1; // to avoid endless cycle (when helloWorld --> hello -> helloWorldWorld)
+					// test starts at 10, so the new text is not matched again. Backward, the next
+					// test starts before the inserted text, so entryIndex stays.
+					if ( !rbBackward.Checked )
+					{ // forward
+						entryIndex += txtReplace.Text.Length - 1; // to avoid endless cycle (when helloWorld --> hello -> helloWorldWorld)
+					}
 				}
 			}
 		}
