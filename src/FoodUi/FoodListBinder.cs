@@ -33,8 +33,8 @@ namespace FoodUi
 		}
 		
 		/// <summary>
-		/// Detaches the model events added in the constructor. The ViewHiding registrations and the
-		/// Cleared handler stay attached.
+		/// Detaches the model events, the action handler registrations and the Cleared handler
+		/// added in the constructor.
 		/// </summary>
 		public
 		void Unsubscribe()
@@ -44,6 +44,9 @@ namespace FoodUi
 			App.Model.AppHost.EntryListAdded -= new App.Model.EntryListRemovedHandler(OnListAdded);
 			App.Model.AppHost.EntryListUpdated -= new App.Model.EntryListMovedHandler(OnListMoved);
 			App.Model.AppHost.StateChanged -= new App.Model.StateChangedHandler(OnStateChanged);
+			App.Model.AppHost.Views.Remove(lineActions);
+			App.Model.AppHost.Views.Remove(listActions);
+			App.Model.AppHost.Cleared -= new App.Model.RefreshHandler(OnCleared);
 		}
 		
 		

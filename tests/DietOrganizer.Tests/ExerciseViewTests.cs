@@ -98,6 +98,19 @@ namespace DietOrganizer.Tests
             Assert.Equal(0, grid.LineCount);
         }
 
+        [Fact]
+        public void AnUnsubscribedLineViewLeavesTheHostsViewsAndIsNoLongerReloaded()
+        {
+            int views = AppHost.Views.Count;
+            ExerciseLineView discarded = new ExerciseLineView();
+            discarded.Unsubscribe();
+            Assert.Equal(views, AppHost.Views.Count);
+            System.Drawing.Font font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 20f);
+            discarded.Font = font;
+            AppHost.OnCleared();
+            Assert.Same(font, discarded.Font);
+        }
+
         private void Add(string exercise)
         {
             AddLine(day, Exercise(exercise), day.ExerciseLog.Count, grid);

@@ -23,11 +23,8 @@ namespace App.Views2
 			App.Model.AppHost.ListLineAdded += new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
 			App.Model.AppHost.ListLineUpdated += new App.Model.EntryItemMovedHandler(HandleLineMoved);
 			
-			// This registration is not undone in Unsubscribe.
 			App.Model.AppHost.Views.Add(contextMenu);
 
-			// Cleared is not removed in Unsubscribe either, so HandleRefresh can still run after
-			// it.
 			App.Model.AppHost.Cleared += new App.Model.RefreshHandler(HandleRefresh);
 
 			App.Model.AppHost.StateChanged += new App.Model.StateChangedHandler(HandleStateChanged);
@@ -43,6 +40,9 @@ namespace App.Views2
 			App.Model.AppHost.ListLineAdding -= new App.Model.EntryItemAddedHandler(HandleLinesChanged);
 			App.Model.AppHost.ListLineAdded -= new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
 			App.Model.AppHost.ListLineUpdated -= new App.Model.EntryItemMovedHandler(HandleLineMoved);		
+
+			App.Model.AppHost.Views.Remove(contextMenu);
+			App.Model.AppHost.Cleared -= new App.Model.RefreshHandler(HandleRefresh);
 
 			App.Model.AppHost.StateChanged -= new App.Model.StateChangedHandler(HandleStateChanged);
 		}
