@@ -179,7 +179,9 @@ public void RebuildOptions() {
 			optionsPanel.Controls.Add( optionsControl );
 			optionsControl.BringToFront();
 			
-			// Inherit the visible setting from whatever was there before.
+			// Inherit the visible setting from whatever was there before; the header a report
+			// with no options hid comes back with the options.
+			optionsHeader.Visible = true;
 			optionsPanel.Visible = optionsVisible;
 			
 			// Set the height of the control to be slightly larger than what we need.

@@ -57,6 +57,18 @@ namespace DietOrganizer.Tests
         }
 
         [Fact]
+        public void TheOptionsHeaderComesBackWithTheOptionsAfterAReportWithNone()
+        {
+            ReportContainer view = new ReportContainer();
+            view.OptionsVisible = true;
+            ReportBase plain = new ReportBase("Plain", view);
+            view.Reports.Add(plain);
+            view.SelectReport(plain);
+            view.SelectReport(Report<SimpleReport>(view));
+            Assert.True(FoodViewTests.Find<Control>(view, "optionsHeader").Visible);
+        }
+
+        [Fact]
         public void FoodIntakeSumsEachFoodInRangeInDescendingOrderOfTheChosenNutrient()
         {
             Eat(Day, "Apple", 400);     // 208 kcal, 1.04 g protein
