@@ -38,6 +38,11 @@ previewWhenLoaded;
 private bool
 promptOnPrint;
 
+// The temp file holding the page shown last; it is deleted when the next page is shown or at
+// Dispose.
+private string
+tempFile;
+
 public HtmlBrowser() {
 	components = null;
 	this.InitializeComponent();
@@ -46,6 +51,9 @@ public HtmlBrowser() {
 protected override void Dispose( bool disposing ) {
 	if( disposing && components != null ) {
 		components.Dispose();
+	}
+	if( disposing && tempFile != null ) {
+		File.Delete ( tempFile );
 	}
 	base.Dispose( disposing );
 }
@@ -84,16 +92,16 @@ public bool NavigateToHtml( string s ) {
 	bool rv = false;
 	
 	try {
-		// The HTML is written to a new temp file, because Navigate needs a path. The file is not
-		// deleted here.
+		// The HTML is written to a new temp file, because Navigate needs a path. The previous
+		// page's file is deleted once this one is shown.
 		string
 		fileName = Path.GetTempFileName();
 		
-		StreamWriter
-		writer = new StreamWriter ( fileName, false );
-		writer.Write ( s );
-		writer.Flush();
-		writer.Close();
+		using ( StreamWriter
+		writer = new StreamWriter ( fileName, false ) ) {
+			writer.Write ( s );
+			writer.Flush();
+		}
 
 		// Boxed placeholders fill Navigate's optional ref arguments.
 		object
@@ -102,10 +110,15 @@ public bool NavigateToHtml( string s ) {
 		webBrowser.Navigate ( fileName, ref missing, ref missing, ref missing, ref missing );
 		
 		rv = true;
+
+		if ( tempFile != null ) {
+			File.Delete ( tempFile );
+		}
+		tempFile = fileName;
 		
 	} catch ( Exception e ) {
-		// Errors are only logged, and the method returns false. The when-loaded flags below are
-		// still set in that case.
+		// Errors are only logged, and the method returns false. The when-loaded requests below
+		// are then not made.
 		Console.WriteLine ( e );
 	}
 	
@@ -114,10 +127,11 @@ public bool NavigateToHtml( string s ) {
 
 // Loads a document from a string, and then prints that document.
 public void PrintHtmlWhenLoaded( string s, bool promptUser ) {
-	NavigateToHtml ( s );
 	// The flags are set after Navigate starts, and they are read in OnDocumentComplete.
-	promptOnPrint = promptUser;
-	printWhenLoaded = true;
+	if ( NavigateToHtml ( s ) ) {
+		promptOnPrint = promptUser;
+		printWhenLoaded = true;
+	}
 }
 
 // Loads a document from an address, and then prints that document.
@@ -144,8 +158,9 @@ public bool OpenUrl( string url, bool promptUser ) {
 
 // Loads a document from a string, and then previews that document.
 public void PreviewHtmlWhenLoaded( string s ) {
-	NavigateToHtml ( s );
-	previewWhenLoaded = true;
+	if ( NavigateToHtml ( s ) ) {
+		previewWhenLoaded = true;
+	}
 }
 
 // Tells whether we are downloading a document.

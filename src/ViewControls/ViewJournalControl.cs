@@ -290,8 +290,8 @@ public partial class EditableTextBox
 			if ( SelectionLength > 0 ) {
 				EditText ( SelectionStart, SelectionLength, "" );
 			} else if ( SelectionStart > 0 ) {
-				// Backspace after a '\n' removes two characters, the assumed "\r\n" pair.
-				if ( Text.Substring ( SelectionStart - 1, 1 ) == "\n" ) {
+				// Backspace after a "\r\n" pair removes both characters; a lone '\n' goes alone.
+				if ( SelectionStart > 1 && Text.Substring ( SelectionStart - 2, 2 ) == "\r\n" ) {
 					EditText ( SelectionStart -2 , 2, "" );
 				} else {
 					EditText ( SelectionStart - 1, 1, "" );

@@ -52,9 +52,10 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
 
  protected virtual void OnIngredientsChanged()
   {
-  if (ingredientsChanged != null)
+  Callback handler = ingredientsChanged;
+  if (handler != null)
    {
-   ingredientsChanged();
+   handler();
    }
 
   }
