@@ -64,6 +64,8 @@ namespace Charting
 						}
 
 						g.FillRectangle(brush, r);
+						brush.Dispose();
+						pen.Dispose();
 						hitInfoList.Add(new HitInfo(r, ds2, j));
 
 						// Example: values 3 then 2 give segments 0..3 and 3..5.

@@ -50,9 +50,9 @@ namespace Charting {
 							bar = new Rectangle(yPos, xPos, chart.BarWidth, Math.Abs(xPos - originPos));
 					} else { // vertical, left, right
 						if (originPos < xPos)
-							bar = new Rectangle(xPos, yPos, Math.Abs(xPos - originPos), chart.BarWidth);
-						else
 							bar = new Rectangle(originPos, yPos, Math.Abs(xPos - originPos), chart.BarWidth);
+						else
+							bar = new Rectangle(xPos, yPos, Math.Abs(xPos - originPos), chart.BarWidth);
 					}
 						
 					g.FillRectangle(brush, bar);

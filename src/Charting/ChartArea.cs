@@ -124,6 +124,8 @@ namespace Charting
 				if (!axes.Contains(plot.Axis))
 					axes.Add(plot.Axis);
 
+				if (plot.Renderer == null)
+					continue;
 				if (plot.Renderer.Mode == RenderMode.Selected)
 				{
 					numSpokePlots ++;

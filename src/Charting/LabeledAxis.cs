@@ -198,8 +198,8 @@ namespace Charting {
 				
 			// Chooses the first tick: ViewMin itself when it sits on a step boundary, otherwise
 			// the next multiple of valueStep above it.
-			if (Math.Floor(x.ViewMin/this.step) == (x.ViewMin/valueStep)) {
-				value = Math.Floor(x.ViewMin/this.step)*valueStep;
+			if (Math.Floor(x.ViewMin/valueStep) == (x.ViewMin/valueStep)) {
+				value = Math.Floor(x.ViewMin/valueStep)*valueStep;
 			} else {
 				value = Math.Floor(x.ViewMin/valueStep)*valueStep + valueStep;
 			}

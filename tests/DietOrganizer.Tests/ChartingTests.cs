@@ -141,6 +141,38 @@ namespace DietOrganizer.Tests
             Assert.Equal(day.AddDays(9), picker.SelectionEnd);
         }
 
+        [Fact]
+        public void HorizontalBarsRunFromZeroTicksStartOnABoundaryMinimumAndAPlotWithoutRendererIsSkipped()
+        {
+            ChartArea chart = new ChartArea();
+            chart.PlotArea = new RectangleF(0, 0, 100, 100);
+            chart.TitleFont = SystemFonts.DefaultFont;
+            LabeledAxis periods = new LabeledAxis(ScaleKind.Linear);  // bars laid out top to bottom
+            periods.Minimum = 50;
+            periods.Maximum = 170;  // ticks every 10, from 50
+            ArrayList ticks = new ArrayList();
+            periods.FormatLabel += (axis, v) => { ticks.Add(v); return v.ToString(); };
+            chart.Axis = periods;
+            LabeledAxis values = new LabeledAxis(ScaleKind.Date);
+            values.Maximum = 10;
+            DataSeries series = new DataSeries("Fat");
+            series.AddPoint(100, 5);
+            PlotGroup plot = new PlotGroup(values, new BarRenderer2());
+            plot.AddDataSet(series);
+            chart.AddPlot(plot);
+            chart.AddPlot(new PlotGroup(values, null));
+            ArrayList hits = new ArrayList();
+            using (Bitmap bitmap = new Bitmap(400, 300))
+            using (Graphics g = Graphics.FromImage(bitmap))
+                chart.Draw(g, new Rectangle(0, 0, 400, 300), hits);
+            Assert.Equal(50.0, ticks[0]);
+            AxisMapper mapper = new AxisMapper(chart.PlotArea, chart.Bounds);
+            mapper.Axis = values;
+            Assert.Single(hits);
+            Assert.Equal(mapper.ValueToPixel(0), Bar(hits, 0).Left);
+            Assert.Equal(mapper.ValueToPixel(5), Bar(hits, 0).Right);
+        }
+
         // Paints the control as the window would and gives the hit regions it drew.
         private static ArrayList Paint(ChartControl control)
         {
