@@ -60,6 +60,8 @@ namespace Charting {
 					// Now all plot objects are rectangles.
 					hitInfoList.Add(new HitInfo(bar, dataSet, j));
 				}
+				brush.Dispose();
+				pen.Dispose();
 			}
 		}
 	} // class BarRenderer2

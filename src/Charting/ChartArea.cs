@@ -252,7 +252,7 @@ namespace Charting
 				Font fnt = new Font(titleFont, FontStyle.Bold);
 				SizeF sizeF = g.MeasureString(title, titleFont, 0, sf);
 				Rectangle r = new Rectangle(rect.X, rect.Y, rect.Width, (int)(sizeF.Height * 3 / 2));
-				g.DrawString(title, titleFont, Brushes.Black, r, sf);
+				g.DrawString(title, fnt, Brushes.Black, r, sf);
 				fnt.Dispose();
 				sf.Trimming = StringTrimming.EllipsisCharacter;
 			}
@@ -352,6 +352,7 @@ namespace Charting
 					}
 				}
 			}
+			sf.Dispose();
 		}
 
 		/// <summary>
@@ -437,7 +438,8 @@ namespace Charting
 			Bitmap bitmap = new Bitmap(width, height);
 			ArrayList hitInfoList = new ArrayList();
 			// The hit list is discarded; click tracking does not apply to a saved image.
-			Draw(Graphics.FromImage(bitmap), new Rectangle(0, 0, width, height), hitInfoList);
+			using (Graphics g = Graphics.FromImage(bitmap))
+				Draw(g, new Rectangle(0, 0, width, height), hitInfoList);
 			bitmap.Save(fileName, System.Drawing.Imaging.ImageFormat.Gif);
 			bitmap.Dispose();
         }

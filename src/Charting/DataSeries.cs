@@ -97,6 +97,7 @@ namespace Charting
 		public void ClearPoints()
 		{
 			values.Clear();
+			this.nextX = 0;
 		}
 
 		/// <summary>

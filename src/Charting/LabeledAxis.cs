@@ -285,6 +285,8 @@ namespace Charting {
 				cur = x.ValueToPixel(curValue);
 				i++;
 			}
+			p1.Dispose();
+			sf.Dispose();
 		}
 	} // class LabeledAxis
 }

@@ -72,6 +72,8 @@ namespace Charting
 						y = yy;
 					}
 				}
+				brush.Dispose();
+				pen.Dispose();
 			}
 		}
 	}
