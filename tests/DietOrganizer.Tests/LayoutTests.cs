@@ -62,6 +62,22 @@ namespace DietOrganizer.Tests
             Assert.Equal(plain.MaxWidth, table.MaxWidth);
         }
 
+        [Fact]
+        public void RowSpanInTheLastColumnEndsAfterAShorterRow()
+        {
+            Style style = new Style("default", null);
+            TableBox table = new TableBox(style, 0);
+            table.StartRow();
+            table.AddCell(Text("A", style), style, 1, 1, 0, 0);
+            Assert.Equal(1, table.AddCell(Text("B", style), style, 2, 1, 0, 0).ColumnIndex);
+            table.StartRow();
+            table.AddCell(Text("C", style), style, 1, 1, 0, 0);
+            table.StartRow();
+            table.AddCell(Text("D", style), style, 1, 1, 0, 0);
+            // B covers the first two rows only, so E goes under it.
+            Assert.Equal(1, table.AddCell(Text("E", style), style, 1, 1, 0, 0).ColumnIndex);
+        }
+
         private static BlockBox Text(string text, Style style)
         {
             BlockBox box = new BlockBox(style);

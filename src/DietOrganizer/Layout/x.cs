@@ -980,6 +980,15 @@ namespace DietOrganizer.Layout {
 		}
 		
 		public void StartRow() {
+			// Covered columns right of the last row's last cell were not passed by AddCell: each
+			// uses up one remaining row of its span here, as a skip in AddCell does.
+			while (currentColumn < columns.Count) {
+				TableBox.TableColumn col = (TableBox.TableColumn)columns[currentColumn];
+				if (col.RowSpanRemaining > 0) {
+					col.RowSpanRemaining--;
+				}
+				currentColumn++;
+			}
 			currentRow++;
 			if (rows.Count < currentRow + 1) {
 				rows.Add(new TableRow());
@@ -998,7 +1007,7 @@ namespace DietOrganizer.Layout {
 			TableBox.TableColumn col;
 			
 			// This loop only skips covered columns to the left of the new cell. Covered columns
-			// further right are not decremented here.
+			// further right are decremented by the next StartRow.
 			while (currentColumn < columns.Count) {
 				col = (TableBox.TableColumn)columns[currentColumn];
 				if (col.RowSpanRemaining == 0) {
