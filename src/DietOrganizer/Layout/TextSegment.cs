@@ -90,6 +90,7 @@ namespace DietOrganizer.Layout
 			if (base.Parent.BackColor != this.BackColor)
 				g.FillRectangle(this.BackColor, rect);
 			g.DrawString(toPaint, base.Font, base.ForeColor, rect, format);
+			format.Dispose();
 		}
 	}
 }

@@ -32,9 +32,9 @@ namespace DietOrganizer.Layout {
 		}
 
 		public void LoadFile(string fileName) {
-			FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-			Load(stream);
-			stream.Close();
+			using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read)) {
+				Load(stream);
+			}
 		}
 
 		public void LoadString(string xmlString) {
@@ -66,12 +66,12 @@ namespace DietOrganizer.Layout {
 								int nWidth = 0;
 
 								string sWidth = reader.GetAttribute("width");
-								// Only a percent table width is read. Any other width leaves the
-								// table without a percent width. int.Parse throws on non-numeric
-								// input.
+								// Only a percent table width is read. Any other width, or a
+								// percent that is not a plain integer, leaves the table without a
+								// percent width.
 								if ((sWidth != null) && (sWidth.EndsWith("%"))) {
 									sWidth = sWidth.Substring(0, sWidth.Length - 1);
-									nWidth = int.Parse(sWidth);
+									int.TryParse(sWidth, out nWidth);
 								}
 
 								TableBox ttable = new TableBox(ftable, nWidth);
@@ -181,14 +181,15 @@ namespace DietOrganizer.Layout {
 			string sRowSpan = reader.GetAttribute("rowspan");
 			string sWidth = reader.GetAttribute("width");
 
-			if (sColSpan != null) {nColSpan = int.Parse(sColSpan);}
-			if (sRowSpan != null) {nRowSpan = int.Parse(sRowSpan);}
+			// A value that is not a plain integer is ignored: the span stays 1 and the width 0.
+			if ((sColSpan != null) && !int.TryParse(sColSpan, out nColSpan)) {nColSpan = 1;}
+			if ((sRowSpan != null) && !int.TryParse(sRowSpan, out nRowSpan)) {nRowSpan = 1;}
 			if (sWidth != null) {
 				if (sWidth.EndsWith("%")) {
 					sWidth = sWidth.Substring(0, sWidth.Length - 1);
-					nPercentWidth = int.Parse(sWidth);
+					int.TryParse(sWidth, out nPercentWidth);
 				} else {
-					nPixelWidth = int.Parse(sWidth);
+					int.TryParse(sWidth, out nPixelWidth);
 				}
 			}
 
@@ -1159,14 +1160,14 @@ namespace DietOrganizer.Layout {
 			} else {
 				// The spare width is split in proportion to each column's maximum width. With
 				// spare 60 and column maximums 100 and 200, the columns gain 20 and 40. If every
-				// maximum is 0, the ratio divides 0 by 0.
+				// maximum is 0, the columns share it evenly.
 				int avgWidth = layoutWidth - MinWidth;
 				int difWidths = 0;
 				foreach (TableBox.TableColumn cell in columns) {
 					difWidths += cell.MaxWidth;
 				}
 				foreach (TableBox.TableColumn cell in columns) {
-					cell.WidthRatio = (float)((float)cell.MaxWidth / (float)difWidths);
+					cell.WidthRatio = (difWidths == 0) ? 1f / columns.Count : (float)((float)cell.MaxWidth / (float)difWidths);
 				}
 					
 				// Fixed overhead taken off before percent columns are sized. A percent column
@@ -1210,10 +1211,11 @@ namespace DietOrganizer.Layout {
 					}
 					cell.Element.Layout(g, cell.Width - Padding * 2 - Margin * 2);
 					int rowHeight = cell.Element.Height + Padding * 2 + Margin * 2;
+					// A rowspan that runs past the last row ends at the last row.
+					cell.RowSpan = System.Math.Min(cell.RowSpan, rows.Count - rIndex);
 					if (cell.RowSpan > 1) {
 						// A row-spanning cell's height is shared evenly across its rows, and each
-						// later row is raised to at least that share. rows[i] is read directly, so
-						// a rowspan that runs past the last row throws.
+						// later row is raised to at least that share.
 						int cellHeight = rowHeight / cell.RowSpan;
 						height = System.Math.Max(height, cellHeight);
 						for (int i = rIndex + 1; i < rIndex + cell.RowSpan; i++) {
