@@ -312,7 +312,7 @@ namespace Widgets {
 		protected override void OnGotFocus(EventArgs e) {
 			// While editing, focus that lands on the list is passed to the editor so typing goes
 			// on in the open field.
-			if (Editing == true && !ContainsFocus) {
+			if (Editing == true && !EditorControl.ContainsFocus) {
 				EditorControl.Focus();
 			}
 			base.OnGotFocus (e);
@@ -402,6 +402,7 @@ namespace Widgets {
 					BeginEdit(false);
 				}
 			}
+			base.OnDoubleClick(e);
 		}
 
 		/// <summary>

@@ -850,7 +850,7 @@ namespace Widgets {
 			// The timer runs at the 100 millisecond interval set in the constructor, so holding
 			// the mouse above or below the parent moves the current row by one row ten times a
 			// second.
-			if (CurrentRow != null && AllowSelectionChange() == true) {
+			if (CurrentRow != null && AnchorRow != null && AllowSelectionChange() == true) {
 				Point p = PointToClient(Control.MousePosition);
 				int ixCurrentRow = CurrentRow.Index;
 				Rectangle parentBounds = parent.ViewportRect;
@@ -871,6 +871,7 @@ namespace Widgets {
 					SelectRange(row.Index, row.Index, true);
 				}
 				SetCurrentRow(row, false);
+				OnSelectionChanged();
 			}
 		}
     
@@ -903,8 +904,7 @@ namespace Widgets {
 			int larger = Math.Max(from, to);
 			for (int i = smaller; i <= larger; i++) {
 				GridRow row2 = (GridRow)RowList[i];
-				// Rows are always set to selected here whatever the select argument holds.
-				row2.Selected = true;
+				row2.Selected = select;
 			}
 		}
 
