@@ -290,6 +290,7 @@ namespace Widgets {
 				renderField.Offset(row.Area.X, row.Area.Y);
 				g.DrawLine(drawPen, renderField.Right, row.Area.Top, renderField.Right, row.Area.Bottom-1);
 			}
+			drawPen.Dispose();
 
 				if ((row == CurrentRow) && focused) {
 					// A row type with no fields shows the focus rectangle around the whole row;

@@ -70,7 +70,10 @@ namespace Widgets
 						// Each fill starts one pixel past the previous cell's right edge, so the
 						// separator lines drawn below stay visible. For example, with cell rights
 						// of 49 and 99, the fills cover 0 to 49 and 50 to 99.
-						g.FillRectangle(new SolidBrush(cell.Color), left, row.Area.Y, cell.Bounds.Right - left, row.Area.Height - 1);
+						using (SolidBrush brush = new SolidBrush(cell.Color))
+						{
+							g.FillRectangle(brush, left, row.Area.Y, cell.Bounds.Right - left, row.Area.Height - 1);
+						}
 					}
 					g.DrawLine(pen, cell.Bounds.Right, row.Area.Top, cell.Bounds.Right, row.Area.Bottom - 1);
 					left = cell.Bounds.Right + 1;
@@ -114,6 +117,9 @@ namespace Widgets
 					g.DrawRectangle(whitePen, r);
 				}
 			}
+			pen.Dispose();
+			whitePen.Dispose();
+			blackPen.Dispose();
 		}
 
 		public override int GetFieldCount(int type)

@@ -529,6 +529,7 @@ namespace Widgets {
 				Rectangle stringRect = row.Area;
 				stringRect.Inflate(-2, -1);
 				g.DrawString(row.Data.ToString(), Font, paintBrush, stringRect, style);
+				style.Dispose();
 
 			}
 		}
@@ -569,9 +570,9 @@ namespace Widgets {
 		/// <returns>GridRow.</returns>
 		public GridRow RowAtY(int y) {
 			foreach (GridRow row in RowList) {
-				// The test is exclusive at the top and inclusive at the bottom, unlike
-				// Rectangle.Contains; a y exactly on a row's top edge belongs to the row above.
-				if (row.Bounds.Y < y && y <= row.Bounds.Bottom)
+				// The test is inclusive at the top and exclusive at the bottom, like
+				// Rectangle.Contains; a y exactly on a row's top edge belongs to that row.
+				if (row.Bounds.Y <= y && y < row.Bounds.Bottom)
 					return row;
 			}
 			return null;
