@@ -290,6 +290,7 @@ namespace Widgets {
 				renderField.Offset(row.Area.X, row.Area.Y);
 				g.DrawLine(drawPen, renderField.Right, row.Area.Top, renderField.Right, row.Area.Bottom-1);
 			}
+			drawPen.Dispose();
 
 				if ((row == CurrentRow) && focused) {
 					// A row type with no fields shows the focus rectangle around the whole row;
@@ -312,7 +313,7 @@ namespace Widgets {
 		protected override void OnGotFocus(EventArgs e) {
 			// While editing, focus that lands on the list is passed to the editor so typing goes
 			// on in the open field.
-			if (Editing == true && !ContainsFocus) {
+			if (Editing == true && !EditorControl.ContainsFocus) {
 				EditorControl.Focus();
 			}
 			base.OnGotFocus (e);
@@ -402,6 +403,7 @@ namespace Widgets {
 					BeginEdit(false);
 				}
 			}
+			base.OnDoubleClick(e);
 		}
 
 		/// <summary>

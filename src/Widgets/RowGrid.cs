@@ -529,6 +529,7 @@ namespace Widgets {
 				Rectangle stringRect = row.Area;
 				stringRect.Inflate(-2, -1);
 				g.DrawString(row.Data.ToString(), Font, paintBrush, stringRect, style);
+				style.Dispose();
 
 			}
 		}
@@ -569,9 +570,9 @@ namespace Widgets {
 		/// <returns>GridRow.</returns>
 		public GridRow RowAtY(int y) {
 			foreach (GridRow row in RowList) {
-				// The test is exclusive at the top and inclusive at the bottom, unlike
-				// Rectangle.Contains; a y exactly on a row's top edge belongs to the row above.
-				if (row.Bounds.Y < y && y <= row.Bounds.Bottom)
+				// The test is inclusive at the top and exclusive at the bottom, like
+				// Rectangle.Contains; a y exactly on a row's top edge belongs to that row.
+				if (row.Bounds.Y <= y && y < row.Bounds.Bottom)
 					return row;
 			}
 			return null;
@@ -850,7 +851,7 @@ namespace Widgets {
 			// The timer runs at the 100 millisecond interval set in the constructor, so holding
 			// the mouse above or below the parent moves the current row by one row ten times a
 			// second.
-			if (CurrentRow != null && AllowSelectionChange() == true) {
+			if (CurrentRow != null && AnchorRow != null && AllowSelectionChange() == true) {
 				Point p = PointToClient(Control.MousePosition);
 				int ixCurrentRow = CurrentRow.Index;
 				Rectangle parentBounds = parent.ViewportRect;
@@ -871,6 +872,7 @@ namespace Widgets {
 					SelectRange(row.Index, row.Index, true);
 				}
 				SetCurrentRow(row, false);
+				OnSelectionChanged();
 			}
 		}
     
@@ -903,8 +905,7 @@ namespace Widgets {
 			int larger = Math.Max(from, to);
 			for (int i = smaller; i <= larger; i++) {
 				GridRow row2 = (GridRow)RowList[i];
-				// Rows are always set to selected here whatever the select argument holds.
-				row2.Selected = true;
+				row2.Selected = select;
 			}
 		}
 
