@@ -48,9 +48,9 @@ namespace Widgets
 
         public void SendChar(char c)
         {
-            // Characters outside AllowedChars are ignored; an accepted one replaces the whole text
-            // and puts the caret after it.
-            if (this.textBox.AllowedChars.IndexOf(c) != -1)
+            // Characters outside a non-empty AllowedChars are ignored; an accepted one replaces the
+            // whole text and puts the caret after it.
+            if (this.textBox.AllowedChars == "" || this.textBox.AllowedChars.IndexOf(c) != -1)
             {
                 this.textBox.Text = c.ToString();
                 this.textBox.SelectionStart = 1;
@@ -71,14 +71,15 @@ namespace Widgets
 
         protected override void OnSizeChanged(EventArgs e)
         {
-            // The base handler is not called, so SizeChanged subscribers are not notified.
+            base.OnSizeChanged(e);
             this.LayoutEditor();
         }
 
         protected override void OnFontChanged(EventArgs e)
         {
-            this.LayoutEditor();
+            // The base passes the font to the inner box first, so the layout sees its new height.
             base.OnFontChanged(e);
+            this.LayoutEditor();
         }
 
         protected override void OnClick(EventArgs e)

@@ -75,8 +75,8 @@ namespace Widgets
 				int result = this.selectedIndex;
 				return result;
 			}
-			// Setting the same index does nothing. There is no range check, so SelectedTab can
-			// throw afterwards.
+			// Setting the same index does nothing. There is no range check; SelectedTab is null
+			// while the index is past the last tab.
 			set
 			{
 				if (this.selectedIndex != value)
@@ -96,7 +96,9 @@ namespace Widgets
 		{
 			get
 			{
-				TabStrip.TabItem result = this.ContentPadding[this.selectedIndex];
+				TabStrip.TabItem result = null;
+				if (this.selectedIndex < this.tabs.Count)
+					result = this.ContentPadding[this.selectedIndex];
 				return result;
 			}
 		}
