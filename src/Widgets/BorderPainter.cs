@@ -37,13 +37,15 @@ namespace  Widgets {
 				c2 = ControlPaint.Dark(color);				
 			}
 
-            // These pens are created per call and not disposed here.
+            // These pens are created per call and disposed at its end.
             Pen p1 = new Pen(c1);
             Pen p2 = new Pen(c2);
 	        g.DrawLine(p1, r.X, r.Y, r.X, r.Bottom - 1);
             g.DrawLine(p1, r.X, r.Y, r.Right - 1, r.Y);
 			g.DrawLine(p2, r.Right - 1, r.Bottom - 1, r.X, r.Bottom - 1);
 			g.DrawLine(p2, r.Right - 1, r.Bottom - 1, r.Right - 1, r.Y);
+			p1.Dispose();
+			p2.Dispose();
 		}
 
         //-------------------------------------------------------------------------

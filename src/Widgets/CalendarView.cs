@@ -187,7 +187,7 @@ public class CalendarView: FramedControl {
         g.FillEllipse(SystemBrushes.Highlight,item.Bounds);
       // Days from the neighbouring months that fill out the grid are drawn in gray.
       if ( dt.Month != ContentPadding.Month )
-        b = new SolidBrush(SystemColors.GrayText);
+        b = SystemBrushes.GrayText;
       if ( dt == selectedDate )
         b = SystemBrushes.HighlightText;
       s = String.Format("{0}",d);
@@ -225,7 +225,7 @@ public class CalendarView: FramedControl {
       if ( summaryWidth != 0 ) {
         r1 = new Rectangle(r1.Right-spacing-summaryWidth,spacing+headerHeight+spacing,summaryWidth,ClientSize.Height-spacing*3-headerHeight);
         cells.Add(new CellInfo(r1,SummaryCell,0));
-        r1 = new Rectangle(r1.Right-spacing-summaryWidth,spacing,summaryWidth,headerHeight);
+        r1 = new Rectangle(r1.X,spacing,summaryWidth,headerHeight);
         cells.Add(new CellInfo(r1,SummaryHeaderCell,0));
       }
       for ( int c = 0; c < x; c++ ) {
@@ -304,7 +304,6 @@ public class CalendarView: FramedControl {
     CellInfo item = HitTest(e.X,e.Y);
     if ( item != null ) {
       SelectedDate = gridStart.AddDays(item.Index);
-      OnSelectionChanged();
       OnDayActivated();
     }
   }

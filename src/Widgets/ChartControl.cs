@@ -95,6 +95,7 @@ public partial class ChartControl : FramedControl, IActionHandler {
 
   protected override void OnFontChanged( EventArgs e ) {
     chartData.TitleFont = Font;
+    base.OnFontChanged(e);
   }
 
   protected override void OnMouseUp( MouseEventArgs e ) {

@@ -67,7 +67,9 @@ namespace Widgets
 			layoutRectangle.X += 4;
 			// The 22 pixels reserved on the right keep the title text clear of the close button.
 			layoutRectangle.Width -= 22;
-			g.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), layoutRectangle, stringFormat);
+			using (Brush brush = new SolidBrush(this.ForeColor))
+				g.DrawString(this.Text, this.Font, brush, layoutRectangle, stringFormat);
+			stringFormat.Dispose();
 			BorderPainter.DrawInsetRectangle(g, rect, SystemPens.ControlDark);
 		}
 

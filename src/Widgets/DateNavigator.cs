@@ -124,6 +124,7 @@ public class DateNavigator : FramedControl {
     string s = String.Format("{0:MMMM yyyy}",calendar.SelectedDate);
     g.FillRectangle(SystemBrushes.ControlDark,new Rectangle(0,0,Width,captionHeight));
     g.DrawString(s,Font,SystemBrushes.ControlLightLight,captionRect,f);
+    f.Dispose();
   }
 
   protected override void OnGotFocus( EventArgs e ) {

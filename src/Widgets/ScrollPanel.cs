@@ -96,6 +96,7 @@ namespace Widgets
 			}
 			else
 			{
+				this.header = null;
 				this.headerPanel.Height = 0;
 			}
 			if (margin != null)
@@ -109,6 +110,7 @@ namespace Widgets
 			}
 			else
 			{
+				this.margin = null;
 				this.marginPanel.Width = 0;
 			}
 			this.Recalculate();
@@ -228,16 +230,16 @@ namespace Widgets
 
 		private void SetVerticalValue(int value)
 		{
-			// The usable top value is Maximum minus LargeChange. For example, content 500 high in
-			// a viewport 200 high gives a Maximum of 499 and a limit of 299.
-			int val = this.vScrollBar.Maximum - this.vScrollBar.LargeChange;
+			// The usable top value is Maximum minus LargeChange plus one. For example, content 500
+			// high in a viewport 200 high gives a Maximum of 499 and a limit of 300.
+			int val = this.vScrollBar.Maximum - this.vScrollBar.LargeChange + 1;
 			int min = this.vScrollBar.Minimum;
 			this.vScrollBar.Value = Math.Max(min, Math.Min(val, value));
 		}
 
 		private void SetHorizontalValue(int value)
 		{
-			int val = this.hScrollBar.Maximum - this.hScrollBar.LargeChange;
+			int val = this.hScrollBar.Maximum - this.hScrollBar.LargeChange + 1;
 			int min = this.hScrollBar.Minimum;
 			this.hScrollBar.Value = Math.Max(min, Math.Min(val, value));
 		}
