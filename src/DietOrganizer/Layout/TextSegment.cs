@@ -9,7 +9,7 @@ namespace DietOrganizer.Layout
 		private int startLine;
 		private int endLine;
 		private int offset;
-		public new TextRun Parent
+		public TextRun TextRun
 		{
             get
             {
@@ -17,7 +17,7 @@ namespace DietOrganizer.Layout
                 return ret;
             }
         }
-		public int SegmentIndex
+		public int StartLine
 		{
             get
             {
@@ -25,7 +25,7 @@ namespace DietOrganizer.Layout
                 return ret;
             }
         }
-		public new int Font
+		public int EndLine
 		{
             get
             {
@@ -33,7 +33,7 @@ namespace DietOrganizer.Layout
                 return ret;
             }
         }
-		public new int ForeColor
+		public int Offset
 		{
             get
             {
