@@ -698,7 +698,7 @@ namespace DietOrganizer.Layout {
 			Style = style;
 		}
 
-		public string Parent {
+		public string Text {
 			get {
 				string _unameoriginal_rv = text;
 				return _unameoriginal_rv;
@@ -910,7 +910,7 @@ namespace DietOrganizer.Layout {
 			public LayoutBox Element;
 			public int ColumnIndex;
 
-			public LayoutBox Parent {
+			public LayoutBox Content {
 				get {
 					LayoutBox _unameoriginal_rv = Element;
 					return _unameoriginal_rv;
@@ -972,7 +972,7 @@ namespace DietOrganizer.Layout {
 			this.percentWidth = percentWidth;
 		}
 
-		public int Parent {
+		public int PercentWidth {
 			get {
 				int _unameoriginal_rv = percentWidth;
 				return _unameoriginal_rv;
@@ -1022,7 +1022,7 @@ namespace DietOrganizer.Layout {
 			TableBox.TableCell pCell = new TableBox.TableCell();
 			pCell.Element = element;
 			pCell.Style = style;
-			((LayoutBox)pCell).Parent = this;
+			pCell.Parent = this;
 			element.Parent = pCell;
 			pCell.RowSpan = rowSpan;
 			pCell.ColSpan = colSpan;
