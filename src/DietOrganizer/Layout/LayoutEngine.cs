@@ -212,16 +212,14 @@ namespace DietOrganizer.Layout {
 
 		public LayoutBox Parent {
 			get {
-				LayoutBox _unameoriginal_rv = parent;
-				return _unameoriginal_rv;
+				return parent;
 			}
 			set {parent = value;}
 		}
 
 		public Style Style {
 			get {
-				Style _unameoriginal_rv = style;
-				return _unameoriginal_rv;
+				return style;
 			}
 			set {style = value;}
 		}
@@ -231,7 +229,6 @@ namespace DietOrganizer.Layout {
 		/// from the key's built-in default, so it is never null unless the default is.
 		/// </summary>
 		public object ResolveValue(StyleKey attr) {
-			object _unameoriginal_rv;
 			object val = null;
 			if (style != null) {
 				val = style.GetValue(attr);
@@ -245,63 +242,54 @@ namespace DietOrganizer.Layout {
 				val = attr.Value;
 			}
 
-			_unameoriginal_rv = val;
-			return _unameoriginal_rv;
+			return val;
 		}
 
 		public System.Drawing.Brush ForeColor {
 			get {
-				System.Drawing.Brush _unameoriginal_rv = (System.Drawing.Brush)ResolveValue(StyleKey.ForeColorKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Brush)ResolveValue(StyleKey.ForeColorKey);
 			}
 		}
 
 		public System.Drawing.Brush BackColor {
 			get {
-				System.Drawing.Brush _unameoriginal_rv = (System.Drawing.Brush)ResolveValue(StyleKey.BackColorKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Brush)ResolveValue(StyleKey.BackColorKey);
 			}
 		}
 
 		public HorizontalAlignment HorizontalAlign {
 			get {
-				HorizontalAlignment _unameoriginal_rv = (HorizontalAlignment)ResolveValue(StyleKey.HorizontalAlignKey);
-				return _unameoriginal_rv;
+				return (HorizontalAlignment)ResolveValue(StyleKey.HorizontalAlignKey);
 			}
 		}
 
 		public HorizontalAlignment VerticalAlign {
 			get {
-				HorizontalAlignment _unameoriginal_rv = (HorizontalAlignment)ResolveValue(StyleKey.VerticalAlignKey);
-				return _unameoriginal_rv;
+				return (HorizontalAlignment)ResolveValue(StyleKey.VerticalAlignKey);
 			}
 		}
 
 		public System.Int32 Margin {
 			get {
-				System.Int32 _unameoriginal_rv = (System.Int32)ResolveValue(StyleKey.MarginKey);
-				return _unameoriginal_rv;
+				return (System.Int32)ResolveValue(StyleKey.MarginKey);
 			}
 		}
 
 		public System.Int32 Spacing {
 			get {
-				System.Int32 _unameoriginal_rv = (System.Int32)ResolveValue(StyleKey.SpacingKey);
-				return _unameoriginal_rv;
+				return (System.Int32)ResolveValue(StyleKey.SpacingKey);
 			}
 		}
 
 		public System.Drawing.Font Font {
 			get {
-				System.Drawing.Font _unameoriginal_rv = (System.Drawing.Font)ResolveValue(StyleKey.FontKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Font)ResolveValue(StyleKey.FontKey);
 			}
 		}
 
 		public System.Int32 Padding {
 			get {
-				System.Int32 _unameoriginal_rv = (System.Int32)ResolveValue(StyleKey.PaddingKey);
-				return _unameoriginal_rv;
+				return (System.Int32)ResolveValue(StyleKey.PaddingKey);
 			}
 		}
 
@@ -310,55 +298,48 @@ namespace DietOrganizer.Layout {
 		/// </summary>
 		public System.Int32 Border {
 			get {
-				System.Int32 _unameoriginal_rv = (System.Int32)ResolveValue(StyleKey.PaddingKey);
-				return _unameoriginal_rv;
+				return (System.Int32)ResolveValue(StyleKey.PaddingKey);
 			}
 		}
 
 		public int Top {
 			get {
-				int _unameoriginal_rv = top;
-				return _unameoriginal_rv;
+				return top;
 			}
 			set {top = value;}
 		}
 
 		public int Left {
 			get {
-				int _unameoriginal_rv = left;
-				return _unameoriginal_rv;
+				return left;
 			}
 			set {left = value;}
 		}
 
 		public int Width {
 			get {
-				int _unameoriginal_rv = width;
-				return _unameoriginal_rv;
+				return width;
 			}
 			set {width = value;}
 		}
 
 		public int Height {
 			get {
-				int _unameoriginal_rv = height;
-				return _unameoriginal_rv;
+				return height;
 			}
 			set {height = value;}
 		}
 
 		public int MinWidth {
 			get {
-				int _unameoriginal_rv = minWidth;
-				return _unameoriginal_rv;
+				return minWidth;
 			}
 			set {minWidth = value;}
 		}
 
 		public int MaxWidth {
 			get {
-				int _unameoriginal_rv = maxWidth;
-				return _unameoriginal_rv;
+				return maxWidth;
 			}
 			set {maxWidth = value;}
 		}
@@ -570,43 +551,37 @@ namespace DietOrganizer.Layout {
 		
 		public int[] BreakIndexes {
 			get {
-				int[] _unameoriginal_rv = breakIndexes;
-				return _unameoriginal_rv;
+				return breakIndexes;
 			}
 		}
 
 		public float[] Widths {
 			get {
-				float[] _unameoriginal_rv = widths;
-				return _unameoriginal_rv;
+				return widths;
 			}
 		}
 
 		public Style Style {
 			get {
-				Style _unameoriginal_rv = style;
-				return _unameoriginal_rv;
+				return style;
 			}
 			set {style = value;}
 		}
 
 		public string Text {
 			get {
-				string _unameoriginal_rv = text;
-				return _unameoriginal_rv;
+				return text;
 			}
 			set {text = value;}
 		}
 
 		public System.Drawing.Font Font {
 			get {
-				System.Drawing.Font _unameoriginal_rv = (System.Drawing.Font)GetValue(StyleKey.FontKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Font)GetValue(StyleKey.FontKey);
 			}
 		}
 
 		public object GetValue(StyleKey attr) {
-			object _unameoriginal_rv;
 			object val = null;
 			if (style != null) {
 				val = style.GetValue(attr);
@@ -620,14 +595,12 @@ namespace DietOrganizer.Layout {
 				val = attr.Value;
 			}
 			
-			_unameoriginal_rv = val;
-			return _unameoriginal_rv;
+			return val;
 		}
 
 		public LayoutBox Parent {
 			get {
-				LayoutBox _unameoriginal_rv = parent;
-				return _unameoriginal_rv;
+				return parent;
 			}
 			set {parent = value;}
 		}
@@ -700,8 +673,7 @@ namespace DietOrganizer.Layout {
 
 		public string Text {
 			get {
-				string _unameoriginal_rv = text;
-				return _unameoriginal_rv;
+				return text;
 			}
 			set {text = value;}
 		}
@@ -737,8 +709,7 @@ namespace DietOrganizer.Layout {
 
 		public object Value {
 			get {
-				object _unameoriginal_rv = defaultValue;
-				return _unameoriginal_rv;
+				return defaultValue;
 			}
 		}
 
@@ -771,8 +742,7 @@ namespace DietOrganizer.Layout {
 
 		public Style DefaultStyle {
 			get {
-				Style _unameoriginal_rv = defaultStyle;
-				return _unameoriginal_rv;
+				return defaultStyle;
 			}
 			set {defaultStyle = value;}
 		}
@@ -782,8 +752,7 @@ namespace DietOrganizer.Layout {
 		/// </summary>
 		public Style this[string name] {
 			get {
-				Style _unameoriginal_rv = (Style)styles[name];
-				return _unameoriginal_rv;
+				return (Style)styles[name];
 			}
 		}
 	}
@@ -804,14 +773,11 @@ namespace DietOrganizer.Layout {
 		/// the chain sets it, so the caller can fall back to the box tree.
 		/// </summary>
 		public object GetValue(StyleKey attr) {
-			object _unameoriginal_rv;
-			object val = null;
-			val = values[attr];
+			object val = values[attr];
 			if ((val == null) && (parent != null)) {
 				val = parent.GetValue(attr);
 			}
-			_unameoriginal_rv = val;
-			return _unameoriginal_rv;
+			return val;
 		}
 
 		/// <summary>
@@ -825,79 +791,69 @@ namespace DietOrganizer.Layout {
 
 		public string Name {
 			get {
-				string _unameoriginal_rv = name;
-				return _unameoriginal_rv;
+				return name;
 			}
 			set {name = value;}
 		}
 
 		public System.Drawing.Font Font {
 			get {
-				System.Drawing.Font _unameoriginal_rv = (System.Drawing.Font)GetValue(StyleKey.FontKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Font)GetValue(StyleKey.FontKey);
 			}
 			set {SetValue(StyleKey.FontKey, value);}
 		}
 
 		public System.Drawing.Brush ForeColor {
 			get {
-				System.Drawing.Brush _unameoriginal_rv = (System.Drawing.Brush)GetValue(StyleKey.ForeColorKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Brush)GetValue(StyleKey.ForeColorKey);
 			}
 			set {SetValue(StyleKey.ForeColorKey, value);}
 		}
 
 		public System.Drawing.Brush BackColor {
 			get {
-				System.Drawing.Brush _unameoriginal_rv = (System.Drawing.Brush)GetValue(StyleKey.BackColorKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Brush)GetValue(StyleKey.BackColorKey);
 			}
 			set {SetValue(StyleKey.BackColorKey, value);}
 		}
 
 		public HorizontalAlignment HorizontalAlign {
 			get {
-				HorizontalAlignment _unameoriginal_rv = (HorizontalAlignment)GetValue(StyleKey.HorizontalAlignKey);
-				return _unameoriginal_rv;
+				return (HorizontalAlignment)GetValue(StyleKey.HorizontalAlignKey);
 			}
 			set {SetValue(StyleKey.HorizontalAlignKey, value);}
 		}
 
 		public HorizontalAlignment VerticalAlign {
 			get {
-				HorizontalAlignment _unameoriginal_rv = (HorizontalAlignment)GetValue(StyleKey.VerticalAlignKey);
-				return _unameoriginal_rv;
+				return (HorizontalAlignment)GetValue(StyleKey.VerticalAlignKey);
 			}
 			set {SetValue(StyleKey.VerticalAlignKey, value);}
 		}
 
 		public int Padding {
 			get {
-				int _unameoriginal_rv = (int)GetValue(StyleKey.PaddingKey);
-				return _unameoriginal_rv;
+				return (int)GetValue(StyleKey.PaddingKey);
 			}
 			set {SetValue(StyleKey.PaddingKey, value);}
 		}
 
 		public int Border {
 			get {
-				int _unameoriginal_rv = (int)GetValue(StyleKey.PaddingKey);
-				return _unameoriginal_rv;
+				return (int)GetValue(StyleKey.PaddingKey);
 			}
 		}
 
 		public int Margin {
 			get {
-				int _unameoriginal_rv = (int)GetValue(StyleKey.MarginKey);
-				return _unameoriginal_rv;
+				return (int)GetValue(StyleKey.MarginKey);
 			}
 			set {SetValue(StyleKey.MarginKey, value);}
 		}
 
 		public int Spacing {
 			get {
-				int _unameoriginal_rv = (int)GetValue(StyleKey.SpacingKey);
-				return _unameoriginal_rv;
+				return (int)GetValue(StyleKey.SpacingKey);
 			}
 			set {SetValue(StyleKey.SpacingKey, value);}
 		}
@@ -912,8 +868,7 @@ namespace DietOrganizer.Layout {
 
 			public LayoutBox Content {
 				get {
-					LayoutBox _unameoriginal_rv = Element;
-					return _unameoriginal_rv;
+					return Element;
 				}
 				set {Element = value;}
 			}
@@ -974,8 +929,7 @@ namespace DietOrganizer.Layout {
 
 		public int PercentWidth {
 			get {
-				int _unameoriginal_rv = percentWidth;
-				return _unameoriginal_rv;
+				return percentWidth;
 			}
 			set {percentWidth = value;}
 		}

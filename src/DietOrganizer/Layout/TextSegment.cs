@@ -13,32 +13,28 @@ namespace DietOrganizer.Layout
 		{
             get
             {
-                TextRun ret = this.textRun;
-                return ret;
+                return this.textRun;
             }
         }
 		public int StartLine
 		{
             get
             {
-                int ret = this.startLine;
-                return ret;
+                return this.startLine;
             }
         }
 		public int EndLine
 		{
             get
             {
-                int ret = this.endLine;
-                return ret;
+                return this.endLine;
             }
         }
 		public int Offset
 		{
             get
             {
-                int ret = this.offset;
-                return ret;
+                return this.offset;
             }
         }
 
