@@ -1121,7 +1121,7 @@ namespace DietOrganizer.Layout {
 					difWidths += cell.MaxWidth;
 				}
 				foreach (TableBox.TableColumn cell in columns) {
-					cell.WidthRatio = (difWidths == 0) ? 1f / columns.Count : (float)((float)cell.MaxWidth / (float)difWidths);
+					cell.WidthRatio = (difWidths == 0) ? 1f / columns.Count : (float)cell.MaxWidth / (float)difWidths;
 				}
 					
 				// Fixed overhead taken off before percent columns are sized. A percent column
@@ -1131,7 +1131,7 @@ namespace DietOrganizer.Layout {
 					if (cell.PercentWidth == 0) {
 						cell.Width = (int)(cell.MinWidth + (cell.WidthRatio * avgWidth)) + Padding * 2 + Margin * 2;
 					} else {						
-						cell.Width = System.Math.Max(cell.MinWidth, (int)((layoutWidth - proportionalWidth) * cell.PercentWidth / 100)) + Padding * 2 + Margin * 2;
+						cell.Width = System.Math.Max(cell.MinWidth, (layoutWidth - proportionalWidth) * cell.PercentWidth / 100) + Padding * 2 + Margin * 2;
 					}
 					// Column Left values accumulate from the left edge, with one spacing between
 					// columns. The final position plus the border is the table width.
