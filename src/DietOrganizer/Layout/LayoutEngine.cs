@@ -1092,7 +1092,7 @@ namespace DietOrganizer.Layout {
 		/// width. Call UpdateMinMaxWidth first, because every branch reads MinWidth and MaxWidth.
 		/// </summary>
 		public override void Layout(System.Drawing.Graphics g, int layoutWidth) {
-			int yPos = Border + Spacing;
+			int xPos = Border + Spacing;
 			// A percent width scales the available width, for example 50% of 600 gives 300. It
 			// also keeps the table out of the first branch, so it never shrinks to its content.
 			if (percentWidth != 0) {
@@ -1100,46 +1100,46 @@ namespace DietOrganizer.Layout {
 			}
 			
 			if ((MaxWidth < layoutWidth) && (percentWidth == 0)) {
-				foreach (TableBox.TableColumn cell in columns) {
-					cell.Width = cell.MaxWidth + Padding * 2 + Margin * 2;
-					cell.Left = yPos;
-					yPos += cell.Width + Spacing;
+				foreach (TableBox.TableColumn col in columns) {
+					col.Width = col.MaxWidth + Padding * 2 + Margin * 2;
+					col.Left = xPos;
+					xPos += col.Width + Spacing;
 				}
 			} else if (MinWidth > layoutWidth) {
-				foreach (TableBox.TableColumn cell in columns) {
-					cell.Width = cell.MinWidth + Padding * 2 + Margin * 2;
-					cell.Left = yPos;
-					yPos += cell.Width + Spacing;
+				foreach (TableBox.TableColumn col in columns) {
+					col.Width = col.MinWidth + Padding * 2 + Margin * 2;
+					col.Left = xPos;
+					xPos += col.Width + Spacing;
 				}
 			} else {
 				// The spare width is split in proportion to each column's maximum width. With
 				// spare 60 and column maximums 100 and 200, the columns gain 20 and 40. If every
 				// maximum is 0, the columns share it evenly.
-				int avgWidth = layoutWidth - MinWidth;
-				int difWidths = 0;
-				foreach (TableBox.TableColumn cell in columns) {
-					difWidths += cell.MaxWidth;
+				int spareWidth = layoutWidth - MinWidth;
+				int maxWidthSum = 0;
+				foreach (TableBox.TableColumn col in columns) {
+					maxWidthSum += col.MaxWidth;
 				}
-				foreach (TableBox.TableColumn cell in columns) {
-					cell.WidthRatio = (difWidths == 0) ? 1f / columns.Count : (float)cell.MaxWidth / (float)difWidths;
+				foreach (TableBox.TableColumn col in columns) {
+					col.WidthRatio = (maxWidthSum == 0) ? 1f / columns.Count : (float)col.MaxWidth / (float)maxWidthSum;
 				}
 					
 				// Fixed overhead taken off before percent columns are sized. A percent column
 				// never drops below its minimum width.
 				int proportionalWidth = Border * 2 + columns.Count * (Spacing * 2 + Margin * 2) + Spacing;
-				foreach (TableBox.TableColumn cell in columns) {
-					if (cell.PercentWidth == 0) {
-						cell.Width = (int)(cell.MinWidth + (cell.WidthRatio * avgWidth)) + Padding * 2 + Margin * 2;
+				foreach (TableBox.TableColumn col in columns) {
+					if (col.PercentWidth == 0) {
+						col.Width = (int)(col.MinWidth + (col.WidthRatio * spareWidth)) + Padding * 2 + Margin * 2;
 					} else {						
-						cell.Width = System.Math.Max(cell.MinWidth, (layoutWidth - proportionalWidth) * cell.PercentWidth / 100) + Padding * 2 + Margin * 2;
+						col.Width = System.Math.Max(col.MinWidth, (layoutWidth - proportionalWidth) * col.PercentWidth / 100) + Padding * 2 + Margin * 2;
 					}
 					// Column Left values accumulate from the left edge, with one spacing between
 					// columns. The final position plus the border is the table width.
-					cell.Left = yPos;
-					yPos += cell.Width + Spacing;
+					col.Left = xPos;
+					xPos += col.Width + Spacing;
 				}
 			}					
-			Width = yPos + Border;
+			Width = xPos + Border;
 			
 			// Heights are reset first because a row's height may already have been raised by a
 			// row-spanning cell in an earlier row, before that row is visited.
