@@ -21,7 +21,7 @@ namespace DietOrganizer.Tests
                 loader.Body.Layout(g, 150);
                 loader.Body.Paint(g, 0, 0);
 
-                int lineHeight = ((Font)StyleKey.FontKey.Value).Height;
+                int lineHeight = ((Font)StyleKey.FontKey.DefaultValue).Height;
                 Assert.True(loader.Body.Height > 3 * lineHeight);
                 Assert.True(loader.Body.Width <= 152);
                 int dark = 0;

@@ -239,7 +239,7 @@ namespace DietOrganizer.Layout {
 			}
 
 			if (val == null) {
-				val = attr.Value;
+				val = attr.DefaultValue;
 			}
 
 			return val;
@@ -592,7 +592,7 @@ namespace DietOrganizer.Layout {
 			}
 			
 			if (val == null) {
-				val = attr.Value;
+				val = attr.DefaultValue;
 			}
 			
 			return val;
@@ -707,7 +707,7 @@ namespace DietOrganizer.Layout {
 			this.defaultValue = defaultValue;
 		}
 
-		public object Value {
+		public object DefaultValue {
 			get {
 				return defaultValue;
 			}
