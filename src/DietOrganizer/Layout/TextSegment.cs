@@ -9,36 +9,32 @@ namespace DietOrganizer.Layout
 		private int startLine;
 		private int endLine;
 		private int offset;
-		public new TextRun Parent
+		public TextRun TextRun
 		{
             get
             {
-                TextRun ret = this.textRun;
-                return ret;
+                return this.textRun;
             }
         }
-		public int SegmentIndex
+		public int StartLine
 		{
             get
             {
-                int ret = this.startLine;
-                return ret;
+                return this.startLine;
             }
         }
-		public new int Font
+		public int EndLine
 		{
             get
             {
-                int ret = this.endLine;
-                return ret;
+                return this.endLine;
             }
         }
-		public new int ForeColor
+		public int Offset
 		{
             get
             {
-                int ret = this.offset;
-                return ret;
+                return this.offset;
             }
         }
 

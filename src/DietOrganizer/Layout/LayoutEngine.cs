@@ -212,16 +212,14 @@ namespace DietOrganizer.Layout {
 
 		public LayoutBox Parent {
 			get {
-				LayoutBox _unameoriginal_rv = parent;
-				return _unameoriginal_rv;
+				return parent;
 			}
 			set {parent = value;}
 		}
 
 		public Style Style {
 			get {
-				Style _unameoriginal_rv = style;
-				return _unameoriginal_rv;
+				return style;
 			}
 			set {style = value;}
 		}
@@ -231,7 +229,6 @@ namespace DietOrganizer.Layout {
 		/// from the key's built-in default, so it is never null unless the default is.
 		/// </summary>
 		public object ResolveValue(StyleKey attr) {
-			object _unameoriginal_rv;
 			object val = null;
 			if (style != null) {
 				val = style.GetValue(attr);
@@ -242,66 +239,57 @@ namespace DietOrganizer.Layout {
 			}
 
 			if (val == null) {
-				val = attr.Value;
+				val = attr.DefaultValue;
 			}
 
-			_unameoriginal_rv = val;
-			return _unameoriginal_rv;
+			return val;
 		}
 
 		public System.Drawing.Brush ForeColor {
 			get {
-				System.Drawing.Brush _unameoriginal_rv = (System.Drawing.Brush)ResolveValue(StyleKey.ForeColorKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Brush)ResolveValue(StyleKey.ForeColorKey);
 			}
 		}
 
 		public System.Drawing.Brush BackColor {
 			get {
-				System.Drawing.Brush _unameoriginal_rv = (System.Drawing.Brush)ResolveValue(StyleKey.BackColorKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Brush)ResolveValue(StyleKey.BackColorKey);
 			}
 		}
 
 		public HorizontalAlignment HorizontalAlign {
 			get {
-				HorizontalAlignment _unameoriginal_rv = (HorizontalAlignment)ResolveValue(StyleKey.HorizontalAlignKey);
-				return _unameoriginal_rv;
+				return (HorizontalAlignment)ResolveValue(StyleKey.HorizontalAlignKey);
 			}
 		}
 
 		public HorizontalAlignment VerticalAlign {
 			get {
-				HorizontalAlignment _unameoriginal_rv = (HorizontalAlignment)ResolveValue(StyleKey.VerticalAlignKey);
-				return _unameoriginal_rv;
+				return (HorizontalAlignment)ResolveValue(StyleKey.VerticalAlignKey);
 			}
 		}
 
 		public System.Int32 Margin {
 			get {
-				System.Int32 _unameoriginal_rv = (System.Int32)ResolveValue(StyleKey.MarginKey);
-				return _unameoriginal_rv;
+				return (System.Int32)ResolveValue(StyleKey.MarginKey);
 			}
 		}
 
 		public System.Int32 Spacing {
 			get {
-				System.Int32 _unameoriginal_rv = (System.Int32)ResolveValue(StyleKey.SpacingKey);
-				return _unameoriginal_rv;
+				return (System.Int32)ResolveValue(StyleKey.SpacingKey);
 			}
 		}
 
 		public System.Drawing.Font Font {
 			get {
-				System.Drawing.Font _unameoriginal_rv = (System.Drawing.Font)ResolveValue(StyleKey.FontKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Font)ResolveValue(StyleKey.FontKey);
 			}
 		}
 
 		public System.Int32 Padding {
 			get {
-				System.Int32 _unameoriginal_rv = (System.Int32)ResolveValue(StyleKey.PaddingKey);
-				return _unameoriginal_rv;
+				return (System.Int32)ResolveValue(StyleKey.PaddingKey);
 			}
 		}
 
@@ -310,55 +298,48 @@ namespace DietOrganizer.Layout {
 		/// </summary>
 		public System.Int32 Border {
 			get {
-				System.Int32 _unameoriginal_rv = (System.Int32)ResolveValue(StyleKey.PaddingKey);
-				return _unameoriginal_rv;
+				return (System.Int32)ResolveValue(StyleKey.PaddingKey);
 			}
 		}
 
 		public int Top {
 			get {
-				int _unameoriginal_rv = top;
-				return _unameoriginal_rv;
+				return top;
 			}
 			set {top = value;}
 		}
 
 		public int Left {
 			get {
-				int _unameoriginal_rv = left;
-				return _unameoriginal_rv;
+				return left;
 			}
 			set {left = value;}
 		}
 
 		public int Width {
 			get {
-				int _unameoriginal_rv = width;
-				return _unameoriginal_rv;
+				return width;
 			}
 			set {width = value;}
 		}
 
 		public int Height {
 			get {
-				int _unameoriginal_rv = height;
-				return _unameoriginal_rv;
+				return height;
 			}
 			set {height = value;}
 		}
 
 		public int MinWidth {
 			get {
-				int _unameoriginal_rv = minWidth;
-				return _unameoriginal_rv;
+				return minWidth;
 			}
 			set {minWidth = value;}
 		}
 
 		public int MaxWidth {
 			get {
-				int _unameoriginal_rv = maxWidth;
-				return _unameoriginal_rv;
+				return maxWidth;
 			}
 			set {maxWidth = value;}
 		}
@@ -570,43 +551,37 @@ namespace DietOrganizer.Layout {
 		
 		public int[] BreakIndexes {
 			get {
-				int[] _unameoriginal_rv = breakIndexes;
-				return _unameoriginal_rv;
+				return breakIndexes;
 			}
 		}
 
 		public float[] Widths {
 			get {
-				float[] _unameoriginal_rv = widths;
-				return _unameoriginal_rv;
+				return widths;
 			}
 		}
 
 		public Style Style {
 			get {
-				Style _unameoriginal_rv = style;
-				return _unameoriginal_rv;
+				return style;
 			}
 			set {style = value;}
 		}
 
 		public string Text {
 			get {
-				string _unameoriginal_rv = text;
-				return _unameoriginal_rv;
+				return text;
 			}
 			set {text = value;}
 		}
 
 		public System.Drawing.Font Font {
 			get {
-				System.Drawing.Font _unameoriginal_rv = (System.Drawing.Font)GetValue(StyleKey.FontKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Font)GetValue(StyleKey.FontKey);
 			}
 		}
 
 		public object GetValue(StyleKey attr) {
-			object _unameoriginal_rv;
 			object val = null;
 			if (style != null) {
 				val = style.GetValue(attr);
@@ -617,17 +592,15 @@ namespace DietOrganizer.Layout {
 			}
 			
 			if (val == null) {
-				val = attr.Value;
+				val = attr.DefaultValue;
 			}
 			
-			_unameoriginal_rv = val;
-			return _unameoriginal_rv;
+			return val;
 		}
 
 		public LayoutBox Parent {
 			get {
-				LayoutBox _unameoriginal_rv = parent;
-				return _unameoriginal_rv;
+				return parent;
 			}
 			set {parent = value;}
 		}
@@ -698,10 +671,9 @@ namespace DietOrganizer.Layout {
 			Style = style;
 		}
 
-		public string Parent {
+		public string Text {
 			get {
-				string _unameoriginal_rv = text;
-				return _unameoriginal_rv;
+				return text;
 			}
 			set {text = value;}
 		}
@@ -735,10 +707,9 @@ namespace DietOrganizer.Layout {
 			this.defaultValue = defaultValue;
 		}
 
-		public object Value {
+		public object DefaultValue {
 			get {
-				object _unameoriginal_rv = defaultValue;
-				return _unameoriginal_rv;
+				return defaultValue;
 			}
 		}
 
@@ -771,8 +742,7 @@ namespace DietOrganizer.Layout {
 
 		public Style DefaultStyle {
 			get {
-				Style _unameoriginal_rv = defaultStyle;
-				return _unameoriginal_rv;
+				return defaultStyle;
 			}
 			set {defaultStyle = value;}
 		}
@@ -782,8 +752,7 @@ namespace DietOrganizer.Layout {
 		/// </summary>
 		public Style this[string name] {
 			get {
-				Style _unameoriginal_rv = (Style)styles[name];
-				return _unameoriginal_rv;
+				return (Style)styles[name];
 			}
 		}
 	}
@@ -804,14 +773,11 @@ namespace DietOrganizer.Layout {
 		/// the chain sets it, so the caller can fall back to the box tree.
 		/// </summary>
 		public object GetValue(StyleKey attr) {
-			object _unameoriginal_rv;
-			object val = null;
-			val = values[attr];
+			object val = values[attr];
 			if ((val == null) && (parent != null)) {
 				val = parent.GetValue(attr);
 			}
-			_unameoriginal_rv = val;
-			return _unameoriginal_rv;
+			return val;
 		}
 
 		/// <summary>
@@ -825,79 +791,69 @@ namespace DietOrganizer.Layout {
 
 		public string Name {
 			get {
-				string _unameoriginal_rv = name;
-				return _unameoriginal_rv;
+				return name;
 			}
 			set {name = value;}
 		}
 
 		public System.Drawing.Font Font {
 			get {
-				System.Drawing.Font _unameoriginal_rv = (System.Drawing.Font)GetValue(StyleKey.FontKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Font)GetValue(StyleKey.FontKey);
 			}
 			set {SetValue(StyleKey.FontKey, value);}
 		}
 
 		public System.Drawing.Brush ForeColor {
 			get {
-				System.Drawing.Brush _unameoriginal_rv = (System.Drawing.Brush)GetValue(StyleKey.ForeColorKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Brush)GetValue(StyleKey.ForeColorKey);
 			}
 			set {SetValue(StyleKey.ForeColorKey, value);}
 		}
 
 		public System.Drawing.Brush BackColor {
 			get {
-				System.Drawing.Brush _unameoriginal_rv = (System.Drawing.Brush)GetValue(StyleKey.BackColorKey);
-				return _unameoriginal_rv;
+				return (System.Drawing.Brush)GetValue(StyleKey.BackColorKey);
 			}
 			set {SetValue(StyleKey.BackColorKey, value);}
 		}
 
 		public HorizontalAlignment HorizontalAlign {
 			get {
-				HorizontalAlignment _unameoriginal_rv = (HorizontalAlignment)GetValue(StyleKey.HorizontalAlignKey);
-				return _unameoriginal_rv;
+				return (HorizontalAlignment)GetValue(StyleKey.HorizontalAlignKey);
 			}
 			set {SetValue(StyleKey.HorizontalAlignKey, value);}
 		}
 
 		public HorizontalAlignment VerticalAlign {
 			get {
-				HorizontalAlignment _unameoriginal_rv = (HorizontalAlignment)GetValue(StyleKey.VerticalAlignKey);
-				return _unameoriginal_rv;
+				return (HorizontalAlignment)GetValue(StyleKey.VerticalAlignKey);
 			}
 			set {SetValue(StyleKey.VerticalAlignKey, value);}
 		}
 
 		public int Padding {
 			get {
-				int _unameoriginal_rv = (int)GetValue(StyleKey.PaddingKey);
-				return _unameoriginal_rv;
+				return (int)GetValue(StyleKey.PaddingKey);
 			}
 			set {SetValue(StyleKey.PaddingKey, value);}
 		}
 
 		public int Border {
 			get {
-				int _unameoriginal_rv = (int)GetValue(StyleKey.PaddingKey);
-				return _unameoriginal_rv;
+				return (int)GetValue(StyleKey.PaddingKey);
 			}
 		}
 
 		public int Margin {
 			get {
-				int _unameoriginal_rv = (int)GetValue(StyleKey.MarginKey);
-				return _unameoriginal_rv;
+				return (int)GetValue(StyleKey.MarginKey);
 			}
 			set {SetValue(StyleKey.MarginKey, value);}
 		}
 
 		public int Spacing {
 			get {
-				int _unameoriginal_rv = (int)GetValue(StyleKey.SpacingKey);
-				return _unameoriginal_rv;
+				return (int)GetValue(StyleKey.SpacingKey);
 			}
 			set {SetValue(StyleKey.SpacingKey, value);}
 		}
@@ -910,10 +866,9 @@ namespace DietOrganizer.Layout {
 			public LayoutBox Element;
 			public int ColumnIndex;
 
-			public LayoutBox Parent {
+			public LayoutBox Content {
 				get {
-					LayoutBox _unameoriginal_rv = Element;
-					return _unameoriginal_rv;
+					return Element;
 				}
 				set {Element = value;}
 			}
@@ -972,10 +927,9 @@ namespace DietOrganizer.Layout {
 			this.percentWidth = percentWidth;
 		}
 
-		public int Parent {
+		public int PercentWidth {
 			get {
-				int _unameoriginal_rv = percentWidth;
-				return _unameoriginal_rv;
+				return percentWidth;
 			}
 			set {percentWidth = value;}
 		}
@@ -1022,7 +976,7 @@ namespace DietOrganizer.Layout {
 			TableBox.TableCell pCell = new TableBox.TableCell();
 			pCell.Element = element;
 			pCell.Style = style;
-			((LayoutBox)pCell).Parent = this;
+			pCell.Parent = this;
 			element.Parent = pCell;
 			pCell.RowSpan = rowSpan;
 			pCell.ColSpan = colSpan;
@@ -1138,7 +1092,7 @@ namespace DietOrganizer.Layout {
 		/// width. Call UpdateMinMaxWidth first, because every branch reads MinWidth and MaxWidth.
 		/// </summary>
 		public override void Layout(System.Drawing.Graphics g, int layoutWidth) {
-			int yPos = Border + Spacing;
+			int xPos = Border + Spacing;
 			// A percent width scales the available width, for example 50% of 600 gives 300. It
 			// also keeps the table out of the first branch, so it never shrinks to its content.
 			if (percentWidth != 0) {
@@ -1146,46 +1100,46 @@ namespace DietOrganizer.Layout {
 			}
 			
 			if ((MaxWidth < layoutWidth) && (percentWidth == 0)) {
-				foreach (TableBox.TableColumn cell in columns) {
-					cell.Width = cell.MaxWidth + Padding * 2 + Margin * 2;
-					cell.Left = yPos;
-					yPos += cell.Width + Spacing;
+				foreach (TableBox.TableColumn col in columns) {
+					col.Width = col.MaxWidth + Padding * 2 + Margin * 2;
+					col.Left = xPos;
+					xPos += col.Width + Spacing;
 				}
 			} else if (MinWidth > layoutWidth) {
-				foreach (TableBox.TableColumn cell in columns) {
-					cell.Width = cell.MinWidth + Padding * 2 + Margin * 2;
-					cell.Left = yPos;
-					yPos += cell.Width + Spacing;
+				foreach (TableBox.TableColumn col in columns) {
+					col.Width = col.MinWidth + Padding * 2 + Margin * 2;
+					col.Left = xPos;
+					xPos += col.Width + Spacing;
 				}
 			} else {
 				// The spare width is split in proportion to each column's maximum width. With
 				// spare 60 and column maximums 100 and 200, the columns gain 20 and 40. If every
 				// maximum is 0, the columns share it evenly.
-				int avgWidth = layoutWidth - MinWidth;
-				int difWidths = 0;
-				foreach (TableBox.TableColumn cell in columns) {
-					difWidths += cell.MaxWidth;
+				int spareWidth = layoutWidth - MinWidth;
+				int maxWidthSum = 0;
+				foreach (TableBox.TableColumn col in columns) {
+					maxWidthSum += col.MaxWidth;
 				}
-				foreach (TableBox.TableColumn cell in columns) {
-					cell.WidthRatio = (difWidths == 0) ? 1f / columns.Count : (float)((float)cell.MaxWidth / (float)difWidths);
+				foreach (TableBox.TableColumn col in columns) {
+					col.WidthRatio = (maxWidthSum == 0) ? 1f / columns.Count : (float)col.MaxWidth / (float)maxWidthSum;
 				}
 					
 				// Fixed overhead taken off before percent columns are sized. A percent column
 				// never drops below its minimum width.
 				int proportionalWidth = Border * 2 + columns.Count * (Spacing * 2 + Margin * 2) + Spacing;
-				foreach (TableBox.TableColumn cell in columns) {
-					if (cell.PercentWidth == 0) {
-						cell.Width = (int)(cell.MinWidth + (cell.WidthRatio * avgWidth)) + Padding * 2 + Margin * 2;
+				foreach (TableBox.TableColumn col in columns) {
+					if (col.PercentWidth == 0) {
+						col.Width = (int)(col.MinWidth + (col.WidthRatio * spareWidth)) + Padding * 2 + Margin * 2;
 					} else {						
-						cell.Width = System.Math.Max(cell.MinWidth, (int)((layoutWidth - proportionalWidth) * cell.PercentWidth / 100)) + Padding * 2 + Margin * 2;
+						col.Width = System.Math.Max(col.MinWidth, (layoutWidth - proportionalWidth) * col.PercentWidth / 100) + Padding * 2 + Margin * 2;
 					}
 					// Column Left values accumulate from the left edge, with one spacing between
 					// columns. The final position plus the border is the table width.
-					cell.Left = yPos;
-					yPos += cell.Width + Spacing;
+					col.Left = xPos;
+					xPos += col.Width + Spacing;
 				}
 			}					
-			Width = yPos + Border;
+			Width = xPos + Border;
 			
 			// Heights are reset first because a row's height may already have been raised by a
 			// row-spanning cell in an earlier row, before that row is visited.
