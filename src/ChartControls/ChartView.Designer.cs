@@ -127,12 +127,12 @@ namespace ChartControls {
 			m_selectionList.Items.Add(new DateSeries("Weight", this));
 			m_selectionList.Items.Add(new SeriesSnapshot("Body Measurements", this));
 
-			if (AppHost.Config.GetInt(Setting.Setting50) > 0)
-				m_menuPanel.Width = AppHost.Config.GetInt(Setting.Setting50);
-			SidebarVisible = AppHost.Config.GetBool(Setting.Setting51);
+			if (AppHost.Config.GetInt(Setting.ChartSidebarWidth) > 0)
+				m_menuPanel.Width = AppHost.Config.GetInt(Setting.ChartSidebarWidth);
+			SidebarVisible = AppHost.Config.GetBool(Setting.ChartSidebarVisible);
 			// Only the user's choice is restored; RefreshOptionsControl shows the panel for a plugin
 			// that has options.
-			m_show_options = AppHost.Config.GetBool(Setting.Setting52);
+			m_show_options = AppHost.Config.GetBool(Setting.ChartOptionsVisible);
 
 			m_selectionList.SelectedIndexChanged += new EventHandler(OnChangeSelection);
 			m_menuPanel.SizeChanged += new EventHandler(OnMenuPanelWidthChanged);

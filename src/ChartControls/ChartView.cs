@@ -25,11 +25,11 @@ namespace ChartControls {
 		/// Remembers the sidebar width so it can be restored next time.
 		/// </summary>
 		private void OnMenuPanelWidthChanged(object sender, EventArgs args) {
-			AppHost.Config.SetInt( Setting.Setting50, m_menuPanel.Width );
+			AppHost.Config.SetInt( Setting.ChartSidebarWidth, m_menuPanel.Width );
 		}
 
 		private void OnMenuPanelVisibleChanged(object sender, EventArgs args) {
-			AppHost.Config.SetBool( Setting.Setting51, m_menuPanel.Visible );
+			AppHost.Config.SetBool( Setting.ChartSidebarVisible, m_menuPanel.Visible );
 		}
 
 		public bool OptionsVisible {
@@ -45,7 +45,7 @@ namespace ChartControls {
 		}
 
 		private void OnOptionsPanelVisibleChanged(object sender, EventArgs args) {
-			AppHost.Config.SetBool( Setting.Setting52, m_optionsPanel.Visible );
+			AppHost.Config.SetBool( Setting.ChartOptionsVisible, m_optionsPanel.Visible );
 		}
 
 		/// <summary>

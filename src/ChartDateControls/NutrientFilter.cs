@@ -84,7 +84,7 @@ namespace ChartDateControls
 			global::System.Collections.ArrayList al = ReportItem.GetAll();
 			this.nutrientList.Items.AddRange(al.ToArray());
 			global::System.Collections.ArrayList arrayList = new global::System.Collections.ArrayList();
-			ColumnList nArray = AppHost.Config.GetColumns(Setting.Setting41);
+			ColumnList nArray = AppHost.Config.GetColumns(Setting.ReportColumns);
 			// Columns from index 3 on are nutrient columns; the first three are skipped.
 			for (int i = 3; i < nArray.Count; i++)
 			{

@@ -128,11 +128,11 @@ private void Initialize() {
 	reportList.Items.Add( new SimpleReport( "Simple Report", this ) );
 
 	// The saved layout is restored before the handlers that save it are attached.
-	if ( AppHost.Config.GetInt( Setting.Setting53 ) > 0 ) {
-		listPanel.Width = AppHost.Config.GetInt( Setting.Setting53 );
+	if ( AppHost.Config.GetInt( Setting.ReportListWidth ) > 0 ) {
+		listPanel.Width = AppHost.Config.GetInt( Setting.ReportListWidth );
 	}
-	HeaderVisible = AppHost.Config.GetBool( Setting.Setting54 );
-	OptionsVisible = AppHost.Config.GetBool( Setting.Setting55 );
+	HeaderVisible = AppHost.Config.GetBool( Setting.ReportListVisible );
+	OptionsVisible = AppHost.Config.GetBool( Setting.ReportOptionsVisible );
 
 	splitter.SplitterMoved += new SplitterEventHandler( this.OnSplitterMoved );
 	listPanel.VisibleChanged += new EventHandler( this.OnChangedViewListVisible );

@@ -295,17 +295,17 @@ DateChooser {
 // Called when the horizontal splitter width changes.
 private void OnSplitterMoved(object sender, EventArgs args) {
 	// The list width and the two visibility flags are saved to settings as soon as they change.
-	AppHost.Config.SetInt ( Setting.Setting53, listPanel.Width );
+	AppHost.Config.SetInt ( Setting.ReportListWidth, listPanel.Width );
 }
 
 // Called when the view list visible state changes.
 private void OnChangedViewListVisible(object sender, EventArgs args) {
-	AppHost.Config.SetBool( Setting.Setting54, listPanel.Visible );
+	AppHost.Config.SetBool( Setting.ReportListVisible, listPanel.Visible );
 }
 
 // Called when the view options visible state changes.
 private void OnChangedViewOptionsVisible(object sender, EventArgs args) {
-	AppHost.Config.SetBool ( Setting.Setting55, optionsPanel.Visible );
+	AppHost.Config.SetBool ( Setting.ReportOptionsVisible, optionsPanel.Visible );
 }
 
 }

@@ -128,7 +128,7 @@ namespace ChartDateControls
 			{
 				global::System.Collections.ArrayList arrayList2 = new global::System.Collections.ArrayList();
 				{
-					ColumnList nArray = AppHost.Config.GetColumns(Setting.Setting41);
+					ColumnList nArray = AppHost.Config.GetColumns(Setting.ReportColumns);
 					{
 						{
 							// Skips the first three configured columns, matching NutrientFilter.

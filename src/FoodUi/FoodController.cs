@@ -37,7 +37,7 @@ namespace FoodUi
 		public FoodController()
 		{
 			list = new ResultList(this);
-			list.Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
+			list.Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.DisplayFont);
 			list.BackColor = SystemColors.Window;
 			list.AllowMultiSelect = true;
 			list.ScrollParent = this;

@@ -17,7 +17,7 @@ namespace FoodUi
 		public
 		FoodListBinder()
 		{
-			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
+			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.DisplayFont);
 			App.Model.AppHost.LineAdded += new App.Model.FoodLineAddedHandler(OnLineChanged);
 			App.Model.AppHost.EntryListAdding += new App.Model.EntryListAddedHandler(OnListChanged);
 			// EntryListRemoved is handled by OnListAdded, which removes the lines.
@@ -82,7 +82,7 @@ namespace FoodUi
 		{
 			// The list is rebuilt before the font is reloaded, and then it is repainted.
 			Load();
-			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
+			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.DisplayFont);
 			Invalidate();
 		}
 	}

@@ -59,11 +59,11 @@ namespace FoodUi
 			listHost.BackColor = SystemColors.Window;
 			// The saved layout is applied before the change handlers are attached, so restoring it
 			// does not write settings back.
-			listPanel.Width = App.Model.AppHost.Config.GetInt(App.Model.Setting.Setting37);
-			ListPaneVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.Setting38);
-			// -1 in Setting39 means no height has been saved, so the designer height is kept.
-			if (App.Model.AppHost.Config.GetInt(App.Model.Setting.Setting39) != -1) detailPanel.Height = App.Model.AppHost.Config.GetInt(App.Model.Setting.Setting39);
-			DetailPaneVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.Setting40);
+			listPanel.Width = App.Model.AppHost.Config.GetInt(App.Model.Setting.FoodListWidth);
+			ListPaneVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.FoodListVisible);
+			// -1 in FoodDetailHeight means no height has been saved, so the designer height is kept.
+			if (App.Model.AppHost.Config.GetInt(App.Model.Setting.FoodDetailHeight) != -1) detailPanel.Height = App.Model.AppHost.Config.GetInt(App.Model.Setting.FoodDetailHeight);
+			DetailPaneVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.FoodDetailVisible);
 			
 			listPanel.SizeChanged += new EventHandler(OnListPanelSizeChanged);
 			listPanel.VisibleChanged += new EventHandler(OnListPanelVisibleChanged);
@@ -163,20 +163,20 @@ namespace FoodUi
 		
 		void OnListPanelSizeChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.Config.SetInt(App.Model.Setting.Setting37, listPanel.Width);
+			App.Model.AppHost.Config.SetInt(App.Model.Setting.FoodListWidth, listPanel.Width);
 		}
 		void OnListPanelVisibleChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.Config.SetBool(App.Model.Setting.Setting38, listPanel.Visible);
+			App.Model.AppHost.Config.SetBool(App.Model.Setting.FoodListVisible, listPanel.Visible);
 		}
 		void OnDetailPanelSizeChanged(object sender, EventArgs args)
 		{
 			// Every height change, including drags of the splitter, is persisted immediately.
-			App.Model.AppHost.Config.SetInt(App.Model.Setting.Setting39, detailPanel.Height);
+			App.Model.AppHost.Config.SetInt(App.Model.Setting.FoodDetailHeight, detailPanel.Height);
 		}
 		void OnDetailPanelVisibleChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.Config.SetBool(App.Model.Setting.Setting40, detailPanel.Visible);
+			App.Model.AppHost.Config.SetBool(App.Model.Setting.FoodDetailVisible, detailPanel.Visible);
 		}
 	}
 }

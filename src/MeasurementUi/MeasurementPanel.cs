@@ -44,8 +44,8 @@ namespace MeasurementUi
 			chartHost.SetOwner(this);
 			
 			// Unlike the food and exercise panels, the saved height is applied without a -1 check.
-			detailPanel.Height = App.Model.AppHost.Config.GetInt(App.Model.Setting.Setting47);
-			DetailPanelVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.Setting48);
+			detailPanel.Height = App.Model.AppHost.Config.GetInt(App.Model.Setting.MeasurementDetailHeight);
+			DetailPanelVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.MeasurementDetailVisible);
 			// Handlers are attached only after the saved layout is restored, so restoring does not
 			// write it back.
 			detailPanel.SizeChanged += new EventHandler(OnDetailPanelSizeChanged);
@@ -125,11 +125,11 @@ namespace MeasurementUi
 
 		void OnDetailPanelSizeChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.Config.SetInt(App.Model.Setting.Setting47, detailPanel.Height);
+			App.Model.AppHost.Config.SetInt(App.Model.Setting.MeasurementDetailHeight, detailPanel.Height);
 		}
 		void OnDetailPanelVisibleChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.Config.SetBool(App.Model.Setting.Setting48, detailPanel.Visible);
+			App.Model.AppHost.Config.SetBool(App.Model.Setting.MeasurementDetailVisible, detailPanel.Visible);
 		}
     #endregion
 	}

@@ -56,7 +56,7 @@ namespace Reports
 			Nutrient nutrient)
 		{
 			StringBuilder output = new StringBuilder();
-			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
+			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.ReportDecimalPlaces) + "}";
 
 			this.LoadTemplate("FoodIntakeReport.html");
 			string mkup = this.FormatStyle();

@@ -58,7 +58,7 @@ namespace Reports
 			StringBuilder output = new StringBuilder();
 			// Decimal places come from a setting, e.g. 2 gives "{0:f2}" and 3.14159 prints as
 			// 3.14.
-			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
+			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.ReportDecimalPlaces) + "}";
 
 			this.LoadTemplate("SummaryReport.html");
 			string mkup = this.FormatStyle();

@@ -46,13 +46,13 @@ namespace Reports
 		protected string FormatStyle()
 		{
 			string ret = string.Format(this.template["STYLE"],
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting10)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting12)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting13)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting11)),
-				ColorToHex(AppHost.Config.GetColor(Setting.Setting14)),
-				AppHost.Config.GetFont(Setting.Setting36).SizeInPoints,
-				AppHost.Config.GetFont(Setting.Setting36).Name);
+				ColorToHex(AppHost.Config.GetColor(Setting.ReportTextColor)),
+				ColorToHex(AppHost.Config.GetColor(Setting.ReportTitleColor)),
+				ColorToHex(AppHost.Config.GetColor(Setting.ReportHeaderColor)),
+				ColorToHex(AppHost.Config.GetColor(Setting.ReportHeaderLineColor)),
+				ColorToHex(AppHost.Config.GetColor(Setting.ReportLineColor)),
+				AppHost.Config.GetFont(Setting.DisplayFont).SizeInPoints,
+				AppHost.Config.GetFont(Setting.DisplayFont).Name);
 			ret = ret.Replace("(", "{");
 			ret = ret.Replace(")", "}");
 			return ret;

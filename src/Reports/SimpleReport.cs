@@ -61,7 +61,7 @@ namespace Reports
 		public string BuildReport(UserProfile user, DateTime fromDate, DateTime toDate)
 		{
 			StringBuilder output = new StringBuilder();
-			int places = AppHost.Config.GetInt(Setting.Setting07);
+			int places = AppHost.Config.GetInt(Setting.ReportDecimalPlaces);
 
 			this.LoadTemplate("template.html");
 			string mkup = this.FormatStyle();
@@ -70,7 +70,7 @@ namespace Reports
 			ArrayList nutrients = new ArrayList();
 			if (this.OptionsPanel.ShowNutrients)
 			{
-				ColumnList columns = AppHost.Config.GetColumns(Setting.Setting41);
+				ColumnList columns = AppHost.Config.GetColumns(Setting.ReportColumns);
 				for (int i = 3; i < columns.Count; i++)
 					nutrients.Add(Nutrient.FindById(columns.GetId(i)));
 			}

@@ -51,7 +51,7 @@ namespace Reports
 		public string BuildReport(UserProfile user, IList nutrients)
 		{
 			StringBuilder output = new StringBuilder();
-			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
+			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.ReportDecimalPlaces) + "}";
 
 			this.LoadTemplate("UserFoodsReport.html");
 			string mkup = this.FormatStyle();

@@ -100,7 +100,7 @@ public partial class EditableTextBox
 	public EditableTextBox() {
 	
 		// Set preferred font.
-		this.Font = AppHost.Config.GetFont ( Setting.Setting36 );
+		this.Font = AppHost.Config.GetFont ( Setting.DisplayFont );
 
 		// Setup our context menu.
 		ContextMenu = CreateContextMenu();
@@ -128,7 +128,7 @@ public partial class EditableTextBox
 	private void OnSettingsChanged() {
 
 		// Update our font.
-		this.Font = AppHost.Config.GetFont ( Setting.Setting36 );
+		this.Font = AppHost.Config.GetFont ( Setting.DisplayFont );
 		
 		// Repaint.
 		Invalidate();

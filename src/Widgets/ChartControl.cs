@@ -111,8 +111,8 @@ public partial class ChartControl : FramedControl, IActionHandler {
     // "CHART" format string.
     case ActionId.Print:
       HtmlBrowser sr = new HtmlBrowser();
-      int start = AppHost.Config.GetInt(Setting.Setting08);
-      int end = AppHost.Config.GetInt(Setting.Setting09);
+      int start = AppHost.Config.GetInt(Setting.ChartFirstPoint);
+      int end = AppHost.Config.GetInt(Setting.ChartLastPoint);
       string chd = this.ContentPadding.GetChartParameters(start,end);
       string url = String.Format(AppHost.GetString("CHART"),"DietOrganizer",chd);
       sr.OpenUrl(url,true);

@@ -180,14 +180,14 @@ namespace DietOrganizer.Tests
             columns.Add(90, "Date");
             columns.Add(70, "Protein");
             Font font = new Font(FontFamily.GenericSansSerif, 11f, FontStyle.Bold);
-            config.SetRectangle(Setting.Setting31, new Rectangle(10, 20, 640, 480));
-            config.SetBool(Setting.Setting33, false);
-            config.SetInt(Setting.Setting37, 300);
-            config.SetString(Setting.Setting02, "/tmp/diary.dto");
-            config.SetStringArray(Setting.Setting04, new string[] { "a.dto", "b.dto" });
-            config.SetColor(Setting.Setting10, Color.FromArgb(1, 2, 3));
-            config.SetColumns(Setting.Setting41, columns);
-            config.SetFont(Setting.Setting36, font);
+            config.SetRectangle(Setting.WindowBounds, new Rectangle(10, 20, 640, 480));
+            config.SetBool(Setting.ToolBarVisible, false);
+            config.SetInt(Setting.FoodListWidth, 300);
+            config.SetString(Setting.LastFile, "/tmp/diary.dto");
+            config.SetStringArray(Setting.RecentFileNames, new string[] { "a.dto", "b.dto" });
+            config.SetColor(Setting.ReportTextColor, Color.FromArgb(1, 2, 3));
+            config.SetColumns(Setting.ReportColumns, columns);
+            config.SetFont(Setting.DisplayFont, font);
 
             // Written as AppHost.SaveConfig writes config.cfg, read as AppHost.LoadConfig reads it.
             string file = Path.Combine(folder, AppHost.ConfigFileName);
@@ -203,18 +203,18 @@ namespace DietOrganizer.Tests
                     if (reader.NodeType == XmlNodeType.Element && reader.Name == Configuration.RootElement)
                         back.ReadXml(reader);
 
-            Assert.Equal(new Rectangle(10, 20, 640, 480), back.GetRectangle(Setting.Setting31));
-            Assert.False(back.GetBool(Setting.Setting33));
-            Assert.Equal(300, back.GetInt(Setting.Setting37));
-            Assert.Equal("/tmp/diary.dto", back.GetString(Setting.Setting02));
-            Assert.Equal(new string[] { "a.dto", "b.dto" }, back.GetStringArray(Setting.Setting04));
-            Assert.Equal(Color.FromArgb(1, 2, 3).ToArgb(), back.GetColor(Setting.Setting10).ToArgb());
-            ColumnList columnsBack = back.GetColumns(Setting.Setting41);
+            Assert.Equal(new Rectangle(10, 20, 640, 480), back.GetRectangle(Setting.WindowBounds));
+            Assert.False(back.GetBool(Setting.ToolBarVisible));
+            Assert.Equal(300, back.GetInt(Setting.FoodListWidth));
+            Assert.Equal("/tmp/diary.dto", back.GetString(Setting.LastFile));
+            Assert.Equal(new string[] { "a.dto", "b.dto" }, back.GetStringArray(Setting.RecentFileNames));
+            Assert.Equal(Color.FromArgb(1, 2, 3).ToArgb(), back.GetColor(Setting.ReportTextColor).ToArgb());
+            ColumnList columnsBack = back.GetColumns(Setting.ReportColumns);
             Assert.Equal(2, columnsBack.Count);
             Assert.Equal("Protein", columnsBack.GetId(1));
             Assert.Equal(70, columnsBack.GetWidth(1));
-            Assert.Equal(font.Name, back.GetFont(Setting.Setting36).Name);
-            Assert.Equal(FontStyle.Bold, back.GetFont(Setting.Setting36).Style);
+            Assert.Equal(font.Name, back.GetFont(Setting.DisplayFont).Name);
+            Assert.Equal(FontStyle.Bold, back.GetFont(Setting.DisplayFont).Style);
         }
 
         [Fact]
@@ -226,24 +226,24 @@ namespace DietOrganizer.Tests
                 Assert.IsType(p.Name, p.Index);
 
             Configuration config = new Configuration();
-            foreach (Setting p in new Setting[] { Setting.Setting02, Setting.Setting05, Setting.Setting06, Setting.Setting58, Setting.Setting59 })
+            foreach (Setting p in new Setting[] { Setting.LastFile, Setting.MetricUnitName, Setting.EnglishUnitName, Setting.Setting58, Setting.Setting59 })
                 Assert.NotNull(config.GetString(p));
-            foreach (Setting p in new Setting[] { Setting.Setting03, Setting.Setting32, Setting.Setting38, Setting.Setting40,
-                Setting.Setting43, Setting.Setting45, Setting.Setting48, Setting.Setting51, Setting.Setting52, Setting.Setting54, Setting.Setting55 })
+            foreach (Setting p in new Setting[] { Setting.AutoOpenLastFile, Setting.WindowMaximized, Setting.FoodListVisible, Setting.FoodDetailVisible,
+                Setting.ExerciseListVisible, Setting.ExerciseDetailVisible, Setting.MeasurementDetailVisible, Setting.ChartSidebarVisible, Setting.ChartOptionsVisible, Setting.ReportListVisible, Setting.ReportOptionsVisible })
                 config.GetBool(p);
-            foreach (Setting p in new Setting[] { Setting.Setting07, Setting.Setting08, Setting.Setting09, Setting.Setting37,
-                Setting.Setting42, Setting.Setting47, Setting.Setting50, Setting.Setting53 })
+            foreach (Setting p in new Setting[] { Setting.ReportDecimalPlaces, Setting.ChartFirstPoint, Setting.ChartLastPoint, Setting.FoodListWidth,
+                Setting.ExerciseListWidth, Setting.MeasurementDetailHeight, Setting.ChartSidebarWidth, Setting.ReportListWidth })
                 config.GetInt(p);
-            foreach (Setting p in new Setting[] { Setting.Setting10, Setting.Setting11, Setting.Setting12, Setting.Setting13, Setting.Setting14 })
+            foreach (Setting p in new Setting[] { Setting.ReportTextColor, Setting.ReportHeaderLineColor, Setting.ReportTitleColor, Setting.ReportHeaderColor, Setting.ReportLineColor })
                 config.GetColor(p);
             // Toolbar, status bar and navigator start visible; -1 keeps the designer's detail height.
-            Assert.True(config.GetBool(Setting.Setting33) && config.GetBool(Setting.Setting34) && config.GetBool(Setting.Setting35));
-            Assert.Equal(-1, config.GetInt(Setting.Setting39));
-            Assert.Equal(-1, config.GetInt(Setting.Setting44));
-            Assert.NotNull(config.GetStringArray(Setting.Setting04));
-            config.GetRectangle(Setting.Setting31);
-            Assert.NotNull(config.GetFont(Setting.Setting36));
-            Assert.True(config.GetColumns(Setting.Setting41).Count > 3);
+            Assert.True(config.GetBool(Setting.ToolBarVisible) && config.GetBool(Setting.StatusBarVisible) && config.GetBool(Setting.NavigatorVisible));
+            Assert.Equal(-1, config.GetInt(Setting.FoodDetailHeight));
+            Assert.Equal(-1, config.GetInt(Setting.ExerciseDetailHeight));
+            Assert.NotNull(config.GetStringArray(Setting.RecentFileNames));
+            config.GetRectangle(Setting.WindowBounds);
+            Assert.NotNull(config.GetFont(Setting.DisplayFont));
+            Assert.True(config.GetColumns(Setting.ReportColumns).Count > 3);
         }
 
         [Fact]

@@ -131,9 +131,9 @@ namespace DietOrganizer.Tests
             {
                 host.Controls.AddRange(parts);
                 host.Show();
-                Toggle(ActionId.ToolBar, w.MainToolBar.Parent, Setting.Setting33);
-                Toggle(ActionId.StatusBar, w.StatusBar, Setting.Setting34);
-                Toggle(ActionId.Navigator, w.Navigator, Setting.Setting35);
+                Toggle(ActionId.ToolBar, w.MainToolBar.Parent, Setting.ToolBarVisible);
+                Toggle(ActionId.StatusBar, w.StatusBar, Setting.StatusBarVisible);
+                Toggle(ActionId.Navigator, w.Navigator, Setting.NavigatorVisible);
             }
             finally
             {
@@ -141,9 +141,9 @@ namespace DietOrganizer.Tests
                 host.Dispose();
             }
             w.Size = new Size(700, 500);
-            Assert.Equal(new Rectangle(w.Location, new Size(700, 500)), AppHost.Config.GetRectangle(Setting.Setting31));
+            Assert.Equal(new Rectangle(w.Location, new Size(700, 500)), AppHost.Config.GetRectangle(Setting.WindowBounds));
             w.Location = new Point(30, 40);
-            Assert.Equal(new Rectangle(30, 40, 700, 500), AppHost.Config.GetRectangle(Setting.Setting31));
+            Assert.Equal(new Rectangle(30, 40, 700, 500), AppHost.Config.GetRectangle(Setting.WindowBounds));
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace App.Model {
 			try {
 				document.Save(fileName);
 				recentFiles.AddFile(fileName);
-				config.SetString(Setting.Setting02, fileName);
+				config.SetString(Setting.LastFile, fileName);
 			}
 			catch (Exception e) {
 				Console.WriteLine(e);

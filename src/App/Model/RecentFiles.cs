@@ -24,7 +24,7 @@ namespace App.Model
 			maxFiles = 5;
 
 			// The stored list is read from the settings here.
-			String[] startupFileNames = AppHost.Config.GetStringArray( Setting.Setting04 );
+			String[] startupFileNames = AppHost.Config.GetStringArray( Setting.RecentFileNames );
 			int i = 0;
 			foreach (String str in startupFileNames)
 			{
@@ -52,7 +52,7 @@ namespace App.Model
 			for (int i = 0; i < files.Count; i++)
 				newNames[i] = (String)files[i];
 			// Saved on every add, so the settings always match the list.
-			AppHost.Config.SetStringArray( Setting.Setting04, newNames );
+			AppHost.Config.SetStringArray( Setting.RecentFileNames, newNames );
 		}
 
 		// Returns list of full path filenames: c:\Applications\DietDiary\MyDiet.xml

@@ -48,24 +48,24 @@ namespace App.Model
 		public readonly static Core.NamedItemList Registry = new Core.NamedItemList();
 
 		public static Setting Setting01   = new Setting("x6", 0, typeof(int));
-		public static Setting Setting02 = new Setting("x8", "", typeof(string));
+		public static Setting LastFile = new Setting("x8", "", typeof(string));
 		
-		public static Setting Setting03 = new Setting("x10", false, typeof(bool));
+		public static Setting AutoOpenLastFile = new Setting("x10", false, typeof(bool));
 
-		public static Setting Setting04 = new Setting("x12", new string[0], typeof(string[]));
-		public static Setting Setting05  = new Setting("x14", "g", typeof(string));
-		public static Setting Setting06     = new Setting("x16", "oz", typeof(string));
-		public static Setting Setting07  = new Setting("x18", 0, typeof(int));
+		public static Setting RecentFileNames = new Setting("x12", new string[0], typeof(string[]));
+		public static Setting MetricUnitName  = new Setting("x14", "g", typeof(string));
+		public static Setting EnglishUnitName     = new Setting("x16", "oz", typeof(string));
+		public static Setting ReportDecimalPlaces  = new Setting("x18", 0, typeof(int));
 
-		public static Setting Setting08     = new Setting("x20", 0, typeof(int));
-		public static Setting Setting09        = new Setting("x22", 0, typeof(int));
-		public static Setting Setting10        = new Setting("x24", Color.Black, typeof(Color));
-		public static Setting Setting11        = new Setting("x26", Color.Gray, typeof(Color));
+		public static Setting ChartFirstPoint     = new Setting("x20", 0, typeof(int));
+		public static Setting ChartLastPoint        = new Setting("x22", 0, typeof(int));
+		public static Setting ReportTextColor        = new Setting("x24", Color.Black, typeof(Color));
+		public static Setting ReportHeaderLineColor        = new Setting("x26", Color.Gray, typeof(Color));
 
 
-		public static Setting Setting12   = new Setting("x28", Color.Navy, typeof(Color));
-		public static Setting Setting13  = new Setting("x30", Color.Navy, typeof(Color));
-		public static Setting Setting14     = new Setting("x32", Color.LightGray, typeof(Color));
+		public static Setting ReportTitleColor   = new Setting("x28", Color.Navy, typeof(Color));
+		public static Setting ReportHeaderColor  = new Setting("x30", Color.Navy, typeof(Color));
+		public static Setting ReportLineColor     = new Setting("x32", Color.LightGray, typeof(Color));
 		public static Setting Setting15     = new Setting("x34", 42, typeof(int));
 		public static Setting Setting16   = new Setting("x36", 53, typeof(int));
 
@@ -94,37 +94,37 @@ namespace App.Model
 		/// <summary>
 		/// Default 0,0,800,600 gives a usable rectangle before anything is saved.
 		/// </summary>
-		public static Setting Setting31   = new Setting("x61", new Rectangle(0, 0, 800, 600), typeof(Rectangle));
-		public static Setting Setting32        = new Setting("x63", false, typeof(bool));
-		public static Setting Setting33      = new Setting("x65", true, typeof(bool));
-		public static Setting Setting34      = new Setting("x67", true, typeof(bool));
+		public static Setting WindowBounds   = new Setting("x61", new Rectangle(0, 0, 800, 600), typeof(Rectangle));
+		public static Setting WindowMaximized        = new Setting("x63", false, typeof(bool));
+		public static Setting ToolBarVisible      = new Setting("x65", true, typeof(bool));
+		public static Setting StatusBarVisible      = new Setting("x67", true, typeof(bool));
 
 
-		public static Setting Setting35  = new Setting("x69", true, typeof(bool));
-		public static Setting Setting36   = new Setting("x71", new Font("Microsoft Sans Serif", 8.25f), typeof(System.Drawing.Font));
-		public static Setting Setting37     = new Setting("x73", 260, typeof(int));
-		public static Setting Setting38  = new Setting("x75", true, typeof(bool));
-		public static Setting Setting39   = new Setting("x77", -1, typeof(int));
+		public static Setting NavigatorVisible  = new Setting("x69", true, typeof(bool));
+		public static Setting DisplayFont   = new Setting("x71", new Font("Microsoft Sans Serif", 8.25f), typeof(System.Drawing.Font));
+		public static Setting FoodListWidth     = new Setting("x73", 260, typeof(int));
+		public static Setting FoodListVisible  = new Setting("x75", true, typeof(bool));
+		public static Setting FoodDetailHeight   = new Setting("x77", -1, typeof(int));
 
-		public static Setting Setting40     = new Setting("x79", true, typeof(bool));
-		public static Setting Setting41    = new Setting("x81", DefaultColumns(), typeof(ColumnList));
-		public static Setting Setting42  = new Setting("x84", 260, typeof(int));
-		public static Setting Setting43      = new Setting("x86", true, typeof(bool));
+		public static Setting FoodDetailVisible     = new Setting("x79", true, typeof(bool));
+		public static Setting ReportColumns    = new Setting("x81", DefaultColumns(), typeof(ColumnList));
+		public static Setting ExerciseListWidth  = new Setting("x84", 260, typeof(int));
+		public static Setting ExerciseListVisible      = new Setting("x86", true, typeof(bool));
 
-		public static Setting Setting44      = new Setting("x88", -1, typeof(int));
-		public static Setting Setting45    = new Setting("x90", true, typeof(bool));
+		public static Setting ExerciseDetailHeight      = new Setting("x88", -1, typeof(int));
+		public static Setting ExerciseDetailVisible    = new Setting("x90", true, typeof(bool));
 		public static Setting Setting46        = new Setting("x92", 5f, typeof(float));
-		public static Setting Setting47     = new Setting("x94", 200, typeof(int));
+		public static Setting MeasurementDetailHeight     = new Setting("x94", 200, typeof(int));
 
-		public static Setting Setting48  = new Setting("x96", true, typeof(bool));
+		public static Setting MeasurementDetailVisible  = new Setting("x96", true, typeof(bool));
 		public static Setting Setting49     = new Setting("x98", 40f, typeof(float));
-		public static Setting Setting50         = new Setting("x100", 0, typeof(int));
-		public static Setting Setting51     = new Setting("x101", true, typeof(bool));
-		public static Setting Setting52            = new Setting("x104", true, typeof(bool));
+		public static Setting ChartSidebarWidth         = new Setting("x100", 0, typeof(int));
+		public static Setting ChartSidebarVisible     = new Setting("x101", true, typeof(bool));
+		public static Setting ChartOptionsVisible            = new Setting("x104", true, typeof(bool));
 
-		public static Setting Setting53   = new Setting("x106", 0, typeof(int));
-		public static Setting Setting54   = new Setting("x108", true, typeof(bool));
-		public static Setting Setting55     = new Setting("x110", true, typeof(bool));
+		public static Setting ReportListWidth   = new Setting("x106", 0, typeof(int));
+		public static Setting ReportListVisible   = new Setting("x108", true, typeof(bool));
+		public static Setting ReportOptionsVisible     = new Setting("x110", true, typeof(bool));
 		public static Setting Setting56  = new Setting("x112", 0, typeof(int));
 		public static Setting Setting57  = new Setting("x114", 0, typeof(int));
 

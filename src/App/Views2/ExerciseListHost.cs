@@ -75,7 +75,7 @@ namespace App.Views2
 			switch (id)
 			{
 				case Core.ActionId.Settings:
-					lineView.Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
+					lineView.Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.DisplayFont);
 					lineView.ReloadLines();
 					break;
 			}

@@ -59,11 +59,11 @@ namespace App.Views2
 			// The saved sizes and visibility are applied before the change handlers are attached
 			// below. Restoring them therefore does not write the same values straight back to
 			// settings.
-			listPanel.Width = App.Model.AppHost.Config.GetInt(App.Model.Setting.Setting42);
-			ListPaneVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.Setting43);
-			// -1 in Setting44 means no height has been saved, so the designer height is kept.
-			if (App.Model.AppHost.Config.GetInt(App.Model.Setting.Setting44) != -1) detailPanel.Height = App.Model.AppHost.Config.GetInt(App.Model.Setting.Setting44);
-			DetailPaneVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.Setting45);
+			listPanel.Width = App.Model.AppHost.Config.GetInt(App.Model.Setting.ExerciseListWidth);
+			ListPaneVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.ExerciseListVisible);
+			// -1 in ExerciseDetailHeight means no height has been saved, so the designer height is kept.
+			if (App.Model.AppHost.Config.GetInt(App.Model.Setting.ExerciseDetailHeight) != -1) detailPanel.Height = App.Model.AppHost.Config.GetInt(App.Model.Setting.ExerciseDetailHeight);
+			DetailPaneVisible = App.Model.AppHost.Config.GetBool(App.Model.Setting.ExerciseDetailVisible);
 			
 			listPanel.SizeChanged += new EventHandler(OnListPanelSizeChanged);
 			listPanel.VisibleChanged += new EventHandler(OnListPanelVisibleChanged);
@@ -182,19 +182,19 @@ namespace App.Views2
 		void OnListPanelSizeChanged(object sender, EventArgs args)
 		{
 			// Every resize is persisted immediately, including drags of the splitter.
-			App.Model.AppHost.Config.SetInt(App.Model.Setting.Setting42, listPanel.Width);
+			App.Model.AppHost.Config.SetInt(App.Model.Setting.ExerciseListWidth, listPanel.Width);
 		}
 		void OnListPanelVisibleChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.Config.SetBool(App.Model.Setting.Setting43, listPanel.Visible);
+			App.Model.AppHost.Config.SetBool(App.Model.Setting.ExerciseListVisible, listPanel.Visible);
 		}
 		void OnDetailPanelSizeChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.Config.SetInt(App.Model.Setting.Setting44, detailPanel.Height);
+			App.Model.AppHost.Config.SetInt(App.Model.Setting.ExerciseDetailHeight, detailPanel.Height);
 		}
 		void OnDetailPanelVisibleChanged(object sender, EventArgs args)
 		{
-			App.Model.AppHost.Config.SetBool(App.Model.Setting.Setting45, detailPanel.Visible);
+			App.Model.AppHost.Config.SetBool(App.Model.Setting.ExerciseDetailVisible, detailPanel.Visible);
 		}
 	}
 }

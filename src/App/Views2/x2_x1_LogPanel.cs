@@ -16,7 +16,7 @@ namespace App.Views2
 		/// </summary>
 		public ExerciseLineView()
 		{
-			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
+			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.DisplayFont);
 
 			App.Model.AppHost.LineChanged += new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
 			App.Model.AppHost.ListLineAdding += new App.Model.EntryItemAddedHandler(HandleLinesChanged);
@@ -77,7 +77,7 @@ namespace App.Views2
 		{
 			ReloadLines();
 
-			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
+			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.DisplayFont);
 
 			Invalidate();
 		}

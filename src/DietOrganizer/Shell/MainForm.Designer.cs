@@ -434,7 +434,7 @@ public partial class MainForm
       }
     Cursor = Cursors.Default;
     AppHost.RecentFileList.AddFile(fileName);
-    AppHost.Config.SetString(Setting.Setting02, fileName);
+    AppHost.Config.SetString(Setting.LastFile, fileName);
     ShowDocument(document);
     }
 

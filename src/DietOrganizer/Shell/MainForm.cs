@@ -136,13 +136,13 @@ public partial class MainForm : Form, Core.IActionHandler
 
     // Visibility is restored before the VisibleChanged handlers are attached, so restoring does
     // not write the settings back.
-    toolbarPanel.Visible = AppHost.Config.GetBool(Setting.Setting33);
-    navigator.Visible = AppHost.Config.GetBool(Setting.Setting35);
-    statusBar.Visible = AppHost.Config.GetBool(Setting.Setting34);
+    toolbarPanel.Visible = AppHost.Config.GetBool(Setting.ToolBarVisible);
+    navigator.Visible = AppHost.Config.GetBool(Setting.NavigatorVisible);
+    statusBar.Visible = AppHost.Config.GetBool(Setting.StatusBarVisible);
 
-    if (AppHost.Config.GetRectangle(Setting.Setting31) != Rectangle.Empty)
+    if (AppHost.Config.GetRectangle(Setting.WindowBounds) != Rectangle.Empty)
      {
-     Rectangle bounds = AppHost.Config.GetRectangle(Setting.Setting31);
+     Rectangle bounds = AppHost.Config.GetRectangle(Setting.WindowBounds);
 
 
      Rectangle screen = Screen.PrimaryScreen.Bounds;
@@ -158,7 +158,7 @@ public partial class MainForm : Form, Core.IActionHandler
 
      base.Bounds = bounds;
      }
-    if (AppHost.Config.GetBool(Setting.Setting32))
+    if (AppHost.Config.GetBool(Setting.WindowMaximized))
      {
      WindowState = FormWindowState.Maximized;
      }
@@ -624,19 +624,19 @@ public partial class MainForm : Form, Core.IActionHandler
     // The navigator's header is shown only while the navigator is hidden, so the user can bring it
     // back.
     splitPane.NavigatorHeader.Visible = (navigator.Visible) == false;
-    AppHost.Config.SetBool(Setting.Setting35, navigator.Visible);
+    AppHost.Config.SetBool(Setting.NavigatorVisible, navigator.Visible);
     }
 
   private void StatusBar_VisibleChanged(object sender, System.EventArgs e)
 
     {
-    AppHost.Config.SetBool(Setting.Setting34, statusBar.Visible);
+    AppHost.Config.SetBool(Setting.StatusBarVisible, statusBar.Visible);
     }
 
   private void ToolbarPanel_VisibleChanged(object sender, System.EventArgs e)
 
     {
-    AppHost.Config.SetBool(Setting.Setting33, toolbarPanel.Visible);
+    AppHost.Config.SetBool(Setting.ToolBarVisible, toolbarPanel.Visible);
     }
 
   private void MainForm_BoundsChanged(object sender, System.EventArgs e)
@@ -646,9 +646,9 @@ public partial class MainForm : Form, Core.IActionHandler
     // maximized or minimized one.
     if (WindowState == FormWindowState.Normal)
       {
-      AppHost.Config.SetRectangle(Setting.Setting31, Bounds);
+      AppHost.Config.SetRectangle(Setting.WindowBounds, Bounds);
       }
-    AppHost.Config.SetBool(Setting.Setting32, WindowState == FormWindowState.Maximized);
+    AppHost.Config.SetBool(Setting.WindowMaximized, WindowState == FormWindowState.Maximized);
     }
 
   /// <summary>
@@ -686,8 +686,8 @@ public partial class MainForm : Form, Core.IActionHandler
     }
    if (startupFile == null)
  	 {
- 	  string filePath = AppHost.Config.GetString(Setting.Setting02);
- 	  bool autoFileOpenning = AppHost.Config.GetBool(Setting.Setting03);
+ 	  string filePath = AppHost.Config.GetString(Setting.LastFile);
+ 	  bool autoFileOpenning = AppHost.Config.GetBool(Setting.AutoOpenLastFile);
  	  if (autoFileOpenning == true)
  	  	{
  	    // An empty saved path runs the default action instead of opening a file.
