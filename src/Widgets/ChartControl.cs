@@ -46,7 +46,7 @@ public partial class ChartControl : FramedControl, IActionHandler {
         IDataSet ds = pn.GetDataSet(d);
         if ( ds.Tag is Setting ) {
           Setting dss = (Setting)ds.Tag;
-          if ( dss.Name == typeof(Color) )
+          if ( dss.ValueType == typeof(Color) )
             ds.Color = AppHost.Config.GetColor(dss);
         }
       }

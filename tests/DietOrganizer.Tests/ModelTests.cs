@@ -223,7 +223,7 @@ namespace DietOrganizer.Tests
             // The type initialiser registers all of them, the three without an id included.
             Assert.Equal(59, Setting.Registry.Count);
             foreach (Setting p in Setting.Registry)
-                Assert.IsType(p.Name, p.Index);
+                Assert.IsType(p.ValueType, p.DefaultValue);
 
             Configuration config = new Configuration();
             foreach (Setting p in new Setting[] { Setting.LastFile, Setting.MetricUnitName, Setting.EnglishUnitName, Setting.Setting58, Setting.Setting59 })

@@ -81,7 +81,7 @@ namespace App.Model
 			object temp = values[p];
 
 			if (temp == null) {
-				return p.Index;
+				return p.DefaultValue;
 			} else {
 				return temp;
 			}
@@ -100,7 +100,7 @@ namespace App.Model
 		*/
 		protected void SetValue(Setting p, object newValue) {
 			// Debug-only check; newValue must be non-null or GetType throws.
-			System.Diagnostics.Debug.Assert(newValue.GetType() == p.Name);
+			System.Diagnostics.Debug.Assert(newValue.GetType() == p.ValueType);
 			// The old value, possibly the default, is read before the store so the change event
 			// gets before and after values.
 			object temp = GetValue(p);
@@ -112,7 +112,7 @@ namespace App.Model
 		* Returns an int <code>p</code>
 		*/
 		public int GetInt(Setting p) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(int));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(int));
 			return (int)GetValue(p);
 		}
 
@@ -120,87 +120,87 @@ namespace App.Model
 		* Sets the int <code>p</code> with value <code>v</code>.
 		*/
 		public void SetInt(Setting p, int v) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(int));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(int));
 			SetValue(p, v);
 		}
 					   
 		public string GetString(Setting p) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(string));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(string));
 			return (string)GetValue(p);
 		}
 		
 		public void SetString(Setting p, string v) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(string));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(string));
 			SetValue(p, v);
 		}
 		
 		public bool GetBool(Setting p) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(bool));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(bool));
 			return (bool)GetValue(p);
 		}
 		
 		public void SetBool(Setting p, bool v) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(bool));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(bool));
 			SetValue(p, v);
 		}
 		
 		public DateTime GetDate(Setting p) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(DateTime));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(DateTime));
 			return (DateTime)GetValue(p);
 		}
 		
 		public void SetDate(Setting p, DateTime v) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(DateTime));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(DateTime));
 			SetValue(p, v);
 		}
 		
 		public System.Drawing.Rectangle GetRectangle(Setting p) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(System.Drawing.Rectangle));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(System.Drawing.Rectangle));
 			return (System.Drawing.Rectangle)GetValue(p);
 		}
 		
 		public void SetRectangle(Setting p, System.Drawing.Rectangle v) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(System.Drawing.Rectangle));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(System.Drawing.Rectangle));
 			SetValue(p, v);
 		}
 		
 		public System.Drawing.Color GetColor(Setting p) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(System.Drawing.Color));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(System.Drawing.Color));
 			return (System.Drawing.Color)GetValue(p);
 		}
 		
 		public void SetColor(Setting p, System.Drawing.Color v) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(System.Drawing.Color));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(System.Drawing.Color));
 			SetValue(p, v);
 		}
 
 		public System.Drawing.Font GetFont(Setting p) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(System.Drawing.Font));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(System.Drawing.Font));
 			return (System.Drawing.Font)GetValue(p);
 		}
 		
 		public void SetFont(Setting p, System.Drawing.Font v) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(System.Drawing.Font));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(System.Drawing.Font));
 			SetValue(p, v);
 		}
 		
 		public ColumnList GetColumns(Setting p) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(ColumnList));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(ColumnList));
 			return (ColumnList)GetValue(p);
 		}
 		
 		public void SetColumns(Setting p, ColumnList v) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(ColumnList));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(ColumnList));
 			SetValue(p, v);
 		}
 		
 		public string[] GetStringArray(Setting p) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(string[]));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(string[]));
 			return (string[])GetValue(p);
 		}
 		
 		public void SetStringArray(Setting p, string[] v) {
-			System.Diagnostics.Debug.Assert(p.Name == typeof(string[]));
+			System.Diagnostics.Debug.Assert(p.ValueType == typeof(string[]));
 			SetValue(p, v);
 		}
 
@@ -219,35 +219,35 @@ namespace App.Model
 					object q = values[p];
 					
 					writer.WriteStartElement(PropertyElement);
-					writer.WriteAttributeString("Name", ((Core.NamedItem)p).Name);
+					writer.WriteAttributeString("Name", p.Name);
 
 					string value = "";
-                    if (p.Name == typeof(int)) {
+                    if (p.ValueType == typeof(int)) {
 						int y = (int)q;
 						value = String.Format("{0}", y);
-					} else if (p.Name == typeof(string)) {
+					} else if (p.ValueType == typeof(string)) {
 						value = (string)q;
-					} else if (p.Name == typeof(bool)) {
+					} else if (p.ValueType == typeof(bool)) {
 						bool flag = (bool)q;
 						value = String.Format("{0}", flag);
-					} else if (p.Name == typeof(DateTime)) {
+					} else if (p.ValueType == typeof(DateTime)) {
 						DateTime date = (DateTime)q;
 						// Written as year/month/day, e.g. 2000/01/31, matching the pattern set in
 						// LoadProperty.
 						value = String.Format("{0:yyyy/MM/dd}", date);
-					} else if (p.Name == typeof(System.Drawing.Rectangle)) {
+					} else if (p.ValueType == typeof(System.Drawing.Rectangle)) {
 						System.Drawing.Rectangle rect = (System.Drawing.Rectangle)q;
 						value = String.Format("{0},{1},{2},{3}", rect.X, rect.Y, rect.Width, rect.Height);
-					} else if (p.Name == typeof(System.Drawing.Color)) {
+					} else if (p.ValueType == typeof(System.Drawing.Color)) {
 						System.Drawing.Color color = (System.Drawing.Color)q;
 						// Alpha is not written, so a loaded colour is always fully opaque.
 						value = String.Format("{0},{1},{2}", color.R, color.G, color.B);
-					} else if (p.Name == typeof(System.Drawing.Font)) {
+					} else if (p.ValueType == typeof(System.Drawing.Font)) {
 						System.Drawing.Font font = (System.Drawing.Font)q;
 						// Size is formatted with the current culture, so a comma decimal separator
 						// would add an extra field on reload.
 						value = String.Format("{0},{1},{2}", font.Name, font.Size, (int)font.Style);
-					} else if (p.Name == typeof(ColumnList)) {
+					} else if (p.ValueType == typeof(ColumnList)) {
 						ColumnList arrayList = (ColumnList)q;
 						value = "";
 						for (int i=0; i<arrayList.Count; i++) {
@@ -258,7 +258,7 @@ namespace App.Model
 								value = value + ",";
 							} 
 						}
-					} else if (p.Name == typeof(string[])) {
+					} else if (p.ValueType == typeof(string[])) {
 						string[] arrayList = (string[])q;
 						for (int i=0; i<arrayList.Length; i++) {
 							value = value + arrayList[i];
@@ -307,15 +307,15 @@ namespace App.Model
 					return;
 				}
 
-				if(p.Name == typeof(int)) {
+				if(p.ValueType == typeof(int)) {
 					int y = int.Parse(s);
 					SetValue(p, y);
-				} else if(p.Name == typeof(string)) {
+				} else if(p.ValueType == typeof(string)) {
 					SetValue(p, s);
-				} else if(p.Name == typeof(bool)) {
+				} else if(p.ValueType == typeof(bool)) {
 					bool flag = bool.Parse(s);
 					SetValue(p, flag);
-				} else if(p.Name == typeof(DateTime)) {
+				} else if(p.ValueType == typeof(DateTime)) {
 					System.Globalization.DateTimeFormatInfo datetime = new System.Globalization.DateTimeFormatInfo();
 					datetime.LongDatePattern = "yyyy/MM/dd";
 
@@ -323,22 +323,22 @@ namespace App.Model
 					// long date pattern.
 					DateTime date = DateTime.Parse(s, datetime);
 					SetValue(p, date);
-				} else if(p.Name == typeof(System.Drawing.Rectangle)) {
+				} else if(p.ValueType == typeof(System.Drawing.Rectangle)) {
 					string[] values = s.Split(',');
 					System.Drawing.Rectangle rect = new Rectangle(int.Parse(values[0]), int.Parse(values[1]), 
 								  int.Parse(values[2]), int.Parse(values[3])); 
 					SetValue(p, rect);
-				} else if(p.Name == typeof(System.Drawing.Color)) {
+				} else if(p.ValueType == typeof(System.Drawing.Color)) {
 					string[] values = s.Split(',');
 					// Three fields are read as R, G, B; values outside 0..255 throw and the
 					// setting is left unchanged.
 					System.Drawing.Color color = Color.FromArgb(int.Parse(values[0]), int.Parse(values[1]), int.Parse(values[2])); 
 					SetValue(p, color);
-				} else if(p.Name == typeof(System.Drawing.Font)) {
+				} else if(p.ValueType == typeof(System.Drawing.Font)) {
 					string[] values = s.Split(',');
 					System.Drawing.Font font = new Font(values[0], float.Parse(values[1]), (FontStyle)int.Parse(values[2])); 
 					SetValue(p, font);
-				} else if(p.Name == typeof(ColumnList)) {
+				} else if(p.ValueType == typeof(ColumnList)) {
 					string[] values = s.Split(',');
 					ColumnList arrayList = new ColumnList();
 					// Entries come in id, width pairs; an odd trailing field is ignored.
@@ -348,7 +348,7 @@ namespace App.Model
 						arrayList.Add(int.Parse(values[i*2+1]), values[i*2]);
 					}
 					SetValue(p, arrayList);
-				} else if(p.Name == typeof(string[])) {
+				} else if(p.ValueType == typeof(string[])) {
 					string[] values = s.Split(',');
 					SetValue(p, values);
 				}

@@ -145,11 +145,7 @@ namespace App.Model
 			this.valueType = type;
 		}
 
-		/// <summary>
-		/// Hides the base Index and returns the default value instead; callers reached through a
-		/// NamedItem reference get the base member.
-		/// </summary>
-		public new object Index {
+		public object DefaultValue {
 			get {
 				return defaultValue;
 			}
@@ -158,11 +154,7 @@ namespace App.Model
 			}
 		}
 
-		/// <summary>
-		/// Hides the base Name and returns the value type; the XML writer casts to NamedItem to
-		/// reach the real name.
-		/// </summary>
-		public new Type Name {
+		public Type ValueType {
 			get {
 				return valueType;
 			}
