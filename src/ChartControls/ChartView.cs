@@ -255,7 +255,7 @@ namespace Charting.Series {
 			m_sources = new Nutrient[] { Nutrient.TotalFat, Nutrient.Carbohydrate, Nutrient.Protein, Nutrient.Alcohol };
 			bars = new DataSeries[m_sources.Length];
 			for( int i = 0; i < bars.Length; i++ ) {
-				bars[i] = new DataSeries(((NamedItem)m_sources[i]).Name, SeriesColors[i]);
+				bars[i] = new DataSeries(m_sources[i].Name, SeriesColors[i]);
 				plot.AddDataSet(bars[i]);
 			}
 			m_total_amt = new NutrientValues();
@@ -422,7 +422,7 @@ namespace Charting.Series {
 			m_amount = new float[3];
 			m_count = new int[3];
 			for( int i = 0; i < 3; i++ ) {
-				m_filters[i] = new DataSeries(((NamedItem)sources[i]).Name, SeriesColors[i]);
+				m_filters[i] = new DataSeries(sources[i].Name, SeriesColors[i]);
 				plot.AddDataSet(m_filters[i]);
 			}
 

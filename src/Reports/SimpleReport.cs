@@ -93,7 +93,7 @@ namespace Reports
 				output.Append(this.template["HEADERSTART"]);
 				foreach (Nutrient nCol in nutrients)
 				{
-					string caption = ((NamedItem)nCol).Name;
+					string caption = nCol.Name;
 					if (this.OptionsPanel.ShowUnits)
 						caption += "<br>(" + ((NamedItem)nCol.Unit).Name + ")";
 					output.Append(string.Format(this.template["HEADERCOL"], caption));

@@ -66,7 +66,7 @@ namespace Reports
 				foreach (Nutrient nCol in this.Picker.SelectedNutrients)
 				{
 					output.Append(string.Format(this.template["HEADERCOL"],
-						((NamedItem)nCol).Name + "<br>(" + ((NamedItem)nCol.Unit).Name + ")"));
+						nCol.Name + "<br>(" + ((NamedItem)nCol.Unit).Name + ")"));
 				}
 				output.Append(this.template["HEADEREND"]);
 				foreach (Food food in AppHost.CurrentDocument.GetFoods())

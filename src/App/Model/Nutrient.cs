@@ -41,21 +41,17 @@ namespace App.Model
 
 		#region Properties
 
-		/// <summary>
-		/// These hide the NamedItem members; cast to NamedItem for the registry index, id or full
-		/// name.
-		/// </summary>
-		public int Index
+		public int UsdaId
 		{
 			get { return usdaId; }
 			set { usdaId = value; }
 		}
-		public String Name
+		public String ShortName
 		{
 			get { return shortName; }
 		}
 
-		public float Id
+		public float DailyValue
 		{
 			get { return rda; }
 			set { rda = value; }
@@ -262,15 +258,15 @@ namespace App.Model
 			items.Add( nutrient );
 			// Keys are the NamedItem id and name; Add throws if either is already present, after
 			// the item is already in the list.
-			byId.Add( ((NamedItem)nutrient).Id, nutrient );
-			byName.Add( ((NamedItem)nutrient).Name, nutrient );
+			byId.Add( nutrient.Id, nutrient );
+			byName.Add( nutrient.Name, nutrient );
 		}
 
 		public void Remove( Nutrient nutrient )
 		{
 			items.Remove( nutrient );
-			byId.Remove( ((NamedItem)nutrient).Id );
-			byName.Remove( ((NamedItem)nutrient).Name );
+			byId.Remove( nutrient.Id );
+			byName.Remove( nutrient.Name );
 		}
 
 		#endregion

@@ -76,7 +76,7 @@ namespace App.Model
 		public float Get( Nutrient nutrient )
 		{
 			// Get maps Missing to zero for totalling; the indexer returns the raw -1.
-			float value = values[((NamedItem)nutrient).Index];
+			float value = values[nutrient.Index];
 			if (value == Missing)
 				value = 0f;
 			return value;
@@ -102,8 +102,8 @@ namespace App.Model
 		public float this[Nutrient nutrient]
 		{
 			// The slot is the nutrient's registry index, so array order must match Nutrient.GetAt.
-			get { return values[((NamedItem)nutrient).Index]; }
-			set { values[((NamedItem)nutrient).Index] = value; }
+			get { return values[nutrient.Index]; }
+			set { values[nutrient.Index] = value; }
 		}
 
 		// Rounds the known values to the given number of decimal places.
@@ -179,7 +179,7 @@ namespace App.Model
 			for (int i = 0; i < values.Length; ++i)
 			{
 				if (values[i] != Missing)
-					writer.WriteElementString( ((NamedItem)Nutrient.GetAt( i )).Id, values[i].ToString( CultureInfo.InvariantCulture ) );
+					writer.WriteElementString( Nutrient.GetAt( i ).Id, values[i].ToString( CultureInfo.InvariantCulture ) );
 			}
 			writer.WriteEndElement();
 		}
@@ -196,7 +196,7 @@ namespace App.Model
 					// registered here.
 					Nutrient n = Nutrient.FindById( reader.Name );
 					if (n != null)
-						values[((NamedItem)n).Index] = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture );
+						values[n.Index] = float.Parse( reader.ReadString(), CultureInfo.InvariantCulture );
 				}
 				else if (reader.NodeType == XmlNodeType.EndElement && reader.Name == endTag)
 				{

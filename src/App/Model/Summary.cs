@@ -136,7 +136,7 @@ namespace App.Model
 			{ 
 				if( kind == ReportKind.Nutrient ) {
 					
-					return ((Nutrient) item).Name;
+					return ((Nutrient) item).ShortName;
 					
 				} else if( kind == ReportKind.ExerciseCalories ) {
 					
@@ -172,7 +172,7 @@ namespace App.Model
 					
 				} else if( kind == ReportKind.NutrientRda ) {
 					
-					return "%RDA " + ((Nutrient) item).Name;
+					return "%RDA " + ((Nutrient) item).ShortName;
 					
 				} else {
 					
