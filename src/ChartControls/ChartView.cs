@@ -621,7 +621,7 @@ namespace Charting.Series {
 			MeasurementUnit unit = Options.Unit;
 
 			PlotGroup plot = CreatePlot(((NamedItem)unit).Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
-			m_amt = new DataSeries(((NamedItem)MeasurementKind.Weight).Name, SeriesColors[0]);
+			m_amt = new DataSeries(MeasurementKind.Weight.Name, SeriesColors[0]);
 			// Weight is not measured every day: the line runs on over the days between.
 			m_amt.Visible = true;
 			plot.AddDataSet(m_amt);

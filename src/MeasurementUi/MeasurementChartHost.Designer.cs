@@ -78,7 +78,7 @@ namespace MeasurementUi
 			int days = 0;
 			if (measurement != null && user != null)
 			{
-				chartArea.Title = ((Core.NamedItem)measurement).Name;
+				chartArea.Title = measurement.Name;
 				series.Name = chartArea.Title;
 
 				App.Model.MeasurementUnit unit = null;

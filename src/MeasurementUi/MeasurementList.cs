@@ -50,7 +50,7 @@ namespace MeasurementUi
 		{
 			get
 			{
-				return ((Core.NamedItem)kind).Name;
+				return kind.Name;
 			}
 		}
 	}
@@ -269,7 +269,7 @@ namespace MeasurementUi
 				return;
 			}
 			valueLabel.Text = item.Name + ":";
-			App.Model.MeasurementUnit[] units = item.Kind.Id;
+			App.Model.MeasurementUnit[] units = item.Kind.Units;
 			if (units != null)
 			{
 				foreach (App.Model.MeasurementUnit unit in units)

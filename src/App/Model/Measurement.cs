@@ -54,10 +54,9 @@ namespace App.Model
 		public void WriteXml( Document db, XmlWriter writer )
 		{
 			writer.WriteStartElement( "Measurement" );
-			// Cast to NamedItem because MeasurementKind and MeasurementUnit redefine Id with other
-			// types.
-			writer.WriteElementString( "Id", ((NamedItem)kind).Id );
+			writer.WriteElementString( "Id", kind.Id );
 			writer.WriteElementString( "Value", amount.ToString( CultureInfo.InvariantCulture ) );
+			// Cast to NamedItem because MeasurementUnit redefines Id with another type.
 			writer.WriteElementString( "Unit", ((NamedItem)unit).Id );
 			writer.WriteEndElement();
 		}

@@ -92,20 +92,16 @@ namespace App.Model
 
 		#region Properties
 
-		/// <summary>
-		/// These names hide the base NamedItem members; code needing the id or name casts to
-		/// NamedItem, as Measurement.WriteXml does.
-		/// </summary>
-		public String Index
+		public String ShortName
 		{
 			get { return shortName; }
 		}
-		public Priority Name
+		public Priority Priority
 		{
 			get { return priority; }
 			set { priority = value; }
 		}
-		public MeasurementUnit[] Id
+		public MeasurementUnit[] Units
 		{
 			get { return units; }
 			set { units = value; }

@@ -148,7 +148,7 @@ namespace App.Model
 					
 				} else if( kind == ReportKind.Measurement ) {
 					
-					return ((MeasurementKind) item).Index + " " + ((NamedItem) itemUnit).Name;
+					return ((MeasurementKind) item).ShortName + " " + ((NamedItem) itemUnit).Name;
 					
 				} else if( kind == ReportKind.NetCalories ) {
 					

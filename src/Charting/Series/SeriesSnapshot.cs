@@ -69,7 +69,7 @@ namespace Charting.Series
             seriesValues = new float[kinds.Length];
             for (int i = 0; i < kinds.Length; i++)
             {
-                series[i] = new DataSeries(((NamedItem)kinds[i]).Name, SeriesColors[i]);
+                series[i] = new DataSeries(kinds[i].Name, SeriesColors[i]);
                 series[i].Visible = true;
                 seriesValues[i] = ReportItem.NoValue;
                 plot.AddDataSet(series[i]);
