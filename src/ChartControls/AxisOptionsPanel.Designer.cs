@@ -122,8 +122,8 @@ namespace ChartControls
 			cbOptionDate.Items.Add(DateRange.SelectRange);
 			cbOptionDate.SelectedItem = DateRange.Last30Days;
 
-			cbUnits.Items.Add(((Core.NamedItem)MeasurementUnit.Kilogram).Name);
-			cbUnits.Items.Add(((Core.NamedItem)MeasurementUnit.Pound).Name);
+			cbUnits.Items.Add(MeasurementUnit.Kilogram.Name);
+			cbUnits.Items.Add(MeasurementUnit.Pound.Name);
 			cbUnits.SelectedIndex = 0;
 		}
 	}

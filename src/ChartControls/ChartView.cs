@@ -493,7 +493,7 @@ namespace Charting.Series {
 				Measurement m = entry.Measurements[(MeasurementKind)item.Value];
 				if ( m == null )
 					return ReportItem.NoValue;
-				return m.Value * m.Unit.Name / item.Unit.Name;
+				return m.Value * m.Unit.Factor / item.Unit.Factor;
 			}
 			if ( item.Kind == ReportKind.FatPercent )
 				return dayValues.EnergySplit.FatPercent;
@@ -606,7 +606,7 @@ namespace Charting.Series {
 		/// factor 4 shown in a unit with factor 1 gives 8.
 		/// </summary>
 		private float CalcCalorie(float v, MeasurementUnit u) {
-			return v * u.Name/Options.Unit.Name;
+			return v * u.Factor/Options.Unit.Factor;
 		}
 
 		/// <summary>
@@ -620,7 +620,7 @@ namespace Charting.Series {
 			DateTime end = Options.EndDate.Date;
 			MeasurementUnit unit = Options.Unit;
 
-			PlotGroup plot = CreatePlot(((NamedItem)unit).Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
+			PlotGroup plot = CreatePlot(unit.Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
 			m_amt = new DataSeries(MeasurementKind.Weight.Name, SeriesColors[0]);
 			// Weight is not measured every day: the line runs on over the days between.
 			m_amt.Visible = true;

@@ -236,11 +236,11 @@ namespace Core
 
             if (age >= 18 && weight > 0 && chest > 0)
             {
-                double pounds = weight / MeasurementUnit.Pound.Name;
-                double inches = chest / MeasurementUnit.Inch.Name;
+                double pounds = weight / MeasurementUnit.Pound.Factor;
+                double inches = chest / MeasurementUnit.Inch.Factor;
                 double fat = male ? (-98.42 + 4.15*inches - 0.082*pounds) : (-76.76 + 4.15*inches - 0.082*pounds);
                 fat = Math.Max(0.0, Math.Min(fat, pounds));
-                result = (pounds - fat) * MeasurementUnit.Pound.Name;
+                result = (pounds - fat) * MeasurementUnit.Pound.Factor;
             }
             else
             {

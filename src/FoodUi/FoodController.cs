@@ -238,7 +238,7 @@ namespace FoodUi
 			if (item is App.Model.FoodLine)
 			{
 				App.Model.FoodLine line = (App.Model.FoodLine)item;
-				string unit = line.Unit == null ? "" : ((Core.NamedItem)line.Unit).Name;
+				string unit = line.Unit == null ? "" : line.Unit.Name;
 				string food = line.Food == null ? "" : line.Food.Name;
 				return line.Quantity.ToString() + " " + unit + " " + food;
 			}

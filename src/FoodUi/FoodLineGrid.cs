@@ -514,7 +514,7 @@ namespace FoodUi
 				case QuantityColumn:
 					return FormatNumber(line.Quantity, "0.##");
 				case UnitColumn:
-					return line.Unit == null ? "" : ((Core.NamedItem)line.Unit).Name;
+					return line.Unit == null ? "" : line.Unit.Name;
 				default:
 					return line.Nutrients == null ? "" : NutrientText(line.Nutrients, column);
 			}

@@ -94,7 +94,7 @@ namespace MeasurementUi
 					unit = m.Unit;
 				}
 				if (unit != null)
-					yAxis.Title = ((Core.NamedItem)unit).Name;
+					yAxis.Title = unit.Name;
 
 				foreach (App.Model.DayEntry entry in user.Entries)
 				{
@@ -121,9 +121,9 @@ namespace MeasurementUi
 		static
 		double ConvertValue(App.Model.Measurement m, App.Model.MeasurementUnit unit)
 		{
-			if (m.Unit == null || unit == null || m.Unit == unit || m.Unit.Index != unit.Index)
+			if (m.Unit == null || unit == null || m.Unit == unit || m.Unit.Kind != unit.Kind)
 				return m.Value;
-			return m.Value * m.Unit.Name / unit.Name;
+			return m.Value * m.Unit.Factor / unit.Factor;
 		}
 
 		string FormatLabel(Charting.IAxis axis, double value)

@@ -246,7 +246,7 @@ namespace MeasurementUi
 		static
 		string UnitName(App.Model.MeasurementUnit unit)
 		{
-			return (unit == null) ? "" : ((Core.NamedItem)unit).Name;
+			return (unit == null) ? "" : unit.Name;
 		}
 
 		/// <summary>

@@ -96,7 +96,7 @@ namespace Reports
 				output.Append(this.template["TABLESTART"]);
 				output.Append(this.template["HEADERSTART"]);
 				output.Append(string.Format(this.template["HEADERCOL"],
-					nutrient.Name + "<br>(" + ((NamedItem)nutrient.Unit).Name + ")"));
+					nutrient.Name + "<br>(" + nutrient.Unit.Name + ")"));
 				output.Append(this.template["HEADEREND"]);
 				foreach (FoodEntry row in rows)
 				{

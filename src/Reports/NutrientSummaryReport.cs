@@ -82,7 +82,7 @@ namespace Reports
 				foreach (ReportItem nCol in this.Filter.SelectedNutrients)
 				{
 					output.Append(string.Format(this.template["HEADERCOL"],
-						nCol.Label + "<br>(" + ((NamedItem)nCol.Unit).Name + ")"));
+						nCol.Label + "<br>(" + nCol.Unit.Name + ")"));
 				}
 				output.Append(this.template["HEADEREND"]);
 				this.rows = new ArrayList();

@@ -103,7 +103,7 @@ namespace Reports
 		{
 			string ret;
 			if(v == -1) ret = "&nbsp;";
-			else ret = v.ToString() + " " + ((NamedItem)unit).Name;
+			else ret = v.ToString() + " " + unit.Name;
 			return ret;
 		}
 
@@ -112,7 +112,7 @@ namespace Reports
 			string ret;
 			// These variants blank zero rather than -1.
 			if(v == 0) ret = "&nbsp;";
-			else ret = v.ToString() + " " + ((NamedItem)unit).Name;
+			else ret = v.ToString() + " " + unit.Name;
 			return ret;
 		}
 

@@ -95,7 +95,7 @@ namespace Reports
 				{
 					string caption = nCol.Name;
 					if (this.OptionsPanel.ShowUnits)
-						caption += "<br>(" + ((NamedItem)nCol.Unit).Name + ")";
+						caption += "<br>(" + nCol.Unit.Name + ")";
 					output.Append(string.Format(this.template["HEADERCOL"], caption));
 				}
 				output.Append(this.template["HEADEREND"]);
@@ -112,7 +112,7 @@ namespace Reports
 						{
 							string amount = line.Quantity.ToString();
 							if (this.OptionsPanel.ShowUnits)
-								amount += " " + ((NamedItem)line.Unit).Name;
+								amount += " " + line.Unit.Name;
 							output.Append(string.Format(this.template["DETAILSTART"], date,
 								this.FormatText(line.Food.Name), amount));
 							this.AppendValues(output, line.Nutrients, nutrients, places);

@@ -66,7 +66,7 @@ namespace Reports
 				foreach (Nutrient nCol in this.Picker.SelectedNutrients)
 				{
 					output.Append(string.Format(this.template["HEADERCOL"],
-						nCol.Name + "<br>(" + ((NamedItem)nCol.Unit).Name + ")"));
+						nCol.Name + "<br>(" + nCol.Unit.Name + ")"));
 				}
 				output.Append(this.template["HEADEREND"]);
 				foreach (Food food in AppHost.CurrentDocument.GetFoods())
@@ -75,7 +75,7 @@ namespace Reports
 					if(food.IsFavorite)
 					{
 						output.Append(string.Format(this.template["DETAILSTART"], food.Name,
-							food.Quantity + " " + ((NamedItem)food.Unit).Name));
+							food.Quantity + " " + food.Unit.Name));
 						NutrientValues nutValues = food.Nutrients;
 						int iCount = 0;
 						foreach (Nutrient nCol in this.Picker.SelectedNutrients)

@@ -87,7 +87,7 @@ namespace DietOrganizer.Tests
             Assert.Equal(doc.Meals[1].Index, day.FoodLines[0].Meal.Index);
             Assert.Equal(Apple.Name, day.FoodLines[0].Food.Name);
             Assert.Equal(1.5f, day.FoodLines[0].Quantity);
-            Assert.Equal("medium", ((NamedItem)day.FoodLines[0].Unit).Id);
+            Assert.Equal("medium", day.FoodLines[0].Unit.Id);
             Assert.Equal(entry.Calories, day.Calories, 2);
             Assert.Equal(141f, day.FoodLines[1].Nutrients[Nutrient.Calories], 2);
             Assert.Equal(30f, day.ExerciseLog[0].Minutes);

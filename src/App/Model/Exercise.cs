@@ -154,9 +154,9 @@ namespace App.Model
 			writer.WriteElementString( "Calories", calories.ToString( CultureInfo.InvariantCulture ) );
 			writer.WriteElementString( "Qty", quantity.ToString( CultureInfo.InvariantCulture ) );
 			// Both units are dereferenced, so they must be set before writing.
-			writer.WriteElementString( "QtyUnit", ((NamedItem)quantityUnit).Id );
+			writer.WriteElementString( "QtyUnit", quantityUnit.Id );
 			writer.WriteElementString( "Weight", weight.ToString( CultureInfo.InvariantCulture ) );
-			writer.WriteElementString( "WeightUnit", ((NamedItem)weightUnit).Id );
+			writer.WriteElementString( "WeightUnit", weightUnit.Id );
 			
 			// Source is written only when it has content, so reading a record without it leaves
 			// the field unchanged.

@@ -95,7 +95,7 @@ namespace App.Model
 					return 0;
 				}
 
-				float duration = minutes * unit.Name / ( exercise.Quantity * exercise.QuantityUnit.Name );
+				float duration = minutes * unit.Factor / ( exercise.Quantity * exercise.QuantityUnit.Factor );
 				return exercise.Calories * duration * multiplier;
 			}
 		}
@@ -116,7 +116,7 @@ namespace App.Model
 
 			if( weight > 0 ) {
 
-				multiplier = weight / ( exercise.Weight * exercise.WeightUnit.Name );
+				multiplier = weight / ( exercise.Weight * exercise.WeightUnit.Factor );
 			}
 		}
 

@@ -246,7 +246,7 @@ namespace App.Model
 			writer.WriteElementString( "FoodId", foodId.ToString() );
 			writer.WriteElementString( "Name", name );
 			writer.WriteElementString( "Qty", quantity.ToString( CultureInfo.InvariantCulture ) );
-			writer.WriteElementString( "Unit", ((NamedItem)unit).Id );
+			writer.WriteElementString( "Unit", unit.Id );
 
 			if( foodGroup != FoodGroup.Undefined ) {
 
@@ -509,7 +509,7 @@ namespace App.Model
 
 			if( MeasurementUnit.AreEquivalent( qtyUnit, unit ) ) {
 
-				return qty * qtyUnit.Name / unit.Name;
+				return qty * qtyUnit.Factor / unit.Factor;
 			}
 
 			foreach( Portion portion in portions ) {
@@ -526,19 +526,19 @@ namespace App.Model
 
 					if( calories > 0 && MeasurementUnit.AreEquivalent( qtyUnit, portion.FromUnit ) ) {
 
-						float kcal = qty * qtyUnit.Name / portion.FromUnit.Name * portion.ToQty / portion.FromQty;
+						float kcal = qty * qtyUnit.Factor / portion.FromUnit.Factor * portion.ToQty / portion.FromQty;
 						return kcal / calories * quantity;
 					}
 
 				} else if( MeasurementUnit.AreEquivalent( qtyUnit, portion.FromUnit ) && MeasurementUnit.AreEquivalent( portion.ToUnit, unit ) ) {
 
-					float to = qty * qtyUnit.Name / portion.FromUnit.Name * portion.ToQty / portion.FromQty;
-					return to * portion.ToUnit.Name / unit.Name;
+					float to = qty * qtyUnit.Factor / portion.FromUnit.Factor * portion.ToQty / portion.FromQty;
+					return to * portion.ToUnit.Factor / unit.Factor;
 
 				} else if( MeasurementUnit.AreEquivalent( qtyUnit, portion.ToUnit ) && MeasurementUnit.AreEquivalent( portion.FromUnit, unit ) ) {
 
-					float from = qty * qtyUnit.Name / portion.ToUnit.Name * portion.FromQty / portion.ToQty;
-					return from * portion.FromUnit.Name / unit.Name;
+					float from = qty * qtyUnit.Factor / portion.ToUnit.Factor * portion.FromQty / portion.ToQty;
+					return from * portion.FromUnit.Factor / unit.Factor;
 				}
 			}
 

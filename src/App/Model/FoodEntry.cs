@@ -18,7 +18,7 @@ namespace App.Model
 			weight = foodLine.Quantity;
 			// The unit is read through its NamedItem id so the entry stores a string rather than a
 			// unit reference.
-			name = ((Core.NamedItem)foodLine.Unit).Id;
+			name = foodLine.Unit.Id;
 		}
 		public int Quantity {
 			get {

@@ -56,8 +56,7 @@ namespace App.Model
 			writer.WriteStartElement( "Measurement" );
 			writer.WriteElementString( "Id", kind.Id );
 			writer.WriteElementString( "Value", amount.ToString( CultureInfo.InvariantCulture ) );
-			// Cast to NamedItem because MeasurementUnit redefines Id with another type.
-			writer.WriteElementString( "Unit", ((NamedItem)unit).Id );
+			writer.WriteElementString( "Unit", unit.Id );
 			writer.WriteEndElement();
 		}
 

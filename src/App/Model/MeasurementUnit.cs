@@ -40,7 +40,7 @@ namespace App.Model
 		private MeasureKind type;
 		private bool foodUnit;
 		/// <summary>
-		/// Multiplier to the base unit of the kind; this property is named Name below.
+		/// Multiplier to the base unit of the kind.
 		/// </summary>
 		private float factor;
 		/// <summary>
@@ -58,26 +58,19 @@ namespace App.Model
 			MeasurementUnit.Registry.Add(this);
 		}
 
-		public MeasureKind Index
+		public MeasureKind Kind
 		{
 			get {return this.type;}
 			set {this.type = value;}
 		}
 
-		/// <summary>
-		/// This returns the conversion factor, not the display name; the base name is reached
-		/// through a cast to Core.NamedItem.
-		/// </summary>
-		public float Name
+		public float Factor
 		{
 			get {return this.factor;}
 			set {this.factor = value;}
 		}
 
-		/// <summary>
-		/// This returns the food-unit flag, not the identifier.
-		/// </summary>
-		public bool Id
+		public bool IsFoodUnit
 		{
 			get {return this.foodUnit;}
 		}
@@ -108,8 +101,8 @@ namespace App.Model
 			}
 			else if (!unit.systemUnit)
 			{
-				((Core.NamedItem)unit).Name = id;
-				((Core.NamedItem)unit).Id = id;
+				unit.Name = id;
+				unit.Id = id;
 			}
 			return unit;
 		}
@@ -135,8 +128,8 @@ namespace App.Model
 			}
 			else if (!unit.systemUnit)
 			{
-				((Core.NamedItem)unit).Name = name;
-				((Core.NamedItem)unit).Id = name;
+				unit.Name = name;
+				unit.Id = name;
 			}
 			return unit;
 		}
@@ -151,11 +144,11 @@ namespace App.Model
 			{
 				return true;
 			}
-			else if (unit1.Index == MeasureKind.Milliliter && unit2.Index == MeasureKind.Milliliter)
+			else if (unit1.Kind == MeasureKind.Milliliter && unit2.Kind == MeasureKind.Milliliter)
 			{
 				return true;
 			}
-			else if (unit1.Index == MeasureKind.Piece && unit2.Index == MeasureKind.Piece)
+			else if (unit1.Kind == MeasureKind.Piece && unit2.Kind == MeasureKind.Piece)
 			{
 				return true;
 			}
@@ -176,7 +169,7 @@ namespace App.Model
 			}
 			else
 			{
-				if (!unit.Id) return false;
+				if (!unit.IsFoodUnit) return false;
 			}
 
 			return true;

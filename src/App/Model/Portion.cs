@@ -87,9 +87,9 @@ namespace App.Model
 			// Quantities are written with the invariant culture and read back the same way, so files
 			// move between cultures.
 			writer.WriteElementString("FromQty", fromQty.ToString(CultureInfo.InvariantCulture));
-			writer.WriteElementString("FromUnit", ((Core.NamedItem)fromUnit).Id);
+			writer.WriteElementString("FromUnit", fromUnit.Id);
 			writer.WriteElementString("ToQty", toQty.ToString(CultureInfo.InvariantCulture));
-			writer.WriteElementString("ToUnit", ((Core.NamedItem)toUnit).Id);
+			writer.WriteElementString("ToUnit", toUnit.Id);
 			
 			writer.WriteEndElement();
 		}

@@ -154,7 +154,7 @@ namespace App.Model
 			// Written and read with the invariant culture, so the file reads the same under any
 			// decimal separator.
 			writer.WriteElementString( "Qty", quantity.ToString( CultureInfo.InvariantCulture ) );
-			writer.WriteElementString( "Unit", ((NamedItem)unit).Id );
+			writer.WriteElementString( "Unit", unit.Id );
 
 			writer.WriteEndElement();
 		}

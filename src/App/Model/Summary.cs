@@ -148,7 +148,7 @@ namespace App.Model
 					
 				} else if( kind == ReportKind.Measurement ) {
 					
-					return ((MeasurementKind) item).ShortName + " " + ((NamedItem) itemUnit).Name;
+					return ((MeasurementKind) item).ShortName + " " + itemUnit.Name;
 					
 				} else if( kind == ReportKind.NetCalories ) {
 					
@@ -232,7 +232,7 @@ namespace App.Model
 		public override string ToString()
 		{
 			// Reads itemUnit.Name, so the unit must not be null.
-			string str = Label + " (" + ((NamedItem) itemUnit).Name + ")";
+			string str = Label + " (" + itemUnit.Name + ")";
 
 			if( summaryType == SummaryType.Average ) {
 
@@ -281,7 +281,7 @@ namespace App.Model
 			{
 				// Round-trips with the string constructor, for example "Nutrient id/code/unit
 				// id/summary id"; kinds with no item write an empty code part.
-				return kind.Id + "/" + Code + "/" + ((NamedItem) Unit).Id + "/" + summaryType.Id;
+				return kind.Id + "/" + Code + "/" + Unit.Id + "/" + summaryType.Id;
 			}
 		}
 	}

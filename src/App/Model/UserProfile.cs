@@ -114,9 +114,9 @@ namespace App.Model
 			{
 				if (startWeight != 0 && targetWeight != 0 && losePerWeek != 0)
 				{
-					double start = startWeight * startWeightUnit.Name;
-					double target = targetWeight * targetWeightUnit.Name;
-					double perWeek = losePerWeek * losePerWeekUnit.Name;
+					double start = startWeight * startWeightUnit.Factor;
+					double target = targetWeight * targetWeightUnit.Factor;
+					double perWeek = losePerWeek * losePerWeekUnit.Factor;
 					int days = (int)((start - target) / (perWeek / 7d));
 					return startDate.Date.AddDays(days);
 				}
@@ -133,13 +133,13 @@ namespace App.Model
 		{
 			if (startWeight != 0 && losePerWeek != 0)
 			{
-				double start = startWeight * startWeightUnit.Name;
-				double perWeek = losePerWeek * losePerWeekUnit.Name;
+				double start = startWeight * startWeightUnit.Factor;
+				double perWeek = losePerWeek * losePerWeekUnit.Factor;
 				int days = (date.Date - startDate.Date).Days;
 				double weight = start - perWeek * days / 7d;
 				// Factors convert to grams and then back to the requested unit. For example, 200
 				// lb is 90720 g, and with a kg unit that gives 90.72.
-				return weight / unit.Name;
+				return weight / unit.Factor;
 			}
 			// Returns 0 when the start weight or the rate is unset.
 			return 0d;
@@ -275,15 +275,15 @@ namespace App.Model
 			// These numbers use the invariant culture, and ReadXml parses them the same way, so a
 			// file moved between cultures with different decimal marks reads back the same.
 			writer.WriteElementString("Height", height.ToString(CultureInfo.InvariantCulture));
-			writer.WriteElementString("HeightUnit", ((Core.NamedItem)heightUnit).Id);
+			writer.WriteElementString("HeightUnit", heightUnit.Id);
 			writer.WriteElementString("Gender", gender.Id);
 			writer.WriteElementString("ActivityLevel", activityLevel.Id);
 			writer.WriteElementString("LosePerWeek", losePerWeek.ToString(CultureInfo.InvariantCulture));
-			writer.WriteElementString("LosePerWeekUnit", ((Core.NamedItem)losePerWeekUnit).Id);
+			writer.WriteElementString("LosePerWeekUnit", losePerWeekUnit.Id);
 			writer.WriteElementString("TargetWeight", targetWeight.ToString(CultureInfo.InvariantCulture));
-			writer.WriteElementString("TargetWeightUnit", ((Core.NamedItem)targetWeightUnit).Id);
+			writer.WriteElementString("TargetWeightUnit", targetWeightUnit.Id);
 			writer.WriteElementString("StartWeight", startWeight.ToString(CultureInfo.InvariantCulture));
-			writer.WriteElementString("StartWeightUnit", ((Core.NamedItem)startWeightUnit).Id);
+			writer.WriteElementString("StartWeightUnit", startWeightUnit.Id);
 			// Date only, in yyyy/MM/dd, which is the pattern ReadXml sets on its format.
 			writer.WriteElementString("StartDate", string.Format("{0:yyyy/MM/dd}", startDate));
 			writer.WriteElementString("FatGoal", fatGoal.ToString(CultureInfo.InvariantCulture));
@@ -399,7 +399,7 @@ namespace App.Model
 				// 3500 kcal is taken as a pound of body weight. Example: 1 kg a week is
 				// 1000/453.6, about 2.2 lb, and times 500 that gives 1102 kcal a day. Zero or a
 				// negative rate gives 0.
-				deficit = (int)(losePerWeek * losePerWeekUnit.Name / MeasurementUnit.Pound.Name * 3500f / 7f);
+				deficit = (int)(losePerWeek * losePerWeekUnit.Factor / MeasurementUnit.Pound.Factor * 3500f / 7f);
 			}
 			return deficit;
 		}
@@ -410,7 +410,7 @@ namespace App.Model
 			if (weight > 0 && height > 0)
 			{
 				// Height goes in scaled by its unit factor. For example, 70 in becomes 177.8 cm.
-				return Core.CommonHelpers.CalculateBmi(weight, height * this.HeightUnit.Name, showMessageBox);
+				return Core.CommonHelpers.CalculateBmi(weight, height * this.HeightUnit.Factor, showMessageBox);
 			}
 			return 0d;
 		}
@@ -418,7 +418,7 @@ namespace App.Model
 		public int GetDailyCalorieNeeds(DateTime date, bool showMessageBox)
 		{
 			float weight = this.GetMeasurement(MeasurementKind.Weight, date);
-			int needs = (int)Math.Round(Core.CommonHelpers.CalculateBmr(gender == Gender.Male, weight, height * this.HeightUnit.Name, age, activityLevel, showMessageBox));
+			int needs = (int)Math.Round(Core.CommonHelpers.CalculateBmr(gender == Gender.Male, weight, height * this.HeightUnit.Factor, age, activityLevel, showMessageBox));
 			return needs;
 		}
 

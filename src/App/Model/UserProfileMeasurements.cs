@@ -23,7 +23,7 @@ namespace App.Model
 			}
 			if (latest == null)
 				return 0f;
-			float factor = (latest.Unit != null) ? latest.Unit.Name : 1f;
+			float factor = (latest.Unit != null) ? latest.Unit.Factor : 1f;
 			return latest.Value * factor;
 		}
 	}

@@ -71,10 +71,10 @@ public partial class UnitPickerView : QuantityDialog
  unitListBox.Items.Clear();
  foreach(MeasurementUnit i in units)
   {
-  int index = unitListBox.Items.Add(((Core.NamedItem)i).Name);
+  int index = unitListBox.Items.Add(i.Name);
   // If the food has no units and no unit was passed, unit is still null here only when the loop
   // runs, so an empty list skips this line.
-  if (((Core.NamedItem)i).Id == ((Core.NamedItem)unit).Id)
+  if (i.Id == unit.Id)
   	{
    unitListBox.SetSelected(index, true);
    unitFound = true;

@@ -321,7 +321,7 @@ namespace App.Views
 			value
 								   )
 		{
-			unitLabel.Text = value + " " + ((Core.NamedItem)MeasurementUnit.Minute).Name;
+			unitLabel.Text = value + " " + MeasurementUnit.Minute.Name;
 		}
 
 		/// <summary>

@@ -136,10 +136,10 @@ namespace App.Views2
 			// The weight the lines' calories are worked out from, shown in the user's weight unit.
 			float grams = user.GetMeasurement(App.Model.MeasurementKind.Weight, date);
 			App.Model.MeasurementUnit unit = user.StartWeightUnit;
-			if (unit == null || unit.Name <= 0)
+			if (unit == null || unit.Factor <= 0)
 				unit = App.Model.MeasurementUnit.Kilogram;
 			if (grams > 0)
-				text += " - Weight: " + (grams / unit.Name).ToString("0.#") + " " + ((Core.NamedItem)unit).Name;
+				text += " - Weight: " + (grams / unit.Factor).ToString("0.#") + " " + unit.Name;
 			else
 				text += " - No weight recorded";
 			titleLabel.Text = text;

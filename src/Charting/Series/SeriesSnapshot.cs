@@ -35,7 +35,7 @@ namespace Charting.Series
             {
                 Measurement m = entry.Measurements[kinds[i]];
                 if (m != null)
-                    seriesValues[i] = m.Value * m.Unit.Name / scale;
+                    seriesValues[i] = m.Value * m.Unit.Factor / scale;
             }
         }
 
@@ -62,8 +62,8 @@ namespace Charting.Series
             period = view.Settings.SelectedRange;
             CommonHelpers.AdjustDateRange(ref startDate, ref endDate, period);
 
-            scale = MeasurementUnit.Centimeter.Name;
-            PlotGroup plot = CreatePlot(((NamedItem)MeasurementUnit.Centimeter).Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
+            scale = MeasurementUnit.Centimeter.Factor;
+            PlotGroup plot = CreatePlot(MeasurementUnit.Centimeter.Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
             kinds = new MeasurementKind[] { MeasurementKind.Waist, MeasurementKind.Hips, MeasurementKind.Chest, MeasurementKind.Neck };
             series = new DataSeries[kinds.Length];
             seriesValues = new float[kinds.Length];
