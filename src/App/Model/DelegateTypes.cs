@@ -24,7 +24,7 @@ namespace App.Model
     /// </summary>
     public enum MeasureKind : byte
     {
-        Gram = 0, Milliliter = 1, Piece = 2, Cup = 3, Tablespoon = 4, Teaspoon = 5
+        Other = 0, Mass = 1, Volume = 2, Custom = 3, Length = 4, Time = 5
     }
 	// Event Delegate Types
     public delegate void FoodChangedHandler(Food food);

@@ -45,12 +45,12 @@ namespace App.Model
 		{
 			Registry = new NamedItemList();
 
-			MeasurementUnit bpm = new MeasurementUnit( "bpm", "bpm", MeasureKind.Gram, 1, false, true );
-			MeasurementUnit mgdl = new MeasurementUnit( "mgdl", "mg/dL", MeasureKind.Gram, 1, false, true );
-			MeasurementUnit gdl = new MeasurementUnit( "gdl", "g/dL", MeasureKind.Gram, 1, false, true );
-			MeasurementUnit steps = new MeasurementUnit( "steps", "steps", MeasureKind.Gram, 1, false, true );
-			MeasurementUnit fahrenheit = new MeasurementUnit( "degF", "F", MeasureKind.Gram, 1, false, true );
-			MeasurementUnit celsius = new MeasurementUnit( "degC", "C", MeasureKind.Gram, 1, false, true );
+			MeasurementUnit bpm = new MeasurementUnit( "bpm", "bpm", MeasureKind.Other, 1, false, true );
+			MeasurementUnit mgdl = new MeasurementUnit( "mgdl", "mg/dL", MeasureKind.Other, 1, false, true );
+			MeasurementUnit gdl = new MeasurementUnit( "gdl", "g/dL", MeasureKind.Other, 1, false, true );
+			MeasurementUnit steps = new MeasurementUnit( "steps", "steps", MeasureKind.Other, 1, false, true );
+			MeasurementUnit fahrenheit = new MeasurementUnit( "degF", "F", MeasureKind.Other, 1, false, true );
+			MeasurementUnit celsius = new MeasurementUnit( "degC", "C", MeasureKind.Other, 1, false, true );
 			MeasurementUnit[] lengths = new MeasurementUnit[] { MeasurementUnit.Inch, MeasurementUnit.Centimeter };
 
 			Weight = new MeasurementKind( "Weight", "Weight", "Weight", new MeasurementUnit[] { MeasurementUnit.Pound, MeasurementUnit.Kilogram }, Priority.High );

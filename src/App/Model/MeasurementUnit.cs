@@ -14,25 +14,25 @@ namespace App.Model
 		/// The fourth argument is the factor to the base unit of the kind. For example, Ounce is
 		/// 28.35 so 2 oz is 56.7 g, and Cup is 240 so 1 cup is 240 ml.
 		/// </summary>
-		public static MeasurementUnit KiloCalorie = new MeasurementUnit("kcal", "kcal", MeasureKind.Gram, 1, false, true);
-		public static MeasurementUnit Gram = new MeasurementUnit("gm", "g", MeasureKind.Milliliter, 1, true, true);
-		public static MeasurementUnit Ounce = new MeasurementUnit("oz", "oz", MeasureKind.Milliliter, 28.35f, true, true);
-		public static MeasurementUnit Pound = new MeasurementUnit("lb", "lb", MeasureKind.Milliliter, 453.6f, true, true);
-		public static MeasurementUnit Kilogram = new MeasurementUnit("kg", "kg", MeasureKind.Milliliter, 1000, false, true);
-		public static MeasurementUnit Milligram = new MeasurementUnit("mg", "mg", MeasureKind.Milliliter, 0.001f, false, true);
-		public static MeasurementUnit Microgram = new MeasurementUnit("ug", "ug", MeasureKind.Milliliter, 0.000001f, false, true);
-		public static MeasurementUnit InternationalUnit = new MeasurementUnit("IU", "IU", MeasureKind.Milliliter, 0.000001f, false, true);
-		public static MeasurementUnit Milliliter = new MeasurementUnit("ml", "ml", MeasureKind.Piece, 1, true, true);
-		public static MeasurementUnit FluidOunce = new MeasurementUnit("floz", "floz", MeasureKind.Piece, 29.57f, true, true);
-		public static MeasurementUnit Cup = new MeasurementUnit("cup", "cup", MeasureKind.Piece, 240, true, true);
-		public static MeasurementUnit Tablespoon = new MeasurementUnit("tbsp", "tbsp", MeasureKind.Piece, 15, true, true);
-		public static MeasurementUnit Teaspoon = new MeasurementUnit("tsp", "tsp", MeasureKind.Piece, 5, true, true);
-		public static MeasurementUnit Calories = new MeasurementUnit("calories", "calories", MeasureKind.Gram, 1, false, true);
-		public static MeasurementUnit Centimeter = new MeasurementUnit("cm", "cm", MeasureKind.Tablespoon, 1, false, true);
-		public static MeasurementUnit Inch = new MeasurementUnit("in", "inches", MeasureKind.Tablespoon, 2.54f, false, true);
-		public static MeasurementUnit Minute = new MeasurementUnit("minutes", "minutes", MeasureKind.Teaspoon, 60, false, true);
-		public static MeasurementUnit Percent = new MeasurementUnit("percent", "%", MeasureKind.Gram, 1, false, true);
-		public static MeasurementUnit MillimetersOfMercury = new MeasurementUnit("mmHg", "mm Hg", MeasureKind.Gram, 1, false, true);
+		public static MeasurementUnit KiloCalorie = new MeasurementUnit("kcal", "kcal", MeasureKind.Other, 1, false, true);
+		public static MeasurementUnit Gram = new MeasurementUnit("gm", "g", MeasureKind.Mass, 1, true, true);
+		public static MeasurementUnit Ounce = new MeasurementUnit("oz", "oz", MeasureKind.Mass, 28.35f, true, true);
+		public static MeasurementUnit Pound = new MeasurementUnit("lb", "lb", MeasureKind.Mass, 453.6f, true, true);
+		public static MeasurementUnit Kilogram = new MeasurementUnit("kg", "kg", MeasureKind.Mass, 1000, false, true);
+		public static MeasurementUnit Milligram = new MeasurementUnit("mg", "mg", MeasureKind.Mass, 0.001f, false, true);
+		public static MeasurementUnit Microgram = new MeasurementUnit("ug", "ug", MeasureKind.Mass, 0.000001f, false, true);
+		public static MeasurementUnit InternationalUnit = new MeasurementUnit("IU", "IU", MeasureKind.Mass, 0.000001f, false, true);
+		public static MeasurementUnit Milliliter = new MeasurementUnit("ml", "ml", MeasureKind.Volume, 1, true, true);
+		public static MeasurementUnit FluidOunce = new MeasurementUnit("floz", "floz", MeasureKind.Volume, 29.57f, true, true);
+		public static MeasurementUnit Cup = new MeasurementUnit("cup", "cup", MeasureKind.Volume, 240, true, true);
+		public static MeasurementUnit Tablespoon = new MeasurementUnit("tbsp", "tbsp", MeasureKind.Volume, 15, true, true);
+		public static MeasurementUnit Teaspoon = new MeasurementUnit("tsp", "tsp", MeasureKind.Volume, 5, true, true);
+		public static MeasurementUnit Calories = new MeasurementUnit("calories", "calories", MeasureKind.Other, 1, false, true);
+		public static MeasurementUnit Centimeter = new MeasurementUnit("cm", "cm", MeasureKind.Length, 1, false, true);
+		public static MeasurementUnit Inch = new MeasurementUnit("in", "inches", MeasureKind.Length, 2.54f, false, true);
+		public static MeasurementUnit Minute = new MeasurementUnit("minutes", "minutes", MeasureKind.Time, 60, false, true);
+		public static MeasurementUnit Percent = new MeasurementUnit("percent", "%", MeasureKind.Other, 1, false, true);
+		public static MeasurementUnit MillimetersOfMercury = new MeasurementUnit("mmHg", "mm Hg", MeasureKind.Other, 1, false, true);
 
 		/// <summary>
 		/// Kind used by AreEquivalent to group units that convert into each other.
@@ -97,7 +97,7 @@ namespace App.Model
 
 			if (unit == null) 
 			{
-				unit = new MeasurementUnit(id, id, MeasureKind.Cup, 1, true, false);
+				unit = new MeasurementUnit(id, id, MeasureKind.Custom, 1, true, false);
 			}
 			else if (!unit.systemUnit)
 			{
@@ -124,7 +124,7 @@ namespace App.Model
 
 			if (unit == null) 
 			{
-				unit = new MeasurementUnit(name, name, MeasureKind.Cup, 1, true, false);
+				unit = new MeasurementUnit(name, name, MeasureKind.Custom, 1, true, false);
 			}
 			else if (!unit.systemUnit)
 			{
@@ -136,7 +136,7 @@ namespace App.Model
 
 		/// <summary>
 		/// Identical units are always equivalent, and otherwise units are equivalent only when both
-		/// are Milliliter kind or both are Piece kind. A null unit1 throws when the two differ.
+		/// are Mass kind or both are Volume kind. A null unit1 throws when the two differ.
 		/// </summary>
 		public static bool AreEquivalent(MeasurementUnit unit1, MeasurementUnit unit2)
 		{
@@ -144,11 +144,11 @@ namespace App.Model
 			{
 				return true;
 			}
-			else if (unit1.Kind == MeasureKind.Milliliter && unit2.Kind == MeasureKind.Milliliter)
+			else if (unit1.Kind == MeasureKind.Mass && unit2.Kind == MeasureKind.Mass)
 			{
 				return true;
 			}
-			else if (unit1.Kind == MeasureKind.Piece && unit2.Kind == MeasureKind.Piece)
+			else if (unit1.Kind == MeasureKind.Volume && unit2.Kind == MeasureKind.Volume)
 			{
 				return true;
 			}
