@@ -182,9 +182,9 @@ namespace Core
             if (age >= 18 && weight > 0 && height > 0)
             {
                 if (male)
-                    result = (66 + 13.7*weight/1000.0 + 5*height - 6.8*age)*activityLevel.Index;
+                    result = (66 + 13.7*weight/1000.0 + 5*height - 6.8*age)*activityLevel.Factor;
                 else
-                    result = (655 + 9.6*weight/1000.0 + 1.8*height - 4.7*age)*activityLevel.Index;
+                    result = (655 + 9.6*weight/1000.0 + 1.8*height - 4.7*age)*activityLevel.Factor;
             }
             else
             {

@@ -19,7 +19,7 @@ namespace App.Model {
 
 		private float m_factor;
 
-		public float Index {
+		public float Factor {
 			get {
 				return m_factor;
 			}
