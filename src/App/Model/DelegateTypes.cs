@@ -15,9 +15,9 @@ namespace App.Model
     {
         Low = 0, Normal = 1, High = 2
     }
-    public enum ActivityLevel2
+    public enum RdaGroup
     {
-        None = 0, Light = 1, Moderate = 2, Vigorous = 3, Intense = 4
+        None = 0, Male = 1, Female = 2, Pregnant = 3, Lactation = 4
     }
     /// <summary>
     /// Stored as a byte, so new units must stay below 256.

@@ -56,7 +56,7 @@ namespace App.Model
 			get { return rda; }
 			set { rda = value; }
 		}
-		public float GetRecommended( ActivityLevel2 type, int age )
+		public float GetRecommended( RdaGroup type, int age )
 		{
 			// -1 matches NutrientValues.Missing, meaning no recommendation.
 			if (rdaTable == null)

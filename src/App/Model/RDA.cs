@@ -60,7 +60,7 @@ namespace App.Model
 							Debug.Assert( vmals.Length == fromAges.Length );
 							for (int i = 0; i < vmals.Length; i++)
 								entries.Add( new RdaEntry(
-									ActivityLevel2.Light,
+									RdaGroup.Male,
 									fromAges[i],
 									toAges[i],
 									float.Parse( vmals[i] )
@@ -72,7 +72,7 @@ namespace App.Model
 							Debug.Assert( vfemales.Length == fromAges.Length );
 							for (int i = 0; i < vfemales.Length; i++)
 								entries.Add( new RdaEntry(
-									ActivityLevel2.Moderate,
+									RdaGroup.Female,
 									fromAges[i],
 									toAges[i],
 									float.Parse( vfemales[i] )
@@ -84,7 +84,7 @@ namespace App.Model
 							Debug.Assert( vpregs.Length == pregnancyFromAges.Length );
 							for (int i = 0; i < vpregs.Length; i++)
 								entries.Add( new RdaEntry(
-									ActivityLevel2.Vigorous,
+									RdaGroup.Pregnant,
 									pregnancyFromAges[i],
 									pregnancyToAges[i],
 									float.Parse( vpregs[i] )
@@ -96,7 +96,7 @@ namespace App.Model
 							Debug.Assert( vlacts.Length == pregnancyFromAges.Length );
 							for (int i = 0; i < vlacts.Length; i++)
 								entries.Add( new RdaEntry(
-									ActivityLevel2.Intense,
+									RdaGroup.Lactation,
 									pregnancyFromAges[i],
 									pregnancyToAges[i],
 									float.Parse( vlacts[i] )
@@ -109,14 +109,14 @@ namespace App.Model
 			}
 		}
 
-		public float GetValue( ActivityLevel2 type, int age )
+		public float GetValue( RdaGroup type, int age )
 		{
 			// -1 when no group and age range match, the same marker as NutrientValues.Missing.
 			float result = -1f;
 			foreach (RdaEntry e in entries)
 			{
 				// Ranges are inclusive at both ends; with overlaps the first entry read wins.
-				if (e.Gender == type && e.FromAge <= age && age <= e.ToAge)
+				if (e.Group == type && e.FromAge <= age && age <= e.ToAge)
 				{
 					result = e.Value;
 					break;
@@ -131,14 +131,14 @@ namespace App.Model
 	// =======================================================================
 	internal class RdaEntry
 	{
-		public ActivityLevel2 Gender;
+		public RdaGroup Group;
 		public int FromAge;
 		public int ToAge;
 		public float Value;
 
-		public RdaEntry( ActivityLevel2 type, int fromAge, int toAge, float value )
+		public RdaEntry( RdaGroup type, int fromAge, int toAge, float value )
 		{
-			Gender = type;
+			Group = type;
 			FromAge = fromAge;
 			ToAge = toAge;
 			Value = value;

@@ -432,20 +432,20 @@ namespace App.Model
 
 		public float GetNutrientRequirement(Nutrient nutrient)
 		{
-			// The formula value depends only on gender.
-			float requirement = nutrient.GetRecommended(this.CalorieFormula, age);
+			// The RDA group depends only on gender.
+			float requirement = nutrient.GetRecommended(this.RdaGroup, age);
 			return requirement;
 		}
 
-		public ActivityLevel2 CalorieFormula
+		public RdaGroup RdaGroup
 		{
 			get
 			{
 				if (gender == Gender.Male)
 				{
-					return ActivityLevel2.Light;
+					return RdaGroup.Male;
 				}
-				return ActivityLevel2.Moderate;
+				return RdaGroup.Female;
 			}
 		}
 	}
