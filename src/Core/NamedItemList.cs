@@ -43,7 +43,7 @@ namespace Core
         /// <summary>
         /// Looks up by name ignoring case; returns null when absent and throws on a null argument.
         /// </summary>
-        public NamedItem ActivityLevel(string s)
+        public NamedItem FindByName(string s)
         {
             NamedItem result=(NamedItem)this.byName[s.ToUpper()];
             return result;

@@ -14,7 +14,7 @@ namespace App.Model {
 		}
 
 		public static ActivityLevel FromName(string name) {
-			return (ActivityLevel)registry.ActivityLevel(name);
+			return (ActivityLevel)registry.FindByName(name);
 		}
 
 		private float m_factor;

@@ -33,7 +33,7 @@ namespace App.Model
 
 		public static AveragingPeriod FromName(string name)
 		{
-			AveragingPeriod type = (AveragingPeriod)registry.ActivityLevel(name);
+			AveragingPeriod type = (AveragingPeriod)registry.FindByName(name);
 			return type;
 		}
 	}

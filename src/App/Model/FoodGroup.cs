@@ -25,6 +25,6 @@ namespace App.Model
 		public FoodGroup( string id, string name ) : base( id, name ){ Registry.Add( this ); }
 
 		public static FoodGroup FromId( string id ){ return (FoodGroup) Registry.FindById( id ); }
-		public static FoodGroup FromName( string name ){ return (FoodGroup) Registry.ActivityLevel( name ); }
+		public static FoodGroup FromName( string name ){ return (FoodGroup) Registry.FindByName( name ); }
 	}
 }

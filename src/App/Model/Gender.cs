@@ -26,7 +26,7 @@ namespace App.Model
 
 		public static Gender FromName(string name)
 		{
-			Gender gender = (Gender)Registry.ActivityLevel(name);
+			Gender gender = (Gender)Registry.FindByName(name);
 			return gender;
 		}
 	}

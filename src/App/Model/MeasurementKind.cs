@@ -119,7 +119,7 @@ namespace App.Model
 
 		public static MeasurementKind FindByName( String name )
 		{
-			return (MeasurementKind)Registry.ActivityLevel( name );
+			return (MeasurementKind)Registry.FindByName( name );
 		}
 
 		#endregion

@@ -109,7 +109,7 @@ namespace App.Model
 
 		public static MeasurementUnit FindByName(string name) 
 		{
-			MeasurementUnit unit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(name);
+			MeasurementUnit unit = (MeasurementUnit)MeasurementUnit.Registry.FindByName(name);
 
 			return unit;
 		}
@@ -120,7 +120,7 @@ namespace App.Model
 		/// </summary>
 		public static MeasurementUnit GetOrAddByName(string name) 
 		{
-			MeasurementUnit unit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(name);
+			MeasurementUnit unit = (MeasurementUnit)MeasurementUnit.Registry.FindByName(name);
 
 			if (unit == null) 
 			{

@@ -97,7 +97,7 @@ namespace App.Model
 
 		public static Nutrient FindByName( String name )
 		{
-			return (Nutrient)Registry.ActivityLevel( name );
+			return (Nutrient)Registry.FindByName( name );
 		}
 
 		#endregion

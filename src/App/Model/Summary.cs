@@ -319,6 +319,6 @@ namespace App.Model
 		public DateRange( string id, string name ) : base( id, name ){ Registry.Add( this ); }
 
 		public static DateRange FromId( string id ){ return (DateRange) Registry.FindById( id ); }
-		public static DateRange FromName( string name ){ return (DateRange) Registry.ActivityLevel( name ); }		
+		public static DateRange FromName( string name ){ return (DateRange) Registry.FindByName( name ); }		
 	}
 }

@@ -45,8 +45,8 @@ public partial class UnitPickerView : QuantityDialog
  {
  units = food.GetUnits();
 
- MeasurementUnit metricUnit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(AppHost.Config.GetString(Setting.MetricUnitName));
- MeasurementUnit englishUnit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(AppHost.Config.GetString(Setting.EnglishUnitName));
+ MeasurementUnit metricUnit = (MeasurementUnit)MeasurementUnit.Registry.FindByName(AppHost.Config.GetString(Setting.MetricUnitName));
+ MeasurementUnit englishUnit = (MeasurementUnit)MeasurementUnit.Registry.FindByName(AppHost.Config.GetString(Setting.EnglishUnitName));
 
  // With no unit given, the metric setting's unit wins, then the English one, then the first unit
  // the food lists.
