@@ -18,11 +18,11 @@ namespace FoodUi
 		FoodListBinder()
 		{
 			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.DisplayFont);
-			App.Model.AppHost.LineAdded += new App.Model.FoodLineAddedHandler(OnLineChanged);
-			App.Model.AppHost.EntryListAdding += new App.Model.EntryListAddedHandler(OnListChanged);
+			App.Model.AppHost.FoodLineChanged += new App.Model.FoodLineAddedHandler(OnLineChanged);
+			App.Model.AppHost.FoodLinesAdded += new App.Model.EntryListAddedHandler(OnListChanged);
 			// EntryListRemoved is handled by OnListAdded, which removes the lines.
-			App.Model.AppHost.EntryListAdded += new App.Model.EntryListRemovedHandler(OnListAdded);
-			App.Model.AppHost.EntryListUpdated += new App.Model.EntryListMovedHandler(OnListMoved);
+			App.Model.AppHost.FoodLinesRemoved += new App.Model.EntryListRemovedHandler(OnListAdded);
+			App.Model.AppHost.FoodLinesMoved += new App.Model.EntryListMovedHandler(OnListMoved);
 			App.Model.AppHost.StateChanged += new App.Model.StateChangedHandler(OnStateChanged);
 			
 			// The line and list action handlers are registered so they take part when a view is
@@ -39,10 +39,10 @@ namespace FoodUi
 		public
 		void Unsubscribe()
 		{
-			App.Model.AppHost.LineAdded -= new App.Model.FoodLineAddedHandler(OnLineChanged);
-			App.Model.AppHost.EntryListAdding -= new App.Model.EntryListAddedHandler(OnListChanged);
-			App.Model.AppHost.EntryListAdded -= new App.Model.EntryListRemovedHandler(OnListAdded);
-			App.Model.AppHost.EntryListUpdated -= new App.Model.EntryListMovedHandler(OnListMoved);
+			App.Model.AppHost.FoodLineChanged -= new App.Model.FoodLineAddedHandler(OnLineChanged);
+			App.Model.AppHost.FoodLinesAdded -= new App.Model.EntryListAddedHandler(OnListChanged);
+			App.Model.AppHost.FoodLinesRemoved -= new App.Model.EntryListRemovedHandler(OnListAdded);
+			App.Model.AppHost.FoodLinesMoved -= new App.Model.EntryListMovedHandler(OnListMoved);
 			App.Model.AppHost.StateChanged -= new App.Model.StateChangedHandler(OnStateChanged);
 			App.Model.AppHost.Views.Remove(lineActions);
 			App.Model.AppHost.Views.Remove(listActions);

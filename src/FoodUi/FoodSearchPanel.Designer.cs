@@ -85,8 +85,8 @@ namespace FoodUi
 			controller.ResultsReplaced += new EventHandler(OnResultsShown);
 			controller.ItemActivated += new EventHandler(OnListActivated);
 			App.Model.AppHost.FoodUpdated += new App.Model.FoodRemovedHandler(OnFoodChanged);
-			App.Model.AppHost.FoodAdded += new App.Model.FoodSelectedHandler(OnFoodChanged);
-			App.Model.AppHost.FoodAdding += new App.Model.FoodChangedHandler(OnFoodChanged);
+			App.Model.AppHost.FoodRemoved += new App.Model.FoodSelectedHandler(OnFoodChanged);
+			App.Model.AppHost.FoodAdded += new App.Model.FoodChangedHandler(OnFoodChanged);
 			App.Model.AppHost.Reloaded += new App.Model.RefreshHandler(OnDocumentChanged);
 			OnSearchTextChanged(this, EventArgs.Empty);
 		}

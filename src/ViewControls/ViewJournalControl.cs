@@ -106,7 +106,7 @@ public partial class EditableTextBox
 		ContextMenu = CreateContextMenu();
 
 		// Initialize my event chain.
-		AppHost.EntryRemoved += new EntrySavedHandler(OnEntryChanged);
+		AppHost.NotesChanged += new EntrySavedHandler(OnEntryChanged);
 		AppHost.Cleared += new RefreshHandler(OnSettingsChanged);
 		AppHost.StateChanged += new StateChangedHandler(RestoreCursor);
 	}

@@ -252,8 +252,8 @@ namespace DietOrganizer.Tests
             UserProfile added = null, removed = null;
             UserSelectedHandler onAdded = delegate (UserProfile u) { added = u; };
             UserUpdatedHandler onRemoved = delegate (UserProfile u) { removed = u; };
-            AppHost.UserAdding += onAdded;
-            AppHost.UserAdded += onRemoved;
+            AppHost.UserAdded += onAdded;
+            AppHost.UserRemoved += onRemoved;
             try
             {
                 UserProfile sam = new UserProfile();
@@ -272,8 +272,8 @@ namespace DietOrganizer.Tests
             }
             finally
             {
-                AppHost.UserAdding -= onAdded;
-                AppHost.UserAdded -= onRemoved;
+                AppHost.UserAdded -= onAdded;
+                AppHost.UserRemoved -= onRemoved;
             }
         }
 
@@ -290,9 +290,9 @@ namespace DietOrganizer.Tests
             MeasurementChangedHandler m = delegate { n[2]++; };
             EntrySavedHandler t = delegate { n[3]++; };
             StateChangedHandler s = delegate { n[4]++; };
-            AppHost.EntryListAdding += f1; AppHost.EntryListAdded += f2;
-            AppHost.ListLineAdding += e1; AppHost.ListLineAdded += e2;
-            AppHost.MeasurementChanged += m; AppHost.EntryRemoved += t; AppHost.StateChanged += s;
+            AppHost.FoodLinesAdded += f1; AppHost.FoodLinesRemoved += f2;
+            AppHost.ExerciseLinesAdded += e1; AppHost.ExerciseLinesRemoved += e2;
+            AppHost.MeasurementChanged += m; AppHost.NotesChanged += t; AppHost.StateChanged += s;
             try
             {
                 Cycle(new AddFoodLinesCommand(user, entry, Positions(Line(Apple, 100, MeasurementUnit.Gram)), null, null), entry, n, 0);
@@ -303,9 +303,9 @@ namespace DietOrganizer.Tests
             }
             finally
             {
-                AppHost.EntryListAdding -= f1; AppHost.EntryListAdded -= f2;
-                AppHost.ListLineAdding -= e1; AppHost.ListLineAdded -= e2;
-                AppHost.MeasurementChanged -= m; AppHost.EntryRemoved -= t; AppHost.StateChanged -= s;
+                AppHost.FoodLinesAdded -= f1; AppHost.FoodLinesRemoved -= f2;
+                AppHost.ExerciseLinesAdded -= e1; AppHost.ExerciseLinesRemoved -= e2;
+                AppHost.MeasurementChanged -= m; AppHost.NotesChanged -= t; AppHost.StateChanged -= s;
             }
         }
 
@@ -332,7 +332,7 @@ namespace DietOrganizer.Tests
             entry.ExerciseLog.Add(b);
             List<bool> moves = new List<bool>();
             EntryItemMovedHandler h = delegate (UserProfile u, DayEntry e, ExerciseLinePositions l, bool up) { moves.Add(up); };
-            AppHost.ListLineUpdated += h;
+            AppHost.ExerciseLinesMoved += h;
             try
             {
                 History.Execute(new MoveExerciseLinesCommand(user, entry, Positions(a), false, null, null));
@@ -344,7 +344,7 @@ namespace DietOrganizer.Tests
             }
             finally
             {
-                AppHost.ListLineUpdated -= h;
+                AppHost.ExerciseLinesMoved -= h;
             }
         }
 

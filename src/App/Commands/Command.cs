@@ -31,7 +31,7 @@ namespace App.Commands
 			// The id is taken from NextExerciseId when Do runs, not when the command is built.
 			this.exercise.ExerciseId = db.NextExerciseId;
 			db.GetExercises().AddExercise(this.exercise);
-			AppHost.OnExerciseAdding(this.exercise);
+			AppHost.OnExerciseAdded(this.exercise);
 		}
 	}
 	
@@ -103,7 +103,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineAdding(this.user, this.entry, this.lines);
+			AppHost.OnExerciseLinesAdded(this.user, this.entry, this.lines);
 		}
 		
 		public override void Undo()
@@ -114,7 +114,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetExerciseUsage().Decrement(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineAdded(this.user, this.entry, this.lines);
+			AppHost.OnExerciseLinesRemoved(this.user, this.entry, this.lines);
 		}
 	}
 	
@@ -144,7 +144,7 @@ namespace App.Commands
 			// The id is assigned when Do runs, just before the food is added to the register.
 			this.food.FoodId = db.NextFoodId;
 			db.GetFoods().Add(this.food);
-			AppHost.OnFoodAdding(this.food);
+			AppHost.OnFoodAdded(this.food);
 		}
 	}
 	
@@ -182,7 +182,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetFoodUsage().Increment(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnEntryListAdding(this.user, this.entry, this.lines);
+			AppHost.OnFoodLinesAdded(this.user, this.entry, this.lines);
 		}
 		
 		public override void Undo()
@@ -193,7 +193,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetFoodUsage().Decrement(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnEntryListAdded(this.user, this.entry, this.lines);
+			AppHost.OnFoodLinesRemoved(this.user, this.entry, this.lines);
 		}
 	}
 
@@ -228,7 +228,7 @@ namespace App.Commands
 				this.food.Ingredients.Insert(foodLineAndPosition.Position, foodLineAndPosition.Line);
 			}
 			this.food.ResolveReferences(AppHost.CurrentDocument);
-			AppHost.OnFoodListLoading(this.food, this.lines);
+			AppHost.OnIngredientLinesAdded(this.food, this.lines);
 		}
 	}
 
@@ -254,7 +254,7 @@ namespace App.Commands
 		{
 			Document db = AppHost.CurrentDocument;
 			db.GetUsers().Add(this.user);
-			AppHost.OnUserAdding(this.user);
+			AppHost.OnUserAdded(this.user);
 		}
 	}
 	
@@ -652,7 +652,7 @@ namespace App.Commands
 				this.lines.Remove(exerciseLineAndPosition);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineUpdated(this.user, this.entry, this.lines, true);
+			AppHost.OnExerciseLinesMoved(this.user, this.entry, this.lines, true);
 		}
 
 		private void MoveDown()
@@ -695,7 +695,7 @@ namespace App.Commands
 				this.lines.Remove(exerciseLineAndPosition);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineUpdated(this.user, this.entry, this.lines, false);
+			AppHost.OnExerciseLinesMoved(this.user, this.entry, this.lines, false);
 		}
 	}
 
@@ -805,7 +805,7 @@ namespace App.Commands
 		{
 			Document db = AppHost.CurrentDocument;
 			db.GetExercises().RemoveExercise(this.exercise);
-			AppHost.OnExerciseAdded(this.exercise);
+			AppHost.OnExerciseRemoved(this.exercise);
 		}
 	}
 	
@@ -842,7 +842,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetExerciseUsage().Decrement(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineAdded(this.user, this.entry, this.lines);
+			AppHost.OnExerciseLinesRemoved(this.user, this.entry, this.lines);
 		}
 		
 		public override void Undo()
@@ -856,7 +856,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineAdding(this.user, this.entry, this.lines);
+			AppHost.OnExerciseLinesAdded(this.user, this.entry, this.lines);
 		}
 	}
 		
@@ -882,7 +882,7 @@ namespace App.Commands
 		{
 			Document db = AppHost.CurrentDocument;
 			db.GetFoods().Remove(this.food);
-			AppHost.OnFoodAdded(this.food);
+			AppHost.OnFoodRemoved(this.food);
 		}
 	}
 	
@@ -919,7 +919,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetFoodUsage().Decrement(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnEntryListAdded(this.user, this.entry, this.lines);
+			AppHost.OnFoodLinesRemoved(this.user, this.entry, this.lines);
 		}
 		
 		public override void Undo()
@@ -933,7 +933,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetFoodUsage().Increment(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnEntryListAdding(this.user, this.entry, this.lines);
+			AppHost.OnFoodLinesAdded(this.user, this.entry, this.lines);
 		}
 	}
 	
@@ -967,7 +967,7 @@ namespace App.Commands
 				this.food.Ingredients.RemoveAt(foodLineAndPosition.Position);
 			}
 			this.food.ResolveReferences(AppHost.CurrentDocument);
-			AppHost.OnFoodListLoaded(this.food, this.lines);
+			AppHost.OnIngredientLinesRemoved(this.food, this.lines);
 		}
 	}
 	
@@ -993,7 +993,7 @@ namespace App.Commands
 		{
 			Document db = AppHost.CurrentDocument;
 			db.GetUsers().Remove(this.user);
-			AppHost.OnUserAdded(this.user);
+			AppHost.OnUserRemoved(this.user);
 		}
 	}
 	
@@ -1060,13 +1060,13 @@ namespace App.Commands
 		public override void Do()
 		{
 			this.entry.Notes = this.text;
-			AppHost.OnEntryRemoved(this.user, this.entry);
+			AppHost.OnNotesChanged(this.user, this.entry);
 		}
 		
 		public override void Undo()
 		{
 			this.entry.Notes = this.oldText;
-			AppHost.OnEntryRemoved(this.user, this.entry);
+			AppHost.OnNotesChanged(this.user, this.entry);
 		}
 	}
 

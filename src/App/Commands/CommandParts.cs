@@ -36,14 +36,14 @@ namespace App.Commands
 		{
 			MoveLines(this.entry.FoodLines, this.lines, true);
 			this.entry.RecordChanged();
-			AppHost.OnEntryListUpdated(this.user, this.entry, this.lines, true);
+			AppHost.OnFoodLinesMoved(this.user, this.entry, this.lines, true);
 		}
 
 		private void MoveDown()
 		{
 			MoveLines(this.entry.FoodLines, this.lines, false);
 			this.entry.RecordChanged();
-			AppHost.OnEntryListUpdated(this.user, this.entry, this.lines, false);
+			AppHost.OnFoodLinesMoved(this.user, this.entry, this.lines, false);
 		}
 
 		/// <summary>
@@ -93,14 +93,14 @@ namespace App.Commands
 		{
 			MoveFoodLinesCommand.MoveLines(this.food.Ingredients, this.lines, true);
 			this.food.ResolveReferences(AppHost.CurrentDocument);
-			AppHost.OnFoodOrderChanged(this.food, this.lines, true);
+			AppHost.OnIngredientLinesMoved(this.food, this.lines, true);
 		}
 
 		private void MoveDown()
 		{
 			MoveFoodLinesCommand.MoveLines(this.food.Ingredients, this.lines, false);
 			this.food.ResolveReferences(AppHost.CurrentDocument);
-			AppHost.OnFoodOrderChanged(this.food, this.lines, false);
+			AppHost.OnIngredientLinesMoved(this.food, this.lines, false);
 		}
 	}
 

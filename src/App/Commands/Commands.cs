@@ -125,7 +125,7 @@ namespace App.Commands
 
             AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLine.Exercise);
 
-            AppHost.OnLineChanged(User, Entry, exerciseLine);
+            AppHost.OnExerciseLineChanged(User, Entry, exerciseLine);
         }
 
         public override void Undo()
@@ -140,7 +140,7 @@ namespace App.Commands
 
             AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLine.Exercise);
 
-            AppHost.OnLineChanged(User, Entry, exerciseLine);
+            AppHost.OnExerciseLineChanged(User, Entry, exerciseLine);
         }
     }
 
@@ -264,7 +264,7 @@ namespace App.Commands
             // use the new values together.
             foodLine.UpdateNutrients();
             parentFood.ResolveReferences(AppHost.CurrentDocument);
-            AppHost.OnFoodLineChanged(parentFood, foodLine);
+            AppHost.OnIngredientLineChanged(parentFood, foodLine);
         }
     }
 
@@ -308,7 +308,7 @@ namespace App.Commands
         public override void Do()
         {
             Entry.Notes = ApplyTextEdit(Entry, selectionStart, selectionLength, insertString);
-            AppHost.OnEntryRemoved(User, Entry);
+            AppHost.OnNotesChanged(User, Entry);
         }
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace App.Commands
                 }
             }
             Entry.Notes = text;
-            AppHost.OnEntryRemoved(User, Entry);
+            AppHost.OnNotesChanged(User, Entry);
         }
     }
 

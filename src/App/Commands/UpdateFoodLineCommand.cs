@@ -73,9 +73,9 @@ namespace App.Commands
 
 			AppHost.CurrentDocument.GetFoodUsage().Increment(cmdLine.Food);
 
-			// Listeners are notified through the same added-line event on update, so views treat
-			// an edited line like a freshly added one.
-			AppHost.OnLineAdded(cmdUser, cmdEntry, cmdLine);
+			// Listeners are told the line changed; views show it as they show a freshly added
+			// one.
+			AppHost.OnFoodLineChanged(cmdUser, cmdEntry, cmdLine);
 		}
 
 		public override void Undo()
@@ -97,7 +97,7 @@ namespace App.Commands
 
 			AppHost.CurrentDocument.GetFoodUsage().Increment(cmdLine.Food);
 
-			AppHost.OnLineAdded(cmdUser, cmdEntry, cmdLine);
+			AppHost.OnFoodLineChanged(cmdUser, cmdEntry, cmdLine);
 		}
 
 		#endregion

@@ -47,36 +47,36 @@ namespace App.Model {
 		private static RefreshHandler reloaded;
 		private static PropertyChangedHandler settingChanged;
 		private static StateChangedHandler stateChanged;
-		private static FoodChangedHandler foodAdding;
-		private static FoodSelectedHandler foodAdded;
+		private static FoodChangedHandler foodAdded;
+		private static FoodSelectedHandler foodRemoved;
 		private static FoodRemovedHandler foodUpdated;
-		private static ExerciseAddedHandler exerciseAdding;
-		private static ExerciseRemovedHandler exerciseAdded;
+		private static ExerciseAddedHandler exerciseAdded;
+		private static ExerciseRemovedHandler exerciseRemoved;
 		private static ExerciseSelectedHandler exerciseUpdated;
-		private static UserSelectedHandler userAdding;
-		private static UserUpdatedHandler userAdded;
+		private static UserSelectedHandler userAdded;
+		private static UserUpdatedHandler userRemoved;
 		private static UserRemovedHandler userUpdated;
 		private static EntryAddedHandler entryAdding;
 		private static EntryUpdatedHandler entryAdded;
 		private static EntryRemovedHandler entryUpdated;
-		private static EntryListAddedHandler entryListAdding;
-		private static EntryListRemovedHandler entryListAdded;
-		private static EntryListMovedHandler entryListUpdated;
-		private static FoodLineAddedHandler lineAdded;
+		private static EntryListAddedHandler foodLinesAdded;
+		private static EntryListRemovedHandler foodLinesRemoved;
+		private static EntryListMovedHandler foodLinesMoved;
+		private static FoodLineAddedHandler foodLineChanged;
 		private static EntryClearedHandler foodLinesChanged;
-		private static EntryItemAddedHandler listLineAdding;
-		private static EntryItemRemovedHandler listLineAdded;
-		private static EntryItemMovedHandler listLineUpdated;
-		private static ExerciseLineRemovedHandler lineChanged;
+		private static EntryItemAddedHandler exerciseLinesAdded;
+		private static EntryItemRemovedHandler exerciseLinesRemoved;
+		private static EntryItemMovedHandler exerciseLinesMoved;
+		private static ExerciseLineRemovedHandler exerciseLineChanged;
 		private static EntryCompletedHandler exerciseLinesChanged;
 		private static MeasurementChangedHandler measurementChanged;
-		private static EntrySavedHandler entryRemoved;
+		private static EntrySavedHandler notesChanged;
 		private static RefreshHandler refreshing;
 		private static RefreshHandler refreshed;
-		private static FoodListAddedHandler foodListLoading;
-		private static FoodListRemovedHandler foodListLoaded;
-		private static FoodListMovedHandler foodOrderChanged;
-		private static FoodIngredientAddedHandler foodLineChanged;
+		private static FoodListAddedHandler ingredientLinesAdded;
+		private static FoodListRemovedHandler ingredientLinesRemoved;
+		private static FoodListMovedHandler ingredientLinesMoved;
+		private static FoodIngredientAddedHandler ingredientLineChanged;
 
 		public static event RefreshHandler ViewHiding {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
@@ -120,17 +120,17 @@ namespace App.Model {
 		/// <summary>
 		/// Called when a new food is added.
 		/// </summary>
-		public static event FoodChangedHandler FoodAdding {
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { foodAdding += value; }
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { foodAdding -= value; }
-		}
-		public static event FoodSelectedHandler FoodAdded {
+		public static event FoodChangedHandler FoodAdded {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add { foodAdded += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove { foodAdded -= value; }
+		}
+		public static event FoodSelectedHandler FoodRemoved {
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			add { foodRemoved += value; }
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			remove { foodRemoved -= value; }
 		}
 		/// <summary>
 		/// Called when food details are changed.
@@ -144,17 +144,17 @@ namespace App.Model {
 		/// <summary>
 		/// Called when a new exercise is added.
 		/// </summary>
-		public static event ExerciseAddedHandler ExerciseAdding {
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { exerciseAdding += value; }
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { exerciseAdding -= value; }
-		}
-		public static event ExerciseRemovedHandler ExerciseAdded {
+		public static event ExerciseAddedHandler ExerciseAdded {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add { exerciseAdded += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove { exerciseAdded -= value; }
+		}
+		public static event ExerciseRemovedHandler ExerciseRemoved {
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			add { exerciseRemoved += value; }
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			remove { exerciseRemoved -= value; }
 		}
 		/// <summary>
 		/// Called when exercise details are changed.
@@ -168,17 +168,17 @@ namespace App.Model {
 		/// <summary>
 		/// Called when a new user is added.
 		/// </summary>
-		public static event UserSelectedHandler UserAdding {
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { userAdding += value; }
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { userAdding -= value; }
-		}
-		public static event UserUpdatedHandler UserAdded {
+		public static event UserSelectedHandler UserAdded {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add { userAdded += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove { userAdded -= value; }
+		}
+		public static event UserUpdatedHandler UserRemoved {
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			add { userRemoved += value; }
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+			remove { userRemoved -= value; }
 		}
 		/// <summary>
 		/// Called when user details, goals etc. are changed.
@@ -216,35 +216,35 @@ namespace App.Model {
 		/// <summary>
 		/// Called when a food line is added to a diary entry.
 		/// </summary>
-		public static event EntryListAddedHandler EntryListAdding {
+		public static event EntryListAddedHandler FoodLinesAdded {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { entryListAdding += value; }
+			add { foodLinesAdded += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { entryListAdding -= value; }
+			remove { foodLinesAdded -= value; }
 		}
-		public static event EntryListRemovedHandler EntryListAdded {
+		public static event EntryListRemovedHandler FoodLinesRemoved {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { entryListAdded += value; }
+			add { foodLinesRemoved += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { entryListAdded -= value; }
+			remove { foodLinesRemoved -= value; }
 		}
 		/// <summary>
 		/// Called when food lines are moved up or down within a diary entry.
 		/// </summary>
-		public static event EntryListMovedHandler EntryListUpdated {
+		public static event EntryListMovedHandler FoodLinesMoved {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { entryListUpdated += value; }
+			add { foodLinesMoved += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { entryListUpdated -= value; }
+			remove { foodLinesMoved -= value; }
 		}
 		/// <summary>
 		/// Called when a food line is changed in a diary entry.
 		/// </summary>
-		public static event FoodLineAddedHandler LineAdded {
+		public static event FoodLineAddedHandler FoodLineChanged {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { lineAdded += value; }
+			add { foodLineChanged += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { lineAdded -= value; }
+			remove { foodLineChanged -= value; }
 		}
 		public static event EntryClearedHandler FoodLinesChanged {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
@@ -255,35 +255,35 @@ namespace App.Model {
 		/// <summary>
 		/// Called when an exercise line is added to a diary entry.
 		/// </summary>
-		public static event EntryItemAddedHandler ListLineAdding {
+		public static event EntryItemAddedHandler ExerciseLinesAdded {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { listLineAdding += value; }
+			add { exerciseLinesAdded += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { listLineAdding -= value; }
+			remove { exerciseLinesAdded -= value; }
 		}
-		public static event EntryItemRemovedHandler ListLineAdded {
+		public static event EntryItemRemovedHandler ExerciseLinesRemoved {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { listLineAdded += value; }
+			add { exerciseLinesRemoved += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { listLineAdded -= value; }
+			remove { exerciseLinesRemoved -= value; }
 		}
 		/// <summary>
 		/// Called when exercise lines are moved up or down within a diary entry.
 		/// </summary>
-		public static event EntryItemMovedHandler ListLineUpdated {
+		public static event EntryItemMovedHandler ExerciseLinesMoved {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { listLineUpdated += value; }
+			add { exerciseLinesMoved += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { listLineUpdated -= value; }
+			remove { exerciseLinesMoved -= value; }
 		}
 		/// <summary>
 		/// Called when an exercise line is changed in a diary entry.
 		/// </summary>
-		public static event ExerciseLineRemovedHandler LineChanged {
+		public static event ExerciseLineRemovedHandler ExerciseLineChanged {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { lineChanged += value; }
+			add { exerciseLineChanged += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { lineChanged -= value; }
+			remove { exerciseLineChanged -= value; }
 		}
 		public static event EntryCompletedHandler ExerciseLinesChanged {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
@@ -297,11 +297,11 @@ namespace App.Model {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove { measurementChanged -= value; }
 		}
-		public static event EntrySavedHandler EntryRemoved {
+		public static event EntrySavedHandler NotesChanged {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { entryRemoved += value; }
+			add { notesChanged += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { entryRemoved -= value; }
+			remove { notesChanged -= value; }
 		}
 		public static event RefreshHandler Refreshing {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
@@ -318,35 +318,35 @@ namespace App.Model {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove { refreshed -= value; }
 		}
-		public static event FoodListAddedHandler FoodListLoading {
+		public static event FoodListAddedHandler IngredientLinesAdded {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { foodListLoading += value; }
+			add { ingredientLinesAdded += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { foodListLoading -= value; }
+			remove { ingredientLinesAdded -= value; }
 		}
-		public static event FoodListRemovedHandler FoodListLoaded {
+		public static event FoodListRemovedHandler IngredientLinesRemoved {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { foodListLoaded += value; }
+			add { ingredientLinesRemoved += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { foodListLoaded -= value; }
+			remove { ingredientLinesRemoved -= value; }
 		}
 		/// <summary>
 		/// Called when food lines are moved up or down.
 		/// </summary>
-		public static event FoodListMovedHandler FoodOrderChanged {
+		public static event FoodListMovedHandler IngredientLinesMoved {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { foodOrderChanged += value; }
+			add { ingredientLinesMoved += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { foodOrderChanged -= value; }
+			remove { ingredientLinesMoved -= value; }
 		}
 		/// <summary>
 		/// Called when a food line is changed.
 		/// </summary>
-		public static event FoodIngredientAddedHandler FoodLineChanged {
+		public static event FoodIngredientAddedHandler IngredientLineChanged {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			add { foodLineChanged += value; }
+			add { ingredientLineChanged += value; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-			remove { foodLineChanged -= value; }
+			remove { ingredientLineChanged -= value; }
 		}
 
 		/// <summary>
@@ -511,18 +511,18 @@ namespace App.Model {
 		/// Raised when a food is added.
 		/// </summary>
 		/// <param name="food"></param>
-		public static void OnFoodAdding(Food food) {
-			if (foodAdding != null)
-				foodAdding(food);
+		public static void OnFoodAdded(Food food) {
+			if (foodAdded != null)
+				foodAdded(food);
 			// Every On... method that changes data ends with MarkDirty, which dereferences the
 			// main document field. Raising one of them while that field is null throws after the
 			// listeners have already run.
 			MarkDirty();
 		}
 
-		public static void OnFoodAdded(Food food) {
-			if (foodAdded != null)
-				foodAdded(food);
+		public static void OnFoodRemoved(Food food) {
+			if (foodRemoved != null)
+				foodRemoved(food);
 			MarkDirty();
 		}
 
@@ -543,15 +543,15 @@ namespace App.Model {
 		/// Raised when an exercise is added.
 		/// </summary>
 		/// <param name="exercise"></param>
-		public static void OnExerciseAdding(Exercise exercise) {
-			if (exerciseAdding != null)
-				exerciseAdding(exercise);
-			MarkDirty();
-		}
-
 		public static void OnExerciseAdded(Exercise exercise) {
 			if (exerciseAdded != null)
 				exerciseAdded(exercise);
+			MarkDirty();
+		}
+
+		public static void OnExerciseRemoved(Exercise exercise) {
+			if (exerciseRemoved != null)
+				exerciseRemoved(exercise);
 			MarkDirty();
 		}
 
@@ -572,15 +572,15 @@ namespace App.Model {
 		/// Raised when a new user is added.
 		/// </summary>
 		/// <param name="user"></param>
-		public static void OnUserAdding(UserProfile user) {
-			if (userAdding != null)
-				userAdding(user);
-			MarkDirty();
-		}
-
 		public static void OnUserAdded(UserProfile user) {
 			if (userAdded != null)
 				userAdded(user);
+			MarkDirty();
+		}
+
+		public static void OnUserRemoved(UserProfile user) {
+			if (userRemoved != null)
+				userRemoved(user);
 			MarkDirty();
 		}
 
@@ -641,9 +641,9 @@ namespace App.Model {
 		/// <param name="user"></param>
 		/// <param name="entry"></param>
 		/// <param name="list"></param>
-		public static void OnEntryListAdding(UserProfile user, DayEntry entry, ItemList list) {
-			if (entryListAdding != null)
-				entryListAdding(user, entry, list);
+		public static void OnFoodLinesAdded(UserProfile user, DayEntry entry, ItemList list) {
+			if (foodLinesAdded != null)
+				foodLinesAdded(user, entry, list);
 			// Each specific food-line notice is followed by the general FoodLinesChanged notice
 			// for the same entry, so a listener that only needs "something changed" can subscribe
 			// to that one alone.
@@ -651,9 +651,9 @@ namespace App.Model {
 			MarkDirty();
 		}
 
-		public static void OnEntryListAdded(UserProfile user, DayEntry entry, ItemList list) {
-			if (entryListAdded != null)
-				entryListAdded(user, entry, list);
+		public static void OnFoodLinesRemoved(UserProfile user, DayEntry entry, ItemList list) {
+			if (foodLinesRemoved != null)
+				foodLinesRemoved(user, entry, list);
 			if (foodLinesChanged != null) foodLinesChanged(user, entry);
 			MarkDirty();
 		}
@@ -665,9 +665,9 @@ namespace App.Model {
 		/// <param name="entry"></param>
 		/// <param name="list"></param>
 		/// <param name="up"></param>
-		public static void OnEntryListUpdated(UserProfile user, DayEntry entry, ItemList list, bool up) {
-			if (entryListUpdated != null)
-				entryListUpdated(user, entry, list, up);
+		public static void OnFoodLinesMoved(UserProfile user, DayEntry entry, ItemList list, bool up) {
+			if (foodLinesMoved != null)
+				foodLinesMoved(user, entry, list, up);
 			if (foodLinesChanged != null) foodLinesChanged(user, entry);
 			MarkDirty();
 		}
@@ -678,9 +678,9 @@ namespace App.Model {
 		/// <param name="user"></param>
 		/// <param name="entry"></param>
 		/// <param name="line"></param>
-		public static void OnLineAdded(UserProfile user, DayEntry entry, FoodLine line) {
-			if (lineAdded != null)
-				lineAdded(user, entry, line);
+		public static void OnFoodLineChanged(UserProfile user, DayEntry entry, FoodLine line) {
+			if (foodLineChanged != null)
+				foodLineChanged(user, entry, line);
 			if (foodLinesChanged != null) foodLinesChanged(user, entry);
 			MarkDirty();
 		}
@@ -691,18 +691,18 @@ namespace App.Model {
 		/// <param name="user"></param>
 		/// <param name="entry"></param>
 		/// <param name="list"></param>
-		public static void OnListLineAdding(UserProfile user, DayEntry entry, ExerciseLinePositions list) {
-			if (listLineAdding != null)
-				listLineAdding(user, entry, list);
+		public static void OnExerciseLinesAdded(UserProfile user, DayEntry entry, ExerciseLinePositions list) {
+			if (exerciseLinesAdded != null)
+				exerciseLinesAdded(user, entry, list);
 			// Exercise lines follow the same pattern, with ExerciseLinesChanged as the general
 			// notice.
 			if (exerciseLinesChanged != null) exerciseLinesChanged(user, entry);
 			MarkDirty();
 		}
 
-		public static void OnListLineAdded(UserProfile user, DayEntry entry, ExerciseLinePositions list) {
-			if (listLineAdded != null)
-				listLineAdded(user, entry, list);
+		public static void OnExerciseLinesRemoved(UserProfile user, DayEntry entry, ExerciseLinePositions list) {
+			if (exerciseLinesRemoved != null)
+				exerciseLinesRemoved(user, entry, list);
 			if (exerciseLinesChanged != null) exerciseLinesChanged(user, entry);
 			MarkDirty();
 		}
@@ -714,9 +714,9 @@ namespace App.Model {
 		/// <param name="entry"></param>
 		/// <param name="list"></param>
 		/// <param name="up"></param>
-		public static void OnListLineUpdated(UserProfile user, DayEntry entry, ExerciseLinePositions list, bool up) {
-			if (listLineUpdated != null)
-				listLineUpdated(user, entry, list, up);
+		public static void OnExerciseLinesMoved(UserProfile user, DayEntry entry, ExerciseLinePositions list, bool up) {
+			if (exerciseLinesMoved != null)
+				exerciseLinesMoved(user, entry, list, up);
 			if (exerciseLinesChanged != null) exerciseLinesChanged(user, entry);
 			MarkDirty();
 		}
@@ -727,30 +727,30 @@ namespace App.Model {
 		/// <param name="user"></param>
 		/// <param name="entry"></param>
 		/// <param name="line"></param>
-		public static void OnLineChanged(UserProfile user, DayEntry entry, ExerciseLine line) {
-			if (lineChanged != null) 
-				lineChanged(user, entry, line);
+		public static void OnExerciseLineChanged(UserProfile user, DayEntry entry, ExerciseLine line) {
+			if (exerciseLineChanged != null) 
+				exerciseLineChanged(user, entry, line);
 			if (exerciseLinesChanged != null) exerciseLinesChanged(user, entry);
 			MarkDirty();
 		}
 
-		public static void OnEntryRemoved(UserProfile user, DayEntry entry) {
-			if (entryRemoved != null)
-				entryRemoved(user, entry);
+		public static void OnNotesChanged(UserProfile user, DayEntry entry) {
+			if (notesChanged != null)
+				notesChanged(user, entry);
 			MarkDirty();
 		}
 
 		/// <summary>
 		/// Food list notices don't call MarkDirty, unlike the diary and catalogue notices above.
 		/// </summary>
-		public static void OnFoodListLoading(Food food, ItemList list) {
-			if (foodListLoading != null)
-				foodListLoading(food, list);
+		public static void OnIngredientLinesAdded(Food food, ItemList list) {
+			if (ingredientLinesAdded != null)
+				ingredientLinesAdded(food, list);
 		}
 
-		public static void OnFoodListLoaded(Food food, ItemList list) {
-			if (foodListLoaded != null)
-				foodListLoaded(food, list);
+		public static void OnIngredientLinesRemoved(Food food, ItemList list) {
+			if (ingredientLinesRemoved != null)
+				ingredientLinesRemoved(food, list);
 		}
 
 		/// <summary>
@@ -758,9 +758,9 @@ namespace App.Model {
 		/// </summary>
 		/// <param name="food"></param>
 		/// <param name="list"></param>
-		public static void OnFoodOrderChanged(Food food, ItemList list, bool up) {
-			if (foodOrderChanged != null)
-				foodOrderChanged(food, list, up);
+		public static void OnIngredientLinesMoved(Food food, ItemList list, bool up) {
+			if (ingredientLinesMoved != null)
+				ingredientLinesMoved(food, list, up);
 		}
 
 		/// <summary>
@@ -768,16 +768,16 @@ namespace App.Model {
 		/// </summary>
 		/// <param name="food"></param>
 		/// <param name="line"></param>
-		public static void OnFoodLineChanged(Food food, FoodLine line) {
-			if (foodLineChanged != null)
-				foodLineChanged(food, line);
+		public static void OnIngredientLineChanged(Food food, FoodLine line) {
+			if (ingredientLineChanged != null)
+				ingredientLineChanged(food, line);
 		}
 
 		/// <summary>
 		/// Called by functions above to mark the document as dirty.
 		/// </summary>
 		private static void MarkDirty() {
-			// Throws if no document has been set; see the note in OnFoodAdding.
+			// Throws if no document has been set; see the note in OnFoodAdded.
 			document.SetDirty(true);
 		}
 
@@ -793,7 +793,7 @@ namespace App.Model {
 					foreach (ExerciseLine line in entry.ExerciseLog) {
 						if (line.Exercise == updatedExercise) {
 							line.UpdateCalories(user, entry.Date);
-							OnLineChanged(user, entry, line);
+							OnExerciseLineChanged(user, entry, line);
 							changed = true;
 						}
 					}
@@ -812,7 +812,7 @@ namespace App.Model {
 				if (CommonHelpers.CompareDates(entry.Date, date) >= 0) {
 					foreach (ExerciseLine line in entry.ExerciseLog) {
 						line.UpdateCalories(user, entry.Date);
-						OnLineChanged(user, entry, line);
+						OnExerciseLineChanged(user, entry, line);
 					}
 					entry.RecordChanged();
 				}
@@ -839,7 +839,7 @@ namespace App.Model {
 							line.UpdateNutrients();
 							// This raises the food-line notice, so each refreshed diary line also
 							// fires FoodLinesChanged and MarkDirty.
-							OnLineAdded(user, entry, line);
+							OnFoodLineChanged(user, entry, line);
 							changed = true;
 						}
 					}

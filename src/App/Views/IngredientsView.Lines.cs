@@ -8,10 +8,10 @@ public partial class IngredientsView
  /// </summary>
  public IngredientsView()
  	{
-  AppHost.FoodLineChanged += new FoodIngredientAddedHandler(OnLineAdded);
-  AppHost.FoodListLoading += new FoodListAddedHandler(OnListReloaded);
-  AppHost.FoodListLoaded += new FoodListRemovedHandler(OnListRemoved);
-  AppHost.FoodOrderChanged += new FoodListMovedHandler(OnItemMoved);
+  AppHost.IngredientLineChanged += new FoodIngredientAddedHandler(OnLineAdded);
+  AppHost.IngredientLinesAdded += new FoodListAddedHandler(OnListReloaded);
+  AppHost.IngredientLinesRemoved += new FoodListRemovedHandler(OnListRemoved);
+  AppHost.IngredientLinesMoved += new FoodListMovedHandler(OnItemMoved);
  	}
 
  /// <summary>

@@ -44,10 +44,10 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
   public void Unsubscribe()
  	{
 
-    AppHost.FoodLineChanged -= new FoodIngredientAddedHandler(OnLineAdded);
-    AppHost.FoodListLoading -= new FoodListAddedHandler(OnListReloaded);
-    AppHost.FoodListLoaded -= new FoodListRemovedHandler(OnListRemoved);
-    AppHost.FoodOrderChanged -= new FoodListMovedHandler(OnItemMoved);
+    AppHost.IngredientLineChanged -= new FoodIngredientAddedHandler(OnLineAdded);
+    AppHost.IngredientLinesAdded -= new FoodListAddedHandler(OnListReloaded);
+    AppHost.IngredientLinesRemoved -= new FoodListRemovedHandler(OnListRemoved);
+    AppHost.IngredientLinesMoved -= new FoodListMovedHandler(OnItemMoved);
   }
 
  protected virtual void OnIngredientsChanged()

@@ -71,8 +71,8 @@ namespace App.Views2
 		/// </summary>
 		private void InitializeView()
 		{
-			App.Model.AppHost.ExerciseAdding += new App.Model.ExerciseAddedHandler(OnExerciseSelected);
-			App.Model.AppHost.ExerciseAdded += new App.Model.ExerciseRemovedHandler(OnExerciseSelected);
+			App.Model.AppHost.ExerciseAdded += new App.Model.ExerciseAddedHandler(OnExerciseSelected);
+			App.Model.AppHost.ExerciseRemoved += new App.Model.ExerciseRemovedHandler(OnExerciseSelected);
 			App.Model.AppHost.ExerciseUpdated += new App.Model.ExerciseSelectedHandler(OnExerciseSelected);
 			App.Model.AppHost.Reloaded += new App.Model.RefreshHandler(OnDocumentChanged);
 			this.OnSearchChanged(this, EventArgs.Empty);

@@ -18,10 +18,10 @@ namespace App.Views2
 		{
 			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.DisplayFont);
 
-			App.Model.AppHost.LineChanged += new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
-			App.Model.AppHost.ListLineAdding += new App.Model.EntryItemAddedHandler(HandleLinesChanged);
-			App.Model.AppHost.ListLineAdded += new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
-			App.Model.AppHost.ListLineUpdated += new App.Model.EntryItemMovedHandler(HandleLineMoved);
+			App.Model.AppHost.ExerciseLineChanged += new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
+			App.Model.AppHost.ExerciseLinesAdded += new App.Model.EntryItemAddedHandler(HandleLinesChanged);
+			App.Model.AppHost.ExerciseLinesRemoved += new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
+			App.Model.AppHost.ExerciseLinesMoved += new App.Model.EntryItemMovedHandler(HandleLineMoved);
 			
 			App.Model.AppHost.Views.Add(contextMenu);
 
@@ -36,10 +36,10 @@ namespace App.Views2
 		/// </summary>
 		public void Unsubscribe()
 		{
-			App.Model.AppHost.LineChanged -= new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
-			App.Model.AppHost.ListLineAdding -= new App.Model.EntryItemAddedHandler(HandleLinesChanged);
-			App.Model.AppHost.ListLineAdded -= new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
-			App.Model.AppHost.ListLineUpdated -= new App.Model.EntryItemMovedHandler(HandleLineMoved);		
+			App.Model.AppHost.ExerciseLineChanged -= new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
+			App.Model.AppHost.ExerciseLinesAdded -= new App.Model.EntryItemAddedHandler(HandleLinesChanged);
+			App.Model.AppHost.ExerciseLinesRemoved -= new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
+			App.Model.AppHost.ExerciseLinesMoved -= new App.Model.EntryItemMovedHandler(HandleLineMoved);		
 
 			App.Model.AppHost.Views.Remove(contextMenu);
 			App.Model.AppHost.Cleared -= new App.Model.RefreshHandler(HandleRefresh);

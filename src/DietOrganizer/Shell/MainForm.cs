@@ -173,7 +173,7 @@ public partial class MainForm : Form, Core.IActionHandler
 
     AppHost.Reloaded += new RefreshHandler(RefreshView);
     AppHost.ViewHiding += new RefreshHandler(ReloadCurrentView);
-    AppHost.UserAdded += new UserUpdatedHandler(OnUserRemoved);
+    AppHost.UserRemoved += new UserUpdatedHandler(OnUserRemoved);
     AppHost.MeasurementChanged += new MeasurementChangedHandler(OnMeasurementSaved);
     Application.Idle += new EventHandler(OnApplicationIdle);
     }
