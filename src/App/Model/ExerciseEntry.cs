@@ -11,23 +11,21 @@ namespace App.Model
 	/// </summary>
 	[Serializable]
 	public class ExerciseEntry {
-		int reps;
-		float weight;
+		int exerciseId;
+		float minutes;
 
 		public ExerciseEntry(ExerciseLine exerciseLine) {
-			// Reps holds the exercise id and Weight holds the minutes, so readers of this entry
-			// must use those meanings, not the property names.
-			reps = exerciseLine.Exercise.ExerciseId;
-			weight = exerciseLine.Minutes;
+			exerciseId = exerciseLine.Exercise.ExerciseId;
+			minutes = exerciseLine.Minutes;
 		}
-		public int Reps {
+		public int ExerciseId {
 			get {
-				return reps;
+				return exerciseId;
 			}
 		}
-		public float Weight {
+		public float Minutes {
 			get {
-				return weight;
+				return minutes;
 			}
 		}
 	}

@@ -7,37 +7,36 @@ namespace App.Model
 {
 	[Serializable]
 	public class FoodEntry {
-		int quantity;
-		int energy;
-		float weight; 
-		string name;
+		int mealIndex;
+		int foodId;
+		float quantity; 
+		string unitId;
 
 		public FoodEntry(FoodLine foodLine) {
-			quantity = foodLine.Meal.Index;
-			energy = foodLine.Food.FoodId;
-			weight = foodLine.Quantity;
-			// The unit is read through its NamedItem id so the entry stores a string rather than a
-			// unit reference.
-			name = foodLine.Unit.Id;
+			mealIndex = foodLine.Meal.Index;
+			foodId = foodLine.Food.FoodId;
+			quantity = foodLine.Quantity;
+			// The entry stores the unit's id, a string, rather than a unit reference.
+			unitId = foodLine.Unit.Id;
 		}
-		public int Quantity {
+		public int MealIndex {
+			get {
+				return mealIndex;
+			}
+		}
+		public int FoodId {
+			get {
+				return foodId;
+			}
+		}
+		public float Quantity {
 			get {
 				return quantity;
 			}
 		}
-		public int Energy {
+		public string UnitId {
 			get {
-				return energy;
-			}
-		}
-		public float Weight {
-			get {
-				return weight;
-			}
-		}
-		public string Name {
-			get {
-				return name;
+				return unitId;
 			}
 		}
 	}
