@@ -401,12 +401,10 @@ namespace App.Commands
 			ActionId commandId = id;
 			switch (commandId)
 			{
-				// ActionId.Copy is routed to Undo and ActionId.Paste to Redo. IsActionEnabled uses
-				// the same mapping.
-				case ActionId.Copy:
+				case ActionId.Undo:
 					this.Undo();
 					break;
-				case ActionId.Paste:
+				case ActionId.Redo:
 					this.Redo();
 					break;
 			}
@@ -418,10 +416,10 @@ namespace App.Commands
 			ActionId commandId = id;
 			switch (commandId)
 			{
-				case ActionId.Copy:
+				case ActionId.Undo:
 					isEnabled = this.CanUndo();
 					break;
-				case ActionId.Paste:
+				case ActionId.Redo:
 					isEnabled = this.CanRedo();
 					break;
 				// Every other action id reports enabled.

@@ -180,9 +180,8 @@ public partial class MainForm
       {
       CommandHistory history = AppHost.GetCommandStack();
       toolBar.Buttons.Add(Core.ToolBarFactory.CreateSeparator());
-      // The command history runs Undo on Copy and Redo on Paste.
-      toolBar.Buttons.Add(NewButton("Undo", "Undo", Core.ActionId.Copy, history, 3));
-      toolBar.Buttons.Add(NewButton("Redo", "Redo", Core.ActionId.Paste, history, 4));
+      toolBar.Buttons.Add(NewButton("Undo", "Undo", Core.ActionId.Undo, history, 3));
+      toolBar.Buttons.Add(NewButton("Redo", "Redo", Core.ActionId.Redo, history, 4));
       toolBar.Buttons.Add(Core.ToolBarFactory.CreateSeparator());
       toolBar.Buttons.Add(NewButton("Find", "Find and replace", Core.ActionId.Find, this, 5));
       toolBar.Buttons.Add(NewButton("New User", "Add a user", Core.ActionId.ShowProfile, this, 6));
@@ -227,9 +226,9 @@ public partial class MainForm
     {
     CommandHistory history = AppHost.GetCommandStack();
     PopupMenu menu = new PopupMenu("&Edit");
-    // The command history runs Undo on Copy and Redo on Paste; the texts name the command.
-    undoItem = NewItem("&Undo", Core.ActionId.Copy, null, Shortcut.CtrlZ, history);
-    redoItem = NewItem("&Redo", Core.ActionId.Paste, null, Shortcut.CtrlY, history);
+    // The texts name the command.
+    undoItem = NewItem("&Undo", Core.ActionId.Undo, null, Shortcut.CtrlZ, history);
+    redoItem = NewItem("&Redo", Core.ActionId.Redo, null, Shortcut.CtrlY, history);
     UpdateUndoItems();
     menu.MenuItems.Add(undoItem);
     menu.MenuItems.Add(redoItem);
