@@ -36,8 +36,7 @@ namespace Core
                 randomBuffer.Append(chars[j]);
             }
 
-            string result = randomBuffer.ToString();
-            return result;
+            return randomBuffer.ToString();
         }
 
         /// <summary>
@@ -305,8 +304,7 @@ namespace Core
         public static double CalculateWeightFromBmi(double bmi, double height)
         {
             // Inverse of CalculateBmi, giving grams, e.g. BMI 22.9 at 175 cm gives about 70130 g.
-            double result = bmi*1000*(height/100)*(height/100);
-            return result;
+            return bmi*1000*(height/100)*(height/100);
         }
     }
 }

@@ -11,8 +11,7 @@ namespace Core
         {
             get
             {
-                int result = this.index;
-                return result;
+                return this.index;
             }
             set
             {
@@ -24,8 +23,7 @@ namespace Core
         {
             get
             {
-                string result = this.name;
-                return result;
+                return this.name;
             }
             set
             {
@@ -37,8 +35,7 @@ namespace Core
         {
             get
             {
-                string result = this.id;
-                return result;
+                return this.id;
             }
             set
             {
@@ -57,8 +54,7 @@ namespace Core
         /// </summary>
         public override string ToString()
         {
-            string result = this.name;
-            return result;
+            return this.name;
         }
 
         private int index;

@@ -17,16 +17,14 @@ namespace Core
 
         public IEnumerator GetEnumerator()
         {
-            IEnumerator result = this.items.GetEnumerator();
-            return result;
+            return this.items.GetEnumerator();
         }
 
         public int Count
         {
             get
             {
-                int result = this.items.Count;
-                return result;
+                return this.items.Count;
             }
         }
 
@@ -35,8 +33,7 @@ namespace Core
         {
             get
             {
-                NamedItem result = (NamedItem)this.items[index];
-                return result;
+                return (NamedItem)this.items[index];
             }
         }
 
@@ -45,14 +42,12 @@ namespace Core
         /// </summary>
         public NamedItem FindByName(string s)
         {
-            NamedItem result=(NamedItem)this.byName[s.ToUpper()];
-            return result;
+            return (NamedItem)this.byName[s.ToUpper()];
         }
 
         public NamedItem FindById(string s)
         {
-            NamedItem result = (NamedItem)this.byId[s.ToUpper()];
-            return result;
+            return (NamedItem)this.byId[s.ToUpper()];
         }
 
         public void Add(NamedItem obj)

@@ -20,8 +20,7 @@ namespace Core
             get
             {
                 // Returns null for an unknown section name.
-                string result = (string)this.sections[sectionName];
-                return result;
+                return (string)this.sections[sectionName];
             }
         }
 

@@ -13,8 +13,7 @@ namespace Core
         {
             get
             {
-                Control result = this.contentControl;
-                return result;
+                return this.contentControl;
             }
             set
             {
@@ -26,8 +25,7 @@ namespace Core
         {
             get
             {
-                string result = this.caption;
-                return result;
+                return this.caption;
             }
             set
             {
@@ -43,8 +41,7 @@ namespace Core
         {
             get
             {
-                Shortcut result = this.keyShortcut;
-                return result;
+                return this.keyShortcut;
             }
         }
 
@@ -52,8 +49,7 @@ namespace Core
         {
             get
             {
-                Image result = this.icon;
-                return result;
+                return this.icon;
             }
             set
             {
@@ -65,8 +61,7 @@ namespace Core
         {
             get
             {
-                int result = this.order;
-                return result;
+                return this.order;
             }
             set
             {
@@ -81,8 +76,7 @@ namespace Core
         {
             get
             {
-                string result = this.description;
-                return result;
+                return this.description;
             }
         }
 
@@ -107,14 +101,12 @@ namespace Core
         /// </summary>
         public virtual MainMenu GetMenu()
         {
-            MainMenu result = new MainMenu();
-            return result;
+            return new MainMenu();
         }
 
         public virtual ToolBar GetToolBar()
         {
-            ToolBar result = new ToolBar();
-            return result;
+            return new ToolBar();
         }
 
         protected Control contentControl;

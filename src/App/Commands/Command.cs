@@ -20,8 +20,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add Exercise";
-				return command;
+				return "Add Exercise";
 			}
 		}
 
@@ -52,18 +51,18 @@ namespace App.Commands
 		public abstract void Do();
 		public abstract void Undo();
 
-		string ICommand.Name {get {string description = this.Description; return description;}}
+		string ICommand.Name {get {return this.Description;}}
 		
-		public UserProfile Owner {get {UserProfile owner = this.user; return owner;}}
+		public UserProfile Owner {get {return this.user;}}
 		/// <summary>
 		/// This reads entry.Date, so it requires a non-null entry.
 		/// </summary>
-		public DateTime EntryDate {get {DateTime entryDate = this.entry.Date; return entryDate;}}
-		public View SavedViewState {get {View view = this.savedViewState; return view; }
+		public DateTime EntryDate {get {return this.entry.Date;}}
+		public View SavedViewState {get {return this.savedViewState;}
 												set {this.savedViewState = value;}}
-		public object State {get {object commandState = this.state; return commandState; }}
-		public object AfterState {get {object commandAfterState = this.afterState; return commandAfterState; }}
-		public object Sender {get {object commandSender = this.sender; return commandSender; }}
+		public object State {get {return this.state;}}
+		public object AfterState {get {return this.afterState;}}
+		public object Sender {get {return this.sender;}}
 		
 		protected UndoableCommand() {}
 	}
@@ -85,8 +84,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add ExerciseLine(s)";
-				return command;
+				return "Add ExerciseLine(s)";
 			}
 		}
 		
@@ -133,8 +131,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add Food";
-				return command;
+				return "Add Food";
 			}
 		}
 
@@ -165,8 +162,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add FoodLine(s)";
-				return command;
+				return "Add FoodLine(s)";
 			}
 		}
 		
@@ -212,8 +208,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add Ingredient FoodLine(s)";
-				return command;
+				return "Add Ingredient FoodLine(s)";
 			}
 		}
 
@@ -245,8 +240,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add User";
-				return command;
+				return "Add User";
 			}
 		}
 		
@@ -277,14 +271,12 @@ namespace App.Commands
 		
 		public bool CanUndo()
 		{
-			bool canUndo = !(this.undoStack.Count == 0);
-			return canUndo;
+			return !(this.undoStack.Count == 0);
 		}
 	
 		public bool CanRedo()
 		{
-			bool canRedo = !(this.redoStack.Count == 0);
-			return canRedo;
+			return !(this.redoStack.Count == 0);
 		}
 	
 		public string PeekUndoName()
@@ -398,8 +390,7 @@ namespace App.Commands
 
 		public void DoAction(object sender, ActionId id, object tag)
 		{
-			ActionId commandId = id;
-			switch (commandId)
+			switch (id)
 			{
 				case ActionId.Undo:
 					this.Undo();
@@ -413,8 +404,7 @@ namespace App.Commands
 		public bool IsActionEnabled(object sender, ActionId id, object tag)
 		{
 			bool isEnabled;
-			ActionId commandId = id;
-			switch (commandId)
+			switch (id)
 			{
 				case ActionId.Undo:
 					isEnabled = this.CanUndo();
@@ -432,8 +422,7 @@ namespace App.Commands
 		
 		public bool IsActionChecked(object sender, ActionId id, object tag)
 		{
-			bool isChecked = false;
-			return isChecked;
+			return false;
 		}
 	}
 
@@ -451,8 +440,8 @@ namespace App.Commands
 			this.position = pos;
 		}
 
-		public ExerciseLine Line {get {ExerciseLine exerciseLine = this.line; return exerciseLine;} set {this.line = value;}}
-		public int Position {get {int linePosition = this.position; return linePosition;} set {this.position = value;}}
+		public ExerciseLine Line {get {return this.line;} set {this.line = value;}}
+		public int Position {get {return this.position;} set {this.position = value;}}
 	}
 	
 	/// <summary>
@@ -468,7 +457,7 @@ namespace App.Commands
 			this.items = new ArrayList();
 		}
 
-		public int Count {get {int count = this.items.Count; return count;}}
+		public int Count {get {return this.items.Count;}}
 
 		public void Clear()
 		{
@@ -477,11 +466,10 @@ namespace App.Commands
 
 		public IEnumerator GetEnumerator()
 		{
-			IEnumerator list = this.items.GetEnumerator();
-			return list;
+			return this.items.GetEnumerator();
 		}
 
-		public ExerciseLinePosition this[int index] {get {ExerciseLinePosition positionedExerciseLine = (ExerciseLinePosition) this.items[index]; return positionedExerciseLine;}}
+		public ExerciseLinePosition this[int index] {get {return (ExerciseLinePosition) this.items[index];}}
 
 		public void Add(ExerciseLinePosition exerciseLineAndPosition)
 		{
@@ -508,8 +496,8 @@ namespace App.Commands
 			this.position = pos;
 		}
 
-		public FoodLine Line {get {FoodLine foodLine = this.line; return foodLine;} set {this.line = value;}}
-		public int Position {get {int linePosition = this.position; return linePosition;} set {this.position = value;}}
+		public FoodLine Line {get {return this.line;} set {this.line = value;}}
+		public int Position {get {return this.position;} set {this.position = value;}}
 	}
 	
 	/// <summary>
@@ -526,7 +514,7 @@ namespace App.Commands
 		}
 		
 
-		public int Count {get {int count = this.items.Count; return count;}}
+		public int Count {get {return this.items.Count;}}
 		
 		public void Clear()
 		{
@@ -535,11 +523,10 @@ namespace App.Commands
 		
 		public IEnumerator GetEnumerator()
 		{
-			IEnumerator list = this.items.GetEnumerator();
-			return list;
+			return this.items.GetEnumerator();
 		}
 
-		public FoodLinePosition this[int index] {get {FoodLinePosition foodLineAndPosition = (FoodLinePosition) this.items[index]; return foodLineAndPosition;}}
+		public FoodLinePosition this[int index] {get {return (FoodLinePosition) this.items[index];}}
 
 		public void Add(FoodLinePosition foodLineAndPosition)
 		{
@@ -571,8 +558,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Move ExerciseLine(s)";
-				return command;
+				return "Move ExerciseLine(s)";
 			}
 		}
 		
@@ -716,8 +702,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Move FoodLine(s)";
-				return command;
+				return "Move FoodLine(s)";
 			}
 		}
 		
@@ -763,8 +748,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Move Ingredient FoodLine(s)";
-				return command;
+				return "Move Ingredient FoodLine(s)";
 			}
 		}
 		
@@ -794,8 +778,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove Exercise";
-				return command;
+				return "Remove Exercise";
 			}
 		}
 		
@@ -824,8 +807,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove ExerciseLine(s)";
-				return command;
+				return "Remove ExerciseLine(s)";
 			}
 		}
 		
@@ -871,8 +853,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove Food";
-				return command;
+				return "Remove Food";
 			}
 		}
 		
@@ -901,8 +882,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove FoodLine(s)";
-				return command;
+				return "Remove FoodLine(s)";
 			}
 		}
 		
@@ -950,8 +930,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove Ingredient FoodLine(s)";
-				return command;
+				return "Remove Ingredient FoodLine(s)";
 			}
 		}
 		
@@ -982,8 +961,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove User";
-				return command;
+				return "Remove User";
 			}
 		}
 		
@@ -1022,8 +1000,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Set MeasurementValue";
-				return command;
+				return "Set MeasurementValue";
 			}
 		}
 	}
@@ -1050,8 +1027,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Set Text";
-				return command;
+				return "Set Text";
 			}
 		}
 

@@ -33,9 +33,7 @@ namespace App.Commands
         public string Name {
             get
             {
-                string
-                    description = "Update Exercise";
-                return description;
+                return "Update Exercise";
             }
         }
 
@@ -105,8 +103,7 @@ namespace App.Commands
         public override string Description {
             get
             {
-                string description = "Update ExerciseLine";
-                return description;
+                return "Update ExerciseLine";
             }
         }
 
@@ -171,9 +168,7 @@ namespace App.Commands
         public string Name {
             get
             {
-                string
-                    description = "Update Food";
-                return description;
+                return "Update Food";
             }
         }
 
@@ -248,9 +243,7 @@ namespace App.Commands
         public string Name {
             get
             {
-                string
-                    description = "Update Ingredient FoodLine";
-                return description;
+                return "Update Ingredient FoodLine";
             }
         }
 
@@ -299,9 +292,7 @@ namespace App.Commands
         public override string Description {
             get
             {
-                string
-                    description = "Update Text";
-                return description;
+                return "Update Text";
             }
         }
 
@@ -388,8 +379,7 @@ namespace App.Commands
         public string Name {
             get
             {
-                string description = "Update User";
-                return description;
+                return "Update User";
             }
         }
 

@@ -45,8 +45,7 @@ namespace App.Commands
 		{
 			get
 			{
-				const string description = "Update FoodLine";
-				return description;
+				return "Update FoodLine";
 			}
 		}
 

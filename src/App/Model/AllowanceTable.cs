@@ -60,8 +60,7 @@ namespace App.Model
 		/// </summary>
 		public string GetValue(int id)
 		{
-			string s = (string)values[id];
-			return s;
+			return (string)values[id];
 		}
 	}
 }

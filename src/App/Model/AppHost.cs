@@ -898,8 +898,7 @@ namespace App.Model {
 		}
 
 		public static string GetString(string name) {
-			string res = AppHost.resources.GetString(name);
-			return res;
+			return AppHost.resources.GetString(name);
 		}
 
 		/// <summary>

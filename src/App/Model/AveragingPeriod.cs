@@ -27,14 +27,12 @@ namespace App.Model
 		/// </summary>
 		public static AveragingPeriod FromId(string id)
 		{
-			AveragingPeriod type = (AveragingPeriod)registry.FindById(id);
-			return type;
+			return (AveragingPeriod)registry.FindById(id);
 		}
 
 		public static AveragingPeriod FromName(string name)
 		{
-			AveragingPeriod type = (AveragingPeriod)registry.FindByName(name);
-			return type;
+			return (AveragingPeriod)registry.FindByName(name);
 		}
 	}
 }

@@ -32,8 +32,7 @@ namespace App.Model
 		
 		public NutrientValues GetMealTotals(Meal meal)
 		{
-			NutrientValues nutrientValues = (NutrientValues)mealTotals[meal];
-			return nutrientValues;
+			return (NutrientValues)mealTotals[meal];
 		}
 		
 		/// <summary>

@@ -20,14 +20,12 @@ namespace App.Model
 		/// </summary>
 		public static Gender FromId(string id)
 		{
-			Gender gender = (Gender)Registry.FindById(id);
-			return gender;
+			return (Gender)Registry.FindById(id);
 		}
 
 		public static Gender FromName(string name)
 		{
-			Gender gender = (Gender)Registry.FindByName(name);
-			return gender;
+			return (Gender)Registry.FindByName(name);
 		}
 	}
 }

@@ -82,9 +82,7 @@ namespace App.Model
 
 		public static MeasurementUnit GetById(string id) 
 		{
-			MeasurementUnit unit = (MeasurementUnit)MeasurementUnit.Registry.FindById(id);
-
-			return unit;
+			return (MeasurementUnit)MeasurementUnit.Registry.FindById(id);
 		}
 
 		/// <summary>
@@ -109,9 +107,7 @@ namespace App.Model
 
 		public static MeasurementUnit FindByName(string name) 
 		{
-			MeasurementUnit unit = (MeasurementUnit)MeasurementUnit.Registry.FindByName(name);
-
-			return unit;
+			return (MeasurementUnit)MeasurementUnit.Registry.FindByName(name);
 		}
 
 		/// <summary>

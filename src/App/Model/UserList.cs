@@ -30,8 +30,7 @@ namespace App.Model
 
 		public IEnumerator GetEnumerator()
 		{
-			IEnumerator enumerator = users.Values.GetEnumerator();
-			return enumerator;
+			return users.Values.GetEnumerator();
 		}
 
 		#endregion
@@ -43,21 +42,18 @@ namespace App.Model
 		{
 			get
 			{
-				UserProfile user = (UserProfile)users.GetByIndex(index);
-				return user;
+				return (UserProfile)users.GetByIndex(index);
 			}
 		}
 
 		public int IndexOf(UserProfile user)
 		{
-			int index = users.IndexOfValue(user);
-			return index;
+			return users.IndexOfValue(user);
 		}
 
 		public UserProfile FindByName(string name)
 		{
-			UserProfile user = (UserProfile)users[name.Trim().ToUpper()];
-			return user;
+			return (UserProfile)users[name.Trim().ToUpper()];
 		}
 
 		/// <summary>

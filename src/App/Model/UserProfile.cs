@@ -418,23 +418,20 @@ namespace App.Model
 		public int GetDailyCalorieNeeds(DateTime date, bool showMessageBox)
 		{
 			float weight = this.GetMeasurement(MeasurementKind.Weight, date);
-			int needs = (int)Math.Round(Core.CommonHelpers.CalculateBmr(gender == Gender.Male, weight, height * this.HeightUnit.Factor, age, activityLevel, showMessageBox));
-			return needs;
+			return (int)Math.Round(Core.CommonHelpers.CalculateBmr(gender == Gender.Male, weight, height * this.HeightUnit.Factor, age, activityLevel, showMessageBox));
 		}
 
 		public double GetLeanBodyMass(DateTime date, bool showMessageBox)
 		{
 			double weight = this.GetMeasurement(MeasurementKind.Weight, date);
 			double chest = this.GetMeasurement(MeasurementKind.Chest, date);
-			double mass = Core.CommonHelpers.CalculateLeanBodyMass(age, weight, chest, gender == Gender.Male, showMessageBox);
-			return mass;
+			return Core.CommonHelpers.CalculateLeanBodyMass(age, weight, chest, gender == Gender.Male, showMessageBox);
 		}
 
 		public float GetNutrientRequirement(Nutrient nutrient)
 		{
 			// The RDA group depends only on gender.
-			float requirement = nutrient.GetRecommended(this.RdaGroup, age);
-			return requirement;
+			return nutrient.GetRecommended(this.RdaGroup, age);
 		}
 
 		public RdaGroup RdaGroup
