@@ -22,7 +22,7 @@ namespace App.Commands
 			if (undoable != null && undoable.SavedViewState != null && AppHost.MainWindow != null
 				&& undoable.SavedViewState != AppHost.MainWindow.CurrentView)
 			{
-				((IActionHandler)AppHost.MainWindow).DoAction(this, ActionId.CurrentView, undoable.SavedViewState);
+				AppHost.MainWindow.DoAction(this, ActionId.CurrentView, undoable.SavedViewState);
 			}
 		}
 	}

@@ -178,13 +178,13 @@ namespace App.Model
 							{
 								String m = reader.ReadString();
 								if (m == "Breakfast")
-									meal = (Meal)db.Meals[0];
+									meal = db.Meals[0];
 								else if (m == "Lunch")
-									meal = (Meal)db.Meals[1];
+									meal = db.Meals[1];
 								else if (m == "Dinner")
-									meal = (Meal)db.Meals[2];
+									meal = db.Meals[2];
 								else if (m == "Snacks")
-									meal = (Meal)db.Meals[3];
+									meal = db.Meals[3];
 								else
 								{
 									// User-defined meal name.
@@ -192,7 +192,7 @@ namespace App.Model
 									// Any other text must be a 1-based number; a non-number throws
 									// FormatException and 0 or an out-of-range value throws from
 									// the meal list.
-									meal = (Meal)db.Meals[i-1];
+									meal = db.Meals[i-1];
 								}
 							}
 							break;
