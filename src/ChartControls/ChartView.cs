@@ -223,7 +223,7 @@ namespace Charting.Series {
 		}
 
 		public void Sum(DateTime date, DayEntry entry) {
-			m_total_amt.Add(entry.Targets.TotalValues);
+			m_total_amt.Add(entry.Totals.TotalValues);
 			if (entry.FoodLines.Count > 0)
 				m_count++;
 		}
@@ -290,7 +290,7 @@ namespace Charting.Series {
 		/// </summary>
 		public void Sum(DateTime date, DayEntry entry) {
 			foreach( Meal n in AppHost.CurrentDocument.Meals) {
-				float v = entry.Targets.GetMealTotals(n).Get(Nutrient.Calories);
+				float v = entry.Totals.GetMealTotals(n).Get(Nutrient.Calories);
 				m_amount[n.Index] += v;
 				m_total += v;
 			}
@@ -377,7 +377,7 @@ namespace Charting.Series {
 		/// are added to the three amounts.
 		/// </summary>
 		public void Sum(DateTime date, DayEntry entry) {
-			EnergySplit split = entry.Targets.TotalValues.EnergySplit;
+			EnergySplit split = entry.Totals.TotalValues.EnergySplit;
 			float[] values = new float[] { split.FatPercent, split.CarbohydratePercent, split.ProteinPercent };
 			if ( split.FatPercent + split.CarbohydratePercent + split.ProteinPercent + split.AlcoholPercent > 0 ) {
 				for( int i = 0; i < 3; i++ ) {
@@ -486,7 +486,7 @@ namespace Charting.Series {
 		/// The day's value of one item in the item's unit, or NoValue when the day has none.
 		/// </summary>
 		private float GetItemValue(ReportItem item, DayEntry entry) {
-			NutrientValues dayValues = entry.Targets.TotalValues;
+			NutrientValues dayValues = entry.Totals.TotalValues;
 			if ( item.Kind == ReportKind.Nutrient )
 				return dayValues[(Nutrient)item.Value] == NutrientValues.Missing ? ReportItem.NoValue : dayValues[(Nutrient)item.Value];
 			if ( item.Kind == ReportKind.Measurement ) {

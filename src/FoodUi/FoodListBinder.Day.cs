@@ -47,9 +47,9 @@ namespace FoodUi
 
 		protected override NutrientValues GetTotals()
 		{
-			if (currentEntry == null || currentEntry.Targets == null)
+			if (currentEntry == null || currentEntry.Totals == null)
 				return null;
-			return currentEntry.Targets.TotalValues;
+			return currentEntry.Totals.TotalValues;
 		}
 
 		/// <summary>

@@ -119,14 +119,14 @@ namespace FoodUi
 			}
 
 			float calories = 0;
-			if (entry == null || entry.Targets == null)
+			if (entry == null || entry.Totals == null)
 			{
 				foreach (Charting.DataSeries s in series)
 					s.SetPointValue(1, 0);
 			}
 			else
 			{
-				App.Model.NutrientValues totals = entry.Targets.TotalValues;
+				App.Model.NutrientValues totals = entry.Totals.TotalValues;
 				App.Model.EnergySplit split = totals.EnergySplit;
 				fatSeries.SetPointValue(1, split.FatPercent);
 				carbohydrateSeries.SetPointValue(1, split.CarbohydratePercent);

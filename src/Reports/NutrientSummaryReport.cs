@@ -126,7 +126,7 @@ namespace Reports
 			{
 				// Only a day that has a value for the item counts towards its average; the
 				// items are nutrients (ReportItem.GetAll).
-				float v = entry.Targets.TotalValues[(Nutrient)nCol.Value];
+				float v = entry.Totals.TotalValues[(Nutrient)nCol.Value];
 				if (v != NutrientValues.Missing)
 				{
 					totals[iCount] += v;

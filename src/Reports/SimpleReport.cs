@@ -122,11 +122,11 @@ namespace Reports
 					if (this.OptionsPanel.ShowTotals)
 					{
 						output.Append(string.Format(this.template["DETAILSTART"], date, "Total", "&nbsp;"));
-						this.AppendValues(output, day.Targets.TotalValues, nutrients, places);
+						this.AppendValues(output, day.Totals.TotalValues, nutrients, places);
 					}
 					if (this.OptionsPanel.ShowNotes && day.Notes.Trim() != "")
 						output.Append(string.Format(this.template["NOTES"], 3 + nutrients.Count, day.Notes));
-					sum.Add(day.Targets.TotalValues);
+					sum.Add(day.Totals.TotalValues);
 					if (day.FoodLines.Count > 0)
 						foodDays++;
 				}

@@ -192,7 +192,7 @@ namespace DietOrganizer.Tests
         private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         private static object Field(object o, string name) => o.GetType().GetField(name, Private).GetValue(o);
         private static Rectangle Bar(ArrayList hits, int index) => ((HitInfo)hits[index]).Bounds;
-        private NutrientValues Totals(DateTime date) => user.Entries[date].Targets.TotalValues;
+        private NutrientValues Totals(DateTime date) => user.Entries[date].Totals.TotalValues;
 
         private void Eat(DateTime date, string food, float grams)
         {

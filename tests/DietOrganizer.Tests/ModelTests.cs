@@ -359,7 +359,7 @@ namespace DietOrganizer.Tests
             // Two medium apples, through the food's portion of 182 g.
             History.Execute(new UpdateFoodLineCommand(user, entry, line, line.Meal, Apple, 2, MeasurementUnit.GetById("medium"), null, null));
             Assert.Equal(2 * 1.82f * 52f, entry.Calories, 2);
-            Assert.Equal(entry.Calories, entry.Targets.GetMealTotals(line.Meal).Get(Nutrient.Calories), 2);
+            Assert.Equal(entry.Calories, entry.Totals.GetMealTotals(line.Meal).Get(Nutrient.Calories), 2);
             // A unit the food can't be converted from leaves its nutrients missing.
             History.Execute(new UpdateFoodLineCommand(user, entry, line, line.Meal, Apple, 1, MeasurementUnit.Cup, null, null));
             Assert.Equal(0f, entry.Calories);

@@ -11,7 +11,7 @@ namespace App.Model
 			foodLines = new FoodLineList();
 			exerciseLog = new ExerciseLineCollection();
 			measurements = new Measurements();
-			targets = new DailyNutrientTotals();
+			totals = new DailyNutrientTotals();
 			notes = "";
 		}
 
@@ -27,12 +27,12 @@ namespace App.Model
 		// ===================================================================
 		public void RecordChanged()
 		{
-			targets = new DailyNutrientTotals();
+			totals = new DailyNutrientTotals();
 			foreach (FoodLine line in foodLines)
-				targets.AddMealNutrients( line.Meal, line.Nutrients );
-			calories = targets.TotalValues.Get( Nutrient.Calories );
-			protein = targets.TotalValues.Get( Nutrient.Protein );
-			carbohydrate = targets.TotalValues.Get( Nutrient.Carbohydrate );
+				totals.AddMealNutrients( line.Meal, line.Nutrients );
+			calories = totals.TotalValues.Get( Nutrient.Calories );
+			protein = totals.TotalValues.Get( Nutrient.Protein );
+			carbohydrate = totals.TotalValues.Get( Nutrient.Carbohydrate );
 		}
 	}
 }

@@ -583,7 +583,7 @@ namespace App.Model
 		private FoodLineList foodLines;
 		private ExerciseLineCollection exerciseLog;
 		private Measurements measurements;
-		private DailyNutrientTotals targets;
+		private DailyNutrientTotals totals;
 		private float calories;
 		private float protein;
 		private float carbohydrate;
@@ -602,9 +602,9 @@ namespace App.Model
 			get { return date; }
 			set { date = value; }
 		}
-		public DailyNutrientTotals Targets
+		public DailyNutrientTotals Totals
 		{
-			get { return targets; }
+			get { return totals; }
 		}
 		public float Protein
 		{

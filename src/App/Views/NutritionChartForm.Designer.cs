@@ -104,7 +104,7 @@ public partial class NutritionChartForm
   if (entry == null)
    energySeries.AddGap(day);
   else
-   energySeries.AddPoint(day, entry.Targets.TotalValues[Nutrient.Calories]);
+   energySeries.AddPoint(day, entry.Totals.TotalValues[Nutrient.Calories]);
   }
  chartPanel.ContentPadding.LayoutRanges();
  chartPanel.Invalidate();
