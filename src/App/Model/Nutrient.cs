@@ -58,9 +58,9 @@ namespace App.Model
 		}
 		public float GetRecommended( RdaGroup type, int age )
 		{
-			// -1 matches NutrientValues.Missing, meaning no recommendation.
+			// Missing means no recommendation.
 			if (rdaTable == null)
-				return -1f;
+				return NutrientValues.Missing;
 			return rdaTable.GetValue( type, age );
 		}
 		public RdaTable Rda

@@ -111,8 +111,8 @@ namespace App.Model
 
 		public float GetValue( RdaGroup type, int age )
 		{
-			// -1 when no group and age range match, the same marker as NutrientValues.Missing.
-			float result = -1f;
+			// Missing when no group and age range match.
+			float result = NutrientValues.Missing;
 			foreach (RdaEntry e in entries)
 			{
 				// Ranges are inclusive at both ends; with overlaps the first entry read wins.
