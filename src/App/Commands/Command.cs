@@ -737,9 +737,9 @@ namespace App.Commands
 		private ItemList lines;
 		private bool up;
 		
-		public MoveIngredientLinesCommand(Food entry, ItemList list, bool up)
+		public MoveIngredientLinesCommand(Food food, ItemList list, bool up)
 		{
-			this.food = entry;
+			this.food = food;
 			this.lines = list;
 			this.up = up;
 		}
@@ -920,9 +920,9 @@ namespace App.Commands
 		private Food food;
 		private ItemList lines;
 		
-		public RemoveIngredientLinesCommand(Food entry, ItemList list)
+		public RemoveIngredientLinesCommand(Food food, ItemList list)
 		{
-			this.food = entry;
+			this.food = food;
 			this.lines = list;
 		}
 		

@@ -223,10 +223,10 @@ namespace App.Commands
         private float newQuantity; /// newqty
         private MeasurementUnit newUnit; /// new unit
 
-        public UpdateIngredientFoodLineCommand(Food entry, FoodLine foodLine,
+        public UpdateIngredientFoodLineCommand(Food recipe, FoodLine foodLine,
             Meal meal, Food food, float qty, MeasurementUnit unit)
         {
-            parentFood = entry;
+            parentFood = recipe;
             this.foodLine = foodLine;
             newMeal = meal;
             newFood = food;
