@@ -906,10 +906,10 @@ namespace App.Model {
 		/// resource has that name.
 		/// </summary>
 		public static System.IO.Stream OpenResourceStream(string fileName) {
-			String iconNS = "DietDiary.Resources." + fileName;
+			String resourceName = "DietDiary.Resources." + fileName;
 			Stream s = null;
 			try {
-				s = typeof(AppHost).Assembly.GetManifestResourceStream(iconNS);
+				s = typeof(AppHost).Assembly.GetManifestResourceStream(resourceName);
 			}
 	        catch (Exception e) {
 				Console.WriteLine(e);
@@ -922,11 +922,11 @@ namespace App.Model {
 		/// the StreamReader constructor throw.
 		/// </summary>
 		public static string ReadResourceText(string fileName) {
-			String iconNS = "DietDiary.Resources." + fileName;
+			String resourceName = "DietDiary.Resources." + fileName;
 			string data = null;
 			Stream s = null;
 			try {
-				s = typeof(AppHost).Assembly.GetManifestResourceStream(iconNS);
+				s = typeof(AppHost).Assembly.GetManifestResourceStream(resourceName);
 				StreamReader sr = new StreamReader(s);
 				data = sr.ReadToEnd();
 				sr.Close();
@@ -945,11 +945,11 @@ namespace App.Model {
 		/// Same rules as LoadIcon: null on failure, and the stream is closed in every case.
 		/// </summary>
 		public static System.Drawing.Bitmap LoadBitmap(string bmName) {
-			String iconNS = "DietDiary.Graphics." + bmName;
+			String resourceName = "DietDiary.Graphics." + bmName;
 			Bitmap bm = null;
 			Stream s = null;
 			try {
-				s = typeof(AppHost).Assembly.GetManifestResourceStream(iconNS);
+				s = typeof(AppHost).Assembly.GetManifestResourceStream(resourceName);
 				// A copy, so the bitmap no longer needs the stream closed below.
 	            using (Bitmap loaded = new Bitmap(s))
 					bm = new Bitmap(loaded);
