@@ -37,7 +37,7 @@ namespace Core
         /// Returns the keyboard shortcut; it has no setter, so only subclasses can assign it
         /// through the protected field.
         /// </summary>
-        public Shortcut ActionId
+        public Shortcut Shortcut
         {
             get
             {

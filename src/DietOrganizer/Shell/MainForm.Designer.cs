@@ -275,7 +275,7 @@ public partial class MainForm
       return;
     foreach (Core.View view in views)
       {
-      CommandMenuItem item = NewItem(view.Caption, Core.ActionId.CurrentView, view, view.ActionId, this);
+      CommandMenuItem item = NewItem(view.Caption, Core.ActionId.CurrentView, view, view.Shortcut, this);
       item.RadioCheck = true;
       menu.MenuItems.Add(item);
       }
