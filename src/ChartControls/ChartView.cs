@@ -25,11 +25,11 @@ namespace ChartControls {
 		/// Remembers the sidebar width so it can be restored next time.
 		/// </summary>
 		private void OnMenuPanelWidthChanged(object sender, EventArgs args) {
-			AppHost.Config.SetInt( Setting.Setting50, m_menuPanel.Width );
+			AppHost.Config.SetInt( Setting.ChartSidebarWidth, m_menuPanel.Width );
 		}
 
 		private void OnMenuPanelVisibleChanged(object sender, EventArgs args) {
-			AppHost.Config.SetBool( Setting.Setting51, m_menuPanel.Visible );
+			AppHost.Config.SetBool( Setting.ChartSidebarVisible, m_menuPanel.Visible );
 		}
 
 		public bool OptionsVisible {
@@ -45,7 +45,7 @@ namespace ChartControls {
 		}
 
 		private void OnOptionsPanelVisibleChanged(object sender, EventArgs args) {
-			AppHost.Config.SetBool( Setting.Setting52, m_optionsPanel.Visible );
+			AppHost.Config.SetBool( Setting.ChartOptionsVisible, m_optionsPanel.Visible );
 		}
 
 		/// <summary>
@@ -223,7 +223,7 @@ namespace Charting.Series {
 		}
 
 		public void Sum(DateTime date, DayEntry entry) {
-			m_total_amt.Add(entry.Targets.TotalValues);
+			m_total_amt.Add(entry.Totals.TotalValues);
 			if (entry.FoodLines.Count > 0)
 				m_count++;
 		}
@@ -255,7 +255,7 @@ namespace Charting.Series {
 			m_sources = new Nutrient[] { Nutrient.TotalFat, Nutrient.Carbohydrate, Nutrient.Protein, Nutrient.Alcohol };
 			bars = new DataSeries[m_sources.Length];
 			for( int i = 0; i < bars.Length; i++ ) {
-				bars[i] = new DataSeries(((NamedItem)m_sources[i]).Name, SeriesColors[i]);
+				bars[i] = new DataSeries(m_sources[i].Name, SeriesColors[i]);
 				plot.AddDataSet(bars[i]);
 			}
 			m_total_amt = new NutrientValues();
@@ -290,7 +290,7 @@ namespace Charting.Series {
 		/// </summary>
 		public void Sum(DateTime date, DayEntry entry) {
 			foreach( Meal n in AppHost.CurrentDocument.Meals) {
-				float v = entry.Targets.GetMealTotals(n).Get(Nutrient.Calories);
+				float v = entry.Totals.GetMealTotals(n).Get(Nutrient.Calories);
 				m_amount[n.Index] += v;
 				m_total += v;
 			}
@@ -377,7 +377,7 @@ namespace Charting.Series {
 		/// are added to the three amounts.
 		/// </summary>
 		public void Sum(DateTime date, DayEntry entry) {
-			EnergySplit split = entry.Targets.TotalValues.EnergySplit;
+			EnergySplit split = entry.Totals.TotalValues.EnergySplit;
 			float[] values = new float[] { split.FatPercent, split.CarbohydratePercent, split.ProteinPercent };
 			if ( split.FatPercent + split.CarbohydratePercent + split.ProteinPercent + split.AlcoholPercent > 0 ) {
 				for( int i = 0; i < 3; i++ ) {
@@ -422,7 +422,7 @@ namespace Charting.Series {
 			m_amount = new float[3];
 			m_count = new int[3];
 			for( int i = 0; i < 3; i++ ) {
-				m_filters[i] = new DataSeries(((NamedItem)sources[i]).Name, SeriesColors[i]);
+				m_filters[i] = new DataSeries(sources[i].Name, SeriesColors[i]);
 				plot.AddDataSet(m_filters[i]);
 			}
 
@@ -486,14 +486,14 @@ namespace Charting.Series {
 		/// The day's value of one item in the item's unit, or NoValue when the day has none.
 		/// </summary>
 		private float GetItemValue(ReportItem item, DayEntry entry) {
-			NutrientValues dayValues = entry.Targets.TotalValues;
+			NutrientValues dayValues = entry.Totals.TotalValues;
 			if ( item.Kind == ReportKind.Nutrient )
 				return dayValues[(Nutrient)item.Value] == NutrientValues.Missing ? ReportItem.NoValue : dayValues[(Nutrient)item.Value];
 			if ( item.Kind == ReportKind.Measurement ) {
 				Measurement m = entry.Measurements[(MeasurementKind)item.Value];
 				if ( m == null )
 					return ReportItem.NoValue;
-				return m.Value * m.Unit.Name / item.Unit.Name;
+				return m.Value * m.Unit.Factor / item.Unit.Factor;
 			}
 			if ( item.Kind == ReportKind.FatPercent )
 				return dayValues.EnergySplit.FatPercent;
@@ -606,7 +606,7 @@ namespace Charting.Series {
 		/// factor 4 shown in a unit with factor 1 gives 8.
 		/// </summary>
 		private float CalcCalorie(float v, MeasurementUnit u) {
-			return v * u.Name/Options.Unit.Name;
+			return v * u.Factor/Options.Unit.Factor;
 		}
 
 		/// <summary>
@@ -620,8 +620,8 @@ namespace Charting.Series {
 			DateTime end = Options.EndDate.Date;
 			MeasurementUnit unit = Options.Unit;
 
-			PlotGroup plot = CreatePlot(((NamedItem)unit).Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
-			m_amt = new DataSeries(((NamedItem)MeasurementKind.Weight).Name, SeriesColors[0]);
+			PlotGroup plot = CreatePlot(unit.Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
+			m_amt = new DataSeries(MeasurementKind.Weight.Name, SeriesColors[0]);
 			// Weight is not measured every day: the line runs on over the days between.
 			m_amt.Visible = true;
 			plot.AddDataSet(m_amt);

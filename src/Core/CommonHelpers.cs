@@ -36,8 +36,7 @@ namespace Core
                 randomBuffer.Append(chars[j]);
             }
 
-            string result = randomBuffer.ToString();
-            return result;
+            return randomBuffer.ToString();
         }
 
         /// <summary>
@@ -182,9 +181,9 @@ namespace Core
             if (age >= 18 && weight > 0 && height > 0)
             {
                 if (male)
-                    result = (66 + 13.7*weight/1000.0 + 5*height - 6.8*age)*activityLevel.Index;
+                    result = (66 + 13.7*weight/1000.0 + 5*height - 6.8*age)*activityLevel.Factor;
                 else
-                    result = (655 + 9.6*weight/1000.0 + 1.8*height - 4.7*age)*activityLevel.Index;
+                    result = (655 + 9.6*weight/1000.0 + 1.8*height - 4.7*age)*activityLevel.Factor;
             }
             else
             {
@@ -236,11 +235,11 @@ namespace Core
 
             if (age >= 18 && weight > 0 && chest > 0)
             {
-                double pounds = weight / MeasurementUnit.Pound.Name;
-                double inches = chest / MeasurementUnit.Inch.Name;
+                double pounds = weight / MeasurementUnit.Pound.Factor;
+                double inches = chest / MeasurementUnit.Inch.Factor;
                 double fat = male ? (-98.42 + 4.15*inches - 0.082*pounds) : (-76.76 + 4.15*inches - 0.082*pounds);
                 fat = Math.Max(0.0, Math.Min(fat, pounds));
-                result = (pounds - fat) * MeasurementUnit.Pound.Name;
+                result = (pounds - fat) * MeasurementUnit.Pound.Factor;
             }
             else
             {
@@ -305,8 +304,7 @@ namespace Core
         public static double CalculateWeightFromBmi(double bmi, double height)
         {
             // Inverse of CalculateBmi, giving grams, e.g. BMI 22.9 at 175 cm gives about 70130 g.
-            double result = bmi*1000*(height/100)*(height/100);
-            return result;
+            return bmi*1000*(height/100)*(height/100);
         }
     }
 }

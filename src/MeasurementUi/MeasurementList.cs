@@ -50,7 +50,7 @@ namespace MeasurementUi
 		{
 			get
 			{
-				return ((Core.NamedItem)kind).Name;
+				return kind.Name;
 			}
 		}
 	}
@@ -246,7 +246,7 @@ namespace MeasurementUi
 		static
 		string UnitName(App.Model.MeasurementUnit unit)
 		{
-			return (unit == null) ? "" : ((Core.NamedItem)unit).Name;
+			return (unit == null) ? "" : unit.Name;
 		}
 
 		/// <summary>
@@ -269,7 +269,7 @@ namespace MeasurementUi
 				return;
 			}
 			valueLabel.Text = item.Name + ":";
-			App.Model.MeasurementUnit[] units = item.Kind.Id;
+			App.Model.MeasurementUnit[] units = item.Kind.Units;
 			if (units != null)
 			{
 				foreach (App.Model.MeasurementUnit unit in units)

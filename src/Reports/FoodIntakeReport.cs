@@ -56,7 +56,7 @@ namespace Reports
 			Nutrient nutrient)
 		{
 			StringBuilder output = new StringBuilder();
-			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
+			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.ReportDecimalPlaces) + "}";
 
 			this.LoadTemplate("FoodIntakeReport.html");
 			string mkup = this.FormatStyle();
@@ -96,7 +96,7 @@ namespace Reports
 				output.Append(this.template["TABLESTART"]);
 				output.Append(this.template["HEADERSTART"]);
 				output.Append(string.Format(this.template["HEADERCOL"],
-					((NamedItem)nutrient).Name + "<br>(" + ((NamedItem)nutrient.Unit).Name + ")"));
+					nutrient.Name + "<br>(" + nutrient.Unit.Name + ")"));
 				output.Append(this.template["HEADEREND"]);
 				foreach (FoodEntry row in rows)
 				{

@@ -58,7 +58,7 @@ namespace Reports
 			StringBuilder output = new StringBuilder();
 			// Decimal places come from a setting, e.g. 2 gives "{0:f2}" and 3.14159 prints as
 			// 3.14.
-			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.Setting07) + "}";
+			string f_format = "{0:f" + AppHost.Config.GetInt(Setting.ReportDecimalPlaces) + "}";
 
 			this.LoadTemplate("SummaryReport.html");
 			string mkup = this.FormatStyle();
@@ -82,7 +82,7 @@ namespace Reports
 				foreach (ReportItem nCol in this.Filter.SelectedNutrients)
 				{
 					output.Append(string.Format(this.template["HEADERCOL"],
-						nCol.Label + "<br>(" + ((NamedItem)nCol.Unit).Name + ")"));
+						nCol.Label + "<br>(" + nCol.Unit.Name + ")"));
 				}
 				output.Append(this.template["HEADEREND"]);
 				this.rows = new ArrayList();
@@ -126,7 +126,7 @@ namespace Reports
 			{
 				// Only a day that has a value for the item counts towards its average; the
 				// items are nutrients (ReportItem.GetAll).
-				float v = entry.Targets.TotalValues[(Nutrient)nCol.Value];
+				float v = entry.Totals.TotalValues[(Nutrient)nCol.Value];
 				if (v != NutrientValues.Missing)
 				{
 					totals[iCount] += v;

@@ -61,7 +61,7 @@ namespace Reports
 		public string BuildReport(UserProfile user, DateTime fromDate, DateTime toDate)
 		{
 			StringBuilder output = new StringBuilder();
-			int places = AppHost.Config.GetInt(Setting.Setting07);
+			int places = AppHost.Config.GetInt(Setting.ReportDecimalPlaces);
 
 			this.LoadTemplate("template.html");
 			string mkup = this.FormatStyle();
@@ -70,7 +70,7 @@ namespace Reports
 			ArrayList nutrients = new ArrayList();
 			if (this.OptionsPanel.ShowNutrients)
 			{
-				ColumnList columns = AppHost.Config.GetColumns(Setting.Setting41);
+				ColumnList columns = AppHost.Config.GetColumns(Setting.ReportColumns);
 				for (int i = 3; i < columns.Count; i++)
 					nutrients.Add(Nutrient.FindById(columns.GetId(i)));
 			}
@@ -93,9 +93,9 @@ namespace Reports
 				output.Append(this.template["HEADERSTART"]);
 				foreach (Nutrient nCol in nutrients)
 				{
-					string caption = ((NamedItem)nCol).Name;
+					string caption = nCol.Name;
 					if (this.OptionsPanel.ShowUnits)
-						caption += "<br>(" + ((NamedItem)nCol.Unit).Name + ")";
+						caption += "<br>(" + nCol.Unit.Name + ")";
 					output.Append(string.Format(this.template["HEADERCOL"], caption));
 				}
 				output.Append(this.template["HEADEREND"]);
@@ -112,7 +112,7 @@ namespace Reports
 						{
 							string amount = line.Quantity.ToString();
 							if (this.OptionsPanel.ShowUnits)
-								amount += " " + ((NamedItem)line.Unit).Name;
+								amount += " " + line.Unit.Name;
 							output.Append(string.Format(this.template["DETAILSTART"], date,
 								this.FormatText(line.Food.Name), amount));
 							this.AppendValues(output, line.Nutrients, nutrients, places);
@@ -122,11 +122,11 @@ namespace Reports
 					if (this.OptionsPanel.ShowTotals)
 					{
 						output.Append(string.Format(this.template["DETAILSTART"], date, "Total", "&nbsp;"));
-						this.AppendValues(output, day.Targets.TotalValues, nutrients, places);
+						this.AppendValues(output, day.Totals.TotalValues, nutrients, places);
 					}
 					if (this.OptionsPanel.ShowNotes && day.Notes.Trim() != "")
 						output.Append(string.Format(this.template["NOTES"], 3 + nutrients.Count, day.Notes));
-					sum.Add(day.Targets.TotalValues);
+					sum.Add(day.Totals.TotalValues);
 					if (day.FoodLines.Count > 0)
 						foodDays++;
 				}

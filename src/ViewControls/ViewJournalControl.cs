@@ -100,13 +100,13 @@ public partial class EditableTextBox
 	public EditableTextBox() {
 	
 		// Set preferred font.
-		this.Font = AppHost.Config.GetFont ( Setting.Setting36 );
+		this.Font = AppHost.Config.GetFont ( Setting.DisplayFont );
 
 		// Setup our context menu.
 		ContextMenu = CreateContextMenu();
 
 		// Initialize my event chain.
-		AppHost.EntryRemoved += new EntrySavedHandler(OnEntryChanged);
+		AppHost.NotesChanged += new EntrySavedHandler(OnEntryChanged);
 		AppHost.Cleared += new RefreshHandler(OnSettingsChanged);
 		AppHost.StateChanged += new StateChangedHandler(RestoreCursor);
 	}
@@ -128,7 +128,7 @@ public partial class EditableTextBox
 	private void OnSettingsChanged() {
 
 		// Update our font.
-		this.Font = AppHost.Config.GetFont ( Setting.Setting36 );
+		this.Font = AppHost.Config.GetFont ( Setting.DisplayFont );
 		
 		// Repaint.
 		Invalidate();

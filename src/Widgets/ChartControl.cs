@@ -46,7 +46,7 @@ public partial class ChartControl : FramedControl, IActionHandler {
         IDataSet ds = pn.GetDataSet(d);
         if ( ds.Tag is Setting ) {
           Setting dss = (Setting)ds.Tag;
-          if ( dss.Name == typeof(Color) )
+          if ( dss.ValueType == typeof(Color) )
             ds.Color = AppHost.Config.GetColor(dss);
         }
       }
@@ -111,8 +111,8 @@ public partial class ChartControl : FramedControl, IActionHandler {
     // "CHART" format string.
     case ActionId.Print:
       HtmlBrowser sr = new HtmlBrowser();
-      int start = AppHost.Config.GetInt(Setting.Setting08);
-      int end = AppHost.Config.GetInt(Setting.Setting09);
+      int start = AppHost.Config.GetInt(Setting.ChartFirstPoint);
+      int end = AppHost.Config.GetInt(Setting.ChartLastPoint);
       string chd = this.ContentPadding.GetChartParameters(start,end);
       string url = String.Format(AppHost.GetString("CHART"),"DietOrganizer",chd);
       sr.OpenUrl(url,true);

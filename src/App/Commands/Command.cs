@@ -20,8 +20,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add Exercise";
-				return command;
+				return "Add Exercise";
 			}
 		}
 
@@ -31,7 +30,7 @@ namespace App.Commands
 			// The id is taken from NextExerciseId when Do runs, not when the command is built.
 			this.exercise.ExerciseId = db.NextExerciseId;
 			db.GetExercises().AddExercise(this.exercise);
-			AppHost.OnExerciseAdding(this.exercise);
+			AppHost.OnExerciseAdded(this.exercise);
 		}
 	}
 	
@@ -52,18 +51,18 @@ namespace App.Commands
 		public abstract void Do();
 		public abstract void Undo();
 
-		string ICommand.Name {get {string description = this.Description; return description;}}
+		string ICommand.Name {get {return this.Description;}}
 		
-		public UserProfile Owner {get {UserProfile owner = this.user; return owner;}}
+		public UserProfile Owner {get {return this.user;}}
 		/// <summary>
 		/// This reads entry.Date, so it requires a non-null entry.
 		/// </summary>
-		public DateTime EntryDate {get {DateTime entryDate = this.entry.Date; return entryDate;}}
-		public View SavedViewState {get {View view = this.savedViewState; return view; }
+		public DateTime EntryDate {get {return this.entry.Date;}}
+		public View SavedViewState {get {return this.savedViewState;}
 												set {this.savedViewState = value;}}
-		public object State {get {object commandState = this.state; return commandState; }}
-		public object AfterState {get {object commandAfterState = this.afterState; return commandAfterState; }}
-		public object Sender {get {object commandSender = this.sender; return commandSender; }}
+		public object State {get {return this.state;}}
+		public object AfterState {get {return this.afterState;}}
+		public object Sender {get {return this.sender;}}
 		
 		protected UndoableCommand() {}
 	}
@@ -85,8 +84,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add ExerciseLine(s)";
-				return command;
+				return "Add ExerciseLine(s)";
 			}
 		}
 		
@@ -103,7 +101,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineAdding(this.user, this.entry, this.lines);
+			AppHost.OnExerciseLinesAdded(this.user, this.entry, this.lines);
 		}
 		
 		public override void Undo()
@@ -114,7 +112,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetExerciseUsage().Decrement(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineAdded(this.user, this.entry, this.lines);
+			AppHost.OnExerciseLinesRemoved(this.user, this.entry, this.lines);
 		}
 	}
 	
@@ -133,8 +131,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add Food";
-				return command;
+				return "Add Food";
 			}
 		}
 
@@ -144,7 +141,7 @@ namespace App.Commands
 			// The id is assigned when Do runs, just before the food is added to the register.
 			this.food.FoodId = db.NextFoodId;
 			db.GetFoods().Add(this.food);
-			AppHost.OnFoodAdding(this.food);
+			AppHost.OnFoodAdded(this.food);
 		}
 	}
 	
@@ -165,8 +162,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add FoodLine(s)";
-				return command;
+				return "Add FoodLine(s)";
 			}
 		}
 		
@@ -182,7 +178,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetFoodUsage().Increment(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnEntryListAdding(this.user, this.entry, this.lines);
+			AppHost.OnFoodLinesAdded(this.user, this.entry, this.lines);
 		}
 		
 		public override void Undo()
@@ -193,7 +189,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetFoodUsage().Decrement(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnEntryListAdded(this.user, this.entry, this.lines);
+			AppHost.OnFoodLinesRemoved(this.user, this.entry, this.lines);
 		}
 	}
 
@@ -212,8 +208,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add Ingredient FoodLine(s)";
-				return command;
+				return "Add Ingredient FoodLine(s)";
 			}
 		}
 
@@ -228,7 +223,7 @@ namespace App.Commands
 				this.food.Ingredients.Insert(foodLineAndPosition.Position, foodLineAndPosition.Line);
 			}
 			this.food.ResolveReferences(AppHost.CurrentDocument);
-			AppHost.OnFoodListLoading(this.food, this.lines);
+			AppHost.OnIngredientLinesAdded(this.food, this.lines);
 		}
 	}
 
@@ -245,8 +240,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Add User";
-				return command;
+				return "Add User";
 			}
 		}
 		
@@ -254,7 +248,7 @@ namespace App.Commands
 		{
 			Document db = AppHost.CurrentDocument;
 			db.GetUsers().Add(this.user);
-			AppHost.OnUserAdding(this.user);
+			AppHost.OnUserAdded(this.user);
 		}
 	}
 	
@@ -277,14 +271,12 @@ namespace App.Commands
 		
 		public bool CanUndo()
 		{
-			bool canUndo = !(this.undoStack.Count == 0);
-			return canUndo;
+			return !(this.undoStack.Count == 0);
 		}
 	
 		public bool CanRedo()
 		{
-			bool canRedo = !(this.redoStack.Count == 0);
-			return canRedo;
+			return !(this.redoStack.Count == 0);
 		}
 	
 		public string PeekUndoName()
@@ -398,15 +390,12 @@ namespace App.Commands
 
 		public void DoAction(object sender, ActionId id, object tag)
 		{
-			ActionId commandId = id;
-			switch (commandId)
+			switch (id)
 			{
-				// ActionId.Copy is routed to Undo and ActionId.Paste to Redo. IsActionEnabled uses
-				// the same mapping.
-				case ActionId.Copy:
+				case ActionId.Undo:
 					this.Undo();
 					break;
-				case ActionId.Paste:
+				case ActionId.Redo:
 					this.Redo();
 					break;
 			}
@@ -415,13 +404,12 @@ namespace App.Commands
 		public bool IsActionEnabled(object sender, ActionId id, object tag)
 		{
 			bool isEnabled;
-			ActionId commandId = id;
-			switch (commandId)
+			switch (id)
 			{
-				case ActionId.Copy:
+				case ActionId.Undo:
 					isEnabled = this.CanUndo();
 					break;
-				case ActionId.Paste:
+				case ActionId.Redo:
 					isEnabled = this.CanRedo();
 					break;
 				// Every other action id reports enabled.
@@ -434,8 +422,7 @@ namespace App.Commands
 		
 		public bool IsActionChecked(object sender, ActionId id, object tag)
 		{
-			bool isChecked = false;
-			return isChecked;
+			return false;
 		}
 	}
 
@@ -453,8 +440,8 @@ namespace App.Commands
 			this.position = pos;
 		}
 
-		public ExerciseLine Line {get {ExerciseLine exerciseLine = this.line; return exerciseLine;} set {this.line = value;}}
-		public int Position {get {int linePosition = this.position; return linePosition;} set {this.position = value;}}
+		public ExerciseLine Line {get {return this.line;} set {this.line = value;}}
+		public int Position {get {return this.position;} set {this.position = value;}}
 	}
 	
 	/// <summary>
@@ -470,7 +457,7 @@ namespace App.Commands
 			this.items = new ArrayList();
 		}
 
-		public int Count {get {int count = this.items.Count; return count;}}
+		public int Count {get {return this.items.Count;}}
 
 		public void Clear()
 		{
@@ -479,11 +466,10 @@ namespace App.Commands
 
 		public IEnumerator GetEnumerator()
 		{
-			IEnumerator list = this.items.GetEnumerator();
-			return list;
+			return this.items.GetEnumerator();
 		}
 
-		public ExerciseLinePosition this[int index] {get {ExerciseLinePosition positionedExerciseLine = (ExerciseLinePosition) this.items[index]; return positionedExerciseLine;}}
+		public ExerciseLinePosition this[int index] {get {return (ExerciseLinePosition) this.items[index];}}
 
 		public void Add(ExerciseLinePosition exerciseLineAndPosition)
 		{
@@ -510,8 +496,8 @@ namespace App.Commands
 			this.position = pos;
 		}
 
-		public FoodLine Line {get {FoodLine foodLine = this.line; return foodLine;} set {this.line = value;}}
-		public int Position {get {int linePosition = this.position; return linePosition;} set {this.position = value;}}
+		public FoodLine Line {get {return this.line;} set {this.line = value;}}
+		public int Position {get {return this.position;} set {this.position = value;}}
 	}
 	
 	/// <summary>
@@ -528,7 +514,7 @@ namespace App.Commands
 		}
 		
 
-		public int Count {get {int count = this.items.Count; return count;}}
+		public int Count {get {return this.items.Count;}}
 		
 		public void Clear()
 		{
@@ -537,11 +523,10 @@ namespace App.Commands
 		
 		public IEnumerator GetEnumerator()
 		{
-			IEnumerator list = this.items.GetEnumerator();
-			return list;
+			return this.items.GetEnumerator();
 		}
 
-		public FoodLinePosition this[int index] {get {FoodLinePosition foodLineAndPosition = (FoodLinePosition) this.items[index]; return foodLineAndPosition;}}
+		public FoodLinePosition this[int index] {get {return (FoodLinePosition) this.items[index];}}
 
 		public void Add(FoodLinePosition foodLineAndPosition)
 		{
@@ -573,8 +558,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Move ExerciseLine(s)";
-				return command;
+				return "Move ExerciseLine(s)";
 			}
 		}
 		
@@ -652,7 +636,7 @@ namespace App.Commands
 				this.lines.Remove(exerciseLineAndPosition);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineUpdated(this.user, this.entry, this.lines, true);
+			AppHost.OnExerciseLinesMoved(this.user, this.entry, this.lines, true);
 		}
 
 		private void MoveDown()
@@ -695,7 +679,7 @@ namespace App.Commands
 				this.lines.Remove(exerciseLineAndPosition);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineUpdated(this.user, this.entry, this.lines, false);
+			AppHost.OnExerciseLinesMoved(this.user, this.entry, this.lines, false);
 		}
 	}
 
@@ -718,8 +702,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Move FoodLine(s)";
-				return command;
+				return "Move FoodLine(s)";
 			}
 		}
 		
@@ -754,9 +737,9 @@ namespace App.Commands
 		private ItemList lines;
 		private bool up;
 		
-		public MoveIngredientLinesCommand(Food entry, ItemList list, bool up)
+		public MoveIngredientLinesCommand(Food food, ItemList list, bool up)
 		{
-			this.food = entry;
+			this.food = food;
 			this.lines = list;
 			this.up = up;
 		}
@@ -765,8 +748,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Move Ingredient FoodLine(s)";
-				return command;
+				return "Move Ingredient FoodLine(s)";
 			}
 		}
 		
@@ -796,8 +778,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove Exercise";
-				return command;
+				return "Remove Exercise";
 			}
 		}
 		
@@ -805,7 +786,7 @@ namespace App.Commands
 		{
 			Document db = AppHost.CurrentDocument;
 			db.GetExercises().RemoveExercise(this.exercise);
-			AppHost.OnExerciseAdded(this.exercise);
+			AppHost.OnExerciseRemoved(this.exercise);
 		}
 	}
 	
@@ -826,8 +807,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove ExerciseLine(s)";
-				return command;
+				return "Remove ExerciseLine(s)";
 			}
 		}
 		
@@ -842,7 +822,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetExerciseUsage().Decrement(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineAdded(this.user, this.entry, this.lines);
+			AppHost.OnExerciseLinesRemoved(this.user, this.entry, this.lines);
 		}
 		
 		public override void Undo()
@@ -856,7 +836,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLineAndPosition.Line.Exercise);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnListLineAdding(this.user, this.entry, this.lines);
+			AppHost.OnExerciseLinesAdded(this.user, this.entry, this.lines);
 		}
 	}
 		
@@ -873,8 +853,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove Food";
-				return command;
+				return "Remove Food";
 			}
 		}
 		
@@ -882,7 +861,7 @@ namespace App.Commands
 		{
 			Document db = AppHost.CurrentDocument;
 			db.GetFoods().Remove(this.food);
-			AppHost.OnFoodAdded(this.food);
+			AppHost.OnFoodRemoved(this.food);
 		}
 	}
 	
@@ -903,8 +882,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove FoodLine(s)";
-				return command;
+				return "Remove FoodLine(s)";
 			}
 		}
 		
@@ -919,7 +897,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetFoodUsage().Decrement(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnEntryListAdded(this.user, this.entry, this.lines);
+			AppHost.OnFoodLinesRemoved(this.user, this.entry, this.lines);
 		}
 		
 		public override void Undo()
@@ -933,7 +911,7 @@ namespace App.Commands
 				AppHost.CurrentDocument.GetFoodUsage().Increment(foodLineAndPosition.Line.Food);
 			}
 			this.entry.RecordChanged();
-			AppHost.OnEntryListAdding(this.user, this.entry, this.lines);
+			AppHost.OnFoodLinesAdded(this.user, this.entry, this.lines);
 		}
 	}
 	
@@ -942,9 +920,9 @@ namespace App.Commands
 		private Food food;
 		private ItemList lines;
 		
-		public RemoveIngredientLinesCommand(Food entry, ItemList list)
+		public RemoveIngredientLinesCommand(Food food, ItemList list)
 		{
-			this.food = entry;
+			this.food = food;
 			this.lines = list;
 		}
 		
@@ -952,8 +930,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove Ingredient FoodLine(s)";
-				return command;
+				return "Remove Ingredient FoodLine(s)";
 			}
 		}
 		
@@ -967,7 +944,7 @@ namespace App.Commands
 				this.food.Ingredients.RemoveAt(foodLineAndPosition.Position);
 			}
 			this.food.ResolveReferences(AppHost.CurrentDocument);
-			AppHost.OnFoodListLoaded(this.food, this.lines);
+			AppHost.OnIngredientLinesRemoved(this.food, this.lines);
 		}
 	}
 	
@@ -984,8 +961,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Remove User";
-				return command;
+				return "Remove User";
 			}
 		}
 		
@@ -993,7 +969,7 @@ namespace App.Commands
 		{
 			Document db = AppHost.CurrentDocument;
 			db.GetUsers().Remove(this.user);
-			AppHost.OnUserAdded(this.user);
+			AppHost.OnUserRemoved(this.user);
 		}
 	}
 	
@@ -1024,8 +1000,7 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Set MeasurementValue";
-				return command;
+				return "Set MeasurementValue";
 			}
 		}
 	}
@@ -1052,21 +1027,20 @@ namespace App.Commands
 		{
 			get
 			{
-				string command = "Set Text";
-				return command;
+				return "Set Text";
 			}
 		}
 
 		public override void Do()
 		{
 			this.entry.Notes = this.text;
-			AppHost.OnEntryRemoved(this.user, this.entry);
+			AppHost.OnNotesChanged(this.user, this.entry);
 		}
 		
 		public override void Undo()
 		{
 			this.entry.Notes = this.oldText;
-			AppHost.OnEntryRemoved(this.user, this.entry);
+			AppHost.OnNotesChanged(this.user, this.entry);
 		}
 	}
 

@@ -33,9 +33,7 @@ namespace App.Commands
         public string Name {
             get
             {
-                string
-                    description = "Update Exercise";
-                return description;
+                return "Update Exercise";
             }
         }
 
@@ -105,8 +103,7 @@ namespace App.Commands
         public override string Description {
             get
             {
-                string description = "Update ExerciseLine";
-                return description;
+                return "Update ExerciseLine";
             }
         }
 
@@ -125,7 +122,7 @@ namespace App.Commands
 
             AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLine.Exercise);
 
-            AppHost.OnLineChanged(User, Entry, exerciseLine);
+            AppHost.OnExerciseLineChanged(User, Entry, exerciseLine);
         }
 
         public override void Undo()
@@ -140,7 +137,7 @@ namespace App.Commands
 
             AppHost.CurrentDocument.GetExerciseUsage().Increment(exerciseLine.Exercise);
 
-            AppHost.OnLineChanged(User, Entry, exerciseLine);
+            AppHost.OnExerciseLineChanged(User, Entry, exerciseLine);
         }
     }
 
@@ -171,9 +168,7 @@ namespace App.Commands
         public string Name {
             get
             {
-                string
-                    description = "Update Food";
-                return description;
+                return "Update Food";
             }
         }
 
@@ -228,10 +223,10 @@ namespace App.Commands
         private float newQuantity; /// newqty
         private MeasurementUnit newUnit; /// new unit
 
-        public UpdateIngredientFoodLineCommand(Food entry, FoodLine foodLine,
+        public UpdateIngredientFoodLineCommand(Food recipe, FoodLine foodLine,
             Meal meal, Food food, float qty, MeasurementUnit unit)
         {
-            parentFood = entry;
+            parentFood = recipe;
             this.foodLine = foodLine;
             newMeal = meal;
             newFood = food;
@@ -248,9 +243,7 @@ namespace App.Commands
         public string Name {
             get
             {
-                string
-                    description = "Update Ingredient FoodLine";
-                return description;
+                return "Update Ingredient FoodLine";
             }
         }
 
@@ -264,7 +257,7 @@ namespace App.Commands
             // use the new values together.
             foodLine.UpdateNutrients();
             parentFood.ResolveReferences(AppHost.CurrentDocument);
-            AppHost.OnFoodLineChanged(parentFood, foodLine);
+            AppHost.OnIngredientLineChanged(parentFood, foodLine);
         }
     }
 
@@ -299,16 +292,14 @@ namespace App.Commands
         public override string Description {
             get
             {
-                string
-                    description = "Update Text";
-                return description;
+                return "Update Text";
             }
         }
 
         public override void Do()
         {
             Entry.Notes = ApplyTextEdit(Entry, selectionStart, selectionLength, insertString);
-            AppHost.OnEntryRemoved(User, Entry);
+            AppHost.OnNotesChanged(User, Entry);
         }
 
         /// <summary>
@@ -367,7 +358,7 @@ namespace App.Commands
                 }
             }
             Entry.Notes = text;
-            AppHost.OnEntryRemoved(User, Entry);
+            AppHost.OnNotesChanged(User, Entry);
         }
     }
 
@@ -388,8 +379,7 @@ namespace App.Commands
         public string Name {
             get
             {
-                string description = "Update User";
-                return description;
+                return "Update User";
             }
         }
 

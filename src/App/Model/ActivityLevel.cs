@@ -14,12 +14,12 @@ namespace App.Model {
 		}
 
 		public static ActivityLevel FromName(string name) {
-			return (ActivityLevel)registry.ActivityLevel(name);
+			return (ActivityLevel)registry.FindByName(name);
 		}
 
 		private float m_factor;
 
-		public float Index {
+		public float Factor {
 			get {
 				return m_factor;
 			}

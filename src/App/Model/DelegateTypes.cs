@@ -15,16 +15,16 @@ namespace App.Model
     {
         Low = 0, Normal = 1, High = 2
     }
-    public enum ActivityLevel2
+    public enum RdaGroup
     {
-        None = 0, Light = 1, Moderate = 2, Vigorous = 3, Intense = 4
+        None = 0, Male = 1, Female = 2, Pregnant = 3, Lactation = 4
     }
     /// <summary>
     /// Stored as a byte, so new units must stay below 256.
     /// </summary>
     public enum MeasureKind : byte
     {
-        Gram = 0, Milliliter = 1, Piece = 2, Cup = 3, Tablespoon = 4, Teaspoon = 5
+        Other = 0, Mass = 1, Volume = 2, Custom = 3, Length = 4, Time = 5
     }
 	// Event Delegate Types
     public delegate void FoodChangedHandler(Food food);

@@ -45,12 +45,12 @@ namespace App.Model
 		{
 			Registry = new NamedItemList();
 
-			MeasurementUnit bpm = new MeasurementUnit( "bpm", "bpm", MeasureKind.Gram, 1, false, true );
-			MeasurementUnit mgdl = new MeasurementUnit( "mgdl", "mg/dL", MeasureKind.Gram, 1, false, true );
-			MeasurementUnit gdl = new MeasurementUnit( "gdl", "g/dL", MeasureKind.Gram, 1, false, true );
-			MeasurementUnit steps = new MeasurementUnit( "steps", "steps", MeasureKind.Gram, 1, false, true );
-			MeasurementUnit fahrenheit = new MeasurementUnit( "degF", "F", MeasureKind.Gram, 1, false, true );
-			MeasurementUnit celsius = new MeasurementUnit( "degC", "C", MeasureKind.Gram, 1, false, true );
+			MeasurementUnit bpm = new MeasurementUnit( "bpm", "bpm", MeasureKind.Other, 1, false, true );
+			MeasurementUnit mgdl = new MeasurementUnit( "mgdl", "mg/dL", MeasureKind.Other, 1, false, true );
+			MeasurementUnit gdl = new MeasurementUnit( "gdl", "g/dL", MeasureKind.Other, 1, false, true );
+			MeasurementUnit steps = new MeasurementUnit( "steps", "steps", MeasureKind.Other, 1, false, true );
+			MeasurementUnit fahrenheit = new MeasurementUnit( "degF", "F", MeasureKind.Other, 1, false, true );
+			MeasurementUnit celsius = new MeasurementUnit( "degC", "C", MeasureKind.Other, 1, false, true );
 			MeasurementUnit[] lengths = new MeasurementUnit[] { MeasurementUnit.Inch, MeasurementUnit.Centimeter };
 
 			Weight = new MeasurementKind( "Weight", "Weight", "Weight", new MeasurementUnit[] { MeasurementUnit.Pound, MeasurementUnit.Kilogram }, Priority.High );
@@ -92,20 +92,16 @@ namespace App.Model
 
 		#region Properties
 
-		/// <summary>
-		/// These names hide the base NamedItem members; code needing the id or name casts to
-		/// NamedItem, as Measurement.WriteXml does.
-		/// </summary>
-		public String Index
+		public String ShortName
 		{
 			get { return shortName; }
 		}
-		public Priority Name
+		public Priority Priority
 		{
 			get { return priority; }
 			set { priority = value; }
 		}
-		public MeasurementUnit[] Id
+		public MeasurementUnit[] Units
 		{
 			get { return units; }
 			set { units = value; }
@@ -123,7 +119,7 @@ namespace App.Model
 
 		public static MeasurementKind FindByName( String name )
 		{
-			return (MeasurementKind)Registry.ActivityLevel( name );
+			return (MeasurementKind)Registry.FindByName( name );
 		}
 
 		#endregion

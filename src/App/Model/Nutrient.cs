@@ -41,30 +41,26 @@ namespace App.Model
 
 		#region Properties
 
-		/// <summary>
-		/// These hide the NamedItem members; cast to NamedItem for the registry index, id or full
-		/// name.
-		/// </summary>
-		public int Index
+		public int UsdaId
 		{
 			get { return usdaId; }
 			set { usdaId = value; }
 		}
-		public String Name
+		public String ShortName
 		{
 			get { return shortName; }
 		}
 
-		public float Id
+		public float DailyValue
 		{
 			get { return rda; }
 			set { rda = value; }
 		}
-		public float GetRecommended( ActivityLevel2 type, int age )
+		public float GetRecommended( RdaGroup type, int age )
 		{
-			// -1 matches NutrientValues.Missing, meaning no recommendation.
+			// Missing means no recommendation.
 			if (rdaTable == null)
-				return -1f;
+				return NutrientValues.Missing;
 			return rdaTable.GetValue( type, age );
 		}
 		public RdaTable Rda
@@ -101,7 +97,7 @@ namespace App.Model
 
 		public static Nutrient FindByName( String name )
 		{
-			return (Nutrient)Registry.ActivityLevel( name );
+			return (Nutrient)Registry.FindByName( name );
 		}
 
 		#endregion
@@ -262,15 +258,15 @@ namespace App.Model
 			items.Add( nutrient );
 			// Keys are the NamedItem id and name; Add throws if either is already present, after
 			// the item is already in the list.
-			byId.Add( ((NamedItem)nutrient).Id, nutrient );
-			byName.Add( ((NamedItem)nutrient).Name, nutrient );
+			byId.Add( nutrient.Id, nutrient );
+			byName.Add( nutrient.Name, nutrient );
 		}
 
 		public void Remove( Nutrient nutrient )
 		{
 			items.Remove( nutrient );
-			byId.Remove( ((NamedItem)nutrient).Id );
-			byName.Remove( ((NamedItem)nutrient).Name );
+			byId.Remove( nutrient.Id );
+			byName.Remove( nutrient.Name );
 		}
 
 		#endregion

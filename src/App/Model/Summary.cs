@@ -136,7 +136,7 @@ namespace App.Model
 			{ 
 				if( kind == ReportKind.Nutrient ) {
 					
-					return ((Nutrient) item).Name;
+					return ((Nutrient) item).ShortName;
 					
 				} else if( kind == ReportKind.ExerciseCalories ) {
 					
@@ -148,7 +148,7 @@ namespace App.Model
 					
 				} else if( kind == ReportKind.Measurement ) {
 					
-					return ((MeasurementKind) item).Index + " " + ((NamedItem) itemUnit).Name;
+					return ((MeasurementKind) item).ShortName + " " + itemUnit.Name;
 					
 				} else if( kind == ReportKind.NetCalories ) {
 					
@@ -172,7 +172,7 @@ namespace App.Model
 					
 				} else if( kind == ReportKind.NutrientRda ) {
 					
-					return "%RDA " + ((Nutrient) item).Name;
+					return "%RDA " + ((Nutrient) item).ShortName;
 					
 				} else {
 					
@@ -232,7 +232,7 @@ namespace App.Model
 		public override string ToString()
 		{
 			// Reads itemUnit.Name, so the unit must not be null.
-			string str = Label + " (" + ((NamedItem) itemUnit).Name + ")";
+			string str = Label + " (" + itemUnit.Name + ")";
 
 			if( summaryType == SummaryType.Average ) {
 
@@ -281,7 +281,7 @@ namespace App.Model
 			{
 				// Round-trips with the string constructor, for example "Nutrient id/code/unit
 				// id/summary id"; kinds with no item write an empty code part.
-				return kind.Id + "/" + Code + "/" + ((NamedItem) Unit).Id + "/" + summaryType.Id;
+				return kind.Id + "/" + Code + "/" + Unit.Id + "/" + summaryType.Id;
 			}
 		}
 	}
@@ -319,6 +319,6 @@ namespace App.Model
 		public DateRange( string id, string name ) : base( id, name ){ Registry.Add( this ); }
 
 		public static DateRange FromId( string id ){ return (DateRange) Registry.FindById( id ); }
-		public static DateRange FromName( string name ){ return (DateRange) Registry.ActivityLevel( name ); }		
+		public static DateRange FromName( string name ){ return (DateRange) Registry.FindByName( name ); }		
 	}
 }

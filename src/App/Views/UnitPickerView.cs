@@ -45,8 +45,8 @@ public partial class UnitPickerView : QuantityDialog
  {
  units = food.GetUnits();
 
- MeasurementUnit metricUnit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(AppHost.Config.GetString(Setting.Setting05));
- MeasurementUnit englishUnit = (MeasurementUnit)MeasurementUnit.Registry.ActivityLevel(AppHost.Config.GetString(Setting.Setting06));
+ MeasurementUnit metricUnit = (MeasurementUnit)MeasurementUnit.Registry.FindByName(AppHost.Config.GetString(Setting.MetricUnitName));
+ MeasurementUnit englishUnit = (MeasurementUnit)MeasurementUnit.Registry.FindByName(AppHost.Config.GetString(Setting.EnglishUnitName));
 
  // With no unit given, the metric setting's unit wins, then the English one, then the first unit
  // the food lists.
@@ -71,10 +71,10 @@ public partial class UnitPickerView : QuantityDialog
  unitListBox.Items.Clear();
  foreach(MeasurementUnit i in units)
   {
-  int index = unitListBox.Items.Add(((Core.NamedItem)i).Name);
+  int index = unitListBox.Items.Add(i.Name);
   // If the food has no units and no unit was passed, unit is still null here only when the loop
   // runs, so an empty list skips this line.
-  if (((Core.NamedItem)i).Id == ((Core.NamedItem)unit).Id)
+  if (i.Id == unit.Id)
   	{
    unitListBox.SetSelected(index, true);
    unitFound = true;

@@ -35,7 +35,7 @@ namespace Charting.Series
             {
                 Measurement m = entry.Measurements[kinds[i]];
                 if (m != null)
-                    seriesValues[i] = m.Value * m.Unit.Name / scale;
+                    seriesValues[i] = m.Value * m.Unit.Factor / scale;
             }
         }
 
@@ -62,14 +62,14 @@ namespace Charting.Series
             period = view.Settings.SelectedRange;
             CommonHelpers.AdjustDateRange(ref startDate, ref endDate, period);
 
-            scale = MeasurementUnit.Centimeter.Name;
-            PlotGroup plot = CreatePlot(((NamedItem)MeasurementUnit.Centimeter).Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
+            scale = MeasurementUnit.Centimeter.Factor;
+            PlotGroup plot = CreatePlot(MeasurementUnit.Centimeter.Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
             kinds = new MeasurementKind[] { MeasurementKind.Waist, MeasurementKind.Hips, MeasurementKind.Chest, MeasurementKind.Neck };
             series = new DataSeries[kinds.Length];
             seriesValues = new float[kinds.Length];
             for (int i = 0; i < kinds.Length; i++)
             {
-                series[i] = new DataSeries(((NamedItem)kinds[i]).Name, SeriesColors[i]);
+                series[i] = new DataSeries(kinds[i].Name, SeriesColors[i]);
                 series[i].Visible = true;
                 seriesValues[i] = ReportItem.NoValue;
                 plot.AddDataSet(series[i]);

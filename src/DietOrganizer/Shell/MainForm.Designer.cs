@@ -180,9 +180,8 @@ public partial class MainForm
       {
       CommandHistory history = AppHost.GetCommandStack();
       toolBar.Buttons.Add(Core.ToolBarFactory.CreateSeparator());
-      // The command history runs Undo on Copy and Redo on Paste.
-      toolBar.Buttons.Add(NewButton("Undo", "Undo", Core.ActionId.Copy, history, 3));
-      toolBar.Buttons.Add(NewButton("Redo", "Redo", Core.ActionId.Paste, history, 4));
+      toolBar.Buttons.Add(NewButton("Undo", "Undo", Core.ActionId.Undo, history, 3));
+      toolBar.Buttons.Add(NewButton("Redo", "Redo", Core.ActionId.Redo, history, 4));
       toolBar.Buttons.Add(Core.ToolBarFactory.CreateSeparator());
       toolBar.Buttons.Add(NewButton("Find", "Find and replace", Core.ActionId.Find, this, 5));
       toolBar.Buttons.Add(NewButton("New User", "Add a user", Core.ActionId.ShowProfile, this, 6));
@@ -227,9 +226,9 @@ public partial class MainForm
     {
     CommandHistory history = AppHost.GetCommandStack();
     PopupMenu menu = new PopupMenu("&Edit");
-    // The command history runs Undo on Copy and Redo on Paste; the texts name the command.
-    undoItem = NewItem("&Undo", Core.ActionId.Copy, null, Shortcut.CtrlZ, history);
-    redoItem = NewItem("&Redo", Core.ActionId.Paste, null, Shortcut.CtrlY, history);
+    // The texts name the command.
+    undoItem = NewItem("&Undo", Core.ActionId.Undo, null, Shortcut.CtrlZ, history);
+    redoItem = NewItem("&Redo", Core.ActionId.Redo, null, Shortcut.CtrlY, history);
     UpdateUndoItems();
     menu.MenuItems.Add(undoItem);
     menu.MenuItems.Add(redoItem);
@@ -276,7 +275,7 @@ public partial class MainForm
       return;
     foreach (Core.View view in views)
       {
-      CommandMenuItem item = NewItem(view.Caption, Core.ActionId.CurrentView, view, view.ActionId, this);
+      CommandMenuItem item = NewItem(view.Caption, Core.ActionId.CurrentView, view, view.Shortcut, this);
       item.RadioCheck = true;
       menu.MenuItems.Add(item);
       }
@@ -434,7 +433,7 @@ public partial class MainForm
       }
     Cursor = Cursors.Default;
     AppHost.RecentFileList.AddFile(fileName);
-    AppHost.Config.SetString(Setting.Setting02, fileName);
+    AppHost.Config.SetString(Setting.LastFile, fileName);
     ShowDocument(document);
     }
 
