@@ -136,7 +136,7 @@ namespace Charting
 				}
 			}
 
-			shrunkRect = insets.BorderBase(rect);
+			shrunkRect = insets.Shrink(rect);
 			int margin = rect.Left + this.Insets.Left;
 
 			if (title != null)

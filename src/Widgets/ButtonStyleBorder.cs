@@ -16,7 +16,7 @@ namespace Widgets
 			this.borderStyle = style;
 		}
 
-		public ButtonBorderStyle Palette
+		public ButtonBorderStyle Style
 		{
          get { return borderStyle; }
          set { borderStyle = value; }

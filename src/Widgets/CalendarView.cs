@@ -278,7 +278,7 @@ public class CalendarView: FramedControl {
     // The 16 pixels are a fixed margin added to seven abbreviated-name widths plus the border
     // insets.
     int w = 16+dw*7+((FramedControl)this).ContentPadding.HorizontalTotal;
-    int h = 16+Font.Height*6+headerHeight+((FramedControl)this).ContentPadding.NavBar;
+    int h = 16+Font.Height*6+headerHeight+((FramedControl)this).ContentPadding.VerticalTotal;
     Size res = new Size(w,h);
     return res;
   }

@@ -76,11 +76,11 @@ namespace Widgets
 		public override void Recalculate()
 		{
 			// Height follows the font: the text height plus the padding and 4 pixels.
-			base.Height = this.Font.Height + base.ContentPadding.NavBar + 4;
+			base.Height = this.Font.Height + base.ContentPadding.VerticalTotal + 4;
 			Rectangle clientRectangle = base.ClientRectangle;
 			// A 12 by 12 button is centred vertically and placed 16 pixels in from the right
 			// padding.
-			this.closeButton.Bounds = new Rectangle(clientRectangle.Right - 16 - base.ContentPadding.Right, base.ContentPadding.Top + (clientRectangle.Height - base.ContentPadding.NavBar - 12) / 2, 12, 12);
+			this.closeButton.Bounds = new Rectangle(clientRectangle.Right - 16 - base.ContentPadding.Right, base.ContentPadding.Top + (clientRectangle.Height - base.ContentPadding.VerticalTotal - 12) / 2, 12, 12);
 		}
 
 		public void DrawCloseGlyph(Graphics g, Rectangle r)

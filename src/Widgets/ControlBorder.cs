@@ -24,7 +24,7 @@ public class ControlBorder : IBorderPainter {
     g.DrawRectangle( SystemPens.ControlDark, r );
   }
 
-  public virtual Insets Palette {
+  public virtual Insets Insets {
     get {
       return padding;
     }

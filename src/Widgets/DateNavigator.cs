@@ -108,7 +108,7 @@ public class DateNavigator : FramedControl {
     Size sz = calendar.ComputeSize();
     Size res = new Size(
       sz.Width+((FramedControl)this).ContentPadding.HorizontalTotal,
-      sz.Height+yearPanel.Height+todayButton.Height+8+((FramedControl)this).ContentPadding.NavBar
+      sz.Height+yearPanel.Height+todayButton.Height+8+((FramedControl)this).ContentPadding.VerticalTotal
     );
     return res;
   }

@@ -25,7 +25,7 @@ public partial class DropDownBox:FramedControl {
     ((FramedControl)this).ContentPadding = new Insets(2,2,2,2);
     BackColor = SystemColors.Window;
     editor.BackColor = SystemColors.Window;
-    Height = editor.Height + ((FramedControl)this).ContentPadding.NavBar;
+    Height = editor.Height + ((FramedControl)this).ContentPadding.VerticalTotal;
     TabStop = false;
   }
 
@@ -97,13 +97,13 @@ public partial class DropDownBox:FramedControl {
       ClientRectangle.Right-button.Width-((FramedControl)this).ContentPadding.Right,
       ((FramedControl)this).ContentPadding.Top,
       SystemInformation.VerticalScrollBarWidth,
-      ClientRectangle.Height-((FramedControl)this).ContentPadding.NavBar
+      ClientRectangle.Height-((FramedControl)this).ContentPadding.VerticalTotal
     );
     editor.Bounds = new Rectangle(
       ((FramedControl)this).ContentPadding.Left,
       ((FramedControl)this).ContentPadding.Top,
       button.Left-((FramedControl)this).ContentPadding.Left,
-      ClientRectangle.Height-((FramedControl)this).ContentPadding.NavBar
+      ClientRectangle.Height-((FramedControl)this).ContentPadding.VerticalTotal
     );
     // Called last so the repaint follows the new bounds.
     base.Recalculate();

@@ -37,7 +37,7 @@ public class FramedControl: Control {
       if ( border == null )
         return defaultPadding;
       else
-        return border.Palette;
+        return border.Insets;
     }
     set {
       defaultPadding = value;
@@ -57,7 +57,7 @@ public class FramedControl: Control {
 
   public Rectangle ContentRectangle {
     get {
-      Rectangle r = ContentPadding.BorderBase(ClientRectangle);
+      Rectangle r = ContentPadding.Shrink(ClientRectangle);
       return r;
     }
   }

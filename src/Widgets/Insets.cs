@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Widgets {
 /// <summary>
-/// Four edge widths kept as given and never changed after construction; BorderBase uses them to
+/// Four edge widths kept as given and never changed after construction; Shrink uses them to
 /// shrink a rectangle inward.
 /// </summary>
 public class Insets {
@@ -43,7 +43,7 @@ public class Insets {
     }
   }
 
-  public int NavBar {
+  public int VerticalTotal {
     get {
       return top+bottom;
     }
@@ -59,12 +59,12 @@ public class Insets {
   /// Returns Rectangle.Empty when the insets use the whole width or height, e.g. a 2-wide rectangle
   /// with left 1 and right 1.
   /// </summary>
-  public Rectangle BorderBase( Rectangle r ) {
+  public Rectangle Shrink( Rectangle r ) {
     Rectangle res;
-    if ( r.Width <= this.HorizontalTotal || r.Height <= this.NavBar )
+    if ( r.Width <= this.HorizontalTotal || r.Height <= this.VerticalTotal )
       res = Rectangle.Empty;
     else
-      res = new Rectangle(r.X+left,r.Y+top,r.Width-this.HorizontalTotal,r.Height-this.NavBar);
+      res = new Rectangle(r.X+left,r.Y+top,r.Width-this.HorizontalTotal,r.Height-this.VerticalTotal);
     return res;
   }
 }

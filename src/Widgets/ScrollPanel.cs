@@ -170,7 +170,7 @@ namespace Widgets
 			{
 				this.vScrollBar.Visible = true;
 				this.vScrollBar.Location = new Point(clientRectangle.Width - vBarWidth - base.ContentPadding.Right, base.ContentPadding.Top);
-				this.vScrollBar.Size = new Size(vBarWidth, clientRectangle.Height - base.ContentPadding.NavBar - hBarHeight);
+				this.vScrollBar.Size = new Size(vBarWidth, clientRectangle.Height - base.ContentPadding.VerticalTotal - hBarHeight);
 			}
 			if (this.content.Width <= this.viewport.Width)
 			{
@@ -202,11 +202,11 @@ namespace Widgets
 			{
 				this.marginPanel.Visible = true;
 				this.marginPanel.Location = new Point(base.ContentPadding.Left, headerHeight + base.ContentPadding.Top);
-				this.marginPanel.Size = new Size(marginWidth, clientRectangle.Height - base.ContentPadding.NavBar - headerHeight - hBarHeight);
+				this.marginPanel.Size = new Size(marginWidth, clientRectangle.Height - base.ContentPadding.VerticalTotal - headerHeight - hBarHeight);
 			}
 			// The viewport fills what is left after the padding, header, margin and visible bars.
 			this.viewport.Location = new Point(marginWidth + base.ContentPadding.Left, headerHeight + base.ContentPadding.Top);
-			this.viewport.Size = new Size(clientRectangle.Width - base.ContentPadding.HorizontalTotal - marginWidth - vBarWidth, clientRectangle.Height - base.ContentPadding.NavBar - headerHeight - hBarHeight);
+			this.viewport.Size = new Size(clientRectangle.Width - base.ContentPadding.HorizontalTotal - marginWidth - vBarWidth, clientRectangle.Height - base.ContentPadding.VerticalTotal - headerHeight - hBarHeight);
 			this.UpdateScrollBars();
 		}
 

@@ -56,9 +56,9 @@ namespace Widgets
     void PaintBorder(Graphics g, Rectangle r);
 
     /// <summary>
-    /// Named Palette but typed Insets.
+    /// The widths of the border's edges; a framed control lays out its content inside them.
     /// </summary>
-    Insets Palette
+    Insets Insets
     {
       get;
     }
