@@ -26,7 +26,7 @@ namespace Widgets
 
 		private HScrollBar hScrollBar;
 
-		public VScrollBar ContentPadding
+		public VScrollBar VerticalScrollBar
 		{
 			get
 			{
@@ -35,7 +35,7 @@ namespace Widgets
 			}
 		}
 
-		public HScrollBar Border
+		public HScrollBar HorizontalScrollBar
 		{
 			get
 			{

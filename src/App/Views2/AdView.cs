@@ -26,7 +26,7 @@ namespace App.Views2
 			list.DoubleClick += new EventHandler(OnListActivated);
 			list.KeyDown += new KeyEventHandler(OnListKeyDown);
 			BackColor = SystemColors.Window;
-			((Widgets.FramedControl) this).Border = new Widgets.InsetBorder();
+			this.Border = new Widgets.InsetBorder();
 			list.ScrollParent = this;
 			SetContent(list, null, null);
 		}
