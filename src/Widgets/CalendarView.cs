@@ -81,10 +81,10 @@ public class CalendarView: FramedControl {
   }
 
   /// <summary>
-  /// Hides the base padding property: the setter moves to the first of the month, then steps back
-  /// to the culture's first weekday.
+  /// The first of the month shown: the setter moves to the first of the month, then steps back to
+  /// the culture's first weekday for the grid's first day.
   /// </summary>
-  public new DateTime ContentPadding {
+  public DateTime MonthStart {
     get {
       return firstOfMonth;
     }
@@ -102,7 +102,7 @@ public class CalendarView: FramedControl {
     }
   }
 
-  public new DateTime Border {
+  public DateTime GridStart {
     get {
       return gridStart;
     }
@@ -117,7 +117,7 @@ public class CalendarView: FramedControl {
       if ( value != selectedDate ) {
         DateTime od = selectedDate;
         selectedDate = value;
-        ContentPadding = selectedDate;
+        MonthStart = selectedDate;
         // A month change moves every cell, so the whole control repaints; otherwise only the old
         // and new day cells repaint.
         if ( od.Year != value.Year || od.Month != value.Month ) {
@@ -186,7 +186,7 @@ public class CalendarView: FramedControl {
       if ( dt == selectedDate )
         g.FillEllipse(SystemBrushes.Highlight,item.Bounds);
       // Days from the neighbouring months that fill out the grid are drawn in gray.
-      if ( dt.Month != ContentPadding.Month )
+      if ( dt.Month != MonthStart.Month )
         b = SystemBrushes.GrayText;
       if ( dt == selectedDate )
         b = SystemBrushes.HighlightText;
@@ -277,8 +277,8 @@ public class CalendarView: FramedControl {
     int dw = MeasureMaxWidth(abbreviatedDayNames,Font);
     // The 16 pixels are a fixed margin added to seven abbreviated-name widths plus the border
     // insets.
-    int w = 16+dw*7+((FramedControl)this).ContentPadding.HorizontalTotal;
-    int h = 16+Font.Height*6+headerHeight+((FramedControl)this).ContentPadding.VerticalTotal;
+    int w = 16+dw*7+ContentPadding.HorizontalTotal;
+    int h = 16+Font.Height*6+headerHeight+ContentPadding.VerticalTotal;
     Size res = new Size(w,h);
     return res;
   }

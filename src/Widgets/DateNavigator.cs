@@ -26,9 +26,9 @@ public class DateNavigator : FramedControl {
   private bool navigationVisible;
 
   /// <summary>
-  /// Hides the base padding property: shows or hides the previous and next buttons.
+  /// Shows or hides the previous and next buttons.
   /// </summary>
-  public new bool ContentPadding {
+  public bool NavigationVisible {
     get {
       return navigationVisible;
     }
@@ -40,9 +40,9 @@ public class DateNavigator : FramedControl {
   }
 
   /// <summary>
-  /// Hides the base border property: the current date, passed on to the calendar's selection.
+  /// The current date, passed on to the calendar's selection.
   /// </summary>
-  public new DateTime Border {
+  public DateTime CurrentDate {
     get {
       return currentDate;
     }
@@ -71,24 +71,24 @@ public class DateNavigator : FramedControl {
   }
 
   private void OnPrevYear( object sender, MouseEventArgs args ) {
-    Border = currentDate.AddYears(-1);
+    CurrentDate = currentDate.AddYears(-1);
   }
 
   private void OnNextYear( object sender, MouseEventArgs args ) {
-    Border = currentDate.AddYears(1);
+    CurrentDate = currentDate.AddYears(1);
   }
 
   private void OnPrevMonth( object sender, MouseEventArgs args ) {
-    Border = currentDate.AddMonths(-1);
+    CurrentDate = currentDate.AddMonths(-1);
   }
 
   private void OnNextMonth( object sender, MouseEventArgs args ) {
-    Border = currentDate.AddMonths(1);
+    CurrentDate = currentDate.AddMonths(1);
   }
 
   private void OnTodayClick( object sender, MouseEventArgs args ) {
     // Selects today and raises DateSelected straight away, as a day click does.
-    Border = DateTime.Now;
+    CurrentDate = DateTime.Now;
     if ( DateSelected != null )
       DateSelected(this,EventArgs.Empty);
   }
@@ -99,7 +99,7 @@ public class DateNavigator : FramedControl {
   }
 
   private void OnCalendarDayActivated( object sender, EventArgs args ) {
-    Border = calendar.SelectedDate;
+    CurrentDate = calendar.SelectedDate;
     if ( DateSelected != null )
       DateSelected(this,EventArgs.Empty);
   }
@@ -107,8 +107,8 @@ public class DateNavigator : FramedControl {
   public Size ComputeSize() {
     Size sz = calendar.ComputeSize();
     Size res = new Size(
-      sz.Width+((FramedControl)this).ContentPadding.HorizontalTotal,
-      sz.Height+yearPanel.Height+todayButton.Height+8+((FramedControl)this).ContentPadding.VerticalTotal
+      sz.Width+ContentPadding.HorizontalTotal,
+      sz.Height+yearPanel.Height+todayButton.Height+8+ContentPadding.VerticalTotal
     );
     return res;
   }

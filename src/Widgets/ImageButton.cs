@@ -15,15 +15,15 @@ public class ImageButton : FramedControl {
 
   public ImageButton() {
     isHovered = false;
-    ((FramedControl)this).ContentPadding = new Insets(2,2,2,2);
+    ContentPadding = new Insets(2,2,2,2);
     isChecked = false;
     showShadow = true;
   }
 
   /// <summary>
-  /// Hides the base padding property and holds the checked flag instead.
+  /// The checked flag: a checked button is drawn sunken.
   /// </summary>
-  public new bool ContentPadding {
+  public bool Checked {
     get {
       return isChecked;
     }
@@ -34,9 +34,9 @@ public class ImageButton : FramedControl {
   }
 
   /// <summary>
-  /// Hides the base border property and holds the shadow flag instead.
+  /// The shadow flag: with it a hovered button is drawn raised.
   /// </summary>
-  public new bool Border {
+  public bool ShowShadow {
     get {
       return showShadow;
     }
