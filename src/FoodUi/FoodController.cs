@@ -162,7 +162,7 @@ namespace FoodUi
 		public ArrayList GetSelectedItems()
 		{
 			ArrayList items = new ArrayList();
-			foreach (Widgets.RowGrid.GridRow row in list.ContentPadding)
+			foreach (Widgets.RowGrid.GridRow row in list.Rows)
 			{
 				if (row.IsSelected)
 					items.Add(row.Data);
@@ -203,7 +203,7 @@ namespace FoodUi
 			ArrayList rows = new ArrayList();
 			foreach (object item in items)
 				rows.Add(new Widgets.RowGrid.GridRow(item));
-			list.ContentPadding.SetRange(rows);
+			list.Rows.SetRange(rows);
 			list.ClearSelection();
 			if (rows.Count > 0)
 			{

@@ -344,7 +344,7 @@ namespace FoodUi
 			FoodLine line = CurrentLine;
 			if (line == null || ActiveField == null || Editing)
 				return;
-			switch (ActiveField.RowType)
+			switch (ActiveField.FieldType)
 			{
 				case QuantityField:
 					textEditor.Font = Font;
@@ -373,7 +373,7 @@ namespace FoodUi
 		{
 			if (!Editing || ActiveField == null)
 				return true;
-			if (ActiveField.RowType == QuantityField)
+			if (ActiveField.FieldType == QuantityField)
 			{
 				float qty;
 				return ParseQuantity(textEditor.ContentPadding.Text, out qty);
@@ -387,7 +387,7 @@ namespace FoodUi
 		public override void EndEdit()
 		{
 			FoodLine line = CurrentLine;
-			int field = ActiveField == null ? -1 : ActiveField.RowType;
+			int field = ActiveField == null ? -1 : ActiveField.FieldType;
 			string text = textEditor.ContentPadding.Text;
 			object choice = choiceEditor.SelectedItem;
 			HideEditor();

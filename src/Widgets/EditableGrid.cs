@@ -63,7 +63,7 @@ namespace Widgets {
 			/// different types of data (text, checkboxes, numbers etc.).
 			/// </summary>
 			/// <value>int</value>
-			public int RowType {
+			public int FieldType {
 				get {
 					return fieldType;
 				}
@@ -94,16 +94,16 @@ namespace Widgets {
 				// part.
 				currentRow = -1;
 				currentField = -1;
-				foreach (GridRow row in ((RowGrid)editList).ContentPadding) {
+				foreach (GridRow row in editList.Rows) {
 					if (row.IsSelected) {
 						selectedRows.Add(row.Index);
 					}
 				}
 
-				if (((RowGrid)editList).Border != null) {
-					this.currentRow = ((RowGrid)editList).Border.Index;
-					if (editList.ContentPadding != null)
-						this.currentField = editList.ContentPadding.Index;
+				if (editList.ActiveRow != null) {
+					this.currentRow = editList.ActiveRow.Index;
+					if (editList.CurrentField != null)
+						this.currentField = editList.CurrentField.Index;
 				}
 
 				this.selectedRows = new int[selectedRows.Count];
@@ -126,15 +126,15 @@ namespace Widgets {
 				if (currentRow != -1) {
 					// If the saved row no longer exists the first row is used; this indexes row 0,
 					// so the list must not be empty.
-					if (currentRow < ((RowGrid)editList).ContentPadding.Count) 
-						editList.SetCurrentRow(((RowGrid)editList).ContentPadding[currentRow], true);
+					if (currentRow < editList.Rows.Count) 
+						editList.SetCurrentRow(editList.Rows[currentRow], true);
 					else
-						editList.SetCurrentRow(((RowGrid)editList).ContentPadding[0], true);
+						editList.SetCurrentRow(editList.Rows[0], true);
 						
 					// The saved field index is looked up in the type of the restored row, so it
 					// must be valid for that type.
 					if (currentField != -1)
-						editList.SetCurrentField(editList.GetField(((RowGrid)editList).Border.RowType, currentField));
+						editList.SetCurrentField(editList.GetField(editList.ActiveRow.RowType, currentField));
 				}
 			}
 			
@@ -217,7 +217,7 @@ namespace Widgets {
 		/// Returns the handle to the currently active field.
 		/// </summary>
 		/// <value>Field</value>
-		public new EditField ContentPadding {
+		public EditField CurrentField {
 			get {
 				return ActiveField;
 			}
@@ -227,7 +227,7 @@ namespace Widgets {
 		/// Returns the handle to the editor control associated with this list editor.
 		/// </summary>
 		/// <value>Control</value>
-		public new Control Border {
+		public Control Editor {
 			get {
 				return EditorControl;
 			}
@@ -237,7 +237,7 @@ namespace Widgets {
 		/// Returns the state of field editing.
 		/// </summary>
 		/// <value>bool</value>
-		public new bool AllowMultiSelect {
+		public bool IsEditing {
 			get {
 				return Editing;
 			}

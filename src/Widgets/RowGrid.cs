@@ -330,7 +330,7 @@ namespace Widgets {
 		/// </summary>
 		/// <value>RowCollection</value>
 		/// <remarks>ASSIGNING WILL HAVE NO EFFECT!</remarks>
-		public new RowCollection ContentPadding {
+		public RowCollection Rows {
 			get {
 				return RowAccessor;
 			}
@@ -341,7 +341,7 @@ namespace Widgets {
 		/// </summary>
 		/// <value>GridRow</value>
 		/// <remarks>ASSIGNING WILL HAVE NO EFFECT!</remarks>
-		public new GridRow Border {
+		public GridRow ActiveRow {
 			get {
 				return CurrentRow;
 			}
@@ -733,7 +733,7 @@ namespace Widgets {
 						break;
 
 					case Keys.End:
-						ixCurrentRow = ContentPadding.Count - 1;
+						ixCurrentRow = Rows.Count - 1;
 						break;
 
 					case Keys.PageDown:
@@ -747,10 +747,10 @@ namespace Widgets {
 				
 				// The target index is clamped to the list, so Up on the first row or Down on the
 				// last row leaves the current row unchanged and no event is raised.
-				ixCurrentRow = Math.Max(0, Math.Min(ixCurrentRow, ContentPadding.Count - 1));
+				ixCurrentRow = Math.Max(0, Math.Min(ixCurrentRow, Rows.Count - 1));
 				
 				if (ixCurrentRow != CurrentRow.Position) {
-					GridRow row = ContentPadding[ixCurrentRow];
+					GridRow row = Rows[ixCurrentRow];
 					
 					if (AllowSelectionChange() == true) {
 						if (shift && MultiSelect) {
@@ -817,7 +817,7 @@ namespace Widgets {
 			// a 170 pixel client and 17 pixel rows from index 20, the loop stops after ten rows
 			// and returns index 11.
 			while (rowIndex >= 0 && accumulatedHeight < availableHeight) {
-				accumulatedHeight += ContentPadding[rowIndex].Area.Height;
+				accumulatedHeight += Rows[rowIndex].Area.Height;
 				rowIndex--;
 			}
 			// The loop decrements once past the last counted row, so one is added back; when it
@@ -837,8 +837,8 @@ namespace Widgets {
 			int rowIndex = CurrentRow.Index;
 			// Same walk as ScrollUp but downward; the loop overshoots by one, hence the
 			// subtraction.
-			while (rowIndex < ContentPadding.Count && accumulatedHeight < availableHeight) {
-				accumulatedHeight += ContentPadding[rowIndex].Area.Height;
+			while (rowIndex < Rows.Count && accumulatedHeight < availableHeight) {
+				accumulatedHeight += Rows[rowIndex].Area.Height;
 				rowIndex++;
 			}
 			return rowIndex-1;
@@ -859,8 +859,8 @@ namespace Widgets {
 					ixCurrentRow--;
 				else if (p.Y > parentBounds.Bottom)
 					ixCurrentRow++;
-				ixCurrentRow = Math.Max(0, Math.Min(ixCurrentRow, ContentPadding.Count - 1));
-				GridRow row = ContentPadding[ixCurrentRow];
+				ixCurrentRow = Math.Max(0, Math.Min(ixCurrentRow, Rows.Count - 1));
+				GridRow row = Rows[ixCurrentRow];
 				
 				if (MultiSelect) {
 					if ((Control.ModifierKeys & Keys.Control) == 0) 

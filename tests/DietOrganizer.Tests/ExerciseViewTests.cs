@@ -47,7 +47,7 @@ namespace DietOrganizer.Tests
             grid.BeginEdit(false);
             foreach (string text in new string[] { "0", "60" })
             {
-                ((Widgets.InlineTextBox)((Widgets.EditableGrid)grid).Border).ContentPadding.Text = text;
+                ((Widgets.InlineTextBox)grid.Editor).ContentPadding.Text = text;
                 grid.DoKeyDown(Keys.Enter, false, false);
             }
             AssertDayLog(666f + 476f, 90f);
@@ -144,7 +144,7 @@ namespace DietOrganizer.Tests
         private static object[] Rows(Control grid)
         {
             ArrayList rows = new ArrayList();
-            foreach (Widgets.RowGrid.GridRow row in (grid as Widgets.RowGrid ?? Find<Widgets.RowGrid>(grid)).ContentPadding)
+            foreach (Widgets.RowGrid.GridRow row in (grid as Widgets.RowGrid ?? Find<Widgets.RowGrid>(grid)).Rows)
                 rows.Add(row.Data);
             return rows.ToArray();
         }

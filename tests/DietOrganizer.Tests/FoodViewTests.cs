@@ -80,18 +80,18 @@ namespace DietOrganizer.Tests
             grid.SelectLine(0);
             grid.DoKeyDown(Keys.Tab, false, false);  // meal -> quantity field
             grid.BeginEdit(false);
-            RestrictedTextBox editor = ((InlineTextBox)((EditableGrid)grid).Border).ContentPadding;
+            RestrictedTextBox editor = ((InlineTextBox)grid.Editor).ContentPadding;
             string undo = History.PeekUndoName();
             foreach (string text in new string[] { "0", "-1", "abc" })
             {
                 editor.Text = text;
                 grid.DoKeyDown(Keys.Enter, false, false);
-                Assert.True(((EditableGrid)grid).AllowMultiSelect);  // still editing
+                Assert.True(grid.IsEditing);  // still editing
                 Assert.Equal(undo, History.PeekUndoName());
             }
             editor.Text = (1.5).ToString();
             grid.DoKeyDown(Keys.Enter, false, false);
-            Assert.False(((EditableGrid)grid).AllowMultiSelect);
+            Assert.False(grid.IsEditing);
             Assert.Equal(1.5f, day.FoodLines[0].Quantity);
             Assert.Equal(1.5f * 1.82f * 52f, day.Calories, 2);
         }
@@ -169,7 +169,7 @@ namespace DietOrganizer.Tests
         private object[] Rows()
         {
             ArrayList rows = new ArrayList();
-            foreach (RowGrid.GridRow row in ((RowGrid)grid).ContentPadding)
+            foreach (RowGrid.GridRow row in grid.Rows)
                 rows.Add(row.Data);
             return rows.ToArray();
         }

@@ -53,7 +53,7 @@ namespace DietOrganizer.Tests
             int changes = selectionChanges;
             Tick();
             Assert.Equal(new bool[] { true, true, false, false }, Selected());
-            Assert.Equal(1, ((RowGrid)grid).Border.Index);
+            Assert.Equal(1, grid.ActiveRow.Index);
             Assert.Equal(changes + 1, selectionChanges);
             Tick();
             Assert.Equal(new bool[] { true, true, true, false }, Selected());
@@ -67,7 +67,7 @@ namespace DietOrganizer.Tests
             MovePointer(below);
             Tick();
             Assert.Equal(new bool[] { false, true, false, false }, Selected());
-            Assert.Equal(1, ((RowGrid)grid).Border.Index);
+            Assert.Equal(1, grid.ActiveRow.Index);
             Mouse("OnMouseUp", 1, 100);
 
             grid.SelectAllLines();
@@ -85,9 +85,9 @@ namespace DietOrganizer.Tests
             Mouse("OnMouseDown", 0, 310);
             MovePointer(new Point(310, RowMiddle(0)));
             Invoke(grid, "OnDoubleClick", EventArgs.Empty);
-            Assert.True(((EditableGrid)grid).AllowMultiSelect);  // editing
+            Assert.True(grid.IsEditing);  // editing
             Assert.Equal(1, doubleClicks);
-            RestrictedTextBox editor = ((InlineTextBox)((EditableGrid)grid).Border).ContentPadding;
+            RestrictedTextBox editor = ((InlineTextBox)grid.Editor).ContentPadding;
             Assert.True(editor.Focused);
 
             // A click on the list while the editor is open hands the focus back to the editor.
@@ -103,7 +103,7 @@ namespace DietOrganizer.Tests
 
         private int RowMiddle(int row)
         {
-            Rectangle area = ((RowGrid)grid).ContentPadding[row].Area;
+            Rectangle area = grid.Rows[row].Area;
             return area.Y + area.Height / 2;
         }
 
@@ -138,7 +138,7 @@ namespace DietOrganizer.Tests
         private bool[] Selected()
         {
             ArrayList selected = new ArrayList();
-            foreach (RowGrid.GridRow row in ((RowGrid)grid).ContentPadding)
+            foreach (RowGrid.GridRow row in grid.Rows)
                 selected.Add(row.IsSelected);
             return (bool[])selected.ToArray(typeof(bool));
         }

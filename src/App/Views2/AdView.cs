@@ -170,7 +170,7 @@ namespace App.Views2
 					currentRow = row;
 				rows.Add(row);
 			}
-			list.ContentPadding.SetRange(rows);
+			list.Rows.SetRange(rows);
 			if (currentRow == null && rows.Count > 0)
 				currentRow = (Widgets.RowGrid.GridRow) rows[0];
 			if (currentRow != null)
@@ -204,7 +204,7 @@ namespace App.Views2
 		public ArrayList GetSelectedItems()
 		{
 			ArrayList items = new ArrayList();
-			foreach (Widgets.RowGrid.GridRow row in list.ContentPadding)
+			foreach (Widgets.RowGrid.GridRow row in list.Rows)
 			{
 				if (row.IsSelected)
 					items.Add(row.Data);
@@ -236,14 +236,14 @@ namespace App.Views2
 		/// </summary>
 		public object GetStatusBarObject()
 		{
-			if (list.ContainsFocus && list.Border != null)
-				return list.Border.Data;
+			if (list.ContainsFocus && list.ActiveRow != null)
+				return list.ActiveRow.Data;
 			return null;
 		}
 
 		void OnListActivated(object sender, EventArgs e)
 		{
-			if (list.Border != null && activated != null)
+			if (list.ActiveRow != null && activated != null)
 				activated(this, EventArgs.Empty);
 		}
 

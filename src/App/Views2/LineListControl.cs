@@ -327,7 +327,7 @@ namespace App.Views2
 			if (CurrentRow == null || ActiveField == null)
 				return;
 			App.Model.ExerciseLine line = (App.Model.ExerciseLine) CurrentRow.Data;
-			if (ActiveField.RowType == MinutesField)
+			if (ActiveField.FieldType == MinutesField)
 			{
 				minutesEditor.ContentPadding.Text = line.Minutes.ToString(CultureInfo.CurrentCulture);
 				minutesEditor.Font = Font;
