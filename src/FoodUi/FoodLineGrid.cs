@@ -83,10 +83,10 @@ namespace FoodUi
 
 			textEditor = new InlineTextBox();
 			textEditor.Visible = false;
-			textEditor.ContentPadding.AllowedChars = "0123456789" + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-			textEditor.ContentPadding.PassThroughKeys = new Keys[] {
+			textEditor.TextBox.AllowedChars = "0123456789" + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+			textEditor.TextBox.PassThroughKeys = new Keys[] {
 				Keys.Tab, Keys.Tab | Keys.Shift, Keys.Up, Keys.Down, Keys.Enter, Keys.Escape };
-			textEditor.ContentPadding.KeyDown += new KeyEventHandler(EditorKeyDown);
+			textEditor.TextBox.KeyDown += new KeyEventHandler(EditorKeyDown);
 
 			choiceEditor = new ChoiceEditor();
 			choiceEditor.Visible = false;
@@ -348,9 +348,9 @@ namespace FoodUi
 			{
 				case QuantityField:
 					textEditor.Font = Font;
-					textEditor.ContentPadding.Text = FormatNumber(line.Quantity, "0.##");
+					textEditor.TextBox.Text = FormatNumber(line.Quantity, "0.##");
 					ShowEditor(textEditor);
-					textEditor.ContentPadding.SelectAll();
+					textEditor.TextBox.SelectAll();
 					break;
 				case MealField:
 					if (AppHost.CurrentDocument == null)
@@ -376,7 +376,7 @@ namespace FoodUi
 			if (ActiveField.FieldType == QuantityField)
 			{
 				float qty;
-				return ParseQuantity(textEditor.ContentPadding.Text, out qty);
+				return ParseQuantity(textEditor.TextBox.Text, out qty);
 			}
 			return choiceEditor.SelectedItem != null;
 		}
@@ -388,7 +388,7 @@ namespace FoodUi
 		{
 			FoodLine line = CurrentLine;
 			int field = ActiveField == null ? -1 : ActiveField.FieldType;
-			string text = textEditor.ContentPadding.Text;
+			string text = textEditor.TextBox.Text;
 			object choice = choiceEditor.SelectedItem;
 			HideEditor();
 			if (line == null)

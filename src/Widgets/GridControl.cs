@@ -22,7 +22,7 @@ namespace Widgets
 			this.rows = new ArrayList();
 		}
 
-		public ColumnHeader ContentPadding
+		public ColumnHeader Columns
 		{
 			get
 			{
@@ -35,7 +35,7 @@ namespace Widgets
 			}
 		}
 
-		public ArrayList Border
+		public ArrayList RowTypes
 		{
 			get
 			{

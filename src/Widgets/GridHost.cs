@@ -10,7 +10,7 @@ namespace Widgets
 
 		protected GridControl grid;
 
-		public GridControl ContentPadding
+		public GridControl Grid
 		{
 			get
 			{
@@ -19,7 +19,7 @@ namespace Widgets
 			}
 		}
 
-		public ScrollPanel Border
+		public ScrollPanel ScrollPanel
 		{
 			get
 			{
@@ -35,7 +35,7 @@ namespace Widgets
 		{
 			get
 			{
-				ColumnHeader result = this.grid.ContentPadding;
+				ColumnHeader result = this.grid.Columns;
 				return result;
 			}
 		}
@@ -61,12 +61,12 @@ namespace Widgets
 			this.scrollPanel = new ScrollPanel();
 			this.grid = grid;
 			this.grid.ScrollParent = this.scrollPanel;
-			this.grid.ContentPadding.ColumnResized += new ChangeHandler(this.ColChanged);
-			this.scrollPanel.SetContent(this.grid, this.grid.ContentPadding, null);
+			this.grid.Columns.ColumnResized += new ChangeHandler(this.ColChanged);
+			this.scrollPanel.SetContent(this.grid, this.grid.Columns, null);
 			// The columns fill the part of the panel that shows the grid, and the grid follows
 			// the header's width.
-			this.grid.ContentPadding.Owner = this.grid.Parent;
-			this.grid.ContentPadding.Resize += new System.EventHandler(this.OnHeaderResize);
+			this.grid.Columns.Owner = this.grid.Parent;
+			this.grid.Columns.Resize += new System.EventHandler(this.OnHeaderResize);
 			base.Controls.Add(this.scrollPanel);
 			this.Recalculate();
 		}

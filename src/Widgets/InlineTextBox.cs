@@ -24,7 +24,7 @@ namespace Widgets
             this.textBox.Enter += new EventHandler(this.SelectAllOnEnter);
         }
 
-        public RestrictedTextBox ContentPadding
+        public RestrictedTextBox TextBox
         {
             get
             {
@@ -33,7 +33,7 @@ namespace Widgets
             }
         }
 
-        public bool Border
+        public bool AutoHeight
         {
             get
             {
@@ -94,7 +94,7 @@ namespace Widgets
 
         protected void SelectAllOnEnter(object sender, EventArgs e)
         {
-            this.ContentPadding.SelectAll();
+            this.TextBox.SelectAll();
         }
 
         protected override void OnBackColorChanged(EventArgs e)

@@ -47,7 +47,7 @@ namespace DietOrganizer.Tests
             grid.BeginEdit(false);
             foreach (string text in new string[] { "0", "60" })
             {
-                ((Widgets.InlineTextBox)grid.Editor).ContentPadding.Text = text;
+                ((Widgets.InlineTextBox)grid.Editor).TextBox.Text = text;
                 grid.DoKeyDown(Keys.Enter, false, false);
             }
             AssertDayLog(666f + 476f, 90f);

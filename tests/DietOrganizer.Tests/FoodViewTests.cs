@@ -80,7 +80,7 @@ namespace DietOrganizer.Tests
             grid.SelectLine(0);
             grid.DoKeyDown(Keys.Tab, false, false);  // meal -> quantity field
             grid.BeginEdit(false);
-            RestrictedTextBox editor = ((InlineTextBox)grid.Editor).ContentPadding;
+            RestrictedTextBox editor = ((InlineTextBox)grid.Editor).TextBox;
             string undo = History.PeekUndoName();
             foreach (string text in new string[] { "0", "-1", "abc" })
             {

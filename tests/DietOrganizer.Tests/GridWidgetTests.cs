@@ -87,7 +87,7 @@ namespace DietOrganizer.Tests
             Invoke(grid, "OnDoubleClick", EventArgs.Empty);
             Assert.True(grid.IsEditing);  // editing
             Assert.Equal(1, doubleClicks);
-            RestrictedTextBox editor = ((InlineTextBox)grid.Editor).ContentPadding;
+            RestrictedTextBox editor = ((InlineTextBox)grid.Editor).TextBox;
             Assert.True(editor.Focused);
 
             // A click on the list while the editor is open hands the focus back to the editor.

@@ -17,15 +17,15 @@ namespace DietOrganizer.Tests
         {
             InlineTextBox free = new InlineTextBox();
             free.SendChar('x');
-            Assert.Equal("x", free.ContentPadding.Text);
+            Assert.Equal("x", free.TextBox.Text);
 
             // The quantity editor of the Foods grid takes digits and the decimal separator.
             InlineTextBox quantity = new InlineTextBox();
-            quantity.ContentPadding.AllowedChars = "0123456789" + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            quantity.TextBox.AllowedChars = "0123456789" + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             quantity.SendChar('x');
-            Assert.Equal("", quantity.ContentPadding.Text);
+            Assert.Equal("", quantity.TextBox.Text);
             quantity.SendChar('5');
-            Assert.Equal("5", quantity.ContentPadding.Text);
+            Assert.Equal("5", quantity.TextBox.Text);
         }
 
         [Fact]
@@ -38,14 +38,14 @@ namespace DietOrganizer.Tests
             editor.Bounds = new Rectangle(10, 10, 70, 24);  // as the grid puts it over a cell
             Assert.True(resized > 0);
             Assert.True(sizeChanged > 0);
-            Assert.Equal(66, editor.ContentPadding.Width);
+            Assert.Equal(66, editor.TextBox.Width);
 
-            editor.Border = true;
+            editor.AutoHeight = true;
             editor.Width = 80;  // the frame fits the box's height at the old font
-            Assert.Equal(editor.ContentPadding.Height + 4, editor.Height);
+            Assert.Equal(editor.TextBox.Height + 4, editor.Height);
             editor.Font = new Font(editor.Font.FontFamily, 24);
-            Assert.True(editor.ContentPadding.Height > 24);
-            Assert.Equal(editor.ContentPadding.Height + 4, editor.Height);
+            Assert.True(editor.TextBox.Height > 24);
+            Assert.Equal(editor.TextBox.Height + 4, editor.Height);
         }
 
         [Fact]

@@ -34,7 +34,7 @@ namespace App.Views2
 			MultiSelect = true;
 			BackColor = SystemColors.Window;
 
-			ContentPadding.Columns.AddRange(new Widgets.ColumnHeader.Column[] {
+			Columns.Columns.AddRange(new Widgets.ColumnHeader.Column[] {
 				new Widgets.ColumnHeader.Column("Exercise", 220, true),
 				new Widgets.ColumnHeader.Column("Minutes", 70, true),
 				new Widgets.ColumnHeader.Column("Calories", 70, true)});
@@ -47,12 +47,12 @@ namespace App.Views2
 			lineRow.Cells.Add(new Widgets.GridControl.GridCell(0, 0, SystemColors.Window, exerciseField));
 			lineRow.Cells.Add(new Widgets.GridControl.GridCell(1, 1, SystemColors.Window, minutesField));
 			lineRow.Cells.Add(new Widgets.GridControl.GridCell(2, 2, SystemColors.Control, null));
-			Border.Add(lineRow);
+			RowTypes.Add(lineRow);
 
 			minutesEditor = new Widgets.InlineTextBox();
-			minutesEditor.ContentPadding.AllowedChars = "0123456789" + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-			minutesEditor.ContentPadding.PassThroughKeys = new Keys[] {Keys.Enter, Keys.Escape, Keys.Tab, Keys.Up, Keys.Down};
-			minutesEditor.ContentPadding.KeyDown += new KeyEventHandler(EditorKeyDown);
+			minutesEditor.TextBox.AllowedChars = "0123456789" + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+			minutesEditor.TextBox.PassThroughKeys = new Keys[] {Keys.Enter, Keys.Escape, Keys.Tab, Keys.Up, Keys.Down};
+			minutesEditor.TextBox.KeyDown += new KeyEventHandler(EditorKeyDown);
 			minutesEditor.Visible = false;
 			exerciseEditor = new ExercisePicker();
 			exerciseEditor.KeyDown += new KeyEventHandler(EditorKeyDown);
@@ -329,10 +329,10 @@ namespace App.Views2
 			App.Model.ExerciseLine line = (App.Model.ExerciseLine) CurrentRow.Data;
 			if (ActiveField.FieldType == MinutesField)
 			{
-				minutesEditor.ContentPadding.Text = line.Minutes.ToString(CultureInfo.CurrentCulture);
+				minutesEditor.TextBox.Text = line.Minutes.ToString(CultureInfo.CurrentCulture);
 				minutesEditor.Font = Font;
 				ShowEditor(minutesEditor);
-				minutesEditor.ContentPadding.SelectAll();
+				minutesEditor.TextBox.SelectAll();
 			}
 			else
 			{
@@ -374,7 +374,7 @@ namespace App.Views2
 		float ReadMinutes()
 		{
 			float minutes;
-			if (!float.TryParse(minutesEditor.ContentPadding.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out minutes))
+			if (!float.TryParse(minutesEditor.TextBox.Text, NumberStyles.Float, CultureInfo.CurrentCulture, out minutes))
 				return 0f;
 			return minutes;
 		}
@@ -394,7 +394,7 @@ namespace App.Views2
 			style.FormatFlags = StringFormatFlags.NoWrap;
 			style.Trimming = StringTrimming.EllipsisCharacter;
 			style.LineAlignment = StringAlignment.Center;
-			Widgets.GridControl.GridRow lineRow = (Widgets.GridControl.GridRow) Border[row.RowType];
+			Widgets.GridControl.GridRow lineRow = (Widgets.GridControl.GridRow) RowTypes[row.RowType];
 			int i = 0;
 			foreach (Widgets.GridControl.GridCell cell in lineRow.Cells)
 			{
