@@ -19,14 +19,14 @@ namespace Controls {
 		}
 
 		public void SetViews(ArrayList views) {
-			workbook.ContentPadding.Clear();
+			workbook.Tabs.Clear();
 			Core.View[] ordered = new Core.View[views.Count];
 			foreach (Core.View view in views)
 				ordered[view.Order] = view;
 			foreach (Core.View view in ordered) {
 				Widgets.TabStrip.TabItem item = new Widgets.TabStrip.TabItem(view.Caption, view.Icon);
 				item.Tag = view;
-				workbook.ContentPadding.Add(item);
+				workbook.Tabs.Add(item);
 			}
 			workbook.SelectedIndexChanged += new EventHandler(this.OnHostClicked);
 		}
@@ -36,7 +36,7 @@ namespace Controls {
 		/// </summary>
 		public Core.View SelectedView {
 			get {
-				if (workbook.ContentPadding.Count == 0)
+				if (workbook.Tabs.Count == 0)
 					return null;
 				return (Core.View)workbook.SelectedTab.Tag;
 			}

@@ -4,8 +4,8 @@ namespace Widgets
 	{
 		public FlatTabStrip() : base()
 		{
-			// Border on a tab strip sets fillTabs.
-			this.Border = true;
+			// The tabs share the strip's whole height.
+			this.FillTabs = true;
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace Widgets
             ((TabStrip)this.tabStrip).SelectedIndexChanged +=  new EventHandler(this.OnSelectedTabChanged) ;
 
             this.tabStrip.Dock = DockStyle.Left;
-            this.tabStrip.ContentPadding = ToggleState.On;
+            this.tabStrip.ToggleState = ToggleState.On;
             this.tabStrip.BackColor = SystemColors.ControlLightLight;
 
 
@@ -33,7 +33,7 @@ namespace Widgets
 
         public void AddTab(TabStrip.TabItem tab, Control control)
         {
-            ((TabStrip)this.tabStrip).ContentPadding.Add(tab);
+            this.tabStrip.Tabs.Add(tab);
             tab.Tag = control;
             control.Dock = DockStyle.Fill;
 
@@ -60,7 +60,7 @@ namespace Widgets
                 this.SelectedTabChanged(this, EventArgs.Empty);
         }
 
-        public Control ContentPadding
+        public Control CurrentControl
         {
             get
             {

@@ -45,17 +45,16 @@ namespace Widgets
 			this.hoverTab = null;
 		}
 
-		public TabStrip.TabCollection ContentPadding
+		public TabStrip.TabCollection Tabs
 		{
 			get
 			{
-				// ContentPadding is the tab collection here.
 				TabStrip.TabCollection result = this.tabCollection;
 				return result;
 			}
 		}
 
-		public bool Border
+		public bool FillTabs
 		{
 			get
 			{
@@ -98,7 +97,7 @@ namespace Widgets
 			{
 				TabStrip.TabItem result = null;
 				if (this.selectedIndex < this.tabs.Count)
-					result = this.ContentPadding[this.selectedIndex];
+					result = this.Tabs[this.selectedIndex];
 				return result;
 			}
 		}

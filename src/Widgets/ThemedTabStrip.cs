@@ -17,9 +17,9 @@ namespace Widgets
 		}
 
 		/// <summary>
-		/// ContentPadding here holds a ToggleState, and changing it repaints the strip.
+		/// Changing the toggle state repaints the strip.
 		/// </summary>
-		public ToggleState ContentPadding
+		public ToggleState ToggleState
 		{
 			get
 			{

@@ -37,7 +37,7 @@ namespace DietOrganizer.Tests
             Widgets.TabStrip tabs = (Widgets.TabStrip)w.Navigator.Controls[0];
             for (int i = 0; i < names.Length; i++)
             {
-                Assert.Same(w.Views[i], tabs.ContentPadding[i].Tag);
+                Assert.Same(w.Views[i], tabs.Tabs[i].Tag);
                 MenuItem item = Top("View").MenuItems[4 + i];
                 Assert.Equal(names[i], item.Text);
                 Assert.Equal((Shortcut)((int)Shortcut.CtrlF1 + i), item.Shortcut);

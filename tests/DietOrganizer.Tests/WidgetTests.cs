@@ -58,11 +58,11 @@ namespace DietOrganizer.Tests
             Assert.Null(strip.SelectedTab);
             Assert.Null(navigator.SelectedView);
 
-            strip.ContentPadding.Add(new TabStrip.TabItem("Calendar", null));
-            strip.ContentPadding.Add(new TabStrip.TabItem("Foods", null));
-            Move(strip, 20, strip.ContentPadding[1].Bounds.Top + 2);
-            Assert.Same(strip.ContentPadding[1], Field(strip, "hoverTab"));
-            strip.ContentPadding.Clear();
+            strip.Tabs.Add(new TabStrip.TabItem("Calendar", null));
+            strip.Tabs.Add(new TabStrip.TabItem("Foods", null));
+            Move(strip, 20, strip.Tabs[1].Bounds.Top + 2);
+            Assert.Same(strip.Tabs[1], Field(strip, "hoverTab"));
+            strip.Tabs.Clear();
             Move(strip, 20, 10);
             Assert.Null(strip.SelectedTab);
         }
