@@ -118,7 +118,7 @@ namespace ChartControls {
 		/// </summary>
 		private void MyInitializeComponent() {
 			m_chartPanel.TooltipFormatter = new Widgets.LabelFormatter(GetTooltip);
-			m_chartPanel.Border = true;
+			m_chartPanel.ShowTooltips = true;
 
 			m_selectionList.Items.Add(new SumSeries("Calories by Source", this));
 			m_selectionList.Items.Add(new PercentageSeries("Calories by Meal", this));

@@ -189,7 +189,7 @@ namespace ChartControls {
 
 		public ChartArea CurrentChart {
 			get {
-				return m_chartPanel.ContentPadding;
+				return m_chartPanel.Chart;
 			}
 		}
 		public DateRangePanel Settings {

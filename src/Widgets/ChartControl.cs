@@ -17,15 +17,15 @@ public partial class ChartControl : FramedControl, IActionHandler {
   private bool showTooltips;
 
   /// <summary>
-  /// Hides the base padding property and exposes the chart data, read-only.
+  /// The chart data, read-only.
   /// </summary>
-  public new ChartArea ContentPadding {
+  public ChartArea Chart {
     get {
       return chartData;
     }
   }
 
-  public new bool Border {
+  public bool ShowTooltips {
     get {
       return showTooltips;
     }
@@ -113,7 +113,7 @@ public partial class ChartControl : FramedControl, IActionHandler {
       HtmlBrowser sr = new HtmlBrowser();
       int start = AppHost.Config.GetInt(Setting.Setting08);
       int end = AppHost.Config.GetInt(Setting.Setting09);
-      string chd = this.ContentPadding.GetChartParameters(start,end);
+      string chd = this.Chart.GetChartParameters(start,end);
       string url = String.Format(AppHost.GetString("CHART"),"DietOrganizer",chd);
       sr.OpenUrl(url,true);
       break;

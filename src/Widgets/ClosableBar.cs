@@ -31,12 +31,11 @@ namespace Widgets
 			this.closeButton.SetPaintHandler(new PaintBorderHandler(this.DrawCloseGlyph));
 			base.Controls.Add(this.closeButton);
 			base.ContentPadding = new Insets(2, 2, 2, 2);
-			// ContentPadding here means showing the close button, not the inherited insets.
-			this.ContentPadding = true;
+			this.ShowClose = true;
 			this.toolTip.SetToolTip(this.closeButton, "Close");
 		}
 
-		public bool ContentPadding
+		public bool ShowClose
 		{
 			get
 			{

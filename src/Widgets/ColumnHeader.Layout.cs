@@ -31,7 +31,7 @@ namespace Widgets {
 				base.Recalculate();
 				return;
 			}
-			int height = Font.Height + HEADER_CONST_WIDTH + 2 + ((FramedControl)this).ContentPadding.VerticalTotal;
+			int height = Font.Height + HEADER_CONST_WIDTH + 2 + ContentPadding.VerticalTotal;
 			int x = 0;
 			for (int i = 0; i < columns.Count; i++) {
 				Column column = (Column)columns[i];

@@ -22,17 +22,17 @@ public partial class DropDownBox:FramedControl {
     Leave += new EventHandler(HideDropDown);
     Controls.Add(editor);
     Controls.Add(button);
-    ((FramedControl)this).ContentPadding = new Insets(2,2,2,2);
+    ContentPadding = new Insets(2,2,2,2);
     BackColor = SystemColors.Window;
     editor.BackColor = SystemColors.Window;
-    Height = editor.Height + ((FramedControl)this).ContentPadding.VerticalTotal;
+    Height = editor.Height + ContentPadding.VerticalTotal;
     TabStop = false;
   }
 
   /// <summary>
-  /// Hides the base padding property as an event that subscribes to the button's Click.
+  /// Subscribes to the button's Click.
   /// </summary>
-  public new event EventHandler ContentPadding {
+  public event EventHandler ButtonClick {
     add {
       button.Click += value;
     }
@@ -41,7 +41,7 @@ public partial class DropDownBox:FramedControl {
     }
   }
 
-  public new ImageButton Border {
+  public ImageButton Button {
     get {
       return button;
     }
@@ -94,16 +94,16 @@ public partial class DropDownBox:FramedControl {
     // The button is one scroll bar wide, on the right inside the insets; the editor fills the
     // space to its left.
     button.Bounds = new Rectangle(
-      ClientRectangle.Right-button.Width-((FramedControl)this).ContentPadding.Right,
-      ((FramedControl)this).ContentPadding.Top,
+      ClientRectangle.Right-button.Width-ContentPadding.Right,
+      ContentPadding.Top,
       SystemInformation.VerticalScrollBarWidth,
-      ClientRectangle.Height-((FramedControl)this).ContentPadding.VerticalTotal
+      ClientRectangle.Height-ContentPadding.VerticalTotal
     );
     editor.Bounds = new Rectangle(
-      ((FramedControl)this).ContentPadding.Left,
-      ((FramedControl)this).ContentPadding.Top,
-      button.Left-((FramedControl)this).ContentPadding.Left,
-      ClientRectangle.Height-((FramedControl)this).ContentPadding.VerticalTotal
+      ContentPadding.Left,
+      ContentPadding.Top,
+      button.Left-ContentPadding.Left,
+      ClientRectangle.Height-ContentPadding.VerticalTotal
     );
     // Called last so the repaint follows the new bounds.
     base.Recalculate();

@@ -86,7 +86,7 @@ public partial class NutritionChartForm
  PlotGroup plot = new PlotGroup(yAxis, new BarRenderer2());
  plot.AddDataSet(energySeries);
 
- ChartArea chart = chartPanel.ContentPadding;
+ ChartArea chart = chartPanel.Chart;
  chart.Title = "Calories";
  chart.Axis = xAxis;
  chart.ClearPlots();
@@ -106,7 +106,7 @@ public partial class NutritionChartForm
   else
    energySeries.AddPoint(day, entry.Targets.TotalValues[Nutrient.Calories]);
   }
- chartPanel.ContentPadding.LayoutRanges();
+ chartPanel.Chart.LayoutRanges();
  chartPanel.Invalidate();
  }
 }

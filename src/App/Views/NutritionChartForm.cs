@@ -113,7 +113,7 @@ public partial class NutritionChartForm : Form
 
  {
  // RenderToTempFile returns the image file's path, placed straight into the img tag.
- string img = chartPanel.ContentPadding.RenderToTempFile(600, 400);
+ string img = chartPanel.Chart.RenderToTempFile(600, 400);
 
  string table = "<H1>First chart</H1>" +
   "<img src=\"" + img + "\">";
@@ -138,7 +138,7 @@ public partial class NutritionChartForm : Form
  BrowserViews.HtmlBrowser viewer = new BrowserViews.HtmlBrowser()
   ;
 
- string img = chartPanel.ContentPadding.RenderToTempFile(600, 400);
+ string img = chartPanel.Chart.RenderToTempFile(600, 400);
 
  string table = "<H1>First chart</H1>" +
   "<img src=\"" + img + "\">";
