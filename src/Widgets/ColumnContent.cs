@@ -9,8 +9,8 @@ namespace Widgets
 	{
 		public string Caption;
 		public Image IconImage;
-		public SortDirection VerticalAlign;
-		public SortDirection HorizontalAlign;
+		public Alignment VerticalAlign;
+		public Alignment HorizontalAlign;
 		public Period FitMode;
 
 		public string Text
@@ -25,7 +25,7 @@ namespace Widgets
          set { IconImage = value; }
 		}
 
-		public ColumnContent(string text, Image image, SortDirection vAlign, SortDirection hAlign)
+		public ColumnContent(string text, Image image, Alignment vAlign, Alignment hAlign)
 		{
 			Caption = text;
 			IconImage = image;
@@ -42,18 +42,17 @@ namespace Widgets
 		}
 
 		/// <summary>
-		/// The shorter constructors default both alignments to SortDirection.Descending, which
-		/// AlignOffset treats as centered.
+		/// The shorter constructors centre both alignments.
 		/// </summary>
-		public ColumnContent(string text, Image image) : this(text, image, SortDirection.Descending, SortDirection.Descending)
+		public ColumnContent(string text, Image image) : this(text, image, Alignment.Center, Alignment.Center)
 		{
 		}
 
-		public ColumnContent(string text) : this(text, null, SortDirection.Descending, SortDirection.Descending)
+		public ColumnContent(string text) : this(text, null, Alignment.Center, Alignment.Center)
 		{
 		}
 
-		public ColumnContent(Image image) : this(null, image, SortDirection.Descending, SortDirection.Descending)
+		public ColumnContent(Image image) : this(null, image, Alignment.Center, Alignment.Center)
 		{
 		}
 	}

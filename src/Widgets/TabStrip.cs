@@ -211,7 +211,7 @@ namespace Widgets
 					f.FormatFlags = StringFormatFlags.NoWrap;
 					f.Trimming = StringTrimming.EllipsisCharacter;
 					f.LineAlignment = StringAlignment.Center;
-					f.Alignment = (tab.label.HorizontalAlign == SortDirection.Descending) ? StringAlignment.Center : StringAlignment.Near;
+					f.Alignment = (tab.label.HorizontalAlign == Alignment.Center) ? StringAlignment.Center : StringAlignment.Near;
 					using (Brush brush = new SolidBrush(textColor))
 						g.DrawString(tab.label.Text, this.Font, brush, r, f);
 				}
@@ -239,7 +239,7 @@ namespace Widgets
 			{
 			}
 
-			public TabItem(string text, Image image) : this(new ColumnContent(text, image, SortDirection.Descending, SortDirection.Ascending))
+			public TabItem(string text, Image image) : this(new ColumnContent(text, image, Alignment.Center, Alignment.Near))
 			{
 			}
 

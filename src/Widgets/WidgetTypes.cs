@@ -23,14 +23,14 @@ namespace Widgets
     Largest = 4,
   }
 
-  public enum SortDirection
+  /// <summary>
+  /// Where a child goes inside its parent along one axis: at the start, centred, or at the end.
+  /// </summary>
+  public enum Alignment
   {
-    Ascending = 0,
-    Descending = 1,
-    /// <summary>
-    /// Neutral means no sort order.
-    /// </summary>
-    Neutral = 2,
+    Near = 0,
+    Center = 1,
+    Far = 2,
   }
 
   public enum Period
