@@ -51,7 +51,7 @@ namespace Widgets
 		/// </summary>
 		public void SelectPeriod(DateRange range)
 		{
-			currCalendar = range;
+			currRange = range;
 			DateTime now = DateTime.Now;
 			DateTime start = now;
 			DateTime end = now;

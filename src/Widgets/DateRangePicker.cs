@@ -13,15 +13,15 @@ namespace Widgets
 		protected CultureInfo Culture;
 		protected DateTimeFormatInfo DateFormat;
 		private DateTime currFromDate; // Start date of selected period.
-		private DateTime currFirstTargetGridDate; // First day of the week containing the start date.
-		private DateTime currFirstResultGridDate; // First day of the month containing the start date.
+		private DateTime currFirstWeekGridDate; // First day of the week containing the start date.
+		private DateTime currFirstMonthGridDate; // First day of the month containing the start date.
 		private DateTime currToDate; // End date of selected period.
       /// <summary>
       /// Set while SetRange writes the pickers, so the ValueChanged handlers it triggers return
       /// early instead of calling SetRange again.
       /// </summary>
       private bool ignoreDateChanges;
-      private DateRange currCalendar;
+      private DateRange currRange;
 		private System.ComponentModel.Container components = null;
 
 		public DateRangePicker()
@@ -52,7 +52,7 @@ namespace Widgets
 
 		private void RefreshSelection()
 		{
-			SelectPeriod(currCalendar);
+			SelectPeriod(currRange);
 		}
 
 
@@ -73,15 +73,15 @@ namespace Widgets
 			dateTimePickerCurrFrom.Value = currFromDate;
 			dateTimePickerCurrTo.Value = currToDate;
 
-			currFirstTargetGridDate = currFromDate;
+			currFirstWeekGridDate = currFromDate;
 			// Walks back at most six days to the culture's first day of week, e.g. a Wednesday
 			// start with Monday first gives the Monday two days earlier.
-			while (currFirstTargetGridDate.DayOfWeek != DateFormat.FirstDayOfWeek) {
-				currFirstTargetGridDate = currFirstTargetGridDate.AddDays(-1);
+			while (currFirstWeekGridDate.DayOfWeek != DateFormat.FirstDayOfWeek) {
+				currFirstWeekGridDate = currFirstWeekGridDate.AddDays(-1);
 			}
 
          // Subtracting Day - 1 gives the first of the month: the 17th goes back 16 days.
-         currFirstResultGridDate = currFromDate.AddDays(-(currFromDate.Day - 1));
+         currFirstMonthGridDate = currFromDate.AddDays(-(currFromDate.Day - 1));
          ignoreDateChanges = false;
 		}
 
@@ -94,7 +94,7 @@ namespace Widgets
 				}
 
 				// In single-date mode both ends follow the start picker.
-				if (currCalendar == DateRange.SelectDate) {
+				if (currRange == DateRange.SelectDate) {
 					SetRange(dateTimePickerCurrFrom.Value, dateTimePickerCurrFrom.Value);
 				}
 				else {
@@ -125,12 +125,12 @@ namespace Widgets
 
 		public DateTime FirstVisibleDay
 		{
-         get { return currFirstTargetGridDate; }
+         get { return currFirstWeekGridDate; }
 		}
 
 		public DateTime MonthStart
 		{
-         get { return currFirstResultGridDate; }
+         get { return currFirstMonthGridDate; }
 		}
 
       public DateTime SelectionEnd
