@@ -7,13 +7,13 @@ namespace Controls {
 	public partial class ViewHostPanel : Panel {
 		public void BindView(Core.View view) {
 			// Unsubscribing first keeps repeated binds from adding the handler twice.
-			workbook.SelectedIndexChanged -= new EventHandler(this.OnHostClicked);
-			workbook.SelectedIndex = view.Order;
-			workbook.SelectedIndexChanged += new EventHandler(this.OnHostClicked);
+			tabStrip.SelectedIndexChanged -= new EventHandler(this.OnHostClicked);
+			tabStrip.SelectedIndex = view.Order;
+			tabStrip.SelectedIndexChanged += new EventHandler(this.OnHostClicked);
 		}
 
 		public void OnHostClicked(object sender, EventArgs args) {
-			AppHost.MainWindow.SelectView((Core.View)workbook.SelectedTab.Tag);
+			AppHost.MainWindow.SelectView((Core.View)tabStrip.SelectedTab.Tag);
 		}
 
 		public void HidePanel(object sender, EventArgs args) {

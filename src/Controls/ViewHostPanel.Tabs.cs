@@ -9,26 +9,26 @@ namespace Controls {
 	/// The navigator: one tab per view, in view order; a click activates that view.
 	/// </summary>
 	public partial class ViewHostPanel {
-		private Widgets.TabStrip workbook;
+		private Widgets.TabStrip tabStrip;
 
 		public ViewHostPanel() {
-			workbook = new Widgets.TabStrip();
-			workbook.Dock = DockStyle.Fill;
+			tabStrip = new Widgets.TabStrip();
+			tabStrip.Dock = DockStyle.Fill;
 			this.Width = 110;
-			this.Controls.Add(workbook);
+			this.Controls.Add(tabStrip);
 		}
 
 		public void SetViews(ArrayList views) {
-			workbook.Tabs.Clear();
+			tabStrip.Tabs.Clear();
 			Core.View[] ordered = new Core.View[views.Count];
 			foreach (Core.View view in views)
 				ordered[view.Order] = view;
 			foreach (Core.View view in ordered) {
 				Widgets.TabStrip.TabItem item = new Widgets.TabStrip.TabItem(view.Caption, view.Icon);
 				item.Tag = view;
-				workbook.Tabs.Add(item);
+				tabStrip.Tabs.Add(item);
 			}
-			workbook.SelectedIndexChanged += new EventHandler(this.OnHostClicked);
+			tabStrip.SelectedIndexChanged += new EventHandler(this.OnHostClicked);
 		}
 
 		/// <summary>
@@ -36,9 +36,9 @@ namespace Controls {
 		/// </summary>
 		public Core.View SelectedView {
 			get {
-				if (workbook.Tabs.Count == 0)
+				if (tabStrip.Tabs.Count == 0)
 					return null;
-				return (Core.View)workbook.SelectedTab.Tag;
+				return (Core.View)tabStrip.SelectedTab.Tag;
 			}
 		}
 	}
