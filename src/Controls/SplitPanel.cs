@@ -65,8 +65,7 @@ namespace Controls
         {
             get
             {
-                Control result = this.navigatorHeader;
-                return result;
+                return this.navigatorHeader;
             }
         }
 
@@ -77,8 +76,7 @@ namespace Controls
         {
             get
             {
-                Control result = this.contentHeader;
-                return result;
+                return this.contentHeader;
             }
         }
 
@@ -89,8 +87,7 @@ namespace Controls
         {
             get
             {
-                Panel result = this.headerPanel;
-                return result;
+                return this.headerPanel;
             }
         }
 
@@ -101,8 +98,7 @@ namespace Controls
         {
             get
             {
-                Control result = this.navigator;
-                return result;
+                return this.navigator;
             }
             set
             {
@@ -134,8 +130,7 @@ namespace Controls
         {
             get
             {
-                Control result = this.content;
-                return result;
+                return this.content;
             }
             set
             {

@@ -18,8 +18,8 @@ namespace Widgets
             if (e.Button is ActionToolBarButton)
             {
                 ActionToolBarButton button = (ActionToolBarButton)e.Button;
-                if (button.Action.IsActionEnabled((object)this, button.CommandId, button.Tag))
-                   button.Action.DoAction((object)this, button.CommandId, button.Tag);
+                if (button.Action.IsActionEnabled(this, button.CommandId, button.Tag))
+                   button.Action.DoAction(this, button.CommandId, button.Tag);
             }
 
             // Ordinary ButtonClick subscribers still fire for every button, enabled or not.

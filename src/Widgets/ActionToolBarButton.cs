@@ -23,8 +23,7 @@ namespace Widgets
         {
             get
             {
-                bool result = this.selected;
-                return result;
+                return this.selected;
             }
             set
             {
@@ -36,8 +35,7 @@ namespace Widgets
         {
             get
             {
-                Core.ActionId result = this.commandId;
-                return result;
+                return this.commandId;
             }
         }
 
@@ -45,8 +43,7 @@ namespace Widgets
         {
             get
             {
-                Core.IActionHandler result = this.handler;
-                return result;
+                return this.handler;
             }
         }
 

@@ -279,8 +279,7 @@ public class CalendarView: FramedControl {
     // insets.
     int w = 16+dw*7+ContentPadding.HorizontalTotal;
     int h = 16+Font.Height*6+headerHeight+ContentPadding.VerticalTotal;
-    Size res = new Size(w,h);
-    return res;
+    return new Size(w,h);
   }
 
   protected int MeasureMaxWidth( string[] days, Font font ) {
@@ -322,8 +321,7 @@ public class CalendarView: FramedControl {
   }
 
   protected override bool IsInputChar( char charCode ) {
-    bool res = true;
-    return res;
+    return true;
   }
 
   public void HandleKeyDown( KeyEventArgs e ) {

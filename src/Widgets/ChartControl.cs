@@ -126,13 +126,11 @@ public partial class ChartControl : FramedControl, IActionHandler {
   /// Every action stays enabled and unchecked.
   /// </summary>
   public bool IsActionEnabled( Object sender, ActionId id, Object tag ) {
-    bool enabled = true;
-    return enabled;
+    return true;
   }
 
   public bool IsActionChecked( Object sender, ActionId id, Object tag ) {
-    bool chk = false;
-    return chk;
+    return false;
   }
 }
 }

@@ -39,8 +39,7 @@ namespace Widgets
 		{
 			get
 			{
-				bool result = this.showClose;
-				return result;
+				return this.showClose;
 			}
 			set
 			{

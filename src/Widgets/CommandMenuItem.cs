@@ -23,8 +23,7 @@ namespace Widgets
 		{
 			get
 			{
-				ActionId result = this.commandId;
-				return result;
+				return this.commandId;
 			}
 			set
 			{
@@ -36,8 +35,7 @@ namespace Widgets
 		{
 			get
 			{
-				object result = this.commandTag;
-				return result;
+				return this.commandTag;
 			}
 			set
 			{
@@ -49,8 +47,7 @@ namespace Widgets
 		{
 			get
 			{
-				IActionHandler result = this.handler;
-				return result;
+				return this.handler;
 			}
 			set
 			{

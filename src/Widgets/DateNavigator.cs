@@ -106,11 +106,10 @@ public class DateNavigator : FramedControl {
 
   public Size ComputeSize() {
     Size sz = calendar.ComputeSize();
-    Size res = new Size(
+    return new Size(
       sz.Width+ContentPadding.HorizontalTotal,
       sz.Height+yearPanel.Height+todayButton.Height+8+ContentPadding.VerticalTotal
     );
-    return res;
   }
 
   protected override void OnPaintCenter( Graphics g, Rectangle rect ) {

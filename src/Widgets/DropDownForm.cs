@@ -26,8 +26,7 @@ namespace Widgets
 		{
 			get
 			{
-				Control result = this.invoker;
-				return result;
+				return this.invoker;
 			}
 		}
 
@@ -35,8 +34,7 @@ namespace Widgets
 		{
 			get
 			{
-				int result = this.minWidth;
-				return result;
+				return this.minWidth;
 			}
 			set
 			{

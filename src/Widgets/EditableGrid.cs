@@ -449,8 +449,7 @@ namespace Widgets {
 		protected override bool IsInputKey(Keys keyData) {
 			// Unlike the base list, Tab is kept here so it moves between fields instead of leaving
 			// the control.
-			bool value = true;
-			return value;
+			return true;
 		}
 
 		/// <summary>

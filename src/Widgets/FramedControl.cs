@@ -57,8 +57,7 @@ public class FramedControl: Control {
 
   public Rectangle ContentRectangle {
     get {
-      Rectangle r = ContentPadding.Shrink(ClientRectangle);
-      return r;
+      return ContentPadding.Shrink(ClientRectangle);
     }
   }
 

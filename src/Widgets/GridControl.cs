@@ -26,8 +26,7 @@ namespace Widgets
 		{
 			get
 			{
-				ColumnHeader result = this.columns;
-				return result;
+				return this.columns;
 			}
 			set
 			{
@@ -39,8 +38,7 @@ namespace Widgets
 		{
 			get
 			{
-				ArrayList result = this.rows;
-				return result;
+				return this.rows;
 			}
 		}
 
@@ -125,8 +123,7 @@ namespace Widgets
 		public override int GetFieldCount(int type)
 		{
 			GridControl.GridRow row = (GridControl.GridRow)this.rows[type];
-			int result = row.Fields.Count;
-			return result;
+			return row.Fields.Count;
 		}
 
 		/// <summary>
@@ -219,8 +216,7 @@ namespace Widgets
 
 		public override bool ValidateEdit()
 		{
-			bool result = true;
-			return result;
+			return true;
 		}
 
 		public override void EndEdit()
@@ -261,8 +257,7 @@ namespace Widgets
 			{
 				get
 				{
-					int result = this.rowType;
-					return result;
+					return this.rowType;
 				}
 				set
 				{
@@ -274,8 +269,7 @@ namespace Widgets
 			{
 				get
 				{
-					int result = this.height;
-					return result;
+					return this.height;
 				}
 				set
 				{
@@ -287,8 +281,7 @@ namespace Widgets
 			{
 				get
 				{
-					GridControl.GridRow.CellList result = this.cellList;
-					return result;
+					return this.cellList;
 				}
 			}
 
@@ -296,8 +289,7 @@ namespace Widgets
 			{
 				get
 				{
-					GridControl.GridRow.FieldList result = this.fieldList;
-					return result;
+					return this.fieldList;
 				}
 			}
 
@@ -314,8 +306,7 @@ namespace Widgets
 				{
 					get
 					{
-						int result = this.owner.cells.Count;
-						return result;
+						return this.owner.cells.Count;
 					}
 				}
 
@@ -331,8 +322,7 @@ namespace Widgets
 
 				public IEnumerator GetEnumerator()
 				{
-					IEnumerator result = this.owner.cells.GetEnumerator();
-					return result;
+					return this.owner.cells.GetEnumerator();
 				}
 			}
 
@@ -349,8 +339,7 @@ namespace Widgets
 				{
 					get
 					{
-						int result = this.owner.fields.Count;
-						return result;
+						return this.owner.fields.Count;
 					}
 				}
 
@@ -372,16 +361,14 @@ namespace Widgets
 
 				public IEnumerator GetEnumerator()
 				{
-					IEnumerator result = this.owner.fields.GetEnumerator();
-					return result;
+					return this.owner.fields.GetEnumerator();
 				}
 
 				public EditableGrid.EditField this[int index]
 				{
 					get
 					{
-						EditableGrid.EditField result = (EditableGrid.EditField)this.owner.fields[index];
-						return result;
+						return (EditableGrid.EditField)this.owner.fields[index];
 					}
 				}
 			}
@@ -428,8 +415,7 @@ namespace Widgets
 			{
 				get
 				{
-					int result = this.startColumn;
-					return result;
+					return this.startColumn;
 				}
 				set
 				{
@@ -441,8 +427,7 @@ namespace Widgets
 			{
 				get
 				{
-					int result = this.endColumn;
-					return result;
+					return this.endColumn;
 				}
 				set
 				{
@@ -476,8 +461,7 @@ namespace Widgets
 			{
 				get
 				{
-					Setting result = this.property;
-					return result;
+					return this.property;
 				}
 				set
 				{
@@ -489,8 +473,7 @@ namespace Widgets
 			{
 				get
 				{
-					EditableGrid.EditField result = this.field;
-					return result;
+					return this.field;
 				}
 				set
 				{
@@ -502,8 +485,7 @@ namespace Widgets
 			{
 				get
 				{
-					Rectangle result = this.bounds;
-					return result;
+					return this.bounds;
 				}
 				set
 				{
@@ -515,8 +497,7 @@ namespace Widgets
 			{
 				get
 				{
-					object result = this.tag;
-					return result;
+					return this.tag;
 				}
 				set
 				{

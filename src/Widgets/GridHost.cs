@@ -14,8 +14,7 @@ namespace Widgets
 		{
 			get
 			{
-				GridControl result = this.grid;
-				return result;
+				return this.grid;
 			}
 		}
 
@@ -23,8 +22,7 @@ namespace Widgets
 		{
 			get
 			{
-				ScrollPanel result = this.scrollPanel;
-				return result;
+				return this.scrollPanel;
 			}
 		}
 
@@ -35,8 +33,7 @@ namespace Widgets
 		{
 			get
 			{
-				ColumnHeader result = this.grid.Columns;
-				return result;
+				return this.grid.Columns;
 			}
 		}
 

@@ -28,8 +28,7 @@ namespace Widgets
         {
             get
             {
-                RestrictedTextBox result = this.textBox;
-                return result;
+                return this.textBox;
             }
         }
 
@@ -37,8 +36,7 @@ namespace Widgets
         {
             get
             {
-                bool result = this.autoHeight;
-                return result;
+                return this.autoHeight;
             }
             set
             {

@@ -28,8 +28,7 @@ namespace Widgets
 				{
 					PopupTracker.instance = new PopupTracker();
 				}
-				PopupTracker result = PopupTracker.instance;
-				return result;
+				return PopupTracker.instance;
 			}
 		}
 	}

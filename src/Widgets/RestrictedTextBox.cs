@@ -15,8 +15,7 @@ namespace Widgets
 		{
 			get
 			{
-				string result = this.allowedChars;
-				return result;
+				return this.allowedChars;
 			}
 			set
 			{
@@ -28,8 +27,7 @@ namespace Widgets
 		{
 			get
 			{
-				bool result = this.allowAll;
-				return result;
+				return this.allowAll;
 			}
 			set
 			{
@@ -41,8 +39,7 @@ namespace Widgets
 		{
 			get
 			{
-				Keys[] result = this.passThroughKeys;
-				return result;
+				return this.passThroughKeys;
 			}
 			set
 			{
@@ -90,8 +87,7 @@ namespace Widgets
 						// Matches are exact, so modifier combinations must be listed separately.
 						if (keyData == keys)
 						{
-							result = true;
-							return result;
+							return true;
 						}
 						i++;
 					}

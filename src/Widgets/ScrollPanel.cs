@@ -30,8 +30,7 @@ namespace Widgets
 		{
 			get
 			{
-				VScrollBar result = this.vScrollBar;
-				return result;
+				return this.vScrollBar;
 			}
 		}
 
@@ -39,8 +38,7 @@ namespace Widgets
 		{
 			get
 			{
-				HScrollBar result = this.hScrollBar;
-				return result;
+				return this.hScrollBar;
 			}
 		}
 
@@ -254,8 +252,7 @@ namespace Widgets
 		{
 			get
 			{
-				Point result = new Point(-this.content.Left, -this.content.Top);
-				return result;
+				return new Point(-this.content.Left, -this.content.Top);
 			}
 		}
 
@@ -263,8 +260,7 @@ namespace Widgets
 		{
 			get
 			{
-				Size result = this.viewport.Size;
-				return result;
+				return this.viewport.Size;
 			}
 		}
 
@@ -272,8 +268,7 @@ namespace Widgets
 		{
 			get
 			{
-				Rectangle result = new Rectangle(this.ScrollOffset, this.ViewportSize);
-				return result;
+				return new Rectangle(this.ScrollOffset, this.ViewportSize);
 			}
 		}
 
@@ -281,8 +276,7 @@ namespace Widgets
 		{
 			get
 			{
-				Size result = this.content.Size;
-				return result;
+				return this.content.Size;
 			}
 		}
 

@@ -15,7 +15,7 @@ namespace Widgets
         public TabContainer()
         {
             this.tabStrip = new ThemedTabStrip();
-            ((TabStrip)this.tabStrip).SelectedIndexChanged +=  new EventHandler(this.OnSelectedTabChanged) ;
+            this.tabStrip.SelectedIndexChanged +=  new EventHandler(this.OnSelectedTabChanged) ;
 
             this.tabStrip.Dock = DockStyle.Left;
             this.tabStrip.ToggleState = ToggleState.On;
@@ -47,7 +47,7 @@ namespace Widgets
 
         private void OnSelectedTabChanged(object sender, EventArgs args)
         {
-            bool result = this.tabStrip.Focus();
+            this.tabStrip.Focus();
             // Only one page control is parented at a time; the previous one is detached, not
             // disposed.
             this.contentPanel.Controls.Clear();
@@ -64,8 +64,7 @@ namespace Widgets
         {
             get
             {
-                Control result = this.currentControl;
-                return result;
+                return this.currentControl;
             }
         }
 

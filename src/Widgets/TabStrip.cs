@@ -49,8 +49,7 @@ namespace Widgets
 		{
 			get
 			{
-				TabStrip.TabCollection result = this.tabCollection;
-				return result;
+				return this.tabCollection;
 			}
 		}
 
@@ -58,8 +57,7 @@ namespace Widgets
 		{
 			get
 			{
-				bool result = this.fillTabs;
-				return result;
+				return this.fillTabs;
 			}
 			set
 			{
@@ -71,8 +69,7 @@ namespace Widgets
 		{
 			get
 			{
-				int result = this.selectedIndex;
-				return result;
+				return this.selectedIndex;
 			}
 			// Setting the same index does nothing. There is no range check; SelectedTab is null
 			// while the index is past the last tab.
@@ -251,8 +248,7 @@ namespace Widgets
 			{
 				get
 				{
-					object result = this.tag;
-					return result;
+					return this.tag;
 				}
 				set
 				{
@@ -264,8 +260,7 @@ namespace Widgets
 			{
 				get
 				{
-					ColumnContent result = this.label;
-					return result;
+					return this.label;
 				}
 				set
 				{
@@ -277,8 +272,7 @@ namespace Widgets
 			{
 				get
 				{
-					int result = this.index;
-					return result;
+					return this.index;
 				}
 			}
 
@@ -286,8 +280,7 @@ namespace Widgets
 			{
 				get
 				{
-					Rectangle result = this.bounds;
-					return result;
+					return this.bounds;
 				}
 			}
 		}
@@ -309,8 +302,7 @@ namespace Widgets
 			{
 				get
 				{
-					int result = this.owner.tabs.Count;
-					return result;
+					return this.owner.tabs.Count;
 				}
 			}
 
@@ -345,8 +337,7 @@ namespace Widgets
 			{
 				get
 				{
-					TabStrip.TabItem result = (TabStrip.TabItem)this.owner.tabs[index];
-					return result;
+					return (TabStrip.TabItem)this.owner.tabs[index];
 				}
 				set
 				{
@@ -357,8 +348,7 @@ namespace Widgets
 
 			public IEnumerator GetEnumerator()
 			{
-				IEnumerator result = this.owner.tabs.GetEnumerator();
-				return result;
+				return this.owner.tabs.GetEnumerator();
 			}
 		}
 	}

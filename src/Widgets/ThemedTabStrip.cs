@@ -23,8 +23,7 @@ namespace Widgets
 		{
 			get
 			{
-				ToggleState result = this.toggleState;
-				return result;
+				return this.toggleState;
 			}
 			set
 			{
