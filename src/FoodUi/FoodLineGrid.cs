@@ -49,12 +49,12 @@ namespace FoodUi
 			Widgets.ColumnHeader.Column[] cols = new Widgets.ColumnHeader.Column[] {
 				new Widgets.ColumnHeader.Column("Meal", 76, true),
 				new Widgets.ColumnHeader.Column("Food", 220, true),
-				new Widgets.ColumnHeader.Column(new ColumnContent("Qty", null, SortDirection.Descending, SortDirection.Neutral), 48, true),
+				new Widgets.ColumnHeader.Column(new ColumnContent("Qty", null, Alignment.Center, Alignment.Far), 48, true),
 				new Widgets.ColumnHeader.Column("Unit", 64, true),
-				new Widgets.ColumnHeader.Column(new ColumnContent("Calories", null, SortDirection.Descending, SortDirection.Neutral), 60, true),
-				new Widgets.ColumnHeader.Column(new ColumnContent("Fat", null, SortDirection.Descending, SortDirection.Neutral), 50, true),
-				new Widgets.ColumnHeader.Column(new ColumnContent("Carbs", null, SortDirection.Descending, SortDirection.Neutral), 50, true),
-				new Widgets.ColumnHeader.Column(new ColumnContent("Protein", null, SortDirection.Descending, SortDirection.Neutral), 54, true)
+				new Widgets.ColumnHeader.Column(new ColumnContent("Calories", null, Alignment.Center, Alignment.Far), 60, true),
+				new Widgets.ColumnHeader.Column(new ColumnContent("Fat", null, Alignment.Center, Alignment.Far), 50, true),
+				new Widgets.ColumnHeader.Column(new ColumnContent("Carbs", null, Alignment.Center, Alignment.Far), 50, true),
+				new Widgets.ColumnHeader.Column(new ColumnContent("Protein", null, Alignment.Center, Alignment.Far), 54, true)
 			};
 			columns.Columns.AddRange(cols);
 
@@ -83,10 +83,10 @@ namespace FoodUi
 
 			textEditor = new InlineTextBox();
 			textEditor.Visible = false;
-			textEditor.ContentPadding.AllowedChars = "0123456789" + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-			textEditor.ContentPadding.PassThroughKeys = new Keys[] {
+			textEditor.TextBox.AllowedChars = "0123456789" + CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+			textEditor.TextBox.PassThroughKeys = new Keys[] {
 				Keys.Tab, Keys.Tab | Keys.Shift, Keys.Up, Keys.Down, Keys.Enter, Keys.Escape };
-			textEditor.ContentPadding.KeyDown += new KeyEventHandler(EditorKeyDown);
+			textEditor.TextBox.KeyDown += new KeyEventHandler(EditorKeyDown);
 
 			choiceEditor = new ChoiceEditor();
 			choiceEditor.Visible = false;
@@ -344,13 +344,13 @@ namespace FoodUi
 			FoodLine line = CurrentLine;
 			if (line == null || ActiveField == null || Editing)
 				return;
-			switch (ActiveField.RowType)
+			switch (ActiveField.FieldType)
 			{
 				case QuantityField:
 					textEditor.Font = Font;
-					textEditor.ContentPadding.Text = FormatNumber(line.Quantity, "0.##");
+					textEditor.TextBox.Text = FormatNumber(line.Quantity, "0.##");
 					ShowEditor(textEditor);
-					textEditor.ContentPadding.SelectAll();
+					textEditor.TextBox.SelectAll();
 					break;
 				case MealField:
 					if (AppHost.CurrentDocument == null)
@@ -373,10 +373,10 @@ namespace FoodUi
 		{
 			if (!Editing || ActiveField == null)
 				return true;
-			if (ActiveField.RowType == QuantityField)
+			if (ActiveField.FieldType == QuantityField)
 			{
 				float qty;
-				return ParseQuantity(textEditor.ContentPadding.Text, out qty);
+				return ParseQuantity(textEditor.TextBox.Text, out qty);
 			}
 			return choiceEditor.SelectedItem != null;
 		}
@@ -387,8 +387,8 @@ namespace FoodUi
 		public override void EndEdit()
 		{
 			FoodLine line = CurrentLine;
-			int field = ActiveField == null ? -1 : ActiveField.RowType;
-			string text = textEditor.ContentPadding.Text;
+			int field = ActiveField == null ? -1 : ActiveField.FieldType;
+			string text = textEditor.TextBox.Text;
 			object choice = choiceEditor.SelectedItem;
 			HideEditor();
 			if (line == null)
@@ -488,7 +488,7 @@ namespace FoodUi
 				r.Offset(row.Area.X, row.Area.Y);
 				r.Inflate(-3, 0);
 				ColumnContent header = columns.Columns[cell.StartColumn].Header;
-				style.Alignment = header.HorizontalAlign == SortDirection.Neutral ? StringAlignment.Far : StringAlignment.Near;
+				style.Alignment = header.HorizontalAlign == Alignment.Far ? StringAlignment.Far : StringAlignment.Near;
 				g.DrawString(text, font, brush, r, style);
 			}
 			if (font != Font)

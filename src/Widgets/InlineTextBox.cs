@@ -24,21 +24,19 @@ namespace Widgets
             this.textBox.Enter += new EventHandler(this.SelectAllOnEnter);
         }
 
-        public RestrictedTextBox ContentPadding
+        public RestrictedTextBox TextBox
         {
             get
             {
-                RestrictedTextBox result = this.textBox;
-                return result;
+                return this.textBox;
             }
         }
 
-        public bool Border
+        public bool AutoHeight
         {
             get
             {
-                bool result = this.autoHeight;
-                return result;
+                return this.autoHeight;
             }
             set
             {
@@ -94,7 +92,7 @@ namespace Widgets
 
         protected void SelectAllOnEnter(object sender, EventArgs e)
         {
-            this.ContentPadding.SelectAll();
+            this.TextBox.SelectAll();
         }
 
         protected override void OnBackColorChanged(EventArgs e)

@@ -26,21 +26,19 @@ namespace Widgets
 
 		private HScrollBar hScrollBar;
 
-		public VScrollBar ContentPadding
+		public VScrollBar VerticalScrollBar
 		{
 			get
 			{
-				VScrollBar result = this.vScrollBar;
-				return result;
+				return this.vScrollBar;
 			}
 		}
 
-		public HScrollBar Border
+		public HScrollBar HorizontalScrollBar
 		{
 			get
 			{
-				HScrollBar result = this.hScrollBar;
-				return result;
+				return this.hScrollBar;
 			}
 		}
 
@@ -170,7 +168,7 @@ namespace Widgets
 			{
 				this.vScrollBar.Visible = true;
 				this.vScrollBar.Location = new Point(clientRectangle.Width - vBarWidth - base.ContentPadding.Right, base.ContentPadding.Top);
-				this.vScrollBar.Size = new Size(vBarWidth, clientRectangle.Height - base.ContentPadding.NavBar - hBarHeight);
+				this.vScrollBar.Size = new Size(vBarWidth, clientRectangle.Height - base.ContentPadding.VerticalTotal - hBarHeight);
 			}
 			if (this.content.Width <= this.viewport.Width)
 			{
@@ -202,11 +200,11 @@ namespace Widgets
 			{
 				this.marginPanel.Visible = true;
 				this.marginPanel.Location = new Point(base.ContentPadding.Left, headerHeight + base.ContentPadding.Top);
-				this.marginPanel.Size = new Size(marginWidth, clientRectangle.Height - base.ContentPadding.NavBar - headerHeight - hBarHeight);
+				this.marginPanel.Size = new Size(marginWidth, clientRectangle.Height - base.ContentPadding.VerticalTotal - headerHeight - hBarHeight);
 			}
 			// The viewport fills what is left after the padding, header, margin and visible bars.
 			this.viewport.Location = new Point(marginWidth + base.ContentPadding.Left, headerHeight + base.ContentPadding.Top);
-			this.viewport.Size = new Size(clientRectangle.Width - base.ContentPadding.HorizontalTotal - marginWidth - vBarWidth, clientRectangle.Height - base.ContentPadding.NavBar - headerHeight - hBarHeight);
+			this.viewport.Size = new Size(clientRectangle.Width - base.ContentPadding.HorizontalTotal - marginWidth - vBarWidth, clientRectangle.Height - base.ContentPadding.VerticalTotal - headerHeight - hBarHeight);
 			this.UpdateScrollBars();
 		}
 
@@ -254,8 +252,7 @@ namespace Widgets
 		{
 			get
 			{
-				Point result = new Point(-this.content.Left, -this.content.Top);
-				return result;
+				return new Point(-this.content.Left, -this.content.Top);
 			}
 		}
 
@@ -263,8 +260,7 @@ namespace Widgets
 		{
 			get
 			{
-				Size result = this.viewport.Size;
-				return result;
+				return this.viewport.Size;
 			}
 		}
 
@@ -272,8 +268,7 @@ namespace Widgets
 		{
 			get
 			{
-				Rectangle result = new Rectangle(this.ScrollOffset, this.ViewportSize);
-				return result;
+				return new Rectangle(this.ScrollOffset, this.ViewportSize);
 			}
 		}
 
@@ -281,8 +276,7 @@ namespace Widgets
 		{
 			get
 			{
-				Size result = this.content.Size;
-				return result;
+				return this.content.Size;
 			}
 		}
 

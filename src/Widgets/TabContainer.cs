@@ -15,10 +15,10 @@ namespace Widgets
         public TabContainer()
         {
             this.tabStrip = new ThemedTabStrip();
-            ((TabStrip)this.tabStrip).SelectedIndexChanged +=  new EventHandler(this.OnSelectedTabChanged) ;
+            this.tabStrip.SelectedIndexChanged +=  new EventHandler(this.OnSelectedTabChanged) ;
 
             this.tabStrip.Dock = DockStyle.Left;
-            this.tabStrip.ContentPadding = ToggleState.On;
+            this.tabStrip.ToggleState = ToggleState.On;
             this.tabStrip.BackColor = SystemColors.ControlLightLight;
 
 
@@ -33,7 +33,7 @@ namespace Widgets
 
         public void AddTab(TabStrip.TabItem tab, Control control)
         {
-            ((TabStrip)this.tabStrip).ContentPadding.Add(tab);
+            this.tabStrip.Tabs.Add(tab);
             tab.Tag = control;
             control.Dock = DockStyle.Fill;
 
@@ -47,7 +47,7 @@ namespace Widgets
 
         private void OnSelectedTabChanged(object sender, EventArgs args)
         {
-            bool result = this.tabStrip.Focus();
+            this.tabStrip.Focus();
             // Only one page control is parented at a time; the previous one is detached, not
             // disposed.
             this.contentPanel.Controls.Clear();
@@ -60,12 +60,11 @@ namespace Widgets
                 this.SelectedTabChanged(this, EventArgs.Empty);
         }
 
-        public Control ContentPadding
+        public Control CurrentControl
         {
             get
             {
-                Control result = this.currentControl;
-                return result;
+                return this.currentControl;
             }
         }
 

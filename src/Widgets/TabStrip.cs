@@ -45,22 +45,19 @@ namespace Widgets
 			this.hoverTab = null;
 		}
 
-		public TabStrip.TabCollection ContentPadding
+		public TabStrip.TabCollection Tabs
 		{
 			get
 			{
-				// ContentPadding is the tab collection here.
-				TabStrip.TabCollection result = this.tabCollection;
-				return result;
+				return this.tabCollection;
 			}
 		}
 
-		public bool Border
+		public bool FillTabs
 		{
 			get
 			{
-				bool result = this.fillTabs;
-				return result;
+				return this.fillTabs;
 			}
 			set
 			{
@@ -72,8 +69,7 @@ namespace Widgets
 		{
 			get
 			{
-				int result = this.selectedIndex;
-				return result;
+				return this.selectedIndex;
 			}
 			// Setting the same index does nothing. There is no range check; SelectedTab is null
 			// while the index is past the last tab.
@@ -98,7 +94,7 @@ namespace Widgets
 			{
 				TabStrip.TabItem result = null;
 				if (this.selectedIndex < this.tabs.Count)
-					result = this.ContentPadding[this.selectedIndex];
+					result = this.Tabs[this.selectedIndex];
 				return result;
 			}
 		}
@@ -212,7 +208,7 @@ namespace Widgets
 					f.FormatFlags = StringFormatFlags.NoWrap;
 					f.Trimming = StringTrimming.EllipsisCharacter;
 					f.LineAlignment = StringAlignment.Center;
-					f.Alignment = (tab.label.HorizontalAlign == SortDirection.Descending) ? StringAlignment.Center : StringAlignment.Near;
+					f.Alignment = (tab.label.HorizontalAlign == Alignment.Center) ? StringAlignment.Center : StringAlignment.Near;
 					using (Brush brush = new SolidBrush(textColor))
 						g.DrawString(tab.label.Text, this.Font, brush, r, f);
 				}
@@ -240,7 +236,7 @@ namespace Widgets
 			{
 			}
 
-			public TabItem(string text, Image image) : this(new ColumnContent(text, image, SortDirection.Descending, SortDirection.Ascending))
+			public TabItem(string text, Image image) : this(new ColumnContent(text, image, Alignment.Center, Alignment.Near))
 			{
 			}
 
@@ -252,8 +248,7 @@ namespace Widgets
 			{
 				get
 				{
-					object result = this.tag;
-					return result;
+					return this.tag;
 				}
 				set
 				{
@@ -265,8 +260,7 @@ namespace Widgets
 			{
 				get
 				{
-					ColumnContent result = this.label;
-					return result;
+					return this.label;
 				}
 				set
 				{
@@ -278,8 +272,7 @@ namespace Widgets
 			{
 				get
 				{
-					int result = this.index;
-					return result;
+					return this.index;
 				}
 			}
 
@@ -287,8 +280,7 @@ namespace Widgets
 			{
 				get
 				{
-					Rectangle result = this.bounds;
-					return result;
+					return this.bounds;
 				}
 			}
 		}
@@ -310,8 +302,7 @@ namespace Widgets
 			{
 				get
 				{
-					int result = this.owner.tabs.Count;
-					return result;
+					return this.owner.tabs.Count;
 				}
 			}
 
@@ -346,8 +337,7 @@ namespace Widgets
 			{
 				get
 				{
-					TabStrip.TabItem result = (TabStrip.TabItem)this.owner.tabs[index];
-					return result;
+					return (TabStrip.TabItem)this.owner.tabs[index];
 				}
 				set
 				{
@@ -358,8 +348,7 @@ namespace Widgets
 
 			public IEnumerator GetEnumerator()
 			{
-				IEnumerator result = this.owner.tabs.GetEnumerator();
-				return result;
+				return this.owner.tabs.GetEnumerator();
 			}
 		}
 	}

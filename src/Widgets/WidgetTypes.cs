@@ -23,14 +23,14 @@ namespace Widgets
     Largest = 4,
   }
 
-  public enum SortDirection
+  /// <summary>
+  /// Where a child goes inside its parent along one axis: at the start, centred, or at the end.
+  /// </summary>
+  public enum Alignment
   {
-    Ascending = 0,
-    Descending = 1,
-    /// <summary>
-    /// Neutral means no sort order.
-    /// </summary>
-    Neutral = 2,
+    Near = 0,
+    Center = 1,
+    Far = 2,
   }
 
   public enum Period
@@ -56,9 +56,9 @@ namespace Widgets
     void PaintBorder(Graphics g, Rectangle r);
 
     /// <summary>
-    /// Named Palette but typed Insets.
+    /// The widths of the border's edges; a framed control lays out its content inside them.
     /// </summary>
-    Insets Palette
+    Insets Insets
     {
       get;
     }
