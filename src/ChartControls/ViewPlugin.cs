@@ -159,7 +159,7 @@ namespace ChartControls
 			for (int i = 0; i < chart.PlotCount; i++)
 			{
 				IPlot plot = chart.GetPlot(i);
-				if (plot.Renderer.Mode == RenderMode.Selected && plot.SeriesCount > 0)
+				if (plot.Renderer.Mode == RenderMode.Stacked && plot.SeriesCount > 0)
 				{
 					double top = 0;
 					for (int j = 0; j < plot.GetDataSet(0).PointCount; j++)

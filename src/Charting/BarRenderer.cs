@@ -15,7 +15,7 @@ namespace Charting
 
 		public RenderMode Mode
 		{
-			get { return RenderMode.Selected; }
+			get { return RenderMode.Stacked; }
 		}
 
 		public void Draw(Graphics g, Rectangle rect, IChart chart, IPlot plot, ArrayList hitInfoList)

@@ -8,7 +8,7 @@ namespace Charting {
 		public BarRenderer2() { }
 
 		public RenderMode Mode {
-			get { return RenderMode.Disabled; }
+			get { return RenderMode.Clustered; }
 		}
 
 		public void Draw(Graphics g, Rectangle rect, IChart chart, IPlot plot, ArrayList hitInfoList) {

@@ -115,7 +115,7 @@ namespace Charting
 			ArrayList axes = new ArrayList();
 			axes.Add(yAxis);
 
-			// Counts bar slots. A renderer in Selected mode takes one slot per plot, Disabled
+			// Counts bar slots. A renderer in Stacked mode takes one slot per plot, Clustered
 			// takes one per series, and other modes take none. The loop at the end advances
 			// barIndex by the same rule.
 			int numSpokePlots = 0;
@@ -126,11 +126,11 @@ namespace Charting
 
 				if (plot.Renderer == null)
 					continue;
-				if (plot.Renderer.Mode == RenderMode.Selected)
+				if (plot.Renderer.Mode == RenderMode.Stacked)
 				{
 					numSpokePlots ++;
 				}
-				else if (plot.Renderer.Mode == RenderMode.Disabled)
+				else if (plot.Renderer.Mode == RenderMode.Clustered)
 				{
 					numSpokePlots += plot.SeriesCount;
 				}
@@ -342,11 +342,11 @@ namespace Charting
 				if (plot.Renderer != null)
 				{
 					plot.Renderer.Draw(g, shrunkRect, this, plot, hitInfoList);
-					if (plot.Renderer.Mode == RenderMode.Selected)
+					if (plot.Renderer.Mode == RenderMode.Stacked)
 					{
 						barIndex ++;
 					}
-					else if (plot.Renderer.Mode == RenderMode.Disabled)
+					else if (plot.Renderer.Mode == RenderMode.Clustered)
 					{
 						barIndex += plot.SeriesCount;
 					}

@@ -61,8 +61,8 @@ namespace Charting
     public enum RenderMode
     {
         Normal = 0,
-        Selected = 1,
-        Disabled = 2,
+        Stacked = 1,
+        Clustered = 2,
     }
 
     public interface IChart
