@@ -157,7 +157,7 @@ namespace DietOrganizer.Tests
             values.Maximum = 10;
             DataSeries series = new DataSeries("Fat");
             series.AddPoint(100, 5);
-            PlotGroup plot = new PlotGroup(values, new BarRenderer2());
+            PlotGroup plot = new PlotGroup(values, new ClusteredBarRenderer());
             plot.AddDataSet(series);
             chart.AddPlot(plot);
             chart.AddPlot(new PlotGroup(values, null));

@@ -15,7 +15,7 @@ namespace App.Model {
 			m_renderer = renderer;
 		}
 
-		public static ChartType BarChart = new ChartType( "Bar Chart", new BarRenderer2() );
+		public static ChartType BarChart = new ChartType( "Bar Chart", new ClusteredBarRenderer() );
 		public static ChartType StackedBarChart = new ChartType( "Stacked Bar Chart", new BarRenderer() );
 		public static ChartType LineChart = new ChartType( "Line Chart", new PointRenderer() );
 

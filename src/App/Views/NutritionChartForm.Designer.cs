@@ -83,7 +83,7 @@ public partial class NutritionChartForm
  yAxis.Length = 1;
 
  energySeries = new DataSeries("Calories", Color.SteelBlue);
- PlotGroup plot = new PlotGroup(yAxis, new BarRenderer2());
+ PlotGroup plot = new PlotGroup(yAxis, new ClusteredBarRenderer());
  plot.AddDataSet(energySeries);
 
  ChartArea chart = chartPanel.ContentPadding;

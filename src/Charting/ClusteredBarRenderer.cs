@@ -4,8 +4,8 @@ using System.Drawing;
 
 namespace Charting {
 	// Bar plot.
-	public class BarRenderer2 : IPlotRenderer {
-		public BarRenderer2() { }
+	public class ClusteredBarRenderer : IPlotRenderer {
+		public ClusteredBarRenderer() { }
 
 		public RenderMode Mode {
 			get { return RenderMode.Clustered; }
@@ -64,5 +64,5 @@ namespace Charting {
 				pen.Dispose();
 			}
 		}
-	} // class BarRenderer2
+	} // class ClusteredBarRenderer
 }
