@@ -110,9 +110,9 @@ namespace ChartControls
 			chart.ShowLegend = true;
 
 			LabeledAxis x = new LabeledAxis(ScaleKind.Date);
-			x.IsReversed = false;
+			x.AutoScale = false;
 			x.FormatLabel += formatLabel;
-			x.Caption = formatLabel(x, 0) + "  ";
+			x.SampleLabel = formatLabel(x, 0) + "  ";
 			chart.Axis = x;
 
 			LabeledAxis y = new LabeledAxis(ScaleKind.Linear);
@@ -138,8 +138,8 @@ namespace ChartControls
 				{
 					if (!ds.GetValue(j).IsMissing)
 					{
-						y.MajorUnit = ds.GetValue(j).Y;
-						y.MinorUnit = ds.GetValue(j).Y;
+						y.SeedMinimum = ds.GetValue(j).Y;
+						y.SeedMaximum = ds.GetValue(j).Y;
 						return;
 					}
 				}
@@ -169,14 +169,14 @@ namespace ChartControls
 							sum += plot.GetDataSet(k).GetValue(j).Y;
 						top = Math.Max(top, sum);
 					}
-					((LabeledAxis)plot.Axis).MinorUnit = top;
+					((LabeledAxis)plot.Axis).SeedMaximum = top;
 				}
 			}
 			chart.LayoutRanges();
 			for (int i = 0; i < chart.PlotCount; i++)
 			{
 				LabeledAxis y = (LabeledAxis)chart.GetPlot(i).Axis;
-				y.Caption = y.OnGetLabel(Math.Round(y.Maximum)) + " ";
+				y.SampleLabel = y.OnGetLabel(Math.Round(y.Maximum)) + " ";
 			}
 			// Redraws the chart also when an options panel, not the view, asked for the reload.
 			view.RedrawChart();

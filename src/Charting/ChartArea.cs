@@ -200,7 +200,7 @@ namespace Charting
 			{
 				if (axis.IsVisible)
 				{
-					int xsize = (int)g.MeasureString(axis.Caption, titleFont).Width + 1;
+					int xsize = (int)g.MeasureString(axis.SampleLabel, titleFont).Width + 1;
 					if (axis.Title != null)
 						reg = titleFont.Height;
 					else
@@ -370,8 +370,8 @@ namespace Charting
 		}
 
 		/// <summary>
-		/// For reversed axes, min and max are seeded from MajorUnit and MinorUnit, widened to the
-		/// data, then padded.
+		/// For auto-scaled axes, min and max are seeded from SeedMinimum and SeedMaximum, widened
+		/// to the data, then padded.
 		/// </summary>
 		public void LayoutRanges()
 		{
@@ -379,10 +379,10 @@ namespace Charting
 
 			foreach (IPlot plot in plots)
 			{
-				if (plot.Axis.IsReversed && !axes.Contains(plot.Axis))
+				if (plot.Axis.AutoScale && !axes.Contains(plot.Axis))
 				{
-					plot.Axis.Minimum = plot.Axis.MajorUnit;
-					plot.Axis.Maximum = plot.Axis.MinorUnit;
+					plot.Axis.Minimum = plot.Axis.SeedMinimum;
+					plot.Axis.Maximum = plot.Axis.SeedMaximum;
 					axes.Add(plot.Axis);
 				}
 			}
@@ -392,7 +392,7 @@ namespace Charting
 				IAxis axis = plot.Axis;
 				// The chart's own axis is excluded. An axis shared by several plots is widened by
 				// all of their data.
-				if (axis.IsReversed
+				if (axis.AutoScale
 					&& axis != this.Axis)
 				{
 					for (int i = 0; i < plot.SeriesCount; i ++)

@@ -17,14 +17,14 @@ namespace Charting
         /// </summary>
         double Minimum { get; set; }
         double Maximum { get; set; }
-        double MajorUnit { get; }
-        double MinorUnit { get; }
+        double SeedMinimum { get; }
+        double SeedMaximum { get; }
         double Length { get; }
         string Title { get; }
-        string Caption { get; }
+        string SampleLabel { get; }
         bool IsVisible { get; }
         bool IsEnabled { get; }
-        bool IsReversed { get; set; }
+        bool AutoScale { get; set; }
         /// <summary>
         /// The chart's full rectangle is passed with the axis rectangle so ticks and gridlines can
         /// line up with the plot area.

@@ -11,14 +11,14 @@ namespace Charting {
 		public event AxisLabelFormatter FormatLabel; // labels formater
 
 		private ScaleKind dock; // top, left, bottom, right
-		private double majorUnit;
-		private double minorUnit;
+		private double seedMinimum;
+		private double seedMaximum;
 		private double length;
 		private double minimum;
 		private double maximum;
 		private double step;
 		private string caption;
-		private bool isReversed;
+		private bool autoScale;
 		private bool showGrid;
 		/// <summary>
 		/// Sample string used to measure the space a label needs; it sets how many ticks are
@@ -33,11 +33,11 @@ namespace Charting {
 			this.visible = true;
 			this.enabled = true;
 			this.step = 1;
-			this.isReversed = true;
+			this.autoScale = true;
 			this.sampleLabel = "1234";
 		}
 
-		public string Caption {
+		public string SampleLabel {
 			get { return this.sampleLabel; }
 			set { this.sampleLabel = value; }
 		}
@@ -57,14 +57,14 @@ namespace Charting {
 			set { this.maximum = value; }
 		}
 
-		public double MajorUnit {
-			get { return this.majorUnit; }
-			set { this.majorUnit = value; }
+		public double SeedMinimum {
+			get { return this.seedMinimum; }
+			set { this.seedMinimum = value; }
 		}
 
-		public double MinorUnit {
-			get { return this.minorUnit; }
-			set { this.minorUnit = value; }
+		public double SeedMaximum {
+			get { return this.seedMaximum; }
+			set { this.seedMaximum = value; }
 		}
 
 		public double Length {
@@ -97,9 +97,9 @@ namespace Charting {
 			set { this.caption = value; }
 		}
 
-		public bool IsReversed {
-			get { return this.isReversed; }
-			set { this.isReversed = value; }
+		public bool AutoScale {
+			get { return this.autoScale; }
+			set { this.autoScale = value; }
 		}
 
 		public virtual string OnGetLabel(double value) {

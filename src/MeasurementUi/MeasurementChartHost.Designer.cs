@@ -32,7 +32,7 @@ namespace MeasurementUi
 		void FinishSetup()
 		{
 			xAxis = new Charting.LabeledAxis(Charting.ScaleKind.Date);
-			xAxis.IsReversed = false;
+			xAxis.AutoScale = false;
 			xAxis.FormatLabel += new Charting.AxisLabelFormatter(FormatLabel);
 
 			yAxis = new Charting.LabeledAxis(Charting.ScaleKind.Linear);
@@ -108,9 +108,9 @@ namespace MeasurementUi
 
 			xAxis.Minimum = -0.5;
 			xAxis.Maximum = days + 0.5;
-			xAxis.Caption = FormatLabel(xAxis, 0) + "  ";
+			xAxis.SampleLabel = FormatLabel(xAxis, 0) + "  ";
 			chartArea.LayoutRanges();
-			yAxis.Caption = yAxis.OnGetLabel(Math.Round(yAxis.Maximum)) + " ";
+			yAxis.SampleLabel = yAxis.OnGetLabel(Math.Round(yAxis.Maximum)) + " ";
 			Invalidate();
 		}
 

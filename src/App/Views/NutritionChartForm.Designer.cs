@@ -72,7 +72,7 @@ public partial class NutritionChartForm
  private void InitializeCharts()
  {
  xAxis = new LabeledAxis(ScaleKind.Date);
- xAxis.IsReversed = false;
+ xAxis.AutoScale = false;
  xAxis.FormatLabel += new AxisLabelFormatter(FormatDayLabel);
  xAxis.Minimum = -6.5;
  xAxis.Maximum = 0.5;

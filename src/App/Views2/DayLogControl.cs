@@ -47,7 +47,7 @@ namespace App.Views2
 			header.AddLegend(secondarySeries.Name, secondarySeries.Color);
 
 			axis = new Charting.LabeledAxis(Charting.ScaleKind.Date);
-			axis.IsReversed = false;
+			axis.AutoScale = false;
 			axis.FormatLabel += new Charting.AxisLabelFormatter(FormatLabel);
 
 			valueAxis = new Charting.LabeledAxis(Charting.ScaleKind.Linear);
@@ -120,9 +120,9 @@ namespace App.Views2
 			}
 			axis.Minimum = -0.5;
 			axis.Maximum = Days - 0.5;
-			axis.Caption = FormatLabel(axis, 0) + "  ";
+			axis.SampleLabel = FormatLabel(axis, 0) + "  ";
 			chartArea.LayoutRanges();
-			valueAxis.Caption = valueAxis.OnGetLabel(Math.Round(valueAxis.Maximum)) + " ";
+			valueAxis.SampleLabel = valueAxis.OnGetLabel(Math.Round(valueAxis.Maximum)) + " ";
 			chartPanel.Invalidate();
 		}
 
