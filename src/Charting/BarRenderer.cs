@@ -32,7 +32,7 @@ namespace Charting
 			{
 				value = ds.GetValue(j);
 
-				int x1 = xAxis.ValueToPixel(value.X) - chart.Margin + chart.BarIndex * (chart.BarGap + chart.BarWidth);
+				int x1 = xAxis.ValueToPixel(value.X) - chart.BarOffset + chart.BarIndex * (chart.BarGap + chart.BarWidth);
 				// Each stack starts at the pixel for value 0.
 				int yy = yAxis.ValueToPixel(0);
 

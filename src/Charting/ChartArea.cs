@@ -7,7 +7,7 @@ namespace Charting
 {
 	public partial class ChartArea : IChart
 	{
-		private IAxis yAxis;
+		private IAxis xAxis;
 		private RectangleF plotRect;
 		private Rectangle shrunkRect;
 		private ArrayList plots;
@@ -21,8 +21,8 @@ namespace Charting
 
 		public IAxis Axis
 		{
-			get { return yAxis; }
-			set { yAxis = value; }
+			get { return xAxis; }
+			set { xAxis = value; }
 		}
 
 		public RectangleF PlotArea
@@ -54,7 +54,7 @@ namespace Charting
 			set { titleFont = value; }
 		}
 
-		public int Margin
+		public int BarOffset
 		{
 			get { return barOffset; }
 		}
@@ -113,12 +113,12 @@ namespace Charting
 			sf.Trimming = StringTrimming.EllipsisCharacter;
 
 			ArrayList axes = new ArrayList();
-			axes.Add(yAxis);
+			axes.Add(xAxis);
 
 			// Counts bar slots. A renderer in Stacked mode takes one slot per plot, Clustered
 			// takes one per series, and other modes take none. The loop at the end advances
 			// barIndex by the same rule.
-			int numSpokePlots = 0;
+			int barSlots = 0;
 			foreach (IPlot plot in plots)
 			{
 				if (!axes.Contains(plot.Axis))
@@ -128,11 +128,11 @@ namespace Charting
 					continue;
 				if (plot.Renderer.Mode == RenderMode.Stacked)
 				{
-					numSpokePlots ++;
+					barSlots ++;
 				}
 				else if (plot.Renderer.Mode == RenderMode.Clustered)
 				{
-					numSpokePlots += plot.SeriesCount;
+					barSlots += plot.SeriesCount;
 				}
 			}
 
@@ -155,7 +155,7 @@ namespace Charting
 			{
 				// First pass only measures the legend to find its height. The second pass below
 				// draws it with the same wrapping rule.
-				int x = 0, xsum = 0, rows = 0;
+				int wraps = 0, xsum = 0, rowEntries = 0;
 				foreach (IPlot plot in plots)
 				{
 					for (int i = 0; i < plot.SeriesCount; i ++)
@@ -168,27 +168,27 @@ namespace Charting
 						if (xsum + width > rect.Width)
 						{
 							legendItemHeight += titleFont.Height;
-							if (rows != 0)
+							if (rowEntries != 0)
 							{
 								xsum = width;
-								rows = 1;
+								rowEntries = 1;
 							}
 							else
 							{
 								xsum = 0;
-								rows = 0;
+								rowEntries = 0;
 							}
-							x ++;
+							wraps ++;
 						}
 						else
 						{
 							xsum += width;
-							rows ++;
+							rowEntries ++;
 						}
 					}
 				}
 				// When no wrap happened, the single legend row is centred.
-				if (x == 0) margin = (rect.Width - xsum) / 2;
+				if (wraps == 0) margin = (rect.Width - xsum) / 2;
 				shrunkRect.Height -= legendItemHeight;
 			}
 
@@ -261,7 +261,7 @@ namespace Charting
 			{
 				sf.LineAlignment = StringAlignment.Near;
 				sf.Alignment = StringAlignment.Near;
-				int y = rect.Bottom - legendItemHeight, xsum = 0, rows = 0;
+				int y = rect.Bottom - legendItemHeight, xsum = 0, rowEntries = 0;
 				foreach (IPlot plot in plots)
 				{
 					for (int i = 0; i < plot.SeriesCount; i ++)
@@ -272,12 +272,12 @@ namespace Charting
 						int width = (int)sizeF.Width + titleFont.Height;
 						if (xsum + width > rect.Width)
 						{
-							if (rows == 0)
+							if (rowEntries == 0)
 							{
 								xsum = 0;
 								DrawLegendEntry(g, ds.Color, name, margin + xsum, y, sf);
 								y += titleFont.Height;
-								rows = 0;
+								rowEntries = 0;
 							}
 							else
 							{
@@ -285,14 +285,14 @@ namespace Charting
 								xsum = 0;
 								DrawLegendEntry(g, ds.Color, name, margin + xsum, y, sf);
 								xsum = width;
-								rows = 1;
+								rowEntries = 1;
 							}
 						}
 						else
 						{
 							DrawLegendEntry(g, ds.Color, name, margin + xsum, y, sf);
 							xsum += width;
-							rows ++;
+							rowEntries ++;
 						}
 					}
 				}
@@ -329,9 +329,9 @@ namespace Charting
 			AxisMapper mapper = new AxisMapper(this.PlotArea, this.Bounds);
 			mapper.Axis = this.Axis;
 			double unitWidth = mapper.ValueToLength(1.0);
-			int t = (int)(unitWidth / (numSpokePlots + 0.5));
+			int t = (int)(unitWidth / (barSlots + 0.5));
 			if (t > 4) barGap = 1; else barGap = 0;
-			barOffset = t * numSpokePlots / 2 + barGap / 2;
+			barOffset = t * barSlots / 2 + barGap / 2;
 			barWidth = Math.Max(1, t - barGap);
 			// Reset so each renderer reads its own slot while the loop below advances it.
 			barIndex = 0;

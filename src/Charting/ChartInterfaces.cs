@@ -72,7 +72,7 @@ namespace Charting
         Rectangle Bounds { get; }
         IPlot GetPlot(int index);
         int PlotCount { get; }
-        int Margin { get; }
+        int BarOffset { get; }
         Font TitleFont { get; }
         int BarIndex { get; }
         int BarGap { get; }

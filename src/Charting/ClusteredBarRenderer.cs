@@ -36,7 +36,7 @@ namespace Charting {
 					if (item.IsMissing) continue;
 
 					// Owner position and group position.
-					int yPos = categoryMapper.ValueToPixel(item.X) - chart.Margin + (chart.BarIndex + i)*(chart.BarGap + chart.BarWidth);
+					int yPos = categoryMapper.ValueToPixel(item.X) - chart.BarOffset + (chart.BarIndex + i)*(chart.BarGap + chart.BarWidth);
 					int xPos = valueMapper.ValueToPixel(item.Y);
 
 					Rectangle bar = Rectangle.Empty;
