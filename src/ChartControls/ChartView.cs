@@ -623,7 +623,7 @@ namespace Charting.Series {
 			PlotGroup plot = CreatePlot(((NamedItem)unit).Name, new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
 			m_amt = new DataSeries(((NamedItem)MeasurementKind.Weight).Name, SeriesColors[0]);
 			// Weight is not measured every day: the line runs on over the days between.
-			m_amt.Visible = true;
+			m_amt.ConnectGaps = true;
 			plot.AddDataSet(m_amt);
 			m_total = null;
 			if (Options.IsChecked) {

@@ -37,7 +37,7 @@ namespace Charting
         string Name { get; }
         Color Color { get; set; }
         int PointCount { get; }
-        bool Visible { get; }
+        bool ConnectGaps { get; }
         object Tag { get; }
         DataPoint GetValue(int index);
     }

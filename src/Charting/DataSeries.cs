@@ -9,13 +9,13 @@ namespace Charting
 		private ArrayList values;
 		private string name;
 		private Color colour;
-		private Object user;
+		private Object tag;
 		/// <summary>
 		/// AddPoint(y) and AddGap() continue one past the last x used, starting at 0. For example,
 		/// AddPoint(5, y) followed by AddPoint(y) lands at x = 6.
 		/// </summary>
 		private double nextX;
-		private bool lineVisible;
+		private bool connectGaps;
 
 		public DataSeries(string name, Color color)
 		{
@@ -37,8 +37,8 @@ namespace Charting
 
 		public Object Tag
 		{
-			get { return user; }
-			set { user = value; }
+			get { return tag; }
+			set { tag = value; }
 		}
 
 		public Color Color
@@ -103,10 +103,10 @@ namespace Charting
 		/// <summary>
 		/// Defaults to false. PointRenderer breaks the line at gaps only while this is false.
 		/// </summary>
-		public bool Visible
+		public bool ConnectGaps
 		{
-			get { return this.lineVisible; }
-			set { this.lineVisible = value; }
+			get { return this.connectGaps; }
+			set { this.connectGaps = value; }
 		}
 	}
 }

@@ -40,8 +40,8 @@ namespace Charting
 					DataPoint value = ds.GetValue(j);
 					if (value.IsMissing)
 					{
-						// A visible series bridges gaps with a line to the next present point.
-						if (ds.Visible == false)
+						// A series that connects gaps bridges them with a line to the next present point.
+						if (ds.ConnectGaps == false)
 						{
 							flag = false;
 						}

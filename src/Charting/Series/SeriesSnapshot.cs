@@ -70,7 +70,7 @@ namespace Charting.Series
             for (int i = 0; i < kinds.Length; i++)
             {
                 series[i] = new DataSeries(((NamedItem)kinds[i]).Name, SeriesColors[i]);
-                series[i].Visible = true;
+                series[i].ConnectGaps = true;
                 seriesValues[i] = ReportItem.NoValue;
                 plot.AddDataSet(series[i]);
             }
