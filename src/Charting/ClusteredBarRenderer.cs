@@ -27,7 +27,7 @@ namespace Charting {
 				IDataSet dataSet = plot.GetDataSet(i);
 
 				Brush brush = new SolidBrush(dataSet.Color);
-				Pen pen = new Pen(dataSet.Color);;
+				Pen pen = new Pen(dataSet.Color);
 
 				for (int j = 0; j < dataSet.PointCount; j++) {
 					DataPoint item = dataSet.GetValue(j);
@@ -36,23 +36,23 @@ namespace Charting {
 					if (item.IsMissing) continue;
 
 					// Owner position and group position.
-					int yPos = categoryMapper.ValueToPixel(item.X) - chart.BarOffset + (chart.BarIndex + i)*(chart.BarGap + chart.BarWidth);
-					int xPos = valueMapper.ValueToPixel(item.Y);
+					int slotPos = categoryMapper.ValueToPixel(item.X) - chart.BarOffset + (chart.BarIndex + i)*(chart.BarGap + chart.BarWidth);
+					int valuePos = valueMapper.ValueToPixel(item.Y);
 
 					Rectangle bar = Rectangle.Empty;
 					
 					if (chart.Axis.Scale == ScaleKind.Category || chart.Axis.Scale == ScaleKind.Date) { // horizontal, bottom, top
 						// Rectangles need positive sizes, so the smaller of the two pixel
 						// positions becomes the start.
-						if (originPos < xPos)
-							bar = new Rectangle(yPos, originPos, chart.BarWidth, Math.Abs(xPos - originPos));
+						if (originPos < valuePos)
+							bar = new Rectangle(slotPos, originPos, chart.BarWidth, Math.Abs(valuePos - originPos));
 						else
-							bar = new Rectangle(yPos, xPos, chart.BarWidth, Math.Abs(xPos - originPos));
+							bar = new Rectangle(slotPos, valuePos, chart.BarWidth, Math.Abs(valuePos - originPos));
 					} else { // vertical, left, right
-						if (originPos < xPos)
-							bar = new Rectangle(originPos, yPos, Math.Abs(xPos - originPos), chart.BarWidth);
+						if (originPos < valuePos)
+							bar = new Rectangle(originPos, slotPos, Math.Abs(valuePos - originPos), chart.BarWidth);
 						else
-							bar = new Rectangle(xPos, yPos, Math.Abs(xPos - originPos), chart.BarWidth);
+							bar = new Rectangle(valuePos, slotPos, Math.Abs(valuePos - originPos), chart.BarWidth);
 					}
 						
 					g.FillRectangle(brush, bar);

@@ -204,18 +204,18 @@ namespace Charting {
 				value = Math.Floor(x.ViewMin/valueStep)*valueStep + valueStep;
 			}
 
-			// Define end position.
-			double endPos = x.ValueToLength(valueStep);
+			// Pixels between ticks.
+			double tickSpacing = x.ValueToLength(valueStep);
 			// How many ticks one label covers, so labels never overlap. Example: 20 px labels and
 			// 8 px between ticks give sampling 3, labeling every third tick.
-			int sampling = Math.Max(1, (int) (labelsDimension/endPos) + 1);
+			int sampling = Math.Max(1, (int) (labelsDimension/tickSpacing) + 1);
 		
 			double curValue = value;
 			int cur = x.ValueToPixel(curValue);
 				
 			// Major grid line pen.
-			Pen p1 = new Pen(Color.LightGray);
-			p1.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+			Pen gridPen = new Pen(Color.LightGray);
+			gridPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
 
 			// Draw axis.
 			
@@ -223,7 +223,7 @@ namespace Charting {
 			// Ticks begin at the first step boundary and stop before ViewMax, so the maximum
 			// itself gets no tick.
 			while (curValue < x.ViewMax) {
-				int labelWidth = 3;
+				int tickLength = 3;
 				string sLabel = OnGetLabel(curValue);
 
 				// Draw tick, label and major grid line.
@@ -233,50 +233,50 @@ namespace Charting {
 						// tick 3 px longer than the rest.
 						if (i%sampling == 0) {
 							g.DrawString(sLabel, chart.TitleFont, Brushes.Black, rect.Right - 7, cur, sf);
-							labelWidth += 3;
+							tickLength += 3;
 
 							// Draw major grid line.
 							if (this.showGrid)
-								g.DrawLine(p1, chart.Bounds.Right - 1, cur, chart.Bounds.Left + 1, cur);
+								g.DrawLine(gridPen, chart.Bounds.Right - 1, cur, chart.Bounds.Left + 1, cur);
 						}
 
-						g.DrawLine(Pens.Black, rect.Right - labelWidth, cur, rect.Right, cur);
+						g.DrawLine(Pens.Black, rect.Right - tickLength, cur, rect.Right, cur);
 						break;
 					case ScaleKind.Logarithmic:
 						if (i%sampling == 0) {
 							g.DrawString(sLabel, chart.TitleFont, Brushes.Black, rect.Left + 7, cur, sf);
-							labelWidth += 3;
+							tickLength += 3;
 
 							// Draw major grid line.
 							if (this.showGrid)
-								g.DrawLine(p1, chart.Bounds.Right - 1, cur, chart.Bounds.Left + 1, cur);
+								g.DrawLine(gridPen, chart.Bounds.Right - 1, cur, chart.Bounds.Left + 1, cur);
 						}
 
-						g.DrawLine(Pens.Black, rect.Left, cur, rect.Left + labelWidth, cur);
+						g.DrawLine(Pens.Black, rect.Left, cur, rect.Left + tickLength, cur);
 						break;
 					case ScaleKind.Date:
 						if (i%sampling == 0) {
 							g.DrawString(sLabel, chart.TitleFont, Brushes.Black, cur, rect.Top + 7, sf);
-							labelWidth += 3;
+							tickLength += 3;
 
 							// Draw major grid line.
 							if (this.showGrid)
-								g.DrawLine(p1, cur, chart.Bounds.Top + 1, cur, chart.Bounds.Bottom - 1);
+								g.DrawLine(gridPen, cur, chart.Bounds.Top + 1, cur, chart.Bounds.Bottom - 1);
 						}
 
-						g.DrawLine(Pens.Black, cur, rect.Top, cur, rect.Top + labelWidth);
+						g.DrawLine(Pens.Black, cur, rect.Top, cur, rect.Top + tickLength);
 						break;
 					case ScaleKind.Category:
 						if (i%sampling == 0) {
 							g.DrawString(sLabel, chart.TitleFont, Brushes.Black, cur, rect.Bottom - 7, sf);
-							labelWidth += 3;
+							tickLength += 3;
 
 							// Draw major grid line.
 							if (this.showGrid)
-								g.DrawLine(p1, cur, chart.Bounds.Top + 1, cur, chart.Bounds.Bottom - 1);
+								g.DrawLine(gridPen, cur, chart.Bounds.Top + 1, cur, chart.Bounds.Bottom - 1);
 						}
 
-						g.DrawLine(Pens.Black, cur, rect.Bottom, cur, rect.Bottom - labelWidth);
+						g.DrawLine(Pens.Black, cur, rect.Bottom, cur, rect.Bottom - tickLength);
 						break;
 				}
 				
@@ -285,7 +285,7 @@ namespace Charting {
 				cur = x.ValueToPixel(curValue);
 				i++;
 			}
-			p1.Dispose();
+			gridPen.Dispose();
 			sf.Dispose();
 		}
 	} // class LabeledAxis

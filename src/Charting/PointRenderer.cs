@@ -33,7 +33,7 @@ namespace Charting
 				Pen pen = new Pen(ds.Color);
 
 				// True once a previous point exists to connect a line from.
-				bool flag = false;
+				bool hasPrevious = false;
 
 				for (int j = 0; j < ds.PointCount; j ++)
 				{
@@ -43,7 +43,7 @@ namespace Charting
 						// A series that connects gaps bridges them with a line to the next present point.
 						if (ds.ConnectGaps == false)
 						{
-							flag = false;
+							hasPrevious = false;
 						}
 					} else {
 						double xVal = value.X;
@@ -59,15 +59,15 @@ namespace Charting
 						{
 							g.FillRectangle(brush, xx - 3, yy - 3, 6, 6);
 							hitInfoList.Add(new HitInfo(new Rectangle(xx - 3, yy - 3, 6, 6), ds, j));
-							if (flag)
+							if (hasPrevious)
 								g.DrawLine(pen, x, y, xx, yy);
 						} else {
 							g.FillRectangle(brush, yy - 3, xx - 3, 6, 6);
 							hitInfoList.Add(new HitInfo(new Rectangle(yy - 3, xx - 3, 6, 6), ds, j));
-							if (flag)
+							if (hasPrevious)
 								g.DrawLine(pen, y, x, yy, xx);
 						}
-						flag = true;
+						hasPrevious = true;
 						x = xx;
 						y = yy;
 					}
