@@ -660,10 +660,8 @@ namespace Charting.Series {
 		/// The axis value counts days from m_beg_date, shown in the short date format.
 		/// </summary>
 		private string GetLabel(IAxis axis, double value) {
-			int g = (int)value;
-			DateTime dt = m_beg_date.AddDays(g);
-			string str = String.Format("{0:d}", dt);
-			return str;
+			DateTime dt = m_beg_date.AddDays((int)value);
+			return String.Format("{0:d}", dt);
 		}
 	}
 }

@@ -31,14 +31,12 @@ namespace ChartControls
 
 		public virtual System.Windows.Forms.Control GetOptionsControl()
 		{
-			System.Windows.Forms.Control info = null;
-			return info;
+			return null;
 		}
 
 		public virtual string GetTooltip(IDataSet ds, int index)
 		{
-			string info = "";
-			return info;
+			return "";
 		}
 
 		/// <summary>
@@ -187,8 +185,7 @@ namespace ChartControls
 		/// </summary>
 		public override string ToString()
 		{
-			string info = PluginName;
-			return info;
+			return PluginName;
 		}
 	}
 }

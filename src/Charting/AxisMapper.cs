@@ -100,16 +100,12 @@ namespace Charting {
 		public double ValueToLength(double value) {
 			// Converts a value span to a pixel length with no offset; a viewLength of zero divides
 			// by zero.
-			double result = value*pixelLength/viewLength;
-
-			return result;
+			return value*pixelLength/viewLength;
 		}
 
 		// Convert pixel coordinate to axis value ( step ).
 		public double PixelToLength(int pixel) {
-			double result = pixel*viewLength/pixelLength;
-
-			return result;
+			return pixel*viewLength/pixelLength;
 		}
 	} // class AxisMapper
 
