@@ -454,7 +454,7 @@ namespace Charting.Series {
 			get {
 				if (m_options == null) {
 					m_options = new SeriesOptionsPanel();
-					m_options.SelectionChanged += new EventHandler(Axis);
+					m_options.SelectionChanged += new EventHandler(ChangeNotifier);
 				}
 				return m_options;
 			}
@@ -537,7 +537,7 @@ namespace Charting.Series {
 			return FormatTooltip(ds, index, m_beg_date, Options.Averaging);
 		}
 
-		public void Axis(object sender, EventArgs args) {
+		public void ChangeNotifier(object sender, EventArgs args) {
 			LoadData();
 		}
 
@@ -578,7 +578,7 @@ namespace Charting.Series {
 	public class DateSeries : ViewPlugin {
 		AxisOptionsPanel		m_options;
 		DataSeries		m_amt;
-		DataSeries		m_total;
+		DataSeries		m_goal;
 		DateTime m_beg_date;
 
 		public DateSeries(string name, ChartView view) : base(name, view) {
@@ -605,12 +605,12 @@ namespace Charting.Series {
 		/// Scales v from unit u to the unit chosen in the options; for example 2 in a unit with
 		/// factor 4 shown in a unit with factor 1 gives 8.
 		/// </summary>
-		private float CalcCalorie(float v, MeasurementUnit u) {
+		private float ToOptionsUnit(float v, MeasurementUnit u) {
 			return v * u.Name/Options.Unit.Name;
 		}
 
 		/// <summary>
-		/// Day by day over the chosen range: m_amt holds the weight measured that day, m_total
+		/// Day by day over the chosen range: m_amt holds the weight measured that day, m_goal
 		/// the weight the user's plan projects for it (when the option is checked), both in the
 		/// unit chosen in the options.
 		/// </summary>
@@ -625,10 +625,10 @@ namespace Charting.Series {
 			// Weight is not measured every day: the line runs on over the days between.
 			m_amt.ConnectGaps = true;
 			plot.AddDataSet(m_amt);
-			m_total = null;
+			m_goal = null;
 			if (Options.IsChecked) {
-				m_total = new DataSeries("Goal", SeriesColors[1]);
-				plot.AddDataSet(m_total);
+				m_goal = new DataSeries("Goal", SeriesColors[1]);
+				plot.AddDataSet(m_goal);
 			}
 
 			UserProfile user = CurrentUser;
@@ -639,13 +639,13 @@ namespace Charting.Series {
 					if (m == null)
 						m_amt.AddGap();
 					else
-						m_amt.AddPoint(CalcCalorie(m.Value, m.Unit));
-					if (m_total != null) {
+						m_amt.AddPoint(ToOptionsUnit(m.Value, m.Unit));
+					if (m_goal != null) {
 						double goal = user.WeightOnDate(day, unit);
 						if (goal == 0)
-							m_total.AddGap();
+							m_goal.AddGap();
 						else
-							m_total.AddPoint(goal);
+							m_goal.AddPoint(goal);
 					}
 				}
 			}
