@@ -248,7 +248,7 @@ namespace Charting.Series {
 			base.LoadData();
 			m_beg_date = view.Settings.StartDate;
 			m_end_date = view.Settings.EndDate;
-			m_period = view.Settings.SelectedRange;
+			m_period = view.Settings.SelectedPeriod;
 			CommonHelpers.AdjustDateRange(ref m_beg_date, ref m_end_date, m_period);
 
 			PlotGroup plot = CreatePlot("kcal", new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
@@ -325,7 +325,7 @@ namespace Charting.Series {
 			base.LoadData();
 			m_beg_date = view.Settings.StartDate;
 			m_end_date = view.Settings.EndDate;
-			m_period = view.Settings.SelectedRange;
+			m_period = view.Settings.SelectedPeriod;
 			CommonHelpers.AdjustDateRange(ref m_beg_date, ref m_end_date, m_period);
 
 			PlotGroup plot = CreatePlot("%", new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);
@@ -413,7 +413,7 @@ namespace Charting.Series {
 			base.LoadData();
 			m_beg_date = view.Settings.StartDate;
 			m_end_date = view.Settings.EndDate;
-			m_period = view.Settings.SelectedRange;
+			m_period = view.Settings.SelectedPeriod;
 			CommonHelpers.AdjustDateRange(ref m_beg_date, ref m_end_date, m_period);
 
 			PlotGroup plot = CreatePlot("% kcal", new AxisLabelFormatter(GetLabel), view.Settings.SelectedType.Renderer);

@@ -81,7 +81,7 @@ namespace ChartControls
 			get {return (ChartType)cbChartType.SelectedItem;}
 		}
 
-		public AveragingPeriod SelectedRange
+		public AveragingPeriod SelectedPeriod
 		{
 			get {return (AveragingPeriod)cbAveraging.SelectedItem;}
 		}

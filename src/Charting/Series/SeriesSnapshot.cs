@@ -59,7 +59,7 @@ namespace Charting.Series
             base.LoadData();
             startDate = view.Settings.StartDate;
             endDate = view.Settings.EndDate;
-            period = view.Settings.SelectedRange;
+            period = view.Settings.SelectedPeriod;
             CommonHelpers.AdjustDateRange(ref startDate, ref endDate, period);
 
             scale = MeasurementUnit.Centimeter.Name;
