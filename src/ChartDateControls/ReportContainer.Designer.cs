@@ -62,7 +62,7 @@ private void InitializeComponent() {
 	this.optionsHeader.Name = "optionsHeader";
 	this.optionsHeader.Text = "Report Options";
 	this.optionsHeader.Size = new System.Drawing.Size(500, 20);
-	this.optionsHeader.CloseClick += new System.EventHandler(this.OnViewList);
+	this.optionsHeader.CloseClick += new System.EventHandler(this.OnViewTypeOptions);
 	// 
 	// optionsPanel
 	// 
@@ -131,7 +131,7 @@ private void Initialize() {
 	if ( AppHost.Config.GetInt( Setting.Setting53 ) > 0 ) {
 		listPanel.Width = AppHost.Config.GetInt( Setting.Setting53 );
 	}
-	HeaderVisible = AppHost.Config.GetBool( Setting.Setting54 );
+	ListVisible = AppHost.Config.GetBool( Setting.Setting54 );
 	OptionsVisible = AppHost.Config.GetBool( Setting.Setting55 );
 
 	splitter.SplitterMoved += new SplitterEventHandler( this.OnSplitterMoved );

@@ -100,7 +100,7 @@ case Core.ActionId.PrintPreview: {
 
 case Core.ActionId.RemoveNote: {
 	// This toggles the report list and its splitter together.
-	HeaderVisible = ! HeaderVisible;
+	ListVisible = ! ListVisible;
 	break;
 }
 
@@ -134,7 +134,7 @@ public bool IsActionChecked ( object sender, Core.ActionId id, object tag ) {
 	switch (id) {
 		
 	case Core.ActionId.RemoveNote: {
-		rv = HeaderVisible;
+		rv = ListVisible;
 		break;
 	}
 
@@ -199,12 +199,12 @@ public void RebuildOptions() {
 }
 
 // Called when the plugin should hide/show its report list.
-private void OnViewTypeOptions( object sender, EventArgs e ) {
-	HeaderVisible = ! HeaderVisible;
+private void OnViewList( object sender, EventArgs e ) {
+	ListVisible = ! ListVisible;
 }
 
 // Called when the plugin should hide/show its options box.
-private void OnViewList( object sender, EventArgs e ) {
+private void OnViewTypeOptions( object sender, EventArgs e ) {
 	OptionsVisible = ! OptionsVisible;
 }
 
@@ -219,7 +219,7 @@ private void OnViewTypeChanged(object sender, System.EventArgs e) {
 // Output data acessors.
 //
 
-public bool HeaderVisible {
+public bool ListVisible {
 
 	// Tells whether the report list should be visible.
 	get {
