@@ -415,25 +415,19 @@ private void OnControlsCloseUp(object sender, System.EventArgs e) {}
 public ChartType
 SelectedChartType {
 	get {
-		ChartType
-		rv = (ChartType)cmbChartType.SelectedItem;
-		return rv;
+		return (ChartType)cmbChartType.SelectedItem;
 	}
 }
 
 public DateTime FromDate {
 	get {
-		DateTime
-		rv = rangeStart;
-		return rv;
+		return rangeStart;
 	}
 }
 
 public DateTime ToDate {
 	get {
-		DateTime
-		rv = rangeEnd;
-		return rv;
+		return rangeEnd;
 	}
 }
 }

@@ -124,8 +124,7 @@ case Core.ActionId.Print: {
 }
 
 public bool IsActionEnabled ( object sender, Core.ActionId id, object tag ) {
-	bool rv = true;
-	return rv;
+	return true;
 }
 
 public bool IsActionChecked ( object sender, Core.ActionId id, object tag ) {
@@ -223,8 +222,7 @@ public bool ListVisible {
 
 	// Tells whether the report list should be visible.
 	get {
-		bool rv = listPanel.Visible;
-		return rv;
+		return listPanel.Visible;
 	}
 
 	// Tells whether the report list should be visible.
@@ -238,8 +236,7 @@ public bool OptionsVisible {
 
 	// Tells whether the view options box should be visible.
 	get {
-		bool rv = optionsPanel.Visible;
-		return rv;
+		return optionsPanel.Visible;
 	}
 
 	// Tells whether the view options box should be visible.
@@ -257,9 +254,7 @@ public HtmlBrowser
 Browser {
 	// Gets the browser that displays the report.
 	get {
-		HtmlBrowser
-		rv = browser;
-		return rv;
+		return browser;
 	}
 }
 
@@ -267,9 +262,7 @@ Browser {
 public System.Collections.IList
 Reports {
 	get {
-		System.Collections.IList
-		rv = reportList.Items;
-		return rv;
+		return reportList.Items;
 	}
 }
 
@@ -282,9 +275,7 @@ public DateRangeChooser
 DateChooser {
 	// Gets the chart date/time picker UI.
 	get {
-		DateRangeChooser
-		rv = dateChooser;
-		return rv;
+		return dateChooser;
 	}
 }
 

@@ -46,8 +46,7 @@ public partial class ReportView {
 	// The reports of the view, in list order, for the main window's Reports menu.
 	public IList Reports {
 		get {
-			IList rv = container.Reports;
-			return rv;
+			return container.Reports;
 		}
 	}
 

@@ -49,9 +49,7 @@ public partial class ReportView
 
 	public HtmlBrowser Content {
 		get {
-			HtmlBrowser
-			rv = container.Browser;
-			return rv;
+			return container.Browser;
 		}
 	}
 }
