@@ -223,7 +223,7 @@ private void Initialize() {
 /// A null array hides the chart type label and list. A non-null array replaces the items and
 /// selects the first one, so an empty array throws on SelectedIndex = 0.
 /// </summary>
-public void SetReportTypes( ChartType[] types ) {
+public void SetChartTypes( ChartType[] types ) {
 	if ( types == null ) {
 		lblChartType.Visible = false;
 		cmbChartType.Visible = false;

@@ -77,7 +77,7 @@ private void InitializeComponent() {
 	// 
 	this.dateChooser.Dock = System.Windows.Forms.DockStyle.Fill;
 	this.dateChooser.Name = "dateChooser";
-	this.dateChooser.SetReportTypes(null);
+	this.dateChooser.SetChartTypes(null);
 	this.dateChooser.RangeChanged += new System.EventHandler(this.OnDateRangeChanged);
 	// 
 	// topPanel
