@@ -63,12 +63,12 @@ namespace ChartDateControls
 			// This filter defaults to all recorded dates, unlike the summary options panel.
 			this.dateRangeCombo.SelectedItem = DateRange.AllRecorded;
 
-			global::System.Collections.ArrayList arrayList = new global::System.Collections.ArrayList();
-			foreach(Nutrient intObj in Nutrient.Registry)
+			global::System.Collections.ArrayList nutrients = new global::System.Collections.ArrayList();
+			foreach(Nutrient nutrient in Nutrient.Registry)
 			{
-				arrayList.Add(intObj);
+				nutrients.Add(nutrient);
 			}
-			this.nutrientList.Items.AddRange(arrayList.ToArray());
+			this.nutrientList.Items.AddRange(nutrients.ToArray());
 			// Selects the first nutrient so SelectedNutrient is never null; fails if the registry
 			// is empty.
 			this.nutrientList.SelectedIndex = 0;

@@ -79,27 +79,27 @@ namespace ChartDateControls
 			// Daily is the default averaging period.
 			this.periodCombo.SelectedIndex = 0;
 
-			// The list is filled from ReportItem.GetAll, and its index order must match al for
+			// The list is filled from ReportItem.GetAll, and its index order must match items for
 			// SetItemChecked below.
-			global::System.Collections.ArrayList al = ReportItem.GetAll();
-			this.nutrientList.Items.AddRange(al.ToArray());
-			global::System.Collections.ArrayList arrayList = new global::System.Collections.ArrayList();
-			ColumnList nArray = AppHost.Config.GetColumns(Setting.Setting41);
+			global::System.Collections.ArrayList items = ReportItem.GetAll();
+			this.nutrientList.Items.AddRange(items.ToArray());
+			global::System.Collections.ArrayList columnNutrients = new global::System.Collections.ArrayList();
+			ColumnList columns = AppHost.Config.GetColumns(Setting.Setting41);
 			// Columns from index 3 on are nutrient columns; the first three are skipped.
-			for (int i = 3; i < nArray.Count; i++)
+			for (int i = 3; i < columns.Count; i++)
 			{
-				Nutrient obj2 = (Nutrient)Nutrient.Registry.FindById(nArray.GetId(i));
-				arrayList.Add(obj2);
+				Nutrient nutrient = (Nutrient)Nutrient.Registry.FindById(columns.GetId(i));
+				columnNutrients.Add(nutrient);
 			}
-			int iResult = 0;
-			foreach (ReportItem intObj in al)
+			int index = 0;
+			foreach (ReportItem item in items)
 			{
 				// Items are pre-checked when their nutrient appears among the configured columns.
-				if(arrayList.Contains(intObj.Value))
+				if(columnNutrients.Contains(item.Value))
 				{
-					this.nutrientList.SetItemChecked(iResult,true);
+					this.nutrientList.SetItemChecked(index,true);
 				}
-				iResult++;
+				index++;
 			}
 		}
 		#endregion

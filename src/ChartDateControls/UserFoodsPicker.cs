@@ -118,36 +118,36 @@ namespace ChartDateControls
 		}
 		private void InitializeList()
 		{
-			global::System.Collections.ArrayList arrayList = new global::System.Collections.ArrayList();
-			foreach(Nutrient intObj in Nutrient.Registry)
+			global::System.Collections.ArrayList nutrients = new global::System.Collections.ArrayList();
+			foreach(Nutrient nutrient in Nutrient.Registry)
 			{
-				arrayList.Add(intObj);
+				nutrients.Add(nutrient);
 			}
 			// Items go in registry order; the index loop below relies on that same order.
-			this.nutrientList.Items.AddRange(arrayList.ToArray());
+			this.nutrientList.Items.AddRange(nutrients.ToArray());
 			{
-				global::System.Collections.ArrayList arrayList2 = new global::System.Collections.ArrayList();
+				global::System.Collections.ArrayList columnNutrients = new global::System.Collections.ArrayList();
 				{
-					ColumnList nArray = AppHost.Config.GetColumns(Setting.Setting41);
+					ColumnList columns = AppHost.Config.GetColumns(Setting.Setting41);
 					{
 						{
 							// Skips the first three configured columns, matching NutrientFilter.
-							for (int intCount = 3; intCount < nArray.Count; intCount++)
+							for (int i = 3; i < columns.Count; i++)
 							{
-								Nutrient obj2 = (Nutrient)Nutrient.Registry.FindById(nArray.GetId(intCount));
-								arrayList2.Add(obj2);
+								Nutrient nutrient = (Nutrient)Nutrient.Registry.FindById(columns.GetId(i));
+								columnNutrients.Add(nutrient);
 							}
 							{
-								int iResult = 0;
-								foreach (Nutrient intObj in arrayList)
+								int index = 0;
+								foreach (Nutrient nutrient in nutrients)
 								{
-									if(arrayList2.Contains(intObj))
+									if(columnNutrients.Contains(nutrient))
 									{
-										// iResult tracks the list index because items were added
-										// in arrayList order.
-										this.nutrientList.SetItemChecked(iResult,true);
+										// index follows the list because items were added in
+										// the order of nutrients.
+										this.nutrientList.SetItemChecked(index,true);
 									}
-									iResult++;
+									index++;
 								}
 							}
 						}
