@@ -31,14 +31,12 @@ namespace ChartControls
 
 		public virtual System.Windows.Forms.Control GetOptionsControl()
 		{
-			System.Windows.Forms.Control info = null;
-			return info;
+			return null;
 		}
 
 		public virtual string GetTooltip(IDataSet ds, int index)
 		{
-			string info = "";
-			return info;
+			return "";
 		}
 
 		/// <summary>
@@ -110,9 +108,9 @@ namespace ChartControls
 			chart.ShowLegend = true;
 
 			LabeledAxis x = new LabeledAxis(ScaleKind.Date);
-			x.IsReversed = false;
+			x.AutoScale = false;
 			x.FormatLabel += formatLabel;
-			x.Caption = formatLabel(x, 0) + "  ";
+			x.SampleLabel = formatLabel(x, 0) + "  ";
 			chart.Axis = x;
 
 			LabeledAxis y = new LabeledAxis(ScaleKind.Linear);
@@ -138,8 +136,8 @@ namespace ChartControls
 				{
 					if (!ds.GetValue(j).IsMissing)
 					{
-						y.MajorUnit = ds.GetValue(j).Y;
-						y.MinorUnit = ds.GetValue(j).Y;
+						y.SeedMinimum = ds.GetValue(j).Y;
+						y.SeedMaximum = ds.GetValue(j).Y;
 						return;
 					}
 				}
@@ -159,7 +157,7 @@ namespace ChartControls
 			for (int i = 0; i < chart.PlotCount; i++)
 			{
 				IPlot plot = chart.GetPlot(i);
-				if (plot.Renderer.Mode == RenderMode.Selected && plot.SeriesCount > 0)
+				if (plot.Renderer.Mode == RenderMode.Stacked && plot.SeriesCount > 0)
 				{
 					double top = 0;
 					for (int j = 0; j < plot.GetDataSet(0).PointCount; j++)
@@ -169,14 +167,14 @@ namespace ChartControls
 							sum += plot.GetDataSet(k).GetValue(j).Y;
 						top = Math.Max(top, sum);
 					}
-					((LabeledAxis)plot.Axis).MinorUnit = top;
+					((LabeledAxis)plot.Axis).SeedMaximum = top;
 				}
 			}
 			chart.LayoutRanges();
 			for (int i = 0; i < chart.PlotCount; i++)
 			{
 				LabeledAxis y = (LabeledAxis)chart.GetPlot(i).Axis;
-				y.Caption = y.OnGetLabel(Math.Round(y.Maximum)) + " ";
+				y.SampleLabel = y.OnGetLabel(Math.Round(y.Maximum)) + " ";
 			}
 			// Redraws the chart also when an options panel, not the view, asked for the reload.
 			view.RedrawChart();
@@ -187,8 +185,7 @@ namespace ChartControls
 		/// </summary>
 		public override string ToString()
 		{
-			string info = PluginName;
-			return info;
+			return PluginName;
 		}
 	}
 }

@@ -223,7 +223,7 @@ private void Initialize() {
 /// A null array hides the chart type label and list. A non-null array replaces the items and
 /// selects the first one, so an empty array throws on SelectedIndex = 0.
 /// </summary>
-public void SetReportTypes( ChartType[] types ) {
+public void SetChartTypes( ChartType[] types ) {
 	if ( types == null ) {
 		lblChartType.Visible = false;
 		cmbChartType.Visible = false;
@@ -415,25 +415,19 @@ private void OnControlsCloseUp(object sender, System.EventArgs e) {}
 public ChartType
 SelectedChartType {
 	get {
-		ChartType
-		rv = (ChartType)cmbChartType.SelectedItem;
-		return rv;
+		return (ChartType)cmbChartType.SelectedItem;
 	}
 }
 
 public DateTime FromDate {
 	get {
-		DateTime
-		rv = rangeStart;
-		return rv;
+		return rangeStart;
 	}
 }
 
 public DateTime ToDate {
 	get {
-		DateTime
-		rv = rangeEnd;
-		return rv;
+		return rangeEnd;
 	}
 }
 }

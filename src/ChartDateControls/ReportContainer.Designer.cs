@@ -62,7 +62,7 @@ private void InitializeComponent() {
 	this.optionsHeader.Name = "optionsHeader";
 	this.optionsHeader.Text = "Report Options";
 	this.optionsHeader.Size = new System.Drawing.Size(500, 20);
-	this.optionsHeader.CloseClick += new System.EventHandler(this.OnViewList);
+	this.optionsHeader.CloseClick += new System.EventHandler(this.OnViewTypeOptions);
 	// 
 	// optionsPanel
 	// 
@@ -77,7 +77,7 @@ private void InitializeComponent() {
 	// 
 	this.dateChooser.Dock = System.Windows.Forms.DockStyle.Fill;
 	this.dateChooser.Name = "dateChooser";
-	this.dateChooser.SetReportTypes(null);
+	this.dateChooser.SetChartTypes(null);
 	this.dateChooser.RangeChanged += new System.EventHandler(this.OnDateRangeChanged);
 	// 
 	// topPanel
@@ -131,7 +131,7 @@ private void Initialize() {
 	if ( AppHost.Config.GetInt( Setting.ReportListWidth ) > 0 ) {
 		listPanel.Width = AppHost.Config.GetInt( Setting.ReportListWidth );
 	}
-	HeaderVisible = AppHost.Config.GetBool( Setting.ReportListVisible );
+	ListVisible = AppHost.Config.GetBool( Setting.ReportListVisible );
 	OptionsVisible = AppHost.Config.GetBool( Setting.ReportOptionsVisible );
 
 	splitter.SplitterMoved += new SplitterEventHandler( this.OnSplitterMoved );

@@ -17,14 +17,14 @@ namespace Charting
         /// </summary>
         double Minimum { get; set; }
         double Maximum { get; set; }
-        double MajorUnit { get; }
-        double MinorUnit { get; }
+        double SeedMinimum { get; }
+        double SeedMaximum { get; }
         double Length { get; }
         string Title { get; }
-        string Caption { get; }
+        string SampleLabel { get; }
         bool IsVisible { get; }
         bool IsEnabled { get; }
-        bool IsReversed { get; set; }
+        bool AutoScale { get; set; }
         /// <summary>
         /// The chart's full rectangle is passed with the axis rectangle so ticks and gridlines can
         /// line up with the plot area.
@@ -37,7 +37,7 @@ namespace Charting
         string Name { get; }
         Color Color { get; set; }
         int PointCount { get; }
-        bool Visible { get; }
+        bool ConnectGaps { get; }
         object Tag { get; }
         DataPoint GetValue(int index);
     }
@@ -61,8 +61,8 @@ namespace Charting
     public enum RenderMode
     {
         Normal = 0,
-        Selected = 1,
-        Disabled = 2,
+        Stacked = 1,
+        Clustered = 2,
     }
 
     public interface IChart
@@ -72,7 +72,7 @@ namespace Charting
         Rectangle Bounds { get; }
         IPlot GetPlot(int index);
         int PlotCount { get; }
-        int Margin { get; }
+        int BarOffset { get; }
         Font TitleFont { get; }
         int BarIndex { get; }
         int BarGap { get; }

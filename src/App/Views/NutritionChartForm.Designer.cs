@@ -72,7 +72,7 @@ public partial class NutritionChartForm
  private void InitializeCharts()
  {
  xAxis = new LabeledAxis(ScaleKind.Date);
- xAxis.IsReversed = false;
+ xAxis.AutoScale = false;
  xAxis.FormatLabel += new AxisLabelFormatter(FormatDayLabel);
  xAxis.Minimum = -6.5;
  xAxis.Maximum = 0.5;
@@ -83,7 +83,7 @@ public partial class NutritionChartForm
  yAxis.Length = 1;
 
  energySeries = new DataSeries("Calories", Color.SteelBlue);
- PlotGroup plot = new PlotGroup(yAxis, new BarRenderer2());
+ PlotGroup plot = new PlotGroup(yAxis, new ClusteredBarRenderer());
  plot.AddDataSet(energySeries);
 
  ChartArea chart = chartPanel.Chart;

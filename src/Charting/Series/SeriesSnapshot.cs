@@ -59,7 +59,7 @@ namespace Charting.Series
             base.LoadData();
             startDate = view.Settings.StartDate;
             endDate = view.Settings.EndDate;
-            period = view.Settings.SelectedRange;
+            period = view.Settings.SelectedPeriod;
             CommonHelpers.AdjustDateRange(ref startDate, ref endDate, period);
 
             scale = MeasurementUnit.Centimeter.Factor;
@@ -70,7 +70,7 @@ namespace Charting.Series
             for (int i = 0; i < kinds.Length; i++)
             {
                 series[i] = new DataSeries(kinds[i].Name, SeriesColors[i]);
-                series[i].Visible = true;
+                series[i].ConnectGaps = true;
                 seriesValues[i] = ReportItem.NoValue;
                 plot.AddDataSet(series[i]);
             }
