@@ -17,7 +17,7 @@ namespace App.Views2
 		{
 			this.listPanel = new Panel();
 			this.listHeader = new Widgets.ClosableBar();
-			this.detailPane = new ExercisePanel2();
+			this.detailPane = new ExerciseDetailPane();
 			this.listSplitter = new Splitter();
 			this.contentPanel = new Panel();
 			this.titleLabel = new Label();
@@ -80,7 +80,7 @@ namespace App.Views2
 			this.ResumeLayout(false);
 		}
 
-		public ExercisePanel2 GetDetailPane()
+		public ExerciseDetailPane GetDetailPane()
 		{
 			return detailPane;
 		}

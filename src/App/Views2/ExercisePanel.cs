@@ -9,7 +9,7 @@ namespace App.Views2
 	partial class ExercisePanel: UserControl, Core.IActionHandler, Controls.IStatusBarProvider
 	{
 		Panel listPanel;
-		ExercisePanel2 detailPane;
+		ExerciseDetailPane detailPane;
 		ExerciseListHost listHost;
 		Panel contentPanel;
 		Splitter listSplitter;

@@ -6,7 +6,7 @@ using App.Model;
 
 namespace App.Views2
 {
-	public class ExercisePanel2 : Panel, Core.IActionHandler
+	public class ExerciseDetailPane : Panel, Core.IActionHandler
 	{
 		private ExerciseSearchControl searchControl;
 		private ExerciseEntryControl entryControl;
@@ -16,7 +16,7 @@ namespace App.Views2
 		/// <summary>
 		/// The search and the day's entry control each sit on a tab of their own.
 		/// </summary>
-		public ExercisePanel2()
+		public ExerciseDetailPane()
 		{
 			searchControl = new ExerciseSearchControl(this);
 			entryControl = new ExerciseEntryControl(this);
@@ -100,7 +100,7 @@ namespace App.Views2
 
 	public partial class ExerciseEntryControl : UserControl, Core.IActionHandler, Controls.IStatusBarProvider
 	{	
-		private ExercisePanel2 parentPanel;
+		private ExerciseDetailPane parentPanel;
 		private AdView adView;
 		private ExerciseLineView lineView;
 		private System.Windows.Forms.Button okButton;
@@ -113,7 +113,7 @@ namespace App.Views2
 		/// <summary>
 		/// The parent must be set before InitializeView so the check box handler can reach it.
 		/// </summary>
-		public ExerciseEntryControl(ExercisePanel2 parent)
+		public ExerciseEntryControl(ExerciseDetailPane parent)
 		{
 			parentPanel = parent;
 
@@ -241,7 +241,7 @@ namespace App.Views2
 
 	public partial class ExerciseSearchControl : UserControl, Core.IActionHandler, Controls.IStatusBarProvider
 	{
-		private ExercisePanel2 parentPanel;
+		private ExerciseDetailPane parentPanel;
 		private System.Windows.Forms.Label searchLabel;
 		private System.Windows.Forms.TextBox searchTextBox;
 		private AdView adView;
@@ -253,7 +253,7 @@ namespace App.Views2
 
 		private System.ComponentModel.IContainer components;
 
-		public ExerciseSearchControl(ExercisePanel2 parent)
+		public ExerciseSearchControl(ExerciseDetailPane parent)
 		{
 			parentPanel = parent;
 
