@@ -1,83 +1,148 @@
 using System;
-using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
+using App.Model;
 
 namespace App.Views2
 {
-	public partial class ExerciseEntryControl
-	{
-		private void InitializeComponent()
-		{
-			this.components = new System.ComponentModel.Container();
-			this.datePicker = new Controls.DateSelector();
-			this.adView = new AdView();
-			this.favoritesCheckBox = new System.Windows.Forms.CheckBox();
-			this.okButton = new System.Windows.Forms.Button();
-			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
-			this.SuspendLayout();
+	public partial class ExerciseEntryControl : UserControl, Core.IActionHandler, Controls.IStatusBarProvider
+	{	
+		private ExerciseDetailPane parentPanel;
+		private AdView adView;
+		private ExerciseLineView lineView;
+		private System.Windows.Forms.Button okButton;
+		private System.Windows.Forms.ToolTip toolTip;
+		private Controls.DateSelector datePicker;
+		private System.Windows.Forms.CheckBox favoritesCheckBox;
 
-			this.datePicker.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			this.datePicker.Location = new Point(4, 5);
-			this.datePicker.Size = new Size(232, 20);
-			this.datePicker.ValueChanged += new EventHandler(this.OnRefresh);
-			this.toolTip.SetToolTip(this.datePicker, "The day whose exercises are listed");
-
-			this.adView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			this.adView.Location = new Point(4, 32);
-			this.adView.Size = new Size(232, 184);
-			this.adView.Activated += new EventHandler(this.OnOkClick);
-			this.adView.KeyDown += new KeyEventHandler(this.OnKeyDown);
-
-			this.favoritesCheckBox.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-			this.favoritesCheckBox.Location = new Point(4, 224);
-			this.favoritesCheckBox.Size = new Size(140, 20);
-			this.favoritesCheckBox.Text = "&Favorites only";
-			this.favoritesCheckBox.CheckedChanged += new EventHandler(this.OnFavoritesChanged);
-			this.toolTip.SetToolTip(this.favoritesCheckBox, "Search only the exercises already in use");
-
-			this.okButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			this.okButton.Location = new Point(161, 222);
-			this.okButton.Size = new Size(75, 23);
-			this.okButton.Text = "&Add...";
-			this.okButton.Click += new EventHandler(this.OnOkClick);
-			this.toolTip.SetToolTip(this.okButton, "Add the selected exercises to the day");
-
-			this.Controls.Add(this.datePicker);
-			this.Controls.Add(this.adView);
-			this.Controls.Add(this.favoritesCheckBox);
-			this.Controls.Add(this.okButton);
-			this.Name = "ExerciseEntryControl";
-			this.Size = new Size(240, 250);
-			this.ResumeLayout(false);
-		}
+		private System.ComponentModel.IContainer components;
 
 		/// <summary>
-		/// The list follows edits to the picked day and the document being replaced.
+		/// The parent must be set before InitializeView so the check box handler can reach it.
 		/// </summary>
-		private void InitializeView()
+		public ExerciseEntryControl(ExerciseDetailPane parent)
 		{
-			App.Model.AppHost.ExerciseLinesChanged += new App.Model.EntryCompletedHandler(OnEntryChanged);
-			App.Model.AppHost.Reloaded += new App.Model.RefreshHandler(ResetView);
+			parentPanel = parent;
+
+			InitializeComponent();
+			InitializeView();
+		}
+
+		/// <summary> 
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components != null)
+					components.Dispose();
+			}
+			base.Dispose( disposing );
+		}
+
+		public ExerciseLineView LineView
+		{
+			get {return lineView;}
+			set {lineView = value;}
+		}
+
+		private void OnEntryChanged(App.Model.UserProfile user, App.Model.DayEntry entry)
+		{
+			// Only changes to the shown date cause a redraw. Edits to other days are ignored here.
+			if (Core.CommonHelpers.CompareDates(entry.Date, datePicker.SelectedDate) == 0)
+			{
+				ResetView();
+			}
+		}
+
+		private void OnRefresh(object sender, EventArgs args)
+		{
 			ResetView();
 		}
 
-		/// <summary>
-		/// Lists the current user's exercise lines of the picked day.
-		/// </summary>
-		public void ResetView()
+		private void OnKeyDown(object sender, KeyEventArgs e)
 		{
-			App.Model.Document document = App.Model.AppHost.CurrentDocument;
-			adView.ShowDay(document == null ? null : document.GetCurrentUser(), datePicker.SelectedDate);
+			switch (e.KeyCode) 
+			{
+				case Keys.Enter : 
+				{
+					this.Accept(this, EventArgs.Empty);
+					break;
+				}
+			}
+		}
+
+		private void OnOkClick(object sender, EventArgs e)
+		{
+			this.Accept(this, EventArgs.Empty);
+		}
+		
+		public void SetChecked(bool value)
+		{
+			favoritesCheckBox.Checked = value;
 		}
 
 		/// <summary>
-		/// Adds each selected exercise to the line grid's day, asking its minutes first.
+		/// Routes through the panel so the search control's box follows this one.
 		/// </summary>
-		public void Accept(object sender, EventArgs e)
+		private void OnFavoritesChanged(object sender, EventArgs e)
 		{
-			if (lineView != null)
-				lineView.AddExercises(adView.GetSelectedExercises());
+			parentPanel.FavoritesOnly = favoritesCheckBox.Checked;
 		}
+
+		#region Core.IActionHandler Members
+
+		/// <summary>
+		/// Actions other than these three are ignored.
+		/// </summary>
+		public void DoAction(object sender, Core.ActionId id, object tag)
+		{
+			switch (id)
+			{			
+				case Core.ActionId.RemoveFood:
+				{
+					this.Accept(this, EventArgs.Empty);
+					break;
+				}
+				case Core.ActionId.ZoomReset:
+				{
+					adView.Copy();
+					break;
+				}
+				case Core.ActionId.Settings:
+				{
+					adView.SelectAll();
+					break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Every action is reported enabled and none as checked, whatever the id.
+		/// </summary>
+		public bool IsActionEnabled(object sender, Core.ActionId id, object tag)
+		{
+			bool enabled = true;
+			return enabled;
+		}
+
+		public bool IsActionChecked(object sender, Core.ActionId id, object tag)
+		{
+			bool flag = false;
+			return flag;
+		}
+
+		#endregion
+
+		#region Controls.IStatusBarProvider Members
+
+		public object GetStatusBarObject()
+		{
+			object obj = adView.GetStatusBarObject();
+			return obj;
+		}
+
+		#endregion
 	}
 }
