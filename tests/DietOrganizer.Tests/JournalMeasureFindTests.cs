@@ -172,7 +172,7 @@ namespace DietOrganizer.Tests
                 if (view is TextViewHost)
                     found[i] = AppHost.SharedJournal.SelectedDate.Day + ":" + ((TextViewHost)view).Editor.SelectionStart;
                 else if (view is App.Views2.ExercisePanel)
-                    found[i] = ((App.Views2.ExercisePanel)view).SelectedItem.CurrentLine;
+                    found[i] = ((App.Views2.ExercisePanel)view).LineView.CurrentLine;
                 else
                     found[i] = ((FoodUi.FoodPanel)view).GetListHost().Binder.CurrentLine;
             }

@@ -44,7 +44,7 @@ namespace App.Views2
 			}
 		}
 
-		public int GetLayoutHeight()
+		public int GetHeaderHeight()
 		{
 			int height = header.GetHeaderBounds().Height;
 			return height;

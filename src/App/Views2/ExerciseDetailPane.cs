@@ -77,7 +77,7 @@ namespace App.Views2
 		/// </summary>
 		public ExerciseLineView LineView
 		{
-			set {searchControl.IDataBound = value; entryControl.LineView = value;}
+			set {searchControl.LineView = value; entryControl.LineView = value;}
 		}
 		
 		public void Reset()
@@ -94,7 +94,7 @@ namespace App.Views2
 		public bool FavoritesOnly
 		{
 			get {return favoritesOnly;}
-			set {favoritesOnly = value; searchControl.Calculator(favoritesOnly); entryControl.SetChecked(favoritesOnly);}
+			set {favoritesOnly = value; searchControl.SetChecked(favoritesOnly); entryControl.SetChecked(favoritesOnly);}
 		}
 	}
 }

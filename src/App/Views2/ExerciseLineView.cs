@@ -18,8 +18,8 @@ namespace App.Views2
 		{
 			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
 
-			App.Model.AppHost.LineChanged += new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
-			App.Model.AppHost.ListLineAdding += new App.Model.EntryItemAddedHandler(HandleLinesChanged);
+			App.Model.AppHost.LineChanged += new App.Model.ExerciseLineRemovedHandler(HandleLineChanged);
+			App.Model.AppHost.ListLineAdding += new App.Model.EntryItemAddedHandler(HandleLinesAdded);
 			App.Model.AppHost.ListLineAdded += new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
 			App.Model.AppHost.ListLineUpdated += new App.Model.EntryItemMovedHandler(HandleLineMoved);
 			
@@ -36,8 +36,8 @@ namespace App.Views2
 		/// </summary>
 		public void Unsubscribe()
 		{
-			App.Model.AppHost.LineChanged -= new App.Model.ExerciseLineRemovedHandler(HandleLineAdded);
-			App.Model.AppHost.ListLineAdding -= new App.Model.EntryItemAddedHandler(HandleLinesChanged);
+			App.Model.AppHost.LineChanged -= new App.Model.ExerciseLineRemovedHandler(HandleLineChanged);
+			App.Model.AppHost.ListLineAdding -= new App.Model.EntryItemAddedHandler(HandleLinesAdded);
 			App.Model.AppHost.ListLineAdded -= new App.Model.EntryItemRemovedHandler(HandleLinesRemoved);
 			App.Model.AppHost.ListLineUpdated -= new App.Model.EntryItemMovedHandler(HandleLineMoved);		
 
@@ -50,13 +50,13 @@ namespace App.Views2
 		/// <summary>
 		/// Events from other users or days are ignored; both are compared by reference.
 		/// </summary>
-		public void HandleLineAdded(App.Model.UserProfile user, App.Model.DayEntry entry, App.Model.ExerciseLine line)
+		public void HandleLineChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Model.ExerciseLine line)
 		{
-			if (user == currentUser && entry == currentEntry) this.AddLine(line);
+			if (user == currentUser && entry == currentEntry) this.UpdateLine(line);
 		}
-		public void HandleLinesChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ExerciseLinePositions list)
+		public void HandleLinesAdded(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ExerciseLinePositions list)
 		{
-			if (user == currentUser && entry == currentEntry) this.UpdateLines(list);
+			if (user == currentUser && entry == currentEntry) this.InsertLines(list);
 		}
 
 		public void HandleLinesRemoved(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ExerciseLinePositions list)

@@ -44,9 +44,9 @@ namespace App.Views2
 		// Tie up some loose ends
 		void FinishSetup()
 		{
-			// The splitter cannot shrink the detail area below the day log's layout height plus
-			// the header. The split starts at exactly that minimum.
-			detailSplitter.MinSize = dayLog.GetLayoutHeight()+headerPanel.Height;
+			// The splitter cannot shrink the detail area below the day log's chart header plus the
+			// pane's header. The split starts at exactly that minimum.
+			detailSplitter.MinSize = dayLog.GetHeaderHeight()+headerPanel.Height;
 			detailSplitter.SplitPosition = detailSplitter.MinSize;
 			// The detail pane shares the list host's line view, so a selection made in the list
 			// shows up in the detail pane.
@@ -121,7 +121,7 @@ namespace App.Views2
 		}
 
 
-		public ExerciseLineView SelectedItem
+		public ExerciseLineView LineView
 		{
 			get 
 			{

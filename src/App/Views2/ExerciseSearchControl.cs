@@ -56,7 +56,7 @@ namespace App.Views2
 		{
 		}
 
-		public ExerciseLineView IDataBound
+		public ExerciseLineView LineView
 		{
 			get {return lineView;}
 			set {lineView = value;}
@@ -95,7 +95,7 @@ namespace App.Views2
 		/// Only sets the check box; its change handler then pushes the value back through the
 		/// panel.
 		/// </summary>
-		public void Calculator(bool value)
+		public void SetChecked(bool value)
 		{
 			favoritesCheckBox.Checked = value;
 		}

@@ -68,7 +68,7 @@ namespace App.Views2
 			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.ZoomReset, panel.GetDetailPane(), "&Copy List"));
 			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.Settings, panel.GetDetailPane(), "&Select All in List"));
 			exercise.MenuItems.Add(new MenuItem("-"));
-			LineListMenu lineActions = panel.SelectedItem.Actions;
+			LineListMenu lineActions = panel.LineView.Actions;
 			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.EditExercise, lineActions, "Change &Minutes..."));
 			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.RemoveExercise, lineActions, "&Delete Lines"));
 			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.MoveUp, lineActions, "Move &Up"));
@@ -83,7 +83,7 @@ namespace App.Views2
 		public override ToolBar GetToolBar()
 		{
 			ToolBar toolBar = new Widgets.ActionToolBar();
-			LineListMenu lineActions = panel.SelectedItem.Actions;
+			LineListMenu lineActions = panel.LineView.Actions;
 			toolBar.Buttons.Add(CreateButton(Core.ActionId.RemoveFood, panel.GetDetailPane(), "Add", "Add the selected exercises to the day"));
 			toolBar.Buttons.Add(CreateButton(Core.ActionId.RemoveExercise, lineActions, "Delete", "Delete the selected lines"));
 			toolBar.Buttons.Add(CreateButton(Core.ActionId.MoveUp, lineActions, "Up", "Move the selected lines up"));

@@ -124,7 +124,7 @@ namespace App.Views2
 		/// <summary>
 		/// An existing line changed (exercise, minutes or calories): its row is repainted.
 		/// </summary>
-		public void AddLine(App.Model.ExerciseLine line)
+		public void UpdateLine(App.Model.ExerciseLine line)
 		{
 			Widgets.RowGrid.GridRow row = FindRow(line);
 			if (row == null)
@@ -138,7 +138,7 @@ namespace App.Views2
 		/// <summary>
 		/// Lines were inserted into the day: they are shown and become the selection.
 		/// </summary>
-		public void UpdateLines(App.Commands.ExerciseLinePositions list)
+		public void InsertLines(App.Commands.ExerciseLinePositions list)
 		{
 			ReloadLines();
 			SelectLines(list);
