@@ -46,8 +46,7 @@ namespace App.Views2
 
 		public int GetHeaderHeight()
 		{
-			int height = header.GetHeaderBounds().Height;
-			return height;
+			return header.GetHeaderBounds().Height;
 		}
 	}
 }

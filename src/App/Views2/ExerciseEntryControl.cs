@@ -123,14 +123,12 @@ namespace App.Views2
 		/// </summary>
 		public bool IsActionEnabled(object sender, Core.ActionId id, object tag)
 		{
-			bool enabled = true;
-			return enabled;
+			return true;
 		}
 
 		public bool IsActionChecked(object sender, Core.ActionId id, object tag)
 		{
-			bool flag = false;
-			return flag;
+			return false;
 		}
 
 		#endregion
@@ -139,8 +137,7 @@ namespace App.Views2
 
 		public object GetStatusBarObject()
 		{
-			object obj = adView.GetStatusBarObject();
-			return obj;
+			return adView.GetStatusBarObject();
 		}
 
 		#endregion

@@ -1,5 +1,3 @@
-using System.Data.SqlClient;
-
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -100,8 +100,7 @@ namespace App.Views2
 
 		public object GetStatusBarObject()
 		{
-			object obj = adView.GetStatusBarObject();
-			return obj;
+			return adView.GetStatusBarObject();
 		}
 	}
 }

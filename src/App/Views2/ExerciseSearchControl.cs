@@ -131,14 +131,12 @@ namespace App.Views2
 
 		public bool IsActionEnabled(object sender, Core.ActionId id, object tag)
 		{
-			bool enabled = true;
-			return enabled;
+			return true;
 		}
 
 		public bool IsActionChecked(object sender, Core.ActionId id, object tag)
 		{
-			bool flag = false;
-			return flag;
+			return false;
 		}
 
 		#endregion
