@@ -13,13 +13,13 @@ public partial class EditableTextBox {
 	private ContextMenu CreateContextMenu() {
 		ContextMenu menu = new DefaultContextMenu();
 
-		menu.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Delete, "Cu&t", Shortcut.CtrlX ) );
-		menu.MenuItems.Add ( CreateMenuItem ( Core.ActionId.SelectAll, "&Copy", Shortcut.CtrlC ) );
-		menu.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Find, "&Paste", Shortcut.CtrlV ) );
+		menu.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Cut, "Cu&t", Shortcut.CtrlX ) );
+		menu.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Copy, "&Copy", Shortcut.CtrlC ) );
+		menu.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Paste, "&Paste", Shortcut.CtrlV ) );
 		menu.MenuItems.Add ( "-" );
-		menu.MenuItems.Add ( CreateMenuItem ( Core.ActionId.About, "Select &All", Shortcut.CtrlA ) );
+		menu.MenuItems.Add ( CreateMenuItem ( Core.ActionId.SelectAll, "Select &All", Shortcut.CtrlA ) );
 		menu.MenuItems.Add ( "-" );
-		menu.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Settings, "&Find...", Shortcut.None ) );
+		menu.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Find, "&Find...", Shortcut.None ) );
 
 		// A ContextMenu does not refresh its items itself, so the state is read on every popup.
 		menu.Popup += new EventHandler(OnContextMenuPopup);

@@ -68,9 +68,8 @@ public partial class JournalView
 	
 	// Called to accellerate a menu item.
 	public void ComposeEntry() {
-		// This sends ActionId.Settings to the editor, which the editor maps to opening the find
-		// dialog.
-		host.Editor.DoAction ( this, Core.ActionId.Settings, null );
+		// The editor opens the find dialog on ActionId.Find.
+		host.Editor.DoAction ( this, Core.ActionId.Find, null );
 	}	
 }
 }

@@ -25,10 +25,10 @@ public partial class JournalView {
 		MainMenu menu = new MainMenu();
 		PopupMenu edit = new PopupMenu ( "&Edit" );
 		edit.MergeType = MenuMerge.MergeItems;
-		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Delete, "Cu&t" ) );
-		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.SelectAll, "&Copy" ) );
-		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Find, "&Paste" ) );
-		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.About, "Select &All" ) );
+		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Cut, "Cu&t" ) );
+		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Copy, "&Copy" ) );
+		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.Paste, "&Paste" ) );
+		edit.MenuItems.Add ( CreateMenuItem ( Core.ActionId.SelectAll, "Select &All" ) );
 		menu.MenuItems.Add ( edit );
 		return menu;
 	}
@@ -36,9 +36,9 @@ public partial class JournalView {
 	// The view's toolbar buttons, merged into the main toolbar.
 	public override ToolBar GetToolBar() {
 		ToolBar toolBar = new ActionToolBar();
-		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.Delete, "Cut" ) );
-		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.SelectAll, "Copy" ) );
-		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.Find, "Paste" ) );
+		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.Cut, "Cut" ) );
+		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.Copy, "Copy" ) );
+		toolBar.Buttons.Add ( CreateButton ( Core.ActionId.Paste, "Paste" ) );
 		return toolBar;
 	}
 

@@ -182,11 +182,11 @@ public partial class EditableTextBox
 		// Each action id below runs the editing operation written under it. The pairing between id
 		// and operation is fixed here and in IsActionEnabled.
 		switch ( id ) {
-			case Core.ActionId.Delete: { CutText(); break; }
-			case Core.ActionId.SelectAll: { CopyText(); break; }
-			case Core.ActionId.Find: { PasteText();  break; }
-			case Core.ActionId.About: { SelectAll(); break; }
-			case Core.ActionId.Settings: { ShowFindDialog();  break; }
+			case Core.ActionId.Cut: { CutText(); break; }
+			case Core.ActionId.Copy: { CopyText(); break; }
+			case Core.ActionId.Paste: { PasteText();  break; }
+			case Core.ActionId.SelectAll: { SelectAll(); break; }
+			case Core.ActionId.Find: { ShowFindDialog();  break; }
 		}
 	}
 
@@ -195,7 +195,7 @@ public partial class EditableTextBox
 		
 		switch ( id ) {
 
-			case Core.ActionId.Find: {
+			case Core.ActionId.Paste: {
 				// Reading the clipboard can throw, for example while another process holds it
 				// open. A failure here just disables the action.
 				try {
@@ -210,13 +210,13 @@ public partial class EditableTextBox
 				break;
 			}
 			
-			case Core.ActionId.Delete: {
+			case Core.ActionId.Cut: {
 				// Both selection-based actions need a non-empty selection.
 				rv = SelectionLength > 0;
 				break;
 			}
 			
-			case Core.ActionId.SelectAll: {
+			case Core.ActionId.Copy: {
 				rv = SelectionLength > 0;
 				break;
 			}
