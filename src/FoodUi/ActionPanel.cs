@@ -116,10 +116,10 @@ namespace FoodUi
 					OnActionClick(this, EventArgs.Empty);
 					break;
 				case Core.ActionId.ZoomIn:
-					controller.ZoomIn();
+					controller.Copy();
 					break;
 				case Core.ActionId.Settings:
-					controller.ShowSettings();
+					controller.SelectAll();
 					break;
 			}
 		}

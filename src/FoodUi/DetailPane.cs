@@ -52,7 +52,7 @@ namespace FoodUi
 			{
 				// Both child panels must be given the same binder, or searches and actions would
 				// work on different lists.
-				searchPanel.IActionTarget = value;
+				searchPanel.Source = value;
 				actionPanel.Source = value;
 			}
 		}

@@ -126,7 +126,7 @@ namespace FoodUi
 		/// <summary>
 		/// Copies the selected items to the clipboard, one per line.
 		/// </summary>
-		public void ZoomIn()
+		public void Copy()
 		{
 			StringBuilder sb = new StringBuilder();
 			foreach (object item in GetSelectedItems())
@@ -138,7 +138,7 @@ namespace FoodUi
 		/// <summary>
 		/// Selects every item in the list.
 		/// </summary>
-		public void ShowSettings()
+		public void SelectAll()
 		{
 			list.SelectAll();
 			list.OnSelectionChanged();

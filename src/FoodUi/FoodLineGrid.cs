@@ -14,7 +14,7 @@ namespace FoodUi
 	/// carbohydrate, protein) and, when the subclass has totals, a total row at the end. Row i
 	/// shows line i of GetLines(). Meal, quantity and unit are edited in place; edits, moves and
 	/// deletions go to the Db methods, which subclasses run as commands. The grid follows the
-	/// changes through InsertLine, InsertList, DeleteList and MoveList.
+	/// changes through UpdateLine, InsertList, DeleteList and MoveList.
 	/// </summary>
 	public abstract class FoodLineGrid: GridControl
 	{
@@ -143,7 +143,7 @@ namespace FoodUi
 		/// <summary>
 		/// A line changed in place: its row and the totals are repainted.
 		/// </summary>
-		protected void InsertLine(FoodLine line)
+		protected void UpdateLine(FoodLine line)
 		{
 			foreach (RowGrid.GridRow row in RowList)
 			{

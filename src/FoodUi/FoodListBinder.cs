@@ -19,9 +19,9 @@ namespace FoodUi
 		{
 			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
 			App.Model.AppHost.LineAdded += new App.Model.FoodLineAddedHandler(OnLineChanged);
-			App.Model.AppHost.EntryListAdding += new App.Model.EntryListAddedHandler(OnListChanged);
-			// EntryListRemoved is handled by OnListAdded, which removes the lines.
-			App.Model.AppHost.EntryListAdded += new App.Model.EntryListRemovedHandler(OnListAdded);
+			App.Model.AppHost.EntryListAdding += new App.Model.EntryListAddedHandler(OnListAdded);
+			// EntryListAdded is raised when lines are removed; OnListRemoved removes them.
+			App.Model.AppHost.EntryListAdded += new App.Model.EntryListRemovedHandler(OnListRemoved);
 			App.Model.AppHost.EntryListUpdated += new App.Model.EntryListMovedHandler(OnListMoved);
 			App.Model.AppHost.StateChanged += new App.Model.StateChangedHandler(OnStateChanged);
 			
@@ -40,8 +40,8 @@ namespace FoodUi
 		void Unsubscribe()
 		{
 			App.Model.AppHost.LineAdded -= new App.Model.FoodLineAddedHandler(OnLineChanged);
-			App.Model.AppHost.EntryListAdding -= new App.Model.EntryListAddedHandler(OnListChanged);
-			App.Model.AppHost.EntryListAdded -= new App.Model.EntryListRemovedHandler(OnListAdded);
+			App.Model.AppHost.EntryListAdding -= new App.Model.EntryListAddedHandler(OnListAdded);
+			App.Model.AppHost.EntryListAdded -= new App.Model.EntryListRemovedHandler(OnListRemoved);
 			App.Model.AppHost.EntryListUpdated -= new App.Model.EntryListMovedHandler(OnListMoved);
 			App.Model.AppHost.StateChanged -= new App.Model.StateChangedHandler(OnStateChanged);
 			App.Model.AppHost.Views.Remove(lineActions);
@@ -54,18 +54,18 @@ namespace FoodUi
 		void OnLineChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Model.FoodLine line)
 		{
 			if (user == currentUser && entry == currentEntry)
-				InsertLine(line);
+				UpdateLine(line);
 		}
 			
 		public
-		void OnListChanged(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
+		void OnListAdded(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
 		{
 			if (user == currentUser && entry == currentEntry)
 				InsertList(list);
 		}
 		
 		public
-		void OnListAdded(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
+		void OnListRemoved(App.Model.UserProfile user, App.Model.DayEntry entry, App.Commands.ItemList list)
 		{
 			if (user == currentUser && entry == currentEntry)
 				DeleteList(list);

@@ -109,7 +109,7 @@ namespace FoodUi
 			}
 		}
 
-		public FoodListBinder SelectedItem
+		public FoodListBinder Binder
 		{
 			get 
 			{

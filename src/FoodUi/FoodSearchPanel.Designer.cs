@@ -17,7 +17,7 @@ namespace FoodUi
 			this.resultLabel = new Label();
 			this.controller = new FoodController();
 			this.expandCheckBox = new CheckBox();
-			this.clearButton = new Button();
+			this.addButton = new Button();
 			this.toolTip = new ToolTip(this.components);
 			this.SuspendLayout();
 
@@ -57,20 +57,20 @@ namespace FoodUi
 			this.expandCheckBox.CheckedChanged += new EventHandler(this.OnExpandCheckedChanged);
 			this.expandCheckBox.CheckedChanged += new EventHandler(this.OnShowAllChanged);
 
-			this.clearButton.Location = new Point(167, 268);
-			this.clearButton.Size = new Size(75, 24);
-			this.clearButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-			this.clearButton.Text = "&Add";
-			this.clearButton.TabIndex = 3;
-			this.clearButton.Name = "clearButton";
-			this.clearButton.Click += new EventHandler(this.OnAddFood);
+			this.addButton.Location = new Point(167, 268);
+			this.addButton.Size = new Size(75, 24);
+			this.addButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+			this.addButton.Text = "&Add";
+			this.addButton.TabIndex = 3;
+			this.addButton.Name = "addButton";
+			this.addButton.Click += new EventHandler(this.OnAddFood);
 
 			this.toolTip.SetToolTip(this.searchBox, "One letter searches the favorites, more letters all foods");
 			this.toolTip.SetToolTip(this.expandCheckBox, "List all foods, not only the favorites");
-			this.toolTip.SetToolTip(this.clearButton, "Add the selected foods to the day");
+			this.toolTip.SetToolTip(this.addButton, "Add the selected foods to the day");
 
 			this.Controls.AddRange(new Control[] {this.searchLabel, this.searchBox, this.resultLabel,
-				this.controller, this.expandCheckBox, this.clearButton});
+				this.controller, this.expandCheckBox, this.addButton});
 			this.Name = "FoodSearchPanel";
 			this.Size = new Size(246, 296);
 			this.ResumeLayout(false);
@@ -111,7 +111,7 @@ namespace FoodUi
 		/// </summary>
 		void OnResultsShown(object sender, EventArgs e)
 		{
-			clearButton.Enabled = controller.GetStatusBarObject() != null;
+			addButton.Enabled = controller.GetStatusBarObject() != null;
 		}
 
 		void OnShowAllChanged(object sender, EventArgs e)

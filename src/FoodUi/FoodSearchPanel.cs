@@ -15,7 +15,7 @@ namespace FoodUi
 		
 		FoodListBinder binder;
 		
-		Button clearButton;
+		Button addButton;
 		CheckBox expandCheckBox;
 		ToolTip toolTip;
 		Label resultLabel;
@@ -46,7 +46,7 @@ namespace FoodUi
 		}
 
 		public 
-		FoodListBinder IActionTarget
+		FoodListBinder Source
 		{
 			get
 			{
@@ -65,7 +65,7 @@ namespace FoodUi
 			// An empty rectangle scrolls the result list back to the origin after the list is
 			// cleared.
 			controller.ScrollIntoView(new System.Drawing.Rectangle(0, 0, 0, 0));
-			clearButton.Enabled = true;
+			addButton.Enabled = true;
 		}
 		void OnListActivated(object sender, EventArgs e)
 		{
@@ -119,10 +119,10 @@ namespace FoodUi
 					OnAddFood(this, EventArgs.Empty);
 					break;
 				case Core.ActionId.ZoomIn:
-					controller.ZoomIn();
+					controller.Copy();
 					break;
 				case Core.ActionId.Settings:
-					controller.ShowSettings();
+					controller.SelectAll();
 					break;
 				
 			}

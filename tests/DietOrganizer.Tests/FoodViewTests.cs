@@ -127,7 +127,7 @@ namespace DietOrganizer.Tests
             Assert.Equal(new DateTime(2024, 3, 4), AppHost.SharedJournal.SelectedDate);
 
             FoodController listed = Find<FoodController>(action, "controller");
-            listed.ShowSettings();  // selects every listed line
+            listed.SelectAll();  // selects every listed line
             action.DoAction(this, Core.ActionId.RemoveFood, null);
             Assert.Same(Food("Banana"), day.FoodLines[0].Food);
             Assert.Equal(1.18f * 89f, day.Calories, 2);
@@ -151,7 +151,7 @@ namespace DietOrganizer.Tests
                 Thread.Sleep(10);
             }
             Assert.True(done);
-            results.ShowSettings();  // selects every result
+            results.SelectAll();  // selects every result
             return results.GetSelectedItems().ToArray();
         }
 

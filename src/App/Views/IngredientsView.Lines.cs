@@ -8,8 +8,8 @@ public partial class IngredientsView
  /// </summary>
  public IngredientsView()
  	{
-  AppHost.FoodLineChanged += new FoodIngredientAddedHandler(OnLineAdded);
-  AppHost.FoodListLoading += new FoodListAddedHandler(OnListReloaded);
+  AppHost.FoodLineChanged += new FoodIngredientAddedHandler(OnLineChanged);
+  AppHost.FoodListLoading += new FoodListAddedHandler(OnListAdded);
   AppHost.FoodListLoaded += new FoodListRemovedHandler(OnListRemoved);
   AppHost.FoodOrderChanged += new FoodListMovedHandler(OnItemMoved);
  	}

@@ -44,8 +44,8 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
   public void Unsubscribe()
  	{
 
-    AppHost.FoodLineChanged -= new FoodIngredientAddedHandler(OnLineAdded);
-    AppHost.FoodListLoading -= new FoodListAddedHandler(OnListReloaded);
+    AppHost.FoodLineChanged -= new FoodIngredientAddedHandler(OnLineChanged);
+    AppHost.FoodListLoading -= new FoodListAddedHandler(OnListAdded);
     AppHost.FoodListLoaded -= new FoodListRemovedHandler(OnListRemoved);
     AppHost.FoodOrderChanged -= new FoodListMovedHandler(OnItemMoved);
   }
@@ -91,19 +91,19 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
  /// Events fire for every food, so each handler ignores changes to foods other than the one this
  /// grid was loaded with.
  /// </summary>
- public void OnLineAdded(Food food, FoodLine line)
+ public void OnLineChanged(Food food, FoodLine line)
 
  {
  if (food==this.food)
   {
-  InsertLine(line);
+  UpdateLine(line);
   OnIngredientsChanged();
  	}
 
  }
 
 
- public void OnListReloaded(Food food, App.Commands.ItemList list)
+ public void OnListAdded(Food food, App.Commands.ItemList list)
 
  {
  if (food==this.food)
