@@ -111,14 +111,14 @@ namespace FoodUi
 		{
 			switch (id)
 			{
-				// RemoveFood runs the same path as the action button.
-				case Core.ActionId.RemoveFood:
+				// AddFood runs the same path as the action button.
+				case Core.ActionId.AddFood:
 					OnActionClick(this, EventArgs.Empty);
 					break;
-				case Core.ActionId.ZoomIn:
+				case Core.ActionId.Copy:
 					controller.Copy();
 					break;
-				case Core.ActionId.Settings:
+				case Core.ActionId.SelectAll:
 					controller.SelectAll();
 					break;
 			}

@@ -52,8 +52,8 @@ namespace FoodUi
 		{
 			switch (id)
 			{
-				// Settings reloads the shown day.
-				case Core.ActionId.Settings:
+				// Refresh reloads the shown day.
+				case Core.ActionId.Refresh:
 					LoadItems();
 					break;
 				case Core.ActionId.EditFood:

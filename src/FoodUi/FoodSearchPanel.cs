@@ -113,15 +113,14 @@ namespace FoodUi
 		{
 			switch (id)
 			{
-				// RemoveFood is routed to add-food here, the same action as activating a list
-				// item.
-				case Core.ActionId.RemoveFood:
+				// AddFood adds the selected foods, the same action as activating a list item.
+				case Core.ActionId.AddFood:
 					OnAddFood(this, EventArgs.Empty);
 					break;
-				case Core.ActionId.ZoomIn:
+				case Core.ActionId.Copy:
 					controller.Copy();
 					break;
-				case Core.ActionId.Settings:
+				case Core.ActionId.SelectAll:
 					controller.SelectAll();
 					break;
 				

@@ -117,8 +117,8 @@ namespace FoodUi
 		public
 		void Reload()
 		{
-			// Reload is sent as the Settings action to the list host.
-			panel.GetListHost().DoAction(this, Core.ActionId.Settings, null);
+			// Reload is sent as the Refresh action to the list host.
+			panel.GetListHost().DoAction(this, Core.ActionId.Refresh, null);
 		}
 	}
 }

@@ -128,7 +128,7 @@ namespace DietOrganizer.Tests
 
             FoodController listed = Find<FoodController>(action, "controller");
             listed.SelectAll();  // selects every listed line
-            action.DoAction(this, Core.ActionId.RemoveFood, null);
+            action.DoAction(this, Core.ActionId.AddFood, null);
             Assert.Same(Food("Banana"), day.FoodLines[0].Food);
             Assert.Equal(1.18f * 89f, day.Calories, 2);
         }

@@ -68,13 +68,13 @@ namespace App.Views2
 		}
 
 		/// <summary>
-		/// Settings reloads the grid (fonts and lines); the line ids go to the grid's own actions.
+		/// Refresh reloads the grid (fonts and lines); the line ids go to the grid's own actions.
 		/// </summary>
 		public void DoAction(object sender, Core.ActionId id, object tag)
 		{
 			switch (id)
 			{
-				case Core.ActionId.Settings:
+				case Core.ActionId.Refresh:
 					lineView.Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.Setting36);
 					lineView.ReloadLines();
 					break;

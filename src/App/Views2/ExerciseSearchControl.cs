@@ -111,17 +111,17 @@ namespace App.Views2
 		{
 			switch (id)
 			{			
-				case Core.ActionId.RemoveFood:
+				case Core.ActionId.AddExercise:
 				{
 					this.Accept(this, EventArgs.Empty);
 					break;
 				}
-				case Core.ActionId.ZoomReset:
+				case Core.ActionId.Copy:
 				{
 					adView.Copy();
 					break;
 				}
-				case Core.ActionId.Settings:
+				case Core.ActionId.SelectAll:
 				{
 					adView.SelectAll();
 					break;

@@ -64,9 +64,9 @@ namespace App.Views2
 			MainMenu menu = new MainMenu();
 			Widgets.PopupMenu exercise = new Widgets.PopupMenu("E&xercise");
 			exercise.MergeType = MenuMerge.MergeItems;
-			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.RemoveFood, panel.GetDetailPane(), "&Add Exercise..."));
-			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.ZoomReset, panel.GetDetailPane(), "&Copy List"));
-			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.Settings, panel.GetDetailPane(), "&Select All in List"));
+			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.AddExercise, panel.GetDetailPane(), "&Add Exercise..."));
+			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.Copy, panel.GetDetailPane(), "&Copy List"));
+			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.SelectAll, panel.GetDetailPane(), "&Select All in List"));
 			exercise.MenuItems.Add(new MenuItem("-"));
 			LineListMenu lineActions = panel.LineView.Actions;
 			exercise.MenuItems.Add(CreateMenuItem(Core.ActionId.EditExercise, lineActions, "Change &Minutes..."));
@@ -84,7 +84,7 @@ namespace App.Views2
 		{
 			ToolBar toolBar = new Widgets.ActionToolBar();
 			LineListMenu lineActions = panel.LineView.Actions;
-			toolBar.Buttons.Add(CreateButton(Core.ActionId.RemoveFood, panel.GetDetailPane(), "Add", "Add the selected exercises to the day"));
+			toolBar.Buttons.Add(CreateButton(Core.ActionId.AddExercise, panel.GetDetailPane(), "Add", "Add the selected exercises to the day"));
 			toolBar.Buttons.Add(CreateButton(Core.ActionId.RemoveExercise, lineActions, "Delete", "Delete the selected lines"));
 			toolBar.Buttons.Add(CreateButton(Core.ActionId.MoveUp, lineActions, "Up", "Move the selected lines up"));
 			toolBar.Buttons.Add(CreateButton(Core.ActionId.MoveDown, lineActions, "Down", "Move the selected lines down"));
@@ -122,7 +122,7 @@ namespace App.Views2
 		public
 		void Reload()
 		{
-			panel.GetListHost().DoAction(this, Core.ActionId.Settings, null);
+			panel.GetListHost().DoAction(this, Core.ActionId.Refresh, null);
 		}
 	}
 }
