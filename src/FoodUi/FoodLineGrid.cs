@@ -319,7 +319,7 @@ namespace FoodUi
 			FoodLine line = CurrentLine;
 			if (line == null || line.Food == null || Editing)
 				return;
-			App.Views.UnitPickerView dialog = AppHost.MainWindow.SettingsDialog;
+			App.Views.UnitPickerView dialog = AppHost.MainWindow.UnitPickerDialog;
 			dialog.ShowUnits(line.Food, line.Quantity, line.Unit, true);
 			if (dialog.DialogResult == DialogResult.OK)
 			{

@@ -130,7 +130,7 @@ namespace FoodUi
 		/// </summary>
 		FoodLine AskLine(Food food, Meal meal)
 		{
-			App.Views.UnitPickerView dialog = AppHost.MainWindow.SettingsDialog;
+			App.Views.UnitPickerView dialog = AppHost.MainWindow.UnitPickerDialog;
 			float qty = food.Quantity > 0f ? food.Quantity : 1f;
 			dialog.ShowUnits(food, qty, food.Unit, false);
 			if (dialog.DialogResult != DialogResult.OK)

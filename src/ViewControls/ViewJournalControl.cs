@@ -169,7 +169,7 @@ public partial class EditableTextBox
 
 	// Opens the find dialog with the selected text.
 	private void ShowFindDialog() {
-		FindReplaceForm c = AppHost.MainWindow.OptionsDialog;
+		FindReplaceForm c = AppHost.MainWindow.FindReplaceDialog;
 		// A selection seeds the search box; otherwise the previous search text stays. The dialog
 		// then opens on tab 2.
 		if ( SelectedText != "" ) {

@@ -966,7 +966,7 @@ namespace App.Views
 				// Checked again because the line may have changed since it was found.
 				if ( foodLine.Food == findFood.SelectedFood )
 				{ // take care of foodline's user and date; undo...
-					AppHost.MainWindow.ShowFoodLog( currentUser, entry, foodLine, replaceFood.SelectedFood );
+					AppHost.MainWindow.ReplaceFood( currentUser, entry, foodLine, replaceFood.SelectedFood );
 					replaceCount++;
 				}
 			}
@@ -976,7 +976,7 @@ namespace App.Views
 					exerciseLine = entry.ExerciseLog[entryIndex];
 				if ( exerciseLine.Exercise == findExercise.SelectedExercise )
 				{ // take care of foodline's user and date; undo...
-					AppHost.MainWindow.ShowExerciseLog( currentUser, entry, exerciseLine, replaceExercise.SelectedExercise );
+					AppHost.MainWindow.ReplaceExercise( currentUser, entry, exerciseLine, replaceExercise.SelectedExercise );
 					replaceCount++;
 				}
 			}
@@ -988,7 +988,7 @@ namespace App.Views
 					|| chkMatchCase.Checked && text == txtFind.Text )
 				{ // if match
 					// Goes through the main form so the edit becomes an undoable command.
-					AppHost.MainWindow.ShowNotes( currentUser, entry, entryIndex, txtFind.Text.Length, txtReplace.Text );
+					AppHost.MainWindow.ReplaceText( currentUser, entry, entryIndex, txtFind.Text.Length, txtReplace.Text );
 					replaceCount++;
 					// Forward, skips past the inserted text; MoveToNextLine adds the last 1. Example:
 					// "hello" replaced by "helloWorld" at 0 puts entryIndex at 9, and the next

@@ -696,7 +696,7 @@ public partial class MainForm
           tab = 1;
         else if (currentView == journalView)
           tab = 2;
-        OptionsDialog.ShowTab(tab);
+        FindReplaceDialog.ShowTab(tab);
         break;
 
       case Core.ActionId.ToolBar:

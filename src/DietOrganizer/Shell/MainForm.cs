@@ -30,11 +30,11 @@ public partial class MainForm : Form, Core.IActionHandler
  private ChartDateControls.ReportView reportView;
  private ToolBar mainToolBar;
  private ToolTip toolTip;
- private App.Views.FindReplaceForm optionsDialog;
+ private App.Views.FindReplaceForm findReplaceDialog;
  private App.Views.AboutBox aboutDialog;
  private App.Views.HelpForm helpDialog;
- private App.Views.UnitPickerView settingsDialog;
- private App.Views.VersionedForm registerDialog;
+ private App.Views.UnitPickerView unitPickerDialog;
+ private App.Views.VersionedForm minutesDialog;
  private App.Views.ImportForm importDialog;
  private BrowserViews.HtmlBrowser browser;
  private Reports.SimpleReport report;
@@ -263,19 +263,19 @@ public partial class MainForm : Form, Core.IActionHandler
   	}
   }
 
-  public App.Views.FindReplaceForm OptionsDialog
+  public App.Views.FindReplaceForm FindReplaceDialog
 
     {
     get
      {
-      if ((optionsDialog == null))
+      if ((findReplaceDialog == null))
         {
-          optionsDialog = new App.Views.FindReplaceForm()
+          findReplaceDialog = new App.Views.FindReplaceForm()
            ;
-          global::Core.CommonHelpers.CenterForm(optionsDialog);
-          optionsDialog.Owner = this as Form;
+          global::Core.CommonHelpers.CenterForm(findReplaceDialog);
+          findReplaceDialog.Owner = this as Form;
         }
-      App.Views.FindReplaceForm result = optionsDialog;
+      App.Views.FindReplaceForm result = findReplaceDialog;
       return result;
      }
     }
@@ -296,18 +296,18 @@ public partial class MainForm : Form, Core.IActionHandler
      }
     }
 
-  public App.Views.UnitPickerView SettingsDialog
+  public App.Views.UnitPickerView UnitPickerDialog
 
     {
     get
      {
-      if ((settingsDialog == null))
+      if ((unitPickerDialog == null))
       {
-        settingsDialog = new App.Views.UnitPickerView()
+        unitPickerDialog = new App.Views.UnitPickerView()
           ;
-        Core.CommonHelpers.CenterForm(settingsDialog);
+        Core.CommonHelpers.CenterForm(unitPickerDialog);
       }
-      App.Views.UnitPickerView result = settingsDialog;
+      App.Views.UnitPickerView result = unitPickerDialog;
       return result;
      }
     }
@@ -328,18 +328,18 @@ public partial class MainForm : Form, Core.IActionHandler
    	 }
    	}
 
-  public App.Views.VersionedForm RegisterDialog
+  public App.Views.VersionedForm MinutesDialog
 
    {
    get
     {
-      if ((registerDialog == null))
+      if ((minutesDialog == null))
       {
-        registerDialog = new App.Views.VersionedForm()
+        minutesDialog = new App.Views.VersionedForm()
           ;
-        Core.CommonHelpers.CenterForm(registerDialog);
+        Core.CommonHelpers.CenterForm(minutesDialog);
       }
-      App.Views.VersionedForm result = registerDialog;
+      App.Views.VersionedForm result = minutesDialog;
       return result;
      }
     }
@@ -599,19 +599,19 @@ public partial class MainForm : Form, Core.IActionHandler
     else e.Cancel = true;
     }
 
-  public void ShowFoodLog(UserProfile user, DayEntry entry, FoodLine fl, Food food)
+  public void ReplaceFood(UserProfile user, DayEntry entry, FoodLine fl, Food food)
  	{
   this.foodView.SaveFood(user, entry, fl, food);
   }
 
-  public void ShowExerciseLog(UserProfile user, DayEntry entry, ExerciseLine fl, Exercise exercise)
+  public void ReplaceExercise(UserProfile user, DayEntry entry, ExerciseLine fl, Exercise exercise)
 
    {
     exerciseView.SaveExercise(user, entry, fl, exercise);
    }
 
 
-  public void ShowNotes(UserProfile user, DayEntry entry, int pos, int len, string s)
+  public void ReplaceText(UserProfile user, DayEntry entry, int pos, int len, string s)
 
     {
     journalView.ReplaceText(user, entry, pos, len, s);
