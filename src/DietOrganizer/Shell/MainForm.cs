@@ -79,8 +79,7 @@ public partial class MainForm : Form, Core.IActionHandler
   {
     get
     {
-      App.Views.SplashForm result = splash;
-      return result;
+      return splash;
      }
 
     set
@@ -196,8 +195,7 @@ public partial class MainForm : Form, Core.IActionHandler
    if (browser == null)
     browser = new BrowserViews.HtmlBrowser ();
 
- 	BrowserViews.HtmlBrowser result = browser;
- 	return result;
+ 	return browser;
  	}
 
 
@@ -230,16 +228,14 @@ public partial class MainForm : Form, Core.IActionHandler
 
   menu.MenuItems.Add(this.CreateHelpMenu());
 
-  MainMenu result = menu;
-  return result;
+  return menu;
   }
 
   public Panel ToolbarHost
   {
    get
  	{
-  	Panel result = toolbarHost;
-  	return result;
+  	return toolbarHost;
  	}
    }
 
@@ -248,8 +244,7 @@ public partial class MainForm : Form, Core.IActionHandler
    {
    get
     {
-    Panel result = contentPanel;
-    return result;
+    return contentPanel;
     }
    }
 
@@ -258,8 +253,7 @@ public partial class MainForm : Form, Core.IActionHandler
   {
   get
   	{
-   global::Controls.SplitPanel result = splitPane;
-   return result;
+   return splitPane;
   	}
   }
 
@@ -273,10 +267,9 @@ public partial class MainForm : Form, Core.IActionHandler
           findReplaceDialog = new App.Views.FindReplaceForm()
            ;
           global::Core.CommonHelpers.CenterForm(findReplaceDialog);
-          findReplaceDialog.Owner = this as Form;
+          findReplaceDialog.Owner = this;
         }
-      App.Views.FindReplaceForm result = findReplaceDialog;
-      return result;
+      return findReplaceDialog;
      }
     }
 
@@ -291,8 +284,7 @@ public partial class MainForm : Form, Core.IActionHandler
           ;
         global::Core.CommonHelpers.CenterForm(aboutDialog);
       }
-      App.Views.AboutBox result = aboutDialog;
-      return result;
+      return aboutDialog;
      }
     }
 
@@ -307,8 +299,7 @@ public partial class MainForm : Form, Core.IActionHandler
           ;
         Core.CommonHelpers.CenterForm(unitPickerDialog);
       }
-      App.Views.UnitPickerView result = unitPickerDialog;
-      return result;
+      return unitPickerDialog;
      }
     }
 
@@ -323,8 +314,7 @@ public partial class MainForm : Form, Core.IActionHandler
             ;
           Core.CommonHelpers.CenterForm(helpDialog);
         }
-      App.Views.HelpForm result = helpDialog;
-      return result;
+      return helpDialog;
    	 }
    	}
 
@@ -339,8 +329,7 @@ public partial class MainForm : Form, Core.IActionHandler
           ;
         Core.CommonHelpers.CenterForm(minutesDialog);
       }
-      App.Views.VersionedForm result = minutesDialog;
-      return result;
+      return minutesDialog;
      }
     }
 
@@ -355,8 +344,7 @@ public partial class MainForm : Form, Core.IActionHandler
             ;
           Core.CommonHelpers.CenterForm(importDialog);
         }
-      App.Views.ImportForm result = importDialog;
-      return result;
+      return importDialog;
      }
     }
 
@@ -365,8 +353,7 @@ public partial class MainForm : Form, Core.IActionHandler
   {
   get
  	{
-   global::Controls.ViewHostPanel result = navigator;
-   return result;
+   return navigator;
  	}
    }
 
@@ -375,8 +362,7 @@ public partial class MainForm : Form, Core.IActionHandler
    {
    get
  	  {
-      ToolBar result = mainToolBar;
-      return result;
+      return mainToolBar;
     	}
 
    // Replaces whatever toolbar the panel held; the old one is not disposed here, callers such as
@@ -400,8 +386,7 @@ public partial class MainForm : Form, Core.IActionHandler
    {
    get
  	  {
-      StatusBar result = statusBar;
-      return result;
+      return statusBar;
     	}
    }
 
@@ -464,8 +449,7 @@ public partial class MainForm : Form, Core.IActionHandler
    {
    get
  	  {
-      ArrayList result = views;
-      return result;
+      return views;
     	}
    }
 
@@ -473,8 +457,7 @@ public partial class MainForm : Form, Core.IActionHandler
    {
    get
  	  {
-      Core.View result = currentView;
-      return result;
+      return currentView;
     	}
    }
 
@@ -521,7 +504,7 @@ public partial class MainForm : Form, Core.IActionHandler
     this.MainToolBar = CreateToolBar();
 
     statusBar.Panels[0].Text = "";
-    contentPanel.Controls.Remove(currentView.Content as Control);
+    contentPanel.Controls.Remove(currentView.Content);
     currentView.HideView();
     currentView = null;
     AppHost.MainWindow.Text = "DietOrganizer";
