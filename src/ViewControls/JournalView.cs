@@ -26,7 +26,7 @@ public partial class JournalView
 		description = "JournalView.htm";
 		contentControl = host;
 		caption = "Journal";
-		keyShortcut = (Shortcut)( Keys.Control | Keys.F5 );
+		keyShortcut = Shortcut.CtrlF5;
 		icon = AppHost.LoadBitmap ( "JournalIcon.gif" );
 
 		// Initialize the user-view options panel.
@@ -66,8 +66,8 @@ public partial class JournalView
 		host.Editor.ReplaceText ( user, entry, pos, len, s );
 	}
 	
-	// Called to accellerate a menu item.
-	public void ComposeEntry() {
+	// Opens the find dialog, as the editor's Find... item does.
+	public void ShowFindDialog() {
 		// The editor opens the find dialog on ActionId.Find.
 		host.Editor.DoAction ( this, Core.ActionId.Find, null );
 	}	

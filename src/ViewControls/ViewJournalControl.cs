@@ -73,9 +73,7 @@ private void InitializeComponent() {
 public EditableTextBox
 Editor {
 	get {
-		EditableTextBox
-		rv = editor;
-		return rv;
+		return editor;
 	}
 }
 
@@ -230,8 +228,7 @@ public partial class EditableTextBox
 	}
 
 	public bool IsActionChecked ( object sender, Core.ActionId id, object tag ) {
-		bool rv = false;
-		return rv;
+		return false;
 	}
 
 	private void PasteText() {
