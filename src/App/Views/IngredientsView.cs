@@ -64,8 +64,7 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
   {
   get
   	{
-   Control result = header;
-   return result;
+   return header;
   	}
 
   set
@@ -77,8 +76,7 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
   {
   get
   	{
-   Control result = footer;
-   return result;
+   return footer;
   	}
 
   set
@@ -154,14 +152,12 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
  /// </summary>
  protected override void DbDelete(App.Commands.ItemList list)
   {
-  var db = AppHost.GetCommandStack();
-  db.Execute(new App.Commands.RemoveIngredientLinesCommand(food, list));
+  AppHost.GetCommandStack().Execute(new App.Commands.RemoveIngredientLinesCommand(food, list));
   }
 
  protected override void DbMove(App.Commands.ItemList list, bool up)
   {
-  var db = AppHost.GetCommandStack();
-  db.Execute(new App.Commands.MoveIngredientLinesCommand(food, list, up));
+  AppHost.GetCommandStack().Execute(new App.Commands.MoveIngredientLinesCommand(food, list, up));
   }
 
  /// <summary>
@@ -170,8 +166,7 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
  /// </summary>
  public override void DbUpdate(FoodLine foodLine, Meal meal, Food food, float qty, MeasurementUnit unit)
   {
-  var db = AppHost.GetCommandStack();
-  db.Execute(new App.Commands.UpdateIngredientFoodLineCommand(this.food, foodLine, meal, food, qty, unit));
+  AppHost.GetCommandStack().Execute(new App.Commands.UpdateIngredientFoodLineCommand(this.food, foodLine, meal, food, qty, unit));
   }
 
 }

@@ -58,8 +58,7 @@ public partial class NutritionChartForm : Form
 
  date = date.AddDays(dayOffset);
 
- string result = date.ToString("d");
- return result;
+ return date.ToString("d");
  }
 
  /// <summary>

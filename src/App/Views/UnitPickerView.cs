@@ -99,8 +99,7 @@ public partial class UnitPickerView : QuantityDialog
   {
   get
    {
-   MeasurementUnit result =  (MeasurementUnit)units[unitListBox.SelectedIndex];
-   return result;
+   return (MeasurementUnit)units[unitListBox.SelectedIndex];
    }
   }
 

@@ -270,9 +270,7 @@ namespace App.Views
 		{
 			get
 			{
-				string
-					value = valueText;
-				return value;
+				return valueText;
 			}
 			set
 			{
@@ -426,9 +424,7 @@ namespace App.Views
 
 			get
 			{
-				Food
-					food = findFood.SelectedFood;
-				return food;
+				return findFood.SelectedFood;
 			}
 			set
 			{
@@ -442,9 +438,7 @@ namespace App.Views
 
 			get
 			{
-				Food
-					food = replaceFood.SelectedFood;
-				return food;
+				return replaceFood.SelectedFood;
 			}
 			set
 			{
@@ -458,9 +452,7 @@ namespace App.Views
 
 			get
 			{
-				Exercise
-					exercise = findExercise.SelectedExercise;
-				return exercise;
+				return findExercise.SelectedExercise;
 			}
 			set
 			{
@@ -474,9 +466,7 @@ namespace App.Views
 
 			get
 			{
-				Exercise
-					exercise = replaceExercise.SelectedExercise;
-				return exercise;
+				return replaceExercise.SelectedExercise;
 			}
 			set
 			{
@@ -490,9 +480,7 @@ namespace App.Views
 
 			get
 			{
-				string
-					text = txtFind.Text;
-				return text;
+				return txtFind.Text;
 			}
 			set
 			{
@@ -506,9 +494,7 @@ namespace App.Views
 
 			get
 			{
-				string
-					text = txtReplace.Text;
-				return text;
+				return txtReplace.Text;
 			}
 			set
 			{
