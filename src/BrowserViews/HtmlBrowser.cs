@@ -166,8 +166,7 @@ public void PreviewHtmlWhenLoaded( string s ) {
 // Tells whether we are downloading a document.
 public bool IsDownloading {
 	get {
-		bool rv = downloading;
-		return rv;
+		return downloading;
 	}
 }
 

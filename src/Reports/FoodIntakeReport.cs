@@ -36,8 +36,7 @@ namespace Reports
 		//************ Class methods
 		public override System.Windows.Forms.Control GetOptionsControl()
 		{
-			System.Windows.Forms.Control ret = this.Filter;
-			return ret;
+			return this.Filter;
 		}
 
 		public override void LoadData()
@@ -110,8 +109,7 @@ namespace Reports
 				}
 				output.Append(this.template["TABLEEND"]);
 			}
-			string ret = string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
-			return ret;
+			return string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
 		}
 
 		/// <summary>

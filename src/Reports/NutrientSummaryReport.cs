@@ -37,8 +37,7 @@ namespace Reports
 		//************ Class methods
 		public override System.Windows.Forms.Control GetOptionsControl()
 		{
-			System.Windows.Forms.Control ret = this.Filter;
-			return ret;
+			return this.Filter;
 		}
 
 		public override void LoadData()
@@ -115,8 +114,7 @@ namespace Reports
 				}
 				output.Append(this.template["TABLEEND"]);
 			}
-			string ret = string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
-			return ret;
+			return string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
 		}
 
 		public void Sum(DateTime date, DayEntry entry)

@@ -23,8 +23,7 @@ namespace Reports
 		//************ Class methods
 		public virtual System.Windows.Forms.Control GetOptionsControl()
 		{
-			System.Windows.Forms.Control ret = null;
-			return ret;
+			return null;
 		}
 
 		protected void LoadTemplate(string fileName)
@@ -68,8 +67,7 @@ namespace Reports
 
 		public override string ToString()
 		{
-			string ret = this.ReportName;
-			return ret;
+			return this.ReportName;
 		}
 
 		#region FormatUtilities
@@ -77,16 +75,15 @@ namespace Reports
 		{
 			// ToArgb packs alpha first, so dropping the first two hex digits leaves #RRGGBB, e.g.
 			// FF336699 becomes #336699.
-			string ret = "#" + string.Format("{0:X8}", c.ToArgb()).Substring(2);
-			return ret;
+			return "#" + string.Format("{0:X8}", c.ToArgb()).Substring(2);
 		}
 
 		public string FormatValue(float v)
 		{
 			string ret;
-			// A value of -1 renders as a non-breaking space so the HTML table cell keeps its
+			// A missing value renders as a non-breaking space so the HTML table cell keeps its
 			// shape.
-			if(v == -1) ret = "&nbsp;";
+			if(v == NutrientValues.Missing) ret = "&nbsp;";
 			else ret = v.ToString();
 			return ret;
 		}
@@ -94,7 +91,7 @@ namespace Reports
 		public string FormatValueFormat(float v, string format)
 		{
 			string ret;
-			if(v == -1) ret = "&nbsp;";
+			if(v == NutrientValues.Missing) ret = "&nbsp;";
 			else ret = string.Format(format, v);
 			return ret;
 		}
@@ -102,7 +99,7 @@ namespace Reports
 		public string FormatValueUnit(float v, MeasurementUnit unit)
 		{
 			string ret;
-			if(v == -1) ret = "&nbsp;";
+			if(v == NutrientValues.Missing) ret = "&nbsp;";
 			else ret = v.ToString() + " " + ((NamedItem)unit).Name;
 			return ret;
 		}
@@ -110,7 +107,7 @@ namespace Reports
 		public string FormatNonZeroUnit(float v, MeasurementUnit unit)
 		{
 			string ret;
-			// These variants blank zero rather than -1.
+			// These variants blank zero rather than a missing value.
 			if(v == 0) ret = "&nbsp;";
 			else ret = v.ToString() + " " + ((NamedItem)unit).Name;
 			return ret;

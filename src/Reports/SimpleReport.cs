@@ -40,8 +40,7 @@ namespace Reports
 		//************ Class methods
 		public override System.Windows.Forms.Control GetOptionsControl()
 		{
-			System.Windows.Forms.Control ret = this.OptionsPanel;
-			return ret;
+			return this.OptionsPanel;
 		}
 
 		public override void LoadData()
@@ -144,8 +143,7 @@ namespace Reports
 				}
 				output.Append(this.template["TABLEEND"]);
 			}
-			string ret = string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
-			return ret;
+			return string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
 		}
 
 		// Writes one cell per nutrient column, then ends the row.

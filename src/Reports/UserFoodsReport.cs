@@ -34,8 +34,7 @@ namespace Reports
 		//************ Class methods
 		public override System.Windows.Forms.Control GetOptionsControl()
 		{
-			System.Windows.Forms.Control ret = this.Picker;
-			return ret;
+			return this.Picker;
 		}
 
 		public override void LoadData()
@@ -80,17 +79,16 @@ namespace Reports
 						int iCount = 0;
 						foreach (Nutrient nCol in this.Picker.SelectedNutrients)
 						{
-							// -1 means no recorded value for that nutrient and prints as a blank
+							// A missing value for that nutrient prints as a blank
 							// cell.
-							if (nutValues[nCol] == -1)
+							if (nutValues[nCol] == NutrientValues.Missing)
 								output.Append(string.Format(
 									this.template["DETAILCOL"], "&nbsp;"));
 							else
 							{
-								float f2 = nutValues[nCol];
 								output.Append(string.Format(
 									this.template["DETAILCOL"],
-									string.Format(f_format, f2)));
+									string.Format(f_format, nutValues[nCol])));
 							}
 							// iCount is advanced but not read.
 							iCount++;
@@ -100,8 +98,7 @@ namespace Reports
 				}
 				output.Append(this.template["TABLEEND"]);
 			}
-			string ret = string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
-			return ret;
+			return string.Format(AppHost.ReportTemplate["REPORT"], "DietOrganizer", mkup, output.ToString());
 		}
 	}
 }
