@@ -55,7 +55,7 @@ namespace MeasurementUi
 	/// The owning panel, as set through SetOwner during the panel's setup.
 	/// </summary>
 	public
-	MeasurementPanel Content
+	MeasurementPanel Owner
 	{
 	  get
 	  {
