@@ -111,15 +111,15 @@ namespace FoodUi
 		{
 			switch (id)
 			{
-				// RemoveFood runs the same path as the action button.
-				case Core.ActionId.RemoveFood:
+				// AddFood runs the same path as the action button.
+				case Core.ActionId.AddFood:
 					OnActionClick(this, EventArgs.Empty);
 					break;
-				case Core.ActionId.ZoomIn:
-					controller.ZoomIn();
+				case Core.ActionId.Copy:
+					controller.Copy();
 					break;
-				case Core.ActionId.Settings:
-					controller.ShowSettings();
+				case Core.ActionId.SelectAll:
+					controller.SelectAll();
 					break;
 			}
 		}

@@ -15,7 +15,7 @@ namespace FoodUi
 		
 		FoodListBinder binder;
 		
-		Button clearButton;
+		Button addButton;
 		CheckBox expandCheckBox;
 		ToolTip toolTip;
 		Label resultLabel;
@@ -46,7 +46,7 @@ namespace FoodUi
 		}
 
 		public 
-		FoodListBinder IActionTarget
+		FoodListBinder Source
 		{
 			get
 			{
@@ -65,7 +65,7 @@ namespace FoodUi
 			// An empty rectangle scrolls the result list back to the origin after the list is
 			// cleared.
 			controller.ScrollIntoView(new System.Drawing.Rectangle(0, 0, 0, 0));
-			clearButton.Enabled = true;
+			addButton.Enabled = true;
 		}
 		void OnListActivated(object sender, EventArgs e)
 		{
@@ -113,16 +113,15 @@ namespace FoodUi
 		{
 			switch (id)
 			{
-				// RemoveFood is routed to add-food here, the same action as activating a list
-				// item.
-				case Core.ActionId.RemoveFood:
+				// AddFood adds the selected foods, the same action as activating a list item.
+				case Core.ActionId.AddFood:
 					OnAddFood(this, EventArgs.Empty);
 					break;
-				case Core.ActionId.ZoomIn:
-					controller.ZoomIn();
+				case Core.ActionId.Copy:
+					controller.Copy();
 					break;
-				case Core.ActionId.Settings:
-					controller.ShowSettings();
+				case Core.ActionId.SelectAll:
+					controller.SelectAll();
 					break;
 				
 			}

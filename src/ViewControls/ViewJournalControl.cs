@@ -73,9 +73,7 @@ private void InitializeComponent() {
 public EditableTextBox
 Editor {
 	get {
-		EditableTextBox
-		rv = editor;
-		return rv;
+		return editor;
 	}
 }
 
@@ -169,7 +167,7 @@ public partial class EditableTextBox
 
 	// Opens the find dialog with the selected text.
 	private void ShowFindDialog() {
-		FindReplaceForm c = AppHost.MainWindow.OptionsDialog;
+		FindReplaceForm c = AppHost.MainWindow.FindReplaceDialog;
 		// A selection seeds the search box; otherwise the previous search text stays. The dialog
 		// then opens on tab 2.
 		if ( SelectedText != "" ) {
@@ -182,11 +180,11 @@ public partial class EditableTextBox
 		// Each action id below runs the editing operation written under it. The pairing between id
 		// and operation is fixed here and in IsActionEnabled.
 		switch ( id ) {
-			case Core.ActionId.Delete: { CutText(); break; }
-			case Core.ActionId.SelectAll: { CopyText(); break; }
-			case Core.ActionId.Find: { PasteText();  break; }
-			case Core.ActionId.About: { SelectAll(); break; }
-			case Core.ActionId.Settings: { ShowFindDialog();  break; }
+			case Core.ActionId.Cut: { CutText(); break; }
+			case Core.ActionId.Copy: { CopyText(); break; }
+			case Core.ActionId.Paste: { PasteText();  break; }
+			case Core.ActionId.SelectAll: { SelectAll(); break; }
+			case Core.ActionId.Find: { ShowFindDialog();  break; }
 		}
 	}
 
@@ -195,7 +193,7 @@ public partial class EditableTextBox
 		
 		switch ( id ) {
 
-			case Core.ActionId.Find: {
+			case Core.ActionId.Paste: {
 				// Reading the clipboard can throw, for example while another process holds it
 				// open. A failure here just disables the action.
 				try {
@@ -210,13 +208,13 @@ public partial class EditableTextBox
 				break;
 			}
 			
-			case Core.ActionId.Delete: {
+			case Core.ActionId.Cut: {
 				// Both selection-based actions need a non-empty selection.
 				rv = SelectionLength > 0;
 				break;
 			}
 			
-			case Core.ActionId.SelectAll: {
+			case Core.ActionId.Copy: {
 				rv = SelectionLength > 0;
 				break;
 			}
@@ -230,8 +228,7 @@ public partial class EditableTextBox
 	}
 
 	public bool IsActionChecked ( object sender, Core.ActionId id, object tag ) {
-		bool rv = false;
-		return rv;
+		return false;
 	}
 
 	private void PasteText() {

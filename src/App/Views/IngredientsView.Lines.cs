@@ -8,8 +8,8 @@ public partial class IngredientsView
  /// </summary>
  public IngredientsView()
  	{
-  AppHost.IngredientLineChanged += new FoodIngredientAddedHandler(OnLineAdded);
-  AppHost.IngredientLinesAdded += new FoodListAddedHandler(OnListReloaded);
+  AppHost.IngredientLineChanged += new FoodIngredientAddedHandler(OnLineChanged);
+  AppHost.IngredientLinesAdded += new FoodListAddedHandler(OnListAdded);
   AppHost.IngredientLinesRemoved += new FoodListRemovedHandler(OnListRemoved);
   AppHost.IngredientLinesMoved += new FoodListMovedHandler(OnItemMoved);
  	}

@@ -44,8 +44,8 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
   public void Unsubscribe()
  	{
 
-    AppHost.IngredientLineChanged -= new FoodIngredientAddedHandler(OnLineAdded);
-    AppHost.IngredientLinesAdded -= new FoodListAddedHandler(OnListReloaded);
+    AppHost.IngredientLineChanged -= new FoodIngredientAddedHandler(OnLineChanged);
+    AppHost.IngredientLinesAdded -= new FoodListAddedHandler(OnListAdded);
     AppHost.IngredientLinesRemoved -= new FoodListRemovedHandler(OnListRemoved);
     AppHost.IngredientLinesMoved -= new FoodListMovedHandler(OnItemMoved);
   }
@@ -64,8 +64,7 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
   {
   get
   	{
-   Control result = header;
-   return result;
+   return header;
   	}
 
   set
@@ -77,8 +76,7 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
   {
   get
   	{
-   Control result = footer;
-   return result;
+   return footer;
   	}
 
   set
@@ -91,19 +89,19 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
  /// Events fire for every food, so each handler ignores changes to foods other than the one this
  /// grid was loaded with.
  /// </summary>
- public void OnLineAdded(Food food, FoodLine line)
+ public void OnLineChanged(Food food, FoodLine line)
 
  {
  if (food==this.food)
   {
-  InsertLine(line);
+  UpdateLine(line);
   OnIngredientsChanged();
  	}
 
  }
 
 
- public void OnListReloaded(Food food, App.Commands.ItemList list)
+ public void OnListAdded(Food food, App.Commands.ItemList list)
 
  {
  if (food==this.food)
@@ -154,14 +152,12 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
  /// </summary>
  protected override void DbDelete(App.Commands.ItemList list)
   {
-  var db = AppHost.GetCommandStack();
-  db.Execute(new App.Commands.RemoveIngredientLinesCommand(food, list));
+  AppHost.GetCommandStack().Execute(new App.Commands.RemoveIngredientLinesCommand(food, list));
   }
 
  protected override void DbMove(App.Commands.ItemList list, bool up)
   {
-  var db = AppHost.GetCommandStack();
-  db.Execute(new App.Commands.MoveIngredientLinesCommand(food, list, up));
+  AppHost.GetCommandStack().Execute(new App.Commands.MoveIngredientLinesCommand(food, list, up));
   }
 
  /// <summary>
@@ -170,8 +166,7 @@ public partial class IngredientsView : FoodUi.FoodLineGrid {
  /// </summary>
  public override void DbUpdate(FoodLine foodLine, Meal meal, Food food, float qty, MeasurementUnit unit)
   {
-  var db = AppHost.GetCommandStack();
-  db.Execute(new App.Commands.UpdateIngredientFoodLineCommand(this.food, foodLine, meal, food, qty, unit));
+  AppHost.GetCommandStack().Execute(new App.Commands.UpdateIngredientFoodLineCommand(this.food, foodLine, meal, food, qty, unit));
   }
 
 }

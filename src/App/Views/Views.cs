@@ -270,9 +270,7 @@ namespace App.Views
 		{
 			get
 			{
-				string
-					value = valueText;
-				return value;
+				return valueText;
 			}
 			set
 			{
@@ -426,9 +424,7 @@ namespace App.Views
 
 			get
 			{
-				Food
-					food = findFood.SelectedFood;
-				return food;
+				return findFood.SelectedFood;
 			}
 			set
 			{
@@ -442,9 +438,7 @@ namespace App.Views
 
 			get
 			{
-				Food
-					food = replaceFood.SelectedFood;
-				return food;
+				return replaceFood.SelectedFood;
 			}
 			set
 			{
@@ -458,9 +452,7 @@ namespace App.Views
 
 			get
 			{
-				Exercise
-					exercise = findExercise.SelectedExercise;
-				return exercise;
+				return findExercise.SelectedExercise;
 			}
 			set
 			{
@@ -474,9 +466,7 @@ namespace App.Views
 
 			get
 			{
-				Exercise
-					exercise = replaceExercise.SelectedExercise;
-				return exercise;
+				return replaceExercise.SelectedExercise;
 			}
 			set
 			{
@@ -490,9 +480,7 @@ namespace App.Views
 
 			get
 			{
-				string
-					text = txtFind.Text;
-				return text;
+				return txtFind.Text;
 			}
 			set
 			{
@@ -506,9 +494,7 @@ namespace App.Views
 
 			get
 			{
-				string
-					text = txtReplace.Text;
-				return text;
+				return txtReplace.Text;
 			}
 			set
 			{
@@ -966,7 +952,7 @@ namespace App.Views
 				// Checked again because the line may have changed since it was found.
 				if ( foodLine.Food == findFood.SelectedFood )
 				{ // take care of foodline's user and date; undo...
-					AppHost.MainWindow.ShowFoodLog( currentUser, entry, foodLine, replaceFood.SelectedFood );
+					AppHost.MainWindow.ReplaceFood( currentUser, entry, foodLine, replaceFood.SelectedFood );
 					replaceCount++;
 				}
 			}
@@ -976,7 +962,7 @@ namespace App.Views
 					exerciseLine = entry.ExerciseLog[entryIndex];
 				if ( exerciseLine.Exercise == findExercise.SelectedExercise )
 				{ // take care of foodline's user and date; undo...
-					AppHost.MainWindow.ShowExerciseLog( currentUser, entry, exerciseLine, replaceExercise.SelectedExercise );
+					AppHost.MainWindow.ReplaceExercise( currentUser, entry, exerciseLine, replaceExercise.SelectedExercise );
 					replaceCount++;
 				}
 			}
@@ -988,7 +974,7 @@ namespace App.Views
 					|| chkMatchCase.Checked && text == txtFind.Text )
 				{ // if match
 					// Goes through the main form so the edit becomes an undoable command.
-					AppHost.MainWindow.ShowNotes( currentUser, entry, entryIndex, txtFind.Text.Length, txtReplace.Text );
+					AppHost.MainWindow.ReplaceText( currentUser, entry, entryIndex, txtFind.Text.Length, txtReplace.Text );
 					replaceCount++;
 					// Forward, skips past the inserted text; MoveToNextLine adds the last 1. Example:
 					// "hello" replaced by "helloWorld" at 0 puts entryIndex at 9, and the next

@@ -30,11 +30,11 @@ public partial class MainForm : Form, Core.IActionHandler
  private ChartDateControls.ReportView reportView;
  private ToolBar mainToolBar;
  private ToolTip toolTip;
- private App.Views.FindReplaceForm optionsDialog;
+ private App.Views.FindReplaceForm findReplaceDialog;
  private App.Views.AboutBox aboutDialog;
  private App.Views.HelpForm helpDialog;
- private App.Views.UnitPickerView settingsDialog;
- private App.Views.VersionedForm registerDialog;
+ private App.Views.UnitPickerView unitPickerDialog;
+ private App.Views.VersionedForm minutesDialog;
  private App.Views.ImportForm importDialog;
  private BrowserViews.HtmlBrowser browser;
  private Reports.SimpleReport report;
@@ -79,8 +79,7 @@ public partial class MainForm : Form, Core.IActionHandler
   {
     get
     {
-      App.Views.SplashForm result = splash;
-      return result;
+      return splash;
      }
 
     set
@@ -196,8 +195,7 @@ public partial class MainForm : Form, Core.IActionHandler
    if (browser == null)
     browser = new BrowserViews.HtmlBrowser ();
 
- 	BrowserViews.HtmlBrowser result = browser;
- 	return result;
+ 	return browser;
  	}
 
 
@@ -230,16 +228,14 @@ public partial class MainForm : Form, Core.IActionHandler
 
   menu.MenuItems.Add(this.CreateHelpMenu());
 
-  MainMenu result = menu;
-  return result;
+  return menu;
   }
 
   public Panel ToolbarHost
   {
    get
  	{
-  	Panel result = toolbarHost;
-  	return result;
+  	return toolbarHost;
  	}
    }
 
@@ -248,8 +244,7 @@ public partial class MainForm : Form, Core.IActionHandler
    {
    get
     {
-    Panel result = contentPanel;
-    return result;
+    return contentPanel;
     }
    }
 
@@ -258,25 +253,23 @@ public partial class MainForm : Form, Core.IActionHandler
   {
   get
   	{
-   global::Controls.SplitPanel result = splitPane;
-   return result;
+   return splitPane;
   	}
   }
 
-  public App.Views.FindReplaceForm OptionsDialog
+  public App.Views.FindReplaceForm FindReplaceDialog
 
     {
     get
      {
-      if ((optionsDialog == null))
+      if ((findReplaceDialog == null))
         {
-          optionsDialog = new App.Views.FindReplaceForm()
+          findReplaceDialog = new App.Views.FindReplaceForm()
            ;
-          global::Core.CommonHelpers.CenterForm(optionsDialog);
-          optionsDialog.Owner = this as Form;
+          global::Core.CommonHelpers.CenterForm(findReplaceDialog);
+          findReplaceDialog.Owner = this;
         }
-      App.Views.FindReplaceForm result = optionsDialog;
-      return result;
+      return findReplaceDialog;
      }
     }
 
@@ -291,24 +284,22 @@ public partial class MainForm : Form, Core.IActionHandler
           ;
         global::Core.CommonHelpers.CenterForm(aboutDialog);
       }
-      App.Views.AboutBox result = aboutDialog;
-      return result;
+      return aboutDialog;
      }
     }
 
-  public App.Views.UnitPickerView SettingsDialog
+  public App.Views.UnitPickerView UnitPickerDialog
 
     {
     get
      {
-      if ((settingsDialog == null))
+      if ((unitPickerDialog == null))
       {
-        settingsDialog = new App.Views.UnitPickerView()
+        unitPickerDialog = new App.Views.UnitPickerView()
           ;
-        Core.CommonHelpers.CenterForm(settingsDialog);
+        Core.CommonHelpers.CenterForm(unitPickerDialog);
       }
-      App.Views.UnitPickerView result = settingsDialog;
-      return result;
+      return unitPickerDialog;
      }
     }
 
@@ -323,24 +314,22 @@ public partial class MainForm : Form, Core.IActionHandler
             ;
           Core.CommonHelpers.CenterForm(helpDialog);
         }
-      App.Views.HelpForm result = helpDialog;
-      return result;
+      return helpDialog;
    	 }
    	}
 
-  public App.Views.VersionedForm RegisterDialog
+  public App.Views.VersionedForm MinutesDialog
 
    {
    get
     {
-      if ((registerDialog == null))
+      if ((minutesDialog == null))
       {
-        registerDialog = new App.Views.VersionedForm()
+        minutesDialog = new App.Views.VersionedForm()
           ;
-        Core.CommonHelpers.CenterForm(registerDialog);
+        Core.CommonHelpers.CenterForm(minutesDialog);
       }
-      App.Views.VersionedForm result = registerDialog;
-      return result;
+      return minutesDialog;
      }
     }
 
@@ -355,8 +344,7 @@ public partial class MainForm : Form, Core.IActionHandler
             ;
           Core.CommonHelpers.CenterForm(importDialog);
         }
-      App.Views.ImportForm result = importDialog;
-      return result;
+      return importDialog;
      }
     }
 
@@ -365,8 +353,7 @@ public partial class MainForm : Form, Core.IActionHandler
   {
   get
  	{
-   global::Controls.ViewHostPanel result = navigator;
-   return result;
+   return navigator;
  	}
    }
 
@@ -375,8 +362,7 @@ public partial class MainForm : Form, Core.IActionHandler
    {
    get
  	  {
-      ToolBar result = mainToolBar;
-      return result;
+      return mainToolBar;
     	}
 
    // Replaces whatever toolbar the panel held; the old one is not disposed here, callers such as
@@ -400,8 +386,7 @@ public partial class MainForm : Form, Core.IActionHandler
    {
    get
  	  {
-      StatusBar result = statusBar;
-      return result;
+      return statusBar;
     	}
    }
 
@@ -464,8 +449,7 @@ public partial class MainForm : Form, Core.IActionHandler
    {
    get
  	  {
-      ArrayList result = views;
-      return result;
+      return views;
     	}
    }
 
@@ -473,8 +457,7 @@ public partial class MainForm : Form, Core.IActionHandler
    {
    get
  	  {
-      Core.View result = currentView;
-      return result;
+      return currentView;
     	}
    }
 
@@ -521,7 +504,7 @@ public partial class MainForm : Form, Core.IActionHandler
     this.MainToolBar = CreateToolBar();
 
     statusBar.Panels[0].Text = "";
-    contentPanel.Controls.Remove(currentView.Content as Control);
+    contentPanel.Controls.Remove(currentView.Content);
     currentView.HideView();
     currentView = null;
     AppHost.MainWindow.Text = "DietOrganizer";
@@ -599,19 +582,19 @@ public partial class MainForm : Form, Core.IActionHandler
     else e.Cancel = true;
     }
 
-  public void ShowFoodLog(UserProfile user, DayEntry entry, FoodLine fl, Food food)
+  public void ReplaceFood(UserProfile user, DayEntry entry, FoodLine fl, Food food)
  	{
   this.foodView.SaveFood(user, entry, fl, food);
   }
 
-  public void ShowExerciseLog(UserProfile user, DayEntry entry, ExerciseLine fl, Exercise exercise)
+  public void ReplaceExercise(UserProfile user, DayEntry entry, ExerciseLine fl, Exercise exercise)
 
    {
     exerciseView.SaveExercise(user, entry, fl, exercise);
    }
 
 
-  public void ShowNotes(UserProfile user, DayEntry entry, int pos, int len, string s)
+  public void ReplaceText(UserProfile user, DayEntry entry, int pos, int len, string s)
 
     {
     journalView.ReplaceText(user, entry, pos, len, s);
