@@ -49,12 +49,12 @@ namespace FoodUi
 			Widgets.ColumnHeader.Column[] cols = new Widgets.ColumnHeader.Column[] {
 				new Widgets.ColumnHeader.Column("Meal", 76, true),
 				new Widgets.ColumnHeader.Column("Food", 220, true),
-				new Widgets.ColumnHeader.Column(new ColumnContent("Qty", null, Alignment.Center, Alignment.Far), 48, true),
+				new Widgets.ColumnHeader.Column(new ColumnContent("Qty", null, SortDirection.Center, SortDirection.Far), 48, true),
 				new Widgets.ColumnHeader.Column("Unit", 64, true),
-				new Widgets.ColumnHeader.Column(new ColumnContent("Calories", null, Alignment.Center, Alignment.Far), 60, true),
-				new Widgets.ColumnHeader.Column(new ColumnContent("Fat", null, Alignment.Center, Alignment.Far), 50, true),
-				new Widgets.ColumnHeader.Column(new ColumnContent("Carbs", null, Alignment.Center, Alignment.Far), 50, true),
-				new Widgets.ColumnHeader.Column(new ColumnContent("Protein", null, Alignment.Center, Alignment.Far), 54, true)
+				new Widgets.ColumnHeader.Column(new ColumnContent("Calories", null, SortDirection.Center, SortDirection.Far), 60, true),
+				new Widgets.ColumnHeader.Column(new ColumnContent("Fat", null, SortDirection.Center, SortDirection.Far), 50, true),
+				new Widgets.ColumnHeader.Column(new ColumnContent("Carbs", null, SortDirection.Center, SortDirection.Far), 50, true),
+				new Widgets.ColumnHeader.Column(new ColumnContent("Protein", null, SortDirection.Center, SortDirection.Far), 54, true)
 			};
 			columns.Columns.AddRange(cols);
 
@@ -488,7 +488,7 @@ namespace FoodUi
 				r.Offset(row.Area.X, row.Area.Y);
 				r.Inflate(-3, 0);
 				ColumnContent header = columns.Columns[cell.StartColumn].Header;
-				style.Alignment = header.HorizontalAlign == Alignment.Far ? StringAlignment.Far : StringAlignment.Near;
+				style.Alignment = header.HorizontalAlign == SortDirection.Far ? StringAlignment.Far : StringAlignment.Near;
 				g.DrawString(text, font, brush, r, style);
 			}
 			if (font != Font)

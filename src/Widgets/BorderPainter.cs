@@ -68,14 +68,14 @@ namespace  Widgets {
 		}
 
         //-------------------------------------------------------------------------
-        public static int AlignOffset(int parent, int child, Alignment align)
+        public static int AlignOffset(int parent, int child, SortDirection align)
         {
             int pos = 0;
 
             switch (align) {
 
                 // Centered only when the child is smaller; otherwise the offset stays 0.
-                case Alignment.Center:
+                case SortDirection.Center:
                     if (parent > child) {
                         pos = (parent - child) / 2;
                     }
@@ -84,7 +84,7 @@ namespace  Widgets {
 
                 // Aligns to the end; the result is negative when the child is larger than the
                 // parent, e.g. parent 10, child 14 gives -4.
-                case Alignment.Far:
+                case SortDirection.Far:
                     pos = parent - child;
 				    break;
 			}

@@ -9,8 +9,8 @@ namespace Widgets
 	{
 		public string Caption;
 		public Image IconImage;
-		public Alignment VerticalAlign;
-		public Alignment HorizontalAlign;
+		public SortDirection VerticalAlign;
+		public SortDirection HorizontalAlign;
 		public Period FitMode;
 
 		public string Text
@@ -25,7 +25,7 @@ namespace Widgets
          set { IconImage = value; }
 		}
 
-		public ColumnContent(string text, Image image, Alignment vAlign, Alignment hAlign)
+		public ColumnContent(string text, Image image, SortDirection vAlign, SortDirection hAlign)
 		{
 			Caption = text;
 			IconImage = image;
@@ -44,15 +44,15 @@ namespace Widgets
 		/// <summary>
 		/// The shorter constructors centre both alignments.
 		/// </summary>
-		public ColumnContent(string text, Image image) : this(text, image, Alignment.Center, Alignment.Center)
+		public ColumnContent(string text, Image image) : this(text, image, SortDirection.Center, SortDirection.Center)
 		{
 		}
 
-		public ColumnContent(string text) : this(text, null, Alignment.Center, Alignment.Center)
+		public ColumnContent(string text) : this(text, null, SortDirection.Center, SortDirection.Center)
 		{
 		}
 
-		public ColumnContent(Image image) : this(null, image, Alignment.Center, Alignment.Center)
+		public ColumnContent(Image image) : this(null, image, SortDirection.Center, SortDirection.Center)
 		{
 		}
 	}

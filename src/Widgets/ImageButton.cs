@@ -108,8 +108,8 @@ public class ImageButton : FramedControl {
       paintHandler(g,face);
     else if ( image != null )
       g.DrawImage(image,
-        face.Left + BorderPainter.AlignOffset(face.Width,image.Width,Alignment.Center),
-        face.Top + BorderPainter.AlignOffset(face.Height,image.Height,Alignment.Center),
+        face.Left + BorderPainter.AlignOffset(face.Width,image.Width,SortDirection.Center),
+        face.Top + BorderPainter.AlignOffset(face.Height,image.Height,SortDirection.Center),
         image.Width, image.Height);
     if ( (isPressed && isHovered) || isChecked )
       BorderPainter.DrawBevel(g,ClientRectangle,false);

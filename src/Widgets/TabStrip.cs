@@ -208,7 +208,7 @@ namespace Widgets
 					f.FormatFlags = StringFormatFlags.NoWrap;
 					f.Trimming = StringTrimming.EllipsisCharacter;
 					f.LineAlignment = StringAlignment.Center;
-					f.Alignment = (tab.label.HorizontalAlign == Alignment.Center) ? StringAlignment.Center : StringAlignment.Near;
+					f.Alignment = (tab.label.HorizontalAlign == SortDirection.Center) ? StringAlignment.Center : StringAlignment.Near;
 					using (Brush brush = new SolidBrush(textColor))
 						g.DrawString(tab.label.Text, this.Font, brush, r, f);
 				}
@@ -236,7 +236,7 @@ namespace Widgets
 			{
 			}
 
-			public TabItem(string text, Image image) : this(new ColumnContent(text, image, Alignment.Center, Alignment.Near))
+			public TabItem(string text, Image image) : this(new ColumnContent(text, image, SortDirection.Center, SortDirection.Near))
 			{
 			}
 

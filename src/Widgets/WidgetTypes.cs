@@ -26,7 +26,7 @@ namespace Widgets
   /// <summary>
   /// Where a child goes inside its parent along one axis: at the start, centred, or at the end.
   /// </summary>
-  public enum Alignment
+  public enum SortDirection
   {
     Near = 0,
     Center = 1,
