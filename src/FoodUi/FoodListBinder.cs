@@ -20,7 +20,7 @@ namespace FoodUi
 			Font = App.Model.AppHost.Config.GetFont(App.Model.Setting.DisplayFont);
 			App.Model.AppHost.FoodLineChanged += new App.Model.FoodLineAddedHandler(OnLineChanged);
 			App.Model.AppHost.FoodLinesAdded += new App.Model.EntryListAddedHandler(OnListAdded);
-			// EntryListAdded is raised when lines are removed; OnListRemoved removes them.
+			// FoodLinesRemoved is raised when lines are removed; OnListRemoved removes them.
 			App.Model.AppHost.FoodLinesRemoved += new App.Model.EntryListRemovedHandler(OnListRemoved);
 			App.Model.AppHost.FoodLinesMoved += new App.Model.EntryListMovedHandler(OnListMoved);
 			App.Model.AppHost.StateChanged += new App.Model.StateChangedHandler(OnStateChanged);

@@ -72,8 +72,7 @@ namespace App.Commands
 
 			AppHost.CurrentDocument.GetFoodUsage().Increment(cmdLine.Food);
 
-			// Listeners are told the line changed; views show it as they show a freshly added
-			// one.
+			// Listeners are told the line changed; views repaint it in place.
 			AppHost.OnFoodLineChanged(cmdUser, cmdEntry, cmdLine);
 		}
 

@@ -880,11 +880,11 @@ namespace App.Model {
 		/// the same catch.
 		/// </summary>
 		public static System.Drawing.Icon LoadIcon(string iconName) {
-			String iconNS = "DietDiary.Graphics." + iconName;
+			String resourceName = "DietDiary.Graphics." + iconName;
 			Icon bm = null;
 			Stream s = null;
 			try {
-				s = typeof(AppHost).Assembly.GetManifestResourceStream(iconNS);
+				s = typeof(AppHost).Assembly.GetManifestResourceStream(resourceName);
 	            bm = new Icon(s);
 			}
 	        catch (Exception e) {
